@@ -1,0 +1,8 @@
+using BravoNor.Game;
+
+namespace BravoNor.Cheats {
+	public interface ThrottleCheatEnabledProvider
+	{
+		bool ThrottleCheatEnabled { get; set; }
+	}
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace BravoNor.Common
+{
+	public interface AssetBundleInfosProviderInterface
+	{
+		IEnumerable<AssetBundleInfo> GetAssetBundleInfos();
+	}
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Common
+{
+	public interface AssetBundleUriCreatorInterface
+	{
+		string CreateUriFromAssetBundleName(string assetBundleName);
+	}
+}

@@ -1,0 +1,6 @@
+namespace BravoNor.Common.AssetBundles {
+	public interface BytesLoader
+	{
+		byte[] Load(string id);
+	}
+}

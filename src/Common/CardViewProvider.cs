@@ -1,0 +1,8 @@
+using BravoNor.Game;
+
+namespace BravoNor.Common {
+	public interface CardViewProvider
+	{
+		CardView CardView { get; }
+	}
+}

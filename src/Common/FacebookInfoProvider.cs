@@ -1,0 +1,9 @@
+namespace BravoNor.Common
+{
+	public interface FacebookInfoProvider
+	{
+		bool IsFacebookConnected();
+
+		string GetFacebookId();
+	}
+}

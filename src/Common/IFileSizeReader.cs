@@ -1,0 +1,7 @@
+namespace BravoNor.Common
+{
+	public interface IFileSizeReader
+	{
+		long GetFileSize(string uri);
+	}
+}

@@ -1,0 +1,9 @@
+namespace BravoNor.Common
+{
+	public interface IReachabilityDetector
+	{
+		bool IsOnWifi { get; }
+
+		bool IsOnline { get; }
+	}
+}

@@ -1,0 +1,13 @@
+using System.Globalization;
+
+namespace BravoNor.Common
+{
+	public interface LocaleProvider
+	{
+		string GetCountryCode();
+
+		string GetLanguageCode();
+
+		CultureInfo GetCultureInfo();
+	}
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Common.Localization
+{
+	public interface IDetectedLocaleSanitizer
+	{
+		DetectedLocale GetSanitizedLocale(DetectedLocale sourceLocale);
+	}
+}

@@ -1,0 +1,8 @@
+using BravoNor.Utilities;
+
+namespace BravoNor.Common {
+	public interface LocalizedStringGenerator
+	{
+		void GenerateStrings(LocalizedStringWriter writer);
+	}
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Common {
+	public enum NavigationType
+	{
+		ZombieHq,
+		PlantHq
+	}
+}

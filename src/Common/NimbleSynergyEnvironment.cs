@@ -1,0 +1,8 @@
+namespace BravoNor.Common {
+	public interface NimbleSynergyEnvironment
+	{
+		string GetEaDeviceId();
+
+		string GetSynergyId();
+	}
+}

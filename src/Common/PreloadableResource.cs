@@ -1,0 +1,7 @@
+namespace BravoNor.Common
+{
+	public interface PreloadableResource
+	{
+		void Preload(ResourceInstantiator instantiator);
+	}
+}

@@ -1,0 +1,10 @@
+namespace BravoNor.Common {
+	public interface SessionInfoProvider
+	{
+		void GenerateNewSessionID();
+
+		string GetSessionID();
+
+		string GetLaunchType();
+	}
+}

@@ -1,0 +1,8 @@
+namespace BravoNor.Common {
+	public enum ShakeScreenType
+	{
+		Soft,
+		Medium,
+		Hard
+	}
+}

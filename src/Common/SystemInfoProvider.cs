@@ -1,0 +1,9 @@
+namespace BravoNor.Common
+{
+	public interface SystemInfoProvider
+	{
+		string GetOperatingSystemVersion();
+
+		string GetDeviceModel();
+	}
+}

@@ -1,0 +1,17 @@
+namespace BravoNor.CopernicusEvents {
+	public enum CopernicusGameCurrencySource
+	{
+		PvEWin,
+		PvELoss,
+		PvPCasualWin,
+		PvPCasualLoss,
+		PvPRankedWin,
+		PvPRankedLoss,
+		WonGame,
+		Purchase,
+		OpenedPack,
+		QuestComplete,
+		PvpRankUp,
+		PvpTierUp
+	}
+}

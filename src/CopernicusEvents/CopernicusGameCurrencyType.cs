@@ -1,0 +1,12 @@
+namespace BravoNor.CopernicusEvents {
+	public enum CopernicusGameCurrencyType
+	{
+		Gem,
+		Sku,
+		Pack,
+		Card,
+		Hero,
+		Silver,
+		Sparks
+	}
+}

@@ -1,0 +1,9 @@
+namespace BravoNor.CopernicusEvents {
+	public enum CopernicusQuestEventType
+	{
+		Invalid,
+		Issued,
+		Completed,
+		Refreshed
+	}
+}

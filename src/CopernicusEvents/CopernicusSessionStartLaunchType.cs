@@ -1,0 +1,11 @@
+namespace BravoNor.CopernicusEvents {
+	public enum CopernicusSessionStartLaunchType
+	{
+		Standard,
+		Upgrade,
+		Install,
+		Foreground,
+		PushNote,
+		LocalNote
+	}
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.CopernicusEvents {
+	public enum CraftingSource
+	{
+		Card,
+		Quest
+	}
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.CopernicusEvents
+{
+	public interface IGameCurrencyPurchaseSilverReporter
+	{
+		void ReportSilverPurchase(string skuName, int silverAmountSpent);
+	}
+}

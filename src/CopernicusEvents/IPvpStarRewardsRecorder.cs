@@ -1,0 +1,7 @@
+namespace BravoNor.CopernicusEvents
+{
+	public interface IPvpStarRewardsRecorder
+	{
+		void Record();
+	}
+}

@@ -1,0 +1,10 @@
+namespace BravoNor.CopernicusEvents {
+	public enum UIBehaviorTransitionTrackerScreen
+	{
+		LandingScreen,
+		Map,
+		GameStart,
+		RewardScreen,
+		DeckBuilder
+	}
+}

@@ -1,0 +1,10 @@
+namespace BravoNor.DeckEditor {
+	public enum CardLocation
+	{
+		Invalid,
+		Superpower,
+		Deck,
+		Owned,
+		Unowned
+	}
+}

@@ -1,0 +1,12 @@
+using BravoNor.Engine.Data;
+
+namespace BravoNor.Decks {
+	public interface DecksHolder
+	{
+		PlayerDeckCollection GetLocalPlayerDecks();
+
+		void SetLocalDecks(PlayerDeckCollection deckCollection);
+
+		void ClearLocalDecks();
+	}
+}

@@ -1,0 +1,9 @@
+namespace BravoNor.Draper
+{
+	public interface ConsecutiveWinLossUpdaterInterface
+	{
+		void RecordWin();
+
+		void RecordLoss();
+	}
+}

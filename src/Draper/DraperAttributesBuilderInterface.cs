@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace BravoNor.Draper
+{
+	public interface DraperAttributesBuilderInterface
+	{
+		Dictionary<string, string> BuildCurrentAttributes();
+
+	}
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Draper
+{
+	public interface ITimeSinceLastDraperAdTracker
+	{
+		int MinutesSinceLastAdShown { get; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace BravoNor.Game {
+	public enum ActionExecutionMethod
+	{
+		TightLoop,
+		Coroutine,
+		Thread
+	}
+}

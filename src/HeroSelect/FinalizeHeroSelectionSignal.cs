@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.HeroSelect
+{
+	public class FinalizeHeroSelectionSignal : Signal
+	{
+	}
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using BravoNor.Quests;
+using UnityEngine;
+
+namespace BravoNor.Quests.HeroQuest
+{
+    /// <summary>
+    /// Orders panels by chain status, then "new" flag, then faction, then ordinal hero name. It
+    /// then applies that order to the sibling order in the hierarchy.
+    /// </summary>
+    internal class HeroQuestPanelSorter : IComparer<HeroQuestPanelView>
+    {
+        public void Sort(List<HeroQuestPanelView> panels)
+        {
+            panels.Sort(this);
+            // This runs after the list sort so that each panel's sibling index matches its sorted
+            // position.
+            SortList(panels);
+        }
+
+        public int Compare(HeroQuestPanelView x, HeroQuestPanelView y)
+        {
+            int questChainStatusOrder = GetQuestChainStatusOrder(x.ChainProgressStatus);
+            int questChainStatusOrder2 = GetQuestChainStatusOrder(y.ChainProgressStatus);
+            int num = questChainStatusOrder.CompareTo(questChainStatusOrder2);
+            if (num != 0)
+            {
+                return num;
+            }
+
+            // The "new" flag only matters between two in-progress panels. Both sides share a
+            // status here, because the status order was equal.
+            bool flag = x.ChainProgressStatus == QuestChainStatus.InProgress;
+            if (flag)
+            {
+                int num2 = x.IsNew.CompareTo(y.IsNew);
+                if (num2 != 0)
+                {
+                    return num2;
+                }
+            }
+
+            int num3 = x.Faction.CompareTo(y.Faction);
+            if (num3 != 0)
+            {
+                return num3;
+            }
+
+            // Ordinal comparison makes the order independent of culture.
+            return string.Compare(x.HeroName, y.HeroName, StringComparison.Ordinal);
+        }
+
+        private void SortList(IList<HeroQuestPanelView> panels)
+        {
+            for (int i = 0; i < panels.Count; i++)
+            {
+                HeroQuestPanelView heroQuestPanelView = panels[i];
+                heroQuestPanelView.transform.SetSiblingIndex(i);
+            }
+        }
+
+        private int GetQuestChainStatusOrder(QuestChainStatus status)
+        {
+            switch (status)
+            {
+                case QuestChainStatus.InProgress:
+                    return 0;
+                case QuestChainStatus.Complete:
+                    return 1;
+                case QuestChainStatus.Locked:
+                    return 2;
+                default:
+                    // A status outside these three stops the sort with an exception.
+                    throw new ArgumentOutOfRangeException("status", status, null);
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using BravoNor.Core.Data;
+
+namespace BravoNor.Quests
+{
+    public interface QuestDataConverter
+    {
+        QuestConfig ToQuestConfig();
+    }
+}

@@ -1,0 +1,10 @@
+namespace BravoNor.Quests;
+
+using BravoNor.UI;
+
+/// <summary>
+/// Plays swap animations for new quests in turn.
+/// </summary>
+public class QuestRollupNewQuestEnterAnimationSequencer : ActionSequencingBehaviour<QuestRollupPresentationController.NewQuestRollin>
+{
+}

@@ -1,0 +1,4 @@
+namespace BravoNor.Quests
+{
+    public class QuestScreenIsVisibleSignal : strange.extensions.signal.impl.Signal { }
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Quests
+{
+    public interface ToastArgumentSetter 
+    {
+        void Set(ToastArguments args);
+    }
+}

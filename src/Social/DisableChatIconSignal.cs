@@ -1,0 +1,9 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.Social
+{
+    public class DisableChatIconSignal : Signal
+    {
+        
+    }
+}

@@ -1,0 +1,10 @@
+namespace BravoNor.Utilities
+{
+    public interface DeviceInfoProvider
+    {
+        /// <summary>
+        /// Identifier for the current device.
+        /// </summary>
+        string GetDeviceId();
+    }
+}

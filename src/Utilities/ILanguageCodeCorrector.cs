@@ -1,0 +1,10 @@
+namespace BravoNor.Utilities
+{
+    public interface ILanguageCodeCorrector
+    {
+        /// <summary>
+        /// Returns the device language code after correction.
+        /// </summary>
+        string GetCorrectedLanguageCode();
+    }
+}
