@@ -1,0 +1,187 @@
+// Part of the engine stand-in: turns the project's asset files into assets (text, prefab descriptions, .asset JSON, blank art).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
+
+namespace UnityEngine
+{
+    internal static class AssetFiles
+    {
+        private static readonly string[] TextExtensions = { ".txt", ".json", ".csv", ".bytes", ".xml", ".html", ".htm", ".yaml", ".md" };
+        private static readonly Type[] ArtTypes = { typeof(Sprite), typeof(Texture), typeof(AudioClip), typeof(Material), typeof(Font), typeof(Shader), typeof(RuntimeAnimatorController) };
+        private static readonly Dictionary<string, Type> ArtByExtension = new Dictionary<string, Type>
+        {
+            { ".png", typeof(Texture2D) }, { ".jpg", typeof(Texture2D) }, { ".psd", typeof(Texture2D) }, { ".tga", typeof(Texture2D) },
+            { ".wav", typeof(AudioClip) }, { ".ogg", typeof(AudioClip) }, { ".mp3", typeof(AudioClip) },
+            { ".mat", typeof(Material) }, { ".ttf", typeof(Font) }, { ".otf", typeof(Font) }
+        };
+        private static readonly Dictionary<string, Object> Cache = new Dictionary<string, Object>();
+
+        internal static Object Load(string folder, string path, Type type)
+        {
+            string key = folder + "|" + path + "|" + type.FullName;
+            if (Cache.TryGetValue(key, out Object cached) && cached != null)
+            {
+                return cached;
+            }
+            Object asset = Read(folder, path, type);
+            if (asset != null)
+            {
+                asset.name = Path.GetFileNameWithoutExtension(path);
+                Cache[key] = asset;
+            }
+            return asset;
+        }
+
+        private static Object Read(string folder, string path, Type type)
+        {
+            string file = FindFile(folder, path);
+            if (file != null)
+            {
+                string extension = Path.GetExtension(file).ToLowerInvariant();
+                if (extension == ".prefab" && type.IsAssignableFrom(typeof(GameObject)))
+                {
+                    return BuildPrefab(Path.GetFileNameWithoutExtension(file), File.ReadAllLines(file));
+                }
+                if (extension == ".prefab" && typeof(Component).IsAssignableFrom(type))
+                {
+                    return BuildPrefab(Path.GetFileNameWithoutExtension(file), File.ReadAllLines(file)).GetComponent(type);
+                }
+                if (extension == ".asset")
+                {
+                    return ReadAsset(File.ReadAllText(file), type);
+                }
+                if (TextExtensions.Contains(extension) && type.IsAssignableFrom(typeof(TextAsset)))
+                {
+                    return new TextAsset(File.ReadAllBytes(file));
+                }
+            }
+            if (ArtTypes.Any(a => a.IsAssignableFrom(type)) && !type.IsAbstract || type.Name.Contains("Font") && !type.IsAbstract)
+            {
+                return Blank(type);
+            }
+            if (file != null && type == typeof(Object) && ArtByExtension.TryGetValue(Path.GetExtension(file).ToLowerInvariant(), out Type art))
+            {
+                return Blank(art);
+            }
+            return null;
+        }
+
+        private static string FindFile(string folder, string path)
+        {
+            string full = Path.Combine(folder, path.Replace('\\', '/'));
+            if (File.Exists(full))
+            {
+                return full;
+            }
+            string directory = Path.GetDirectoryName(full);
+            if (directory == null || !Directory.Exists(directory))
+            {
+                return null;
+            }
+            string fileName = Path.GetFileName(full);
+            return Directory.GetFiles(directory).Where(f => Path.GetFileNameWithoutExtension(f) == fileName).OrderBy(f => f).FirstOrDefault();
+        }
+
+        internal static Object Blank(Type type)
+        {
+            try
+            {
+                return (Object)Activator.CreateInstance(type, true);
+            }
+            catch (MissingMethodException)
+            {
+                return (Object)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(type);
+            }
+        }
+
+        internal static Type FindType(string fullName)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(fullName)).FirstOrDefault(t => t != null);
+        }
+
+        private static GameObject BuildPrefab(string name, IEnumerable<string> componentTypes)
+        {
+            GameObject root = new GameObject(name, true);
+            foreach (string line in componentTypes.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
+            {
+                Type type = FindType(line) ?? throw new UnityException("Prefab " + name + " names an unknown component type " + line);
+                root.AddComponentWithoutMessages(type);
+            }
+            foreach (Component component in root.components.ToList())
+            {
+                foreach (FieldInfo field in Cloner.SerializedFields(component.GetType()))
+                {
+                    FillPlaceholder(root, component, field);
+                }
+            }
+            return root;
+        }
+
+        private static void FillPlaceholder(GameObject root, Component component, FieldInfo field)
+        {
+            Type type = field.FieldType;
+            if (field.GetValue(component) != null)
+            {
+                return;
+            }
+            if (type.IsArray)
+            {
+                field.SetValue(component, Array.CreateInstance(type.GetElementType(), 0));
+            }
+            else if (typeof(IList).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
+            {
+                field.SetValue(component, Activator.CreateInstance(type));
+            }
+            else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            {
+                GameObject child = new GameObject(field.Name, true);
+                child.transform.SetParent(root.transform, false);
+                field.SetValue(component, type == typeof(GameObject) ? (object)child : child.AddComponentWithoutMessages(type));
+            }
+        }
+
+        private static Object ReadAsset(string json, Type type)
+        {
+            JObject data = JObject.Parse(json);
+            string scriptType = (string)data["m_Script"];
+            if (scriptType != null)
+            {
+                type = FindType(scriptType) ?? type;
+            }
+            if (type.IsAbstract || type == typeof(Object))
+            {
+                return null;
+            }
+            Object asset = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Blank(type);
+            JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = new FieldResolver() });
+            using (JsonReader reader = data.CreateReader())
+            {
+                serializer.Populate(reader, asset);
+            }
+            return asset;
+        }
+
+        private sealed class FieldResolver : DefaultContractResolver
+        {
+            protected override List<MemberInfo> GetSerializableMembers(Type objectType)
+            {
+                return Cloner.SerializedFields(objectType).Cast<MemberInfo>().ToList();
+            }
+
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                JsonProperty property = base.CreateProperty(member, memberSerialization);
+                property.Readable = true;
+                property.Writable = true;
+                return property;
+            }
+        }
+    }
+}

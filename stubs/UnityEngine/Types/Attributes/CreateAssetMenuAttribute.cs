@@ -1,0 +1,13 @@
+// Stand-in for UnityEngine.CreateAssetMenuAttribute: editor-only asset creation entry.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class CreateAssetMenuAttribute : Attribute
+    {
+        public string menuName { get; set; }
+        public string fileName { get; set; }
+        public int order { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.Serialization.FormerlySerializedAsAttribute: an older serialized name of a field.
+using System;
+
+namespace UnityEngine.Serialization
+{
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class FormerlySerializedAsAttribute : Attribute
+    {
+        public string oldName { get; }
+
+        public FormerlySerializedAsAttribute(string oldName)
+        {
+            this.oldName = oldName;
+        }
+    }
+}

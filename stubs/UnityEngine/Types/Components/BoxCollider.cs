@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.BoxCollider: a box-shaped collider.
+namespace UnityEngine
+{
+    public class BoxCollider : Collider
+    {
+    }
+}

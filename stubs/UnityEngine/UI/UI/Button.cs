@@ -1,0 +1,39 @@
+// Stand-in for UnityEngine.UI.Button: a pointer click invokes onClick when the button is active and interactable.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Button : Selectable, IPointerClickHandler
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get { return m_OnClick; }
+            set { m_OnClick = value; }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button == PointerEventData.InputButton.Left)
+            {
+                Press();
+            }
+        }
+
+        private void Press()
+        {
+            if (IsActive() && IsInteractable())
+            {
+                m_OnClick.Invoke();
+            }
+        }
+    }
+}
