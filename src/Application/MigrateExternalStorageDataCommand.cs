@@ -1,5 +1,3 @@
-using BravoNor.Core.Analytics;
-using BravoNor.Core.Config;
 using BravoNor.Utilities;
 using System;
 using System.IO;

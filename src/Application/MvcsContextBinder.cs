@@ -1,6 +1,5 @@
 using BravoNor.Swrve;
 using BravoNor.Utilities;
-using BravoNor.Controllers;
 using strange.extensions.command.api;
 using strange.extensions.context.impl;
 using strange.extensions.injector.api;

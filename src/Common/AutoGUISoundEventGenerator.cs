@@ -1,6 +1,5 @@
 using BravoNor.Audio;
 using BravoNor.Game;
-using BravoNor.GUI.Views;
 using BravoNor.Utilities;
 using UnityEngine;
 using UnityEngine.UI;

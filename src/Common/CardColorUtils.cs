@@ -12,15 +12,15 @@ namespace BravoNor.Common
         }
 
         /// <summary>
-        /// Splits a flag combination into its single colors, in enum declaration order. An enum
-        /// member equal to zero always passes HasFlag, so it would be included.
+        /// Splits a flag combination into its single colors, in enum declaration order. Colorless
+        /// (zero) always passes HasFlag, so it is skipped.
         /// </summary>
         public static List<CardColor> GetColors (CardColor input)
         {
             var colorsList = new List<CardColor>();
             foreach(var color in Enum.GetValues(input.GetType()))
             {
-                if (HasFlag(input, (CardColor)color))
+                if ((CardColor)color != CardColor.Colorless && HasFlag(input, (CardColor)color))
                 {
                     colorsList.Add((CardColor)color);
                 }

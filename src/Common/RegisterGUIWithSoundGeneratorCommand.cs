@@ -1,7 +1,6 @@
 using UnityEngine;
 using strange.extensions.command.impl;
 using BravoNor.Common;
-using BravoNor.GUI.Views;
 using BravoNor.Application;
 using BravoNor.Game;
 

@@ -36,7 +36,7 @@ namespace BravoNor.Common
 		private void LogTransition(ScreenTransition transition)
 		{
 			// Passes the method group so the string is only built if the logger formats it.
-			Logger.LogDebug (Channels.SCREEN_LOADER, transition.ToString);
+			Logger.LogDebug (LogChannels.SCREEN_LOADER, transition.ToString);
 		}
 
 		private void PlayNextTransition()

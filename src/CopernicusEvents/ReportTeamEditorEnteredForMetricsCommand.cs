@@ -79,11 +79,11 @@ namespace BravoNor.CopernicusEvents
             }
             else if (visibleScreenNames.Contains("PvpModeSelect"))
             {
-                if (PvpFactionSelection.SelectedFaction == FactionType.PLANT)
+                if (PvpFactionSelection.SelectedFaction == FactionType.Plants)
                 {
                     return PLANT_FACTION_SUBTYPE;
                 }
-                else if (PvpFactionSelection.SelectedFaction == FactionType.ZOMBIE)
+                else if (PvpFactionSelection.SelectedFaction == FactionType.Zombies)
                 {
                     return ZOMBIE_FACTION_SUBTYPE;
                 }

@@ -46,12 +46,12 @@ namespace BravoNor.Draper
 
 		private void AddR3Attributes(Dictionary<string, string> attributesDictionary)
 		{
-			AddRarityAttributes(attributesDictionary, RarityValue.R3);
+			AddRarityAttributes(attributesDictionary, RarityValue.Rare);
 		}
 
 		private void AddR4Attributes(Dictionary<string, string> attributesDictionary)
 		{
-			AddRarityAttributes(attributesDictionary, RarityValue.R4);
+			AddRarityAttributes(attributesDictionary, RarityValue.Epic);
 		}
 
 		/// <summary>
@@ -93,7 +93,7 @@ namespace BravoNor.Draper
 
 				CardColor color = cardData.Color;
 
-				if (color == CardColor.NONE)
+				if (color == CardColor.Colorless)
 				{
 					continue;
 				}

@@ -32,7 +32,7 @@ namespace BravoNor.Game {
         /// </summary>
         public Sprite GetFrameFrontSprite(CardFrameSpriteData data) {
             bool isR0 = CardData.IsRarityZero(data.Set);
-            if (data.Faction == FactionType.Plant) {
+            if (data.Faction == FactionType.Plants) {
                 return GetFrameForPlant(data.Rarity, isR0, data.IsFighter, data.IsPower);
             } else {
                 return GetFrameForZombie(data.Rarity, isR0, data.IsFighter, data.IsPower);
@@ -52,7 +52,7 @@ namespace BravoNor.Game {
                 bool isFighter,
                 bool isPower) {
             if (isPower) {
-                return rarity == RarityValue.LEGENDARY
+                return rarity == RarityValue.Epic
                         ? PlantSignaturePowerFrameSprite
                         : PlantNonSignaturePowerFrameSprite;
             }
@@ -66,7 +66,7 @@ namespace BravoNor.Game {
                 bool isFighter,
                 bool isPower) {
             if (isPower) {
-                return rarity == RarityValue.LEGENDARY
+                return rarity == RarityValue.Epic
                         ? ZombieSignaturePowerFrameSprite
                         : ZombieNonSignaturePowerFrameSprite;
             }
@@ -87,13 +87,13 @@ namespace BravoNor.Game {
 
             // Unlisted rarities fall back to the R1 frame.
             switch (rarity) {
-                case RarityValue.COMMON:
+                case RarityValue.Common:
                     return TrickFrameSpriteR1;
-                case RarityValue.UNCOMMON:
+                case RarityValue.Uncommon:
                     return TrickFrameSpriteR2;
-                case RarityValue.RARE:
+                case RarityValue.Rare:
                     return TrickFrameSpriteR3;
-                case RarityValue.LEGENDARY:
+                case RarityValue.Epic:
                     return TrickFrameSpriteR4;
                 default:
                     return TrickFrameSpriteR1;
@@ -106,13 +106,13 @@ namespace BravoNor.Game {
             }
 
             switch (rarity) {
-                case RarityValue.COMMON:
+                case RarityValue.Common:
                     return FighterFrameSpriteR1;
-                case RarityValue.UNCOMMON:
+                case RarityValue.Uncommon:
                     return FighterFrameSpriteR2;
-                case RarityValue.RARE:
+                case RarityValue.Rare:
                     return FighterFrameSpriteR3;
-                case RarityValue.LEGENDARY:
+                case RarityValue.Epic:
                     return FighterFrameSpriteR4;
                 default:
                     return FighterFrameSpriteR1;

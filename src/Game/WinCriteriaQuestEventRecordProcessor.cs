@@ -71,7 +71,7 @@ namespace BravoNor.Game
                 return false;
             }
 
-            if (Config.Color != HeroConfig.ColorFlags.None)
+            if (Config.Color != Engine.Components.CardColor.Colorless)
             {
                 var heroConfig = HeroDataService.GetHero(GameConfig.PlayerSelectionData.HeroId);
                 // Passes if the hero has at least one of the required color flags.

@@ -712,7 +712,7 @@ namespace BravoNor.GameOver
 
         private string GetProgressionScreenName()
         {
-            return GameConfig.PlayerSelectionData.Faction == FactionType.Plant ? "PlantProgression" : "ZombieProgression";
+            return GameConfig.PlayerSelectionData.Faction == FactionType.Plants ? "PlantProgression" : "ZombieProgression";
         }
 
         public void HeroRewardScreenShowed()

@@ -50,7 +50,7 @@ namespace BravoNor.Progression
             FunnelProgressTracker.CompleteEvent(CopernicusFunnelEventsVersionThree.FirstComicClose);
 
             // Until the prologue tag is set, the prologue is shown and nothing else runs.
-            if (UserService.GetTagValue(UserTag.PrologueShown) == 0)
+            if (UserService.GetTagValue(UserTag.HasSeenPrologue) == 0)
             {
                 ShowPrologueNarrativeSignal.Dispatch();
                 return;

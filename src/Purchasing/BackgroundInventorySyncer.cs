@@ -66,14 +66,14 @@ namespace BravoNor.Purchasing
         void StartSyncRequest()
         {
             ChannelLogger.LogDebug("PERSISTENCE", "Background Inventory Sync - StartSyncRequest()");
-            SyncCoordinator.RequestSyncLevel(SyncDataType.Inventory, SyncLevelRequired.Critical);
+            SyncCoordinator.RequestSyncLevel(SyncDataType.PlayerInventory, SyncLevelRequired.Always);
             SyncCoordinator.SyncData();
         }
 
         void HandleSyncComplete(ServerSyncResults results)
         {
             // Only the inventory result matters here; other sync types in the results are ignored.
-            if (results.SyncResults[SyncDataType.Inventory] != SyncStatus.Complete)
+            if (results.SyncResults[SyncDataType.PlayerInventory] != SyncStatus.Succeeded)
             {
                 HandleSyncFailure();
                 return;

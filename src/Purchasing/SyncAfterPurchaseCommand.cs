@@ -39,7 +39,7 @@ namespace BravoNor.Purchasing
             // Listener is added before starting the sync so a completion dispatched synchronously
             // is not missed.
             AddListeners();
-            ServerSyncCoordinator.RequestSyncLevel(SyncDataType.SERVER_INVENTORIES, SyncLevelRequired.REQUIRED);
+            ServerSyncCoordinator.RequestSyncLevel(SyncDataType.PlayerInventory, SyncLevelRequired.Always);
             ServerSyncCoordinator.SyncData();
         }
 
@@ -57,7 +57,7 @@ namespace BravoNor.Purchasing
         {
             // Only the inventory result matters; other sync types failing do not count as failure
             // here.
-            if (results.SyncResults[SyncDataType.SERVER_INVENTORIES] != SyncStatus.SYNCED)
+            if (results.SyncResults[SyncDataType.PlayerInventory] != SyncStatus.Succeeded)
             {
                 HandleFailed();
                 return;

@@ -42,7 +42,7 @@ namespace BravoNor.Purchasing
             if (IsOffline())
             {
                 ChannelLogger.LogDebug(LogChannels.PERSISTENCE, "[SyncPurchaseHistorySummaryCommand] Offline");
-                SyncRequest.OnCompletion.Invoke(false);
+                SyncRequest.OnCompletion(false);
                 return;
             }
             // Retained only for the network path; both response handlers release it.

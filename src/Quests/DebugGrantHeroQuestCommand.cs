@@ -36,7 +36,7 @@ namespace BravoNor.Quests
             GrantHeroChain(HeroQuestInfo.HeroId, HeroQuestInfo.QuestId);
             // The sync is started right after enqueueing, without waiting for the grant request to
             // finish, so it can run before the server has applied the grant.
-            QuestProvider.LoadAvailableQuestsAndSync(new QuestProviderImpl.IsolatedSyncRequest { LevelRequired = Engine.Utilities.SyncLevelRequired.MembershipState });
+            QuestProvider.LoadAvailableQuestsAndSync(new QuestProviderImpl.IsolatedSyncRequest { LevelRequired = Engine.Utilities.SyncLevelRequired.Force });
         }
 
         public virtual void GrantHeroChain(string heroId, string questId)

@@ -33,7 +33,7 @@ namespace BravoNor.Quests
             
             // The resync is not chained to the reset request and may see state from before the
             // reset.
-            QuestProvider.LoadAvailableQuestsAndSync(new QuestProviderImpl.IsolatedSyncRequest { LevelRequired = Engine.Utilities.SyncLevelRequired.MembershipState } );
+            QuestProvider.LoadAvailableQuestsAndSync(new QuestProviderImpl.IsolatedSyncRequest { LevelRequired = Engine.Utilities.SyncLevelRequired.Force } );
         }
 
         public virtual void ResetAllHeroChains()

@@ -18,7 +18,7 @@ namespace BravoNor.Quests
         {
             // Progress is cleared first so the reload below starts from empty progress.
             QuestProgressProvider.UnsafeClearAllProgress();
-            QuestProvider.LoadAvailableQuestsAndSync(new QuestProviderImpl.IsolatedSyncRequest { LevelRequired = Engine.Utilities.SyncLevelRequired.MembershipState } );
+            QuestProvider.LoadAvailableQuestsAndSync(new QuestProviderImpl.IsolatedSyncRequest { LevelRequired = Engine.Utilities.SyncLevelRequired.Force } );
         }
     }
 }

@@ -27,7 +27,7 @@ namespace BravoNor.Quests
 
             QuestProgressUtils.UnsafeSetLinearQuestProgress(Progress);
             
-            QuestProvider.LoadAvailableQuestsAndSync(new QuestProviderImpl.IsolatedSyncRequest { LevelRequired = Engine.Utilities.SyncLevelRequired.MembershipState } );
+            QuestProvider.LoadAvailableQuestsAndSync(new QuestProviderImpl.IsolatedSyncRequest { LevelRequired = Engine.Utilities.SyncLevelRequired.Force } );
         }
     }
 }

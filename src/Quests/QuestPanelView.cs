@@ -189,10 +189,10 @@ namespace BravoNor.Quests
         {
             switch (args.Faction)
             {
-                case FactionType.Plant:
+                case FactionType.Plants:
                     BackgroundImage.sprite = Config.PlantBackground;
                     break;
-                case FactionType.Zombie:
+                case FactionType.Zombies:
                     BackgroundImage.sprite = Config.ZombieBackground;
                     break;
                 case FactionType.Coop:

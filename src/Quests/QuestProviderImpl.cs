@@ -629,7 +629,7 @@ namespace BravoNor.Quests
             {
                 yield return new WaitForSeconds( 1f );
             }
-            GetActiveQuestsFromServer( new IsolatedSyncRequest() { LevelRequired = SyncLevelRequired.FULL } );
+            GetActiveQuestsFromServer( new IsolatedSyncRequest() { LevelRequired = SyncLevelRequired.Force } );
         }
 
         /// <summary>

@@ -142,8 +142,8 @@ namespace BravoNor.Quests
 
                 // Inventory and user level/tags are re-synced because completion rewards change
                 // both on the server.
-                ServerSyncCoordinator.RequestSyncLevel(SyncDataType.INVENTORY, SyncLevelRequired.FULL);
-                ServerSyncCoordinator.RequestSyncLevel(SyncDataType.USER, SyncLevelRequired.LEVEL_AND_TAGS);
+                ServerSyncCoordinator.RequestSyncLevel(SyncDataType.PlayerInventory, SyncLevelRequired.Force);
+                ServerSyncCoordinator.RequestSyncLevel(SyncDataType.User, SyncLevelRequired.Force);
                 ServerSyncCoordinator.SyncData();
 
                 QuestRedemptionCompletedSignal.Dispatch();

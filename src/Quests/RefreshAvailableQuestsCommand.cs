@@ -16,7 +16,7 @@ namespace BravoNor.Quests
             // The level must be requested before SyncData, or the sync would not include
             // progression data.
             ServerSyncCoordinator.RequestSyncLevel(
-                SyncDataType.ProgressionData,
+                SyncDataType.Quests,
                 SyncLevelRequired.Force);
 
             ServerSyncCoordinator.SyncData();

@@ -83,7 +83,7 @@ namespace BravoNor.Quests
         {
             // A leftover sync file means an earlier batch was never confirmed, so it must be
             // resent even when the delta holder is empty.
-            return SyncRequest.LevelRequired == SyncLevelRequired.IfDelta && !SyncPersister.FileExists() &&
+            return SyncRequest.LevelRequired == SyncLevelRequired.IfNecessary && !SyncPersister.FileExists() &&
                    !DeltaHolder.NeedsSync();
         }
 

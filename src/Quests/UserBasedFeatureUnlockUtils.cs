@@ -131,7 +131,7 @@ namespace BravoNor.Quests
         /// </summary>
         private bool IsFeatureUnlockQuestCompleted(string questId)
         {
-            return UserService.GetTagValue(DynamicTagType.Quest_Completed, questId) > 0;
+            return UserService.GetTagValue(DynamicTagType.QuestCompleted, questId) > 0;
         }
         
         /// <summary>
@@ -185,7 +185,7 @@ namespace BravoNor.Quests
 
         public virtual void RecordFeatureUnlocked(string questId)
         {
-            UserService.Tag(DynamicTagType.Quest_Completed, questId, 1);
+            UserService.Tag(DynamicTagType.QuestCompleted, questId, 1);
         }
 
         public virtual bool IsPlantHqUnlocked()

@@ -20,9 +20,9 @@ namespace BravoNor.Quests
         public GameType GameType;
 
         /// <summary>
-        /// Peashooter is the faction a newly added component starts with.
+        /// A newly added component starts with All, which matches either faction.
         /// </summary>
-        public FactionType Faction = FactionType.Peashooter;
+        public FactionType Faction = FactionType.All;
 
         /// <summary>
         /// Starts as an empty string rather than null, so the config never gets a null hero id from

@@ -1,5 +1,6 @@
 using BravoNor.Decks;
 using BravoNor.Engine;
+using BravoNor.Engine.Data;
 using BravoNor.LocalDataStore;
 using strange.extensions.command.impl;
 

@@ -12,7 +12,7 @@ namespace BravoNor.UI {
     /// Sets the physics/camera layer on the object and every descendant, inactive ones included,
     /// since Transform enumeration lists all children.
     /// </summary>
-    public static void SetLayerRecursively(GameObject baseObject, int layer) {
+    public static void SetLayerRecursively(this GameObject baseObject, int layer) {
       baseObject.layer = layer;
       foreach (Transform child in baseObject.transform) {
         SetLayerRecursively(child.gameObject, layer);

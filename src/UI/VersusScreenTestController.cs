@@ -18,22 +18,22 @@ namespace BravoNor.UI {
 
     // Use this for initialization
     public void Start() {
-      VersusScreenView.SetHeroName(FactionType.Plant, string.Empty);
-      VersusScreenView.SetHeroName(FactionType.Zombie, string.Empty);
+      VersusScreenView.SetHeroName(FactionType.Plants, string.Empty);
+      VersusScreenView.SetHeroName(FactionType.Zombies, string.Empty);
 
       // A long non-Latin name and a short one test how the layout handles both extremes.
-      VersusScreenView.SetPlayerName(FactionType.Plant, "가나다가나다가나다가나다가나다");
-      VersusScreenView.SetPlayerName(FactionType.Zombie, "Bobb");
-      VersusScreenView.SetAttachedHeroPrefab(FactionType.Plant, Instantiate(PlantHero) as GameObject);
-      VersusScreenView.SetAttachedHeroPrefab(FactionType.Zombie, Instantiate(ZombieHero) as GameObject);
+      VersusScreenView.SetPlayerName(FactionType.Plants, "가나다가나다가나다가나다가나다");
+      VersusScreenView.SetPlayerName(FactionType.Zombies, "Bobb");
+      VersusScreenView.SetAttachedHeroPrefab(FactionType.Plants, Instantiate(PlantHero) as GameObject);
+      VersusScreenView.SetAttachedHeroPrefab(FactionType.Zombies, Instantiate(ZombieHero) as GameObject);
 
       var plant = Instantiate(ProfileView) as GameObject;
       plant.GetComponent<PvpProfileView>().SetData(PlantProfileData);
-      VersusScreenView.SetAttachedProfileIcon(FactionType.Plant, plant);
+      VersusScreenView.SetAttachedProfileIcon(FactionType.Plants, plant);
 
       var zombie = Instantiate(ProfileView) as GameObject;
       zombie.GetComponent<PvpProfileView>().SetData(ZombieProfileData);
-      VersusScreenView.SetAttachedProfileIcon(FactionType.Zombie, zombie);
+      VersusScreenView.SetAttachedProfileIcon(FactionType.Zombies, zombie);
 
       // Intro and outro are started one right after the other, so both run in the same frame.
       VersusScreenView.GetComponent<AnimatedScreenTransitionView>().PlayIntro();

@@ -1,6 +1,5 @@
 using BravoNor.Application;
 using BravoNor.Common;
-using BravoNor.Common.TopTab;
 using BravoNor.Purchasing;
 using Assets.Scripts.Utilities;
 using TMPro;

@@ -1,10 +1,5 @@
 using LanroNix.Utilities;
 using BravoNor.Common;
-using BravoNor.Engine.Animation;
-using BravoNor.Engine.UI;
-using BravoNor.Engine.UI.Image;
-using BravoNor.Engine.UI.Text;
-using BravoNor.Screens.Common;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,11 +1,5 @@
-using LanroNix.Localization.Shared;
-using LanroNix.PacketProcessing.Shared.Interfaces;
-using LanroNix.Scenes.Shared;
 using LanroNix.Utilities;
 using BravoNor.Common;
-using BravoNor.Engine.Animation;
-using BravoNor.Engine.UI;
-using BravoNor.Screens.Common;
 using System;
 using System.Globalization;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using LanroNix.Utilities;
-using BravoNor.Test.UIAutomation;
 using BravoNor.Utilities;
 using strange.extensions.signal.impl;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BravoNor.Application.Localization;
 using BravoNor.Engine;
 
 namespace BravoNor.Common.Localization

@@ -15,6 +15,13 @@ namespace UnityEngine
             return (T)Load(path, typeof(T));
         }
 
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            AsyncOperation operation = new AsyncOperation();
+            operation.Finish();
+            return operation;
+        }
+
         public static Object Load(string path, Type systemTypeInstance)
         {
             return AssetFiles.Load(System.IO.Path.Combine(Application.dataPath, "Resources"), path, systemTypeInstance);

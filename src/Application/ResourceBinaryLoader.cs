@@ -1,0 +1,6 @@
+namespace BravoNor.Application
+{
+    public class ResourceBinaryLoader : BinaryLoader
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace BravoNor.Audio
+{
+    /// <summary>
+    /// Bound for the player-selection sound effects of the audio module; nothing calls it.
+    /// </summary>
+    public class PlayerSelectionSoundEffectSender
+    {
+    }
+}

@@ -1,0 +1,20 @@
+namespace BravoNor.Common
+{
+    /// <summary>
+    /// The sound engine's real-time parameters (RTPCs) the game sets.
+    /// </summary>
+    public enum AudioRTPCList
+    {
+        OBJECTVELOCITYRTPC,
+        OBJECTSPEEDRTPC,
+        PLAYERRESOURCEREMAININGRTPC,
+        OPPONENTRESOURCEREMAININGRTPC,
+        METACARDSLASTPLAYEDTYPERTPC,
+        METACARDSLASTPLAYEDDEFENSERTPC,
+        METACARDSLASTPLAYEDATTACKRTPC,
+        PLAYERSIDEKICKSNUMBERINPLAYRTPC,
+        OPPONENTSIDEKICKSNUMBERINPLAYRTPC,
+        TOTALSIDEKICKSNUMBERINPLAYRTPC,
+        COMBAT_ACTIVELANE_RTPC
+    }
+}

@@ -1,0 +1,6 @@
+namespace BravoNor.Common
+{
+    public interface NimbleLogLevelChanger
+    {
+    }
+}

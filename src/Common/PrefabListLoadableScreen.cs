@@ -1,0 +1,144 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using strange.extensions.signal.impl;
+using UnityEngine;
+
+namespace BravoNor.Common
+{
+	/// <summary>
+	/// A screen made of the prefabs in PrefabPaths, created in list order under the screen's root.
+	/// It reports ready once all are created, or, when WaitsForView is set, when the subclass calls
+	/// SendScreenReadyNotification.
+	/// </summary>
+	public class PrefabListLoadableScreen : LoadableScreen
+	{
+		public string Name;
+		public List<string> PrefabPaths = new List<string>();
+
+		/// <summary>
+		/// Dispatched once the transition that shows the screen is complete.
+		/// </summary>
+		public Signal OnVisibleSignal;
+
+		public Signal<string, GameObject> PrefabInstantiatedSignal;
+
+		protected bool WaitsForView;
+
+		private readonly Signal ScreenReadySignal = new Signal();
+
+		[Inject]
+		public ResourceLoader Loader { protected get; set; }
+
+		public ScreenConfig ScreenConfig { get; set; }
+
+		public PrefabListLoadableScreen()
+		{
+			ScreenConfig = new ScreenConfig();
+		}
+
+		public IEnumerator LoadScreenAsync(ResourceInstantiator resourceInstantiator, GameObject rootObject, Action callback = null)
+		{
+			if (callback != null)
+			{
+				ScreenReadySignal.AddOnce(callback);
+			}
+			foreach (string path in PrefabPaths.ToArray())
+			{
+				bool created = false;
+				resourceInstantiator.InstantiatePrefabAsync<Transform>(path, instance =>
+				{
+					HandlePrefabInstantiated(path, instance);
+					created = true;
+				}, rootObject);
+				while (!created)
+				{
+					yield return null;
+				}
+			}
+			OnScreenLoaded();
+		}
+
+		public void LoadScreenBlocking(ResourceInstantiator resourceInstantiator, GameObject rootObject)
+		{
+			foreach (string path in PrefabPaths.ToArray())
+			{
+				HandlePrefabInstantiated(path, resourceInstantiator.InstantiatePrefab<Transform>(path, rootObject));
+			}
+			OnScreenLoaded();
+		}
+
+		/// <summary>
+		/// A prefab that failed to load is skipped; the screen loads without it.
+		/// </summary>
+		private void HandlePrefabInstantiated(string prefabPath, Transform instance)
+		{
+			if (instance == null)
+			{
+				return;
+			}
+			PrefabInstantiated(prefabPath, instance.gameObject);
+			if (PrefabInstantiatedSignal != null)
+			{
+				PrefabInstantiatedSignal.Dispatch(prefabPath, instance.gameObject);
+			}
+		}
+
+		protected virtual void PrefabInstantiated(string prefabPath, GameObject instantiatedObject)
+		{
+		}
+
+		public virtual void OnScreenLoaded()
+		{
+			if (!WaitsForView)
+			{
+				SendScreenReadyNotification();
+			}
+		}
+
+		protected void SendScreenReadyNotification()
+		{
+			ScreenReadySignal.Dispatch();
+		}
+
+		public virtual void OnScreenTransitionComplete()
+		{
+			if (OnVisibleSignal != null)
+			{
+				OnVisibleSignal.Dispatch();
+			}
+		}
+
+		public virtual void OnScreenInteractive()
+		{
+		}
+
+		public virtual void OnScreenNotInteractive()
+		{
+		}
+
+		public virtual bool IsShouldBeInteractive()
+		{
+			return true;
+		}
+
+		public virtual bool WantsTouchScript()
+		{
+			return false;
+		}
+
+		public string GetName()
+		{
+			return Name;
+		}
+
+		public Signal GetScreenReadySignal()
+		{
+			return ScreenReadySignal;
+		}
+
+		public virtual void OnDestroy()
+		{
+		}
+	}
+}

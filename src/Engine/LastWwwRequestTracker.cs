@@ -1,0 +1,7 @@
+namespace BravoNor.Engine
+{
+    public class LastWwwRequestTracker : ILastWwwRequestTracker
+    {
+        public string LastWwwRequestUrl { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace BravoNor.Engine
+{
+    /// <summary>
+    /// An object the InstanceManager reuses; it clears its state when handed back.
+    /// </summary>
+    public interface Poolable
+    {
+        void HandleReturnToPool(InstanceManager instanceManager);
+    }
+}

@@ -1,0 +1,10 @@
+namespace BravoNor.Engine.Utilities
+{
+    public enum SyncStatus
+    {
+        NotTried,
+        InProgress,
+        Succeeded,
+        Failed
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace BravoNor
+{
+	public interface GameObjectInstantiator
+	{
+		GameObject InstantiatePrefabWithoutContextAdd(GameObject prefab, GameObject parent = null);
+	}
+}

@@ -1,0 +1,9 @@
+namespace BravoNor.Multiplayer.Networking
+{
+    public interface Cancelable
+    {
+        void Cancel();
+
+        bool IsRetrying { get; }
+    }
+}

@@ -1,0 +1,6 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.UI
+{
+	public class RemoveOverrideTopHudConfigSignal : Signal {}
+}

@@ -1,0 +1,6 @@
+namespace BravoNor.Utilities
+{
+    public class FileReader : IFileReader
+    {
+    }
+}

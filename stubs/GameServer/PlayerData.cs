@@ -1,0 +1,324 @@
+// Part of the game server stand-in: the one player's data it holds (user, inventory, purchases, quests) and what each request does to it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    /// <summary>
+    /// Field names follow the client's data classes (the inventory's, PlayerInventoryDto's). Syncs apply a batch once, even when it is
+    /// sent again. Craft prices come from the project's card data (Resources/DataAssets/Cards.json:
+    /// Id, CraftingBuy, CraftingSell). Paid goods are never granted: the billing service here
+    /// answers every receipt unpaid.
+    /// </summary>
+    public class PlayerData
+    {
+        private const string CHAIN_COMPLETED = "Completed";
+        private const string CHAIN_ACTIVE = "Active";
+
+        public readonly JObject User = new JObject { ["TagCounters"] = new JObject(), ["NamedDates"] = new JObject() };
+        public readonly JObject Inventory = new JObject
+        {
+            ["cards"] = new JObject(), ["heroes"] = new JObject(), ["sparks"] = 0, ["silverAcquired"] = 0, ["silverSpent"] = 0,
+            ["gemsEarned"] = 0, ["gemsPurchased"] = 0, ["unopenedPacks"] = new JArray(), ["installTime"] = Now()
+        };
+        public readonly JObject PurchaseHistory = new JObject { ["ProductPurchaseCounts"] = new JObject(), ["LifetimeCashSpend"] = 0, ["LastCashPurchase"] = 0 };
+        public readonly JArray RefusedReceipts = new JArray();
+        public readonly JArray Quests = new JArray();
+        public readonly JObject Chains = new JObject();
+        public readonly HashSet<string> CompletedQuests = new HashSet<string>();
+        public long NextAvailable;
+
+        private readonly HashSet<string> AppliedBatches = new HashSet<string>();
+        private readonly Dictionary<string, JObject> CardsById = new Dictionary<string, JObject>();
+
+        public PlayerData(string assetsPath)
+        {
+            string cards = Path.Combine(assetsPath ?? string.Empty, "Resources", "DataAssets", "Cards.json");
+            if (File.Exists(cards))
+            {
+                foreach (JObject card in JArray.Parse(File.ReadAllText(cards)).OfType<JObject>())
+                {
+                    CardsById[(string)Get(card, "Id")] = card;
+                }
+            }
+        }
+
+        public static long Now()
+        {
+            return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        }
+
+        public JToken GetPlayerInfo()
+        {
+            return new JObject { ["PurchaseHistorySummary"] = PurchaseHistory.DeepClone() };
+        }
+
+        /// <summary>
+        /// Tag counters in the delta are added; every other value replaces the held one.
+        /// </summary>
+        public JToken SyncUser(JObject delta, string batch)
+        {
+            if (FirstTime(batch))
+            {
+                foreach (JProperty property in delta.Properties().Where(p => !Is(p.Name, "BatchIdentifier")))
+                {
+                    Merge(User, property.Name, property.Value, Is(property.Name, "TagCounters"));
+                }
+            }
+            return User;
+        }
+
+        /// <summary>
+        /// Counts in the delta are added and packs appended. Purchased gems only come from a
+        /// purchase commit, so the client cannot add them here.
+        /// </summary>
+        public JToken SyncInventory(JObject delta, string batch)
+        {
+            if (FirstTime(batch))
+            {
+                foreach (JProperty property in delta.Properties().Where(p => !Is(p.Name, "installTime") && !Is(p.Name, "gemsPurchased") && !Is(p.Name, "BatchIdentifier")))
+                {
+                    Merge(Inventory, property.Name, property.Value, true);
+                }
+            }
+            return Inventory;
+        }
+
+        public JToken ClearUnviewedPacks()
+        {
+            Inventory["unopenedPacks"] = new JArray();
+            return new JObject();
+        }
+
+        /// <summary>
+        /// The receipt is kept, and refused: the billing service reports it unpaid.
+        /// </summary>
+        public JToken CommitCashPurchase(JObject receipt)
+        {
+            RefusedReceipts.Add(receipt);
+            throw new ServerError(402, "READ_VERIFY", "The billing service reports this receipt unpaid");
+        }
+
+        /// <summary>
+        /// Spends GemCost gems, earned ones first, and counts the purchase of Sku.
+        /// </summary>
+        public JToken CommitGemsPurchase(JObject request)
+        {
+            string sku = (string)Get(request, "Sku");
+            int cost = (int?)Get(request, "GemCost") ?? -1;
+            if (string.IsNullOrEmpty(sku) || cost < 0)
+            {
+                throw new ServerError(400, "InvalidParameter", "A gem purchase needs Sku and GemCost");
+            }
+            int earned = (int)Inventory["gemsEarned"];
+            int purchased = (int)Inventory["gemsPurchased"];
+            if (earned + purchased < cost)
+            {
+                throw new ServerError(400, "INSUFFICIENT_FUNDS", "Needs " + cost + " gems, holds " + (earned + purchased));
+            }
+            int fromEarned = Math.Min(earned, cost);
+            Inventory["gemsEarned"] = earned - fromEarned;
+            Inventory["gemsPurchased"] = purchased - (cost - fromEarned);
+            var counts = (JObject)PurchaseHistory["ProductPurchaseCounts"];
+            counts[sku] = ((int?)counts[sku] ?? 0) + 1;
+            JObject result = (JObject)PurchaseHistory.DeepClone();
+            result["SuccessCode"] = "Success";
+            return result;
+        }
+
+        public JToken Craft(JObject request, bool buy)
+        {
+            string cardId = (string)Get(request, "cardId");
+            int amount = (int?)Get(request, "amount") ?? 0;
+            JObject card;
+            if (cardId == null || amount <= 0 || !CardsById.TryGetValue(cardId, out card))
+            {
+                throw new ServerError(400, "InvalidParameter", "No craftable card " + cardId + " x" + amount);
+            }
+            var cards = (JObject)Inventory["cards"];
+            int owned = (int?)cards[cardId] ?? 0;
+            int sparks = (int)Inventory["sparks"];
+            int price = (int)Get(card, buy ? "CraftingBuy" : "CraftingSell") * amount;
+            if (buy && sparks < price)
+            {
+                throw new ServerError(400, "INSUFFICIENT_FUNDS", "Needs " + price + " sparks, holds " + sparks);
+            }
+            if (!buy && owned < amount)
+            {
+                throw new ServerError(400, "InvalidParameter", "Holds " + owned + " of card " + cardId);
+            }
+            cards[cardId] = owned + (buy ? amount : -amount);
+            Inventory["sparks"] = sparks + (buy ? -price : price);
+            return new JObject { ["sparksGained"] = buy ? 0 : price, ["sparksSpent"] = buy ? price : 0 };
+        }
+
+        public JToken GetActiveQuests(JObject request)
+        {
+            return AwardedQuests();
+        }
+
+        /// <summary>
+        /// The sent progress of each held quest replaces its held progress.
+        /// </summary>
+        public JToken ProgressQuests(JObject request, string batch)
+        {
+            if (FirstTime(batch))
+            {
+                foreach (JObject progress in (Get(request, "QuestProgress") as JArray ?? new JArray()).OfType<JObject>())
+                {
+                    JObject quest = FindQuest((string)Get(progress, "QuestId"));
+                    if (quest != null)
+                    {
+                        quest["Progress"] = Get(progress, "Progress")?.DeepClone() ?? new JArray();
+                    }
+                }
+            }
+            return AwardedQuests();
+        }
+
+        /// <summary>
+        /// A completed hero chain quest completes its chain: the stand-in knows no further quests
+        /// of it.
+        /// </summary>
+        public JToken CompleteQuest(string questId)
+        {
+            JObject quest = FindQuest(questId);
+            if (quest == null)
+            {
+                throw new ServerError(400, "InvalidParameter", "Quest " + questId + " is not active");
+            }
+            RemoveQuest(questId, CHAIN_COMPLETED);
+            CompletedQuests.Add(questId);
+            return new JObject();
+        }
+
+        public JToken RefreshQuest(string questId)
+        {
+            if (FindQuest(questId) == null)
+            {
+                throw new ServerError(400, "InvalidParameter", "Quest " + questId + " is not active");
+            }
+            RemoveQuest(questId, CHAIN_ACTIVE);
+            return AwardedQuests();
+        }
+
+        public JToken CheatQuests(string questId, string minutesTillNext)
+        {
+            if (!string.IsNullOrEmpty(questId) && FindQuest(questId) == null)
+            {
+                Quests.Add(NewQuest(questId));
+            }
+            int minutes;
+            if (int.TryParse(minutesTillNext, out minutes))
+            {
+                NextAvailable = Now() + minutes * 60000L;
+            }
+            return AwardedQuests();
+        }
+
+        public JToken GrantHeroChain(string heroId, string questId)
+        {
+            if (string.IsNullOrEmpty(heroId) || string.IsNullOrEmpty(questId))
+            {
+                throw new ServerError(400, "InvalidParameter", "heroId and questId are needed");
+            }
+            Chains[heroId] = new JObject { ["Status"] = CHAIN_ACTIVE, ["Active"] = NewQuest(questId) };
+            return new JObject();
+        }
+
+        public JToken ResetHeroChains()
+        {
+            Chains.RemoveAll();
+            return new JObject();
+        }
+
+        /// <summary>
+        /// Without a time set by a cheat, the next quests come at the next UTC midnight.
+        /// </summary>
+        private JObject AwardedQuests()
+        {
+            if (NextAvailable <= Now())
+            {
+                NextAvailable = new DateTimeOffset(DateTime.UtcNow.Date.AddDays(1)).ToUnixTimeMilliseconds();
+            }
+            return new JObject { ["Quests"] = Quests.DeepClone(), ["Chains"] = Chains.DeepClone(), ["NextAvailable"] = NextAvailable };
+        }
+
+        private static JObject NewQuest(string questId)
+        {
+            return new JObject { ["Id"] = questId, ["Progress"] = new JArray(), ["ClaimToken"] = Guid.NewGuid().ToString(), ["Rewards"] = new JObject() };
+        }
+
+        private JObject FindQuest(string questId)
+        {
+            return Quests.OfType<JObject>().Concat(Chains.Properties().Select(p => p.Value["Active"] as JObject))
+                .FirstOrDefault(q => q != null && (string)q["Id"] == questId);
+        }
+
+        private void RemoveQuest(string questId, string chainStatus)
+        {
+            foreach (JObject quest in Quests.OfType<JObject>().Where(q => (string)q["Id"] == questId).ToList())
+            {
+                quest.Remove();
+            }
+            foreach (JProperty chain in Chains.Properties().Where(p => (string)p.Value["Active"]?["Id"] == questId))
+            {
+                chain.Value["Active"] = null;
+                chain.Value["Status"] = chainStatus;
+            }
+        }
+
+        private bool FirstTime(string batch)
+        {
+            return string.IsNullOrEmpty(batch) || AppliedBatches.Add(batch);
+        }
+
+        /// <summary>
+        /// Objects merge key by key; with add, numbers are added and arrays appended, otherwise
+        /// values replace.
+        /// </summary>
+        private static void Merge(JObject target, string name, JToken value, bool add)
+        {
+            JProperty held = target.Properties().FirstOrDefault(p => Is(p.Name, name));
+            if (held == null)
+            {
+                target[name] = value.DeepClone();
+            }
+            else if (held.Value is JObject heldObject && value is JObject valueObject)
+            {
+                foreach (JProperty property in valueObject.Properties())
+                {
+                    Merge(heldObject, property.Name, property.Value, add);
+                }
+            }
+            else if (add && held.Value.Type == JTokenType.Integer && value.Type == JTokenType.Integer)
+            {
+                held.Value = (long)held.Value + (long)value;
+            }
+            else if (add && held.Value is JArray heldArray && value is JArray valueArray)
+            {
+                foreach (JToken item in valueArray)
+                {
+                    heldArray.Add(item.DeepClone());
+                }
+            }
+            else
+            {
+                held.Value = value.DeepClone();
+            }
+        }
+
+        private static JToken Get(JObject obj, string name)
+        {
+            return obj.GetValue(name, StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static bool Is(string name, string expected)
+        {
+            return string.Equals(name, expected, StringComparison.OrdinalIgnoreCase);
+        }
+    }
+}

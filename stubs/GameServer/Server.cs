@@ -1,0 +1,195 @@
+// Stand-in for the game's servers (persistence, crafting, quests, multiplayer cheats, GATS config): an HttpListener on loopback routing each path the client builds to the one player's data.
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer
+{
+    /// <summary>
+    /// Every path but ping and the GATS config needs the client's auth token header. Errors answer
+    /// a 4xx status with {"ErrorCode", "ErrorDetail"}.
+    /// </summary>
+    public class Server : IDisposable
+    {
+        public const string AUTH_TOKEN_HEADER = "X-Pvzh-Auth-Token";
+        public const string BATCH_HEADER = "X-Pvzh-Sync-Guid";
+
+        private readonly HttpListener Listener = new HttpListener();
+        private readonly string AssetsPath;
+
+        public readonly PlayerData Player;
+
+        public Server(int port, string assetsPath)
+        {
+            Url = "http://127.0.0.1:" + port + "/";
+            AssetsPath = assetsPath;
+            Player = new PlayerData(assetsPath);
+            Listener.Prefixes.Add(Url);
+        }
+
+        public string Url { get; private set; }
+
+        public void Start()
+        {
+            Listener.Start();
+            Task.Run(Listen);
+        }
+
+        public void Dispose()
+        {
+            Listener.Close();
+        }
+
+        private async Task Listen()
+        {
+            while (Listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = await Listener.GetContextAsync().ConfigureAwait(false);
+                }
+                catch (Exception)
+                {
+                    // A request the listener itself refused; the loop ends only when it is closed.
+                    continue;
+                }
+                try
+                {
+                    Answer(context);
+                }
+                catch (Exception)
+                {
+                    // The client went away before its answer was written.
+                }
+            }
+        }
+
+        private void Answer(HttpListenerContext context)
+        {
+            int status = 200;
+            string body;
+            try
+            {
+                string text;
+                using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                {
+                    text = reader.ReadToEnd();
+                }
+                lock (Player)
+                {
+                    body = Route(context.Request, text).ToString(Formatting.None);
+                }
+            }
+            catch (ServerError e)
+            {
+                status = e.Status;
+                body = new JObject { ["ErrorCode"] = e.Code, ["ErrorDetail"] = e.Message }.ToString(Formatting.None);
+            }
+            catch (JsonException e)
+            {
+                status = 400;
+                body = new JObject { ["ErrorCode"] = "InvalidParameter", ["ErrorDetail"] = "Unreadable body: " + e.Message }.ToString(Formatting.None);
+            }
+            catch (Exception e)
+            {
+                status = 500;
+                body = new JObject { ["ErrorCode"] = "SERVER_ERROR", ["ErrorDetail"] = e.Message }.ToString(Formatting.None);
+            }
+            byte[] bytes = Encoding.UTF8.GetBytes(body);
+            context.Response.StatusCode = status;
+            context.Response.ContentType = "application/json";
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
+        }
+
+        private JToken Route(HttpListenerRequest request, string text)
+        {
+            string path = request.Url.AbsolutePath.Trim('/');
+            string method = request.HttpMethod;
+            if (method == "GET" && path == "persistence/v1/ping")
+            {
+                return new JObject { ["ServerTime"] = PlayerData.Now() };
+            }
+            if (method == "GET" && path.StartsWith("gats/"))
+            {
+                return ReadGatsConfig(path.Substring("gats/".Length));
+            }
+            if (string.IsNullOrEmpty(request.Headers[AUTH_TOKEN_HEADER]))
+            {
+                throw new ServerError(401, "NOT_AUTHORIZED", "No auth token");
+            }
+
+            string batch = request.Headers[BATCH_HEADER];
+            string[] parts = path.Split('/');
+            if (method == "GET" && path == "persistence/v1/playerInfo")
+            {
+                return Player.GetPlayerInfo();
+            }
+            if (method != "POST")
+            {
+                throw new ServerError(404, "NOT_FOUND", method + " " + path);
+            }
+            switch (path)
+            {
+                case "persistence/v1/user/sync":
+                    return Player.SyncUser(Body(text), batch);
+                case "persistence/v1/inventory/sync":
+                    return Player.SyncInventory(Body(text), batch);
+                case "persistence/v1/inventory/clearUnviewedPacks":
+                    return Player.ClearUnviewedPacks();
+                case "persistence/v1/inventory/commitCashPurchase":
+                    return Player.CommitCashPurchase(Body(text));
+                case "persistence/v1/inventory/commitGemsPurchase":
+                    return Player.CommitGemsPurchase(Body(text));
+                case "crafting/v1/craftBuy":
+                    return Player.Craft(Body(text), true);
+                case "crafting/v1/craftSell":
+                    return Player.Craft(Body(text), false);
+                case "quests/v1/getActiveQuests":
+                    return Player.GetActiveQuests(Body(text));
+                case "quests/v1/progressQuests":
+                    return Player.ProgressQuests(Body(text), batch);
+                case "quests/v1/cheat":
+                    return Player.CheatQuests(request.QueryString["questId"], request.QueryString["minutesTillNext"]);
+                case "multiplayer/cheat/quests/v1/grantHeroChain":
+                    return Player.GrantHeroChain(request.QueryString["heroId"], request.QueryString["questId"]);
+                case "multiplayer/cheat/quests/v1/resetAllHeroChains":
+                    return Player.ResetHeroChains();
+            }
+            if (parts.Length == 5 && parts[0] == "quests" && parts[2] == "quest" && parts[4] == "complete")
+            {
+                return Player.CompleteQuest(parts[3]);
+            }
+            if (parts.Length == 5 && parts[0] == "quests" && parts[2] == "quest" && parts[4] == "refresh")
+            {
+                return Player.RefreshQuest(parts[3]);
+            }
+            throw new ServerError(404, "NOT_FOUND", method + " " + path);
+        }
+
+        /// <summary>
+        /// The config served for a key is the project's default config file of that platform.
+        /// </summary>
+        private JToken ReadGatsConfig(string key)
+        {
+            string name = key == "android" ? "defaultAndroidGatsConfig" : key == "ios" ? "defaultIosGatsConfig" : null;
+            string file = name == null ? null : Path.Combine(AssetsPath, "Resources", name + ".json");
+            if (file == null || !File.Exists(file))
+            {
+                throw new ServerError(404, "NOT_FOUND", "No GATS config for " + key);
+            }
+            return JObject.Parse(File.ReadAllText(file));
+        }
+
+        private static JObject Body(string text)
+        {
+            return string.IsNullOrWhiteSpace(text) ? new JObject() : JObject.Parse(text);
+        }
+    }
+}
