@@ -1,5 +1,3 @@
-using Copernicus;
-using Copernicus.Core.Gameplay;
 using LanroNix.Cheats;
 using Lanronix.Copernicus;
 using BravoNor.Engine;
@@ -133,7 +131,14 @@ namespace BravoNor.Application
             injectionBinder.Bind<LocalizationMapper>().ToSingleton().CrossContext();
             injectionBinder.Bind<IDetectedLocaleSanitizer>().To<DetectedLocaleSanitizer>().ToSingleton().CrossContext();
             injectionBinder.Bind<LocaleProvider>().To<PlatformLocaleProvider>().ToSingleton().CrossContext();
-            injectionBinder.Bind<ILanguageQuerier>().To<SystemLanguageQuerier>().ToSingleton().CrossContext();
+            if (Defines.IsEditor())
+            {
+                injectionBinder.Bind<ILanguageQuerier>().To<EditorSystemLanguageQuerier>().ToSingleton().CrossContext();
+            }
+            else
+            {
+                injectionBinder.Bind<ILanguageQuerier>().To<SystemLanguageQuerier>().ToSingleton().CrossContext();
+            }
 
             injectionBinder.Bind<ILanguageCodeCorrector>().To<LanguageCodeCorrector>().ToSingleton().CrossContext();
             injectionBinder.Bind<LanguageSupporter>().ToSingleton().CrossContext();

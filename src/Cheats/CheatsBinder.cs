@@ -2,13 +2,11 @@ using BravoNor.Application;
 using BravoNor.AutomationServer;
 using BravoNor.Cheats.Automation;
 using BravoNor.Common;
-using BravoNor.Core.Log;
 using BravoNor.Game;
 using BravoNor.Identity;
 using BravoNor.LocalDataStore;
 using BravoNor.PVE;
 using BravoNor.PVP;
-using BravoNor.Status;
 using BravoNor.Utilities;
 using strange.extensions.command.api;
 using strange.extensions.injector.api;
@@ -127,6 +125,7 @@ namespace BravoNor.Cheats
 		{
 			mediationBinder.Bind<DebugMenuComponent>().To<DebugMenuMediator>();
 			mediationBinder.Bind<DebugProgressionMapView>().To<DebugProgressionMapMediator>();
+			mediationBinder.Bind<CheatsPerformanceMetricsView>().To<CheatsPerformanceMetricsViewMediator>();
 		}
 	}
 }

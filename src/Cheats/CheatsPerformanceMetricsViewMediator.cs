@@ -36,14 +36,21 @@ namespace BravoNor.Cheats
 
         public override void OnRegister()
         {
-            CreateUpdaters();
-
             // Samples every 0.5 seconds through the coroutine, and also on every Update through
             // the signal below.
             StartCoroutine(HandleUpdate());
 
             View.OnGUISignal.AddListener(UpdatePerformanceMetricsText);
             View.UpdateSignal.AddListener(UpdatePerformanceMetrics);
+        }
+
+        /// <summary>
+        /// The view registers while it is instantiated, before its RunType is set, so the
+        /// updaters are chosen at Start.
+        /// </summary>
+        private void Start()
+        {
+            CreateUpdaters();
         }
 
         private void CreateUpdaters()

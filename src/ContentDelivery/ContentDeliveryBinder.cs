@@ -6,6 +6,7 @@ using BravoNor.Common;
 using BravoNor.Game;
 using BravoNor.Multiplayer;
 using BravoNor.CopernicusEvents;
+using BravoNor.MapEditor;
 
 namespace BravoNor.ContentDelivery
 {

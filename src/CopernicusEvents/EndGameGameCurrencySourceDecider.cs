@@ -44,8 +44,8 @@ namespace BravoNor.CopernicusEvents
         /// </summary>
         private CopernicusGameCurrencySource? GetPvpGameCurrencySource(bool wasGameWon, bool wasGameLost)
         {
-            bool isCasualPvp = PvpModel.Mode == PvpMode.CASUAL;
-            bool isRankedPvp = PvpModel.Mode == PvpMode.RANKED;
+            bool isCasualPvp = PvpModel.Mode == PvpMode.Casual;
+            bool isRankedPvp = PvpModel.Mode == PvpMode.Ranked;
 
             if (isCasualPvp)
             {

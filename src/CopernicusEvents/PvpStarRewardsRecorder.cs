@@ -46,8 +46,8 @@ namespace BravoNor.CopernicusEvents
             // Balance and rank come from the service's current data, which is taken as already
             // updated for this match.
             var updatedPvpData = PvpDataService.GetPvpData();
-            CopernicusGameplayEvent.StarBalance = updatedPvpData.stars;
-            CopernicusGameplayEvent.PlayerRank = updatedPvpData.rank;
+            CopernicusGameplayEvent.StarBalance = updatedPvpData.Stars;
+            CopernicusGameplayEvent.PlayerRank = updatedPvpData.Rank;
 
             ChannelLogger.LogDebug("METRICS",
                 $"Recording PvP Star Reward data, GameMode = {PvpGameMode}, StarsEarned = {CopernicusGameplayEvent.StarsEarned}, StarBalance = {updatedPvpData.Stars}, PlayerRank = {updatedPvpData.Rank}"

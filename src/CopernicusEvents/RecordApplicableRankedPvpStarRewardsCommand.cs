@@ -40,7 +40,7 @@ namespace BravoNor.CopernicusEvents
         public override void Execute()
         {
             if (DebugConfig.ForceRankedPvpRewardsMoments ||
-            (MatchType.IsPvp() && PvpModel.Mode == PvpMode.RANKED))
+            (MatchType.IsPvp() && PvpModel.Mode == PvpMode.Ranked))
             {
                 // Only ranked PvP, or the debug override, reaches the recorder. Casual and PvE
                 // matches record nothing.

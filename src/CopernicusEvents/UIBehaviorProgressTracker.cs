@@ -35,8 +35,8 @@ namespace BravoNor.CopernicusEvents
             UIBehaviorPersistence = UIBehaviorProgressPersister.LoadOrCreate();
 
             // An event is resent only if tracking is active, more than 0 ms is recorded and the
-            // type is not NotTracked.
-            if (HasPendingDataToReport() && UIBehaviorPersistence.UIBehaviorType != (int)UIBehaviorType.NotTracked)
+            // type is not InvalidType (no type recorded).
+            if (HasPendingDataToReport() && UIBehaviorPersistence.UIBehaviorType != (int)UIBehaviorType.InvalidType)
             {
                 SendCopernicusEvent((UIBehaviorEntrySource)UIBehaviorPersistence.UIBehaviorEntrySource,
                     (UIBehaviorType)UIBehaviorPersistence.UIBehaviorType,

@@ -14,7 +14,7 @@ using BravoNor.Inventory;
 using BravoNor.Progression;
 using BravoNor.Tutorial;
 using BravoNor.UI;
-using BravoNor.Utility;
+using BravoNor.Utilities;
 using BravoNor.DeckEditor.Ftue;
 using CardButtonStyleType = BravoNor.UI.CollectionCardButtonUnderlayView.ButtonStyleType;
 

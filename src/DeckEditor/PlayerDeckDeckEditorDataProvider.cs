@@ -8,7 +8,7 @@ using BravoNor.Engine;
 using BravoNor.Engine.Data;
 using BravoNor.Inventory;
 using BravoNor.UI;
-using BravoNor.Utility;
+using BravoNor.Utilities;
 
 namespace BravoNor.DeckEditor
 {

@@ -38,7 +38,7 @@ namespace BravoNor.Draper
         /// </summary>
         private int GetQuestsCompletedInChain(HeroQuestChainProgress currentProgress)
         {
-            if (currentProgress.ChainProgressStatus == QuestChainStatus.Completed)
+            if (currentProgress.ChainProgressStatus == QuestChainStatus.Complete)
             {
                 return currentProgress.TotalQuestsInChain;
             }

@@ -1,4 +1,3 @@
-using LanroNix.Engine.Core;
 using BravoNor.Application;
 
 namespace BravoNor.Draper

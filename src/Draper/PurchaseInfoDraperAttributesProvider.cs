@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ValidationAndParsing;
 using BravoNor.Purchasing;
-using BravoNor.Catalog;
 
 namespace BravoNor.Draper
 {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using BravoNor.Common;
-using AnimatorStates = AnimatorStates;
-using AnimatorParameters = AnimatorParameters;
 
 namespace BravoNor.Game
 {

@@ -54,7 +54,7 @@ namespace BravoNor.Game {
             // reach this command after Release.
             RemoveServiceHandlers();
             SetupPlayers(gameData);
-            GameModel.GameState = GameState.Game;
+            GameModel.GameState = GameState.Running;
             Release();
         }
 

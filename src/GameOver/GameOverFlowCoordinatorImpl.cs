@@ -1,5 +1,3 @@
-using Multiplayer;
-using Multiplayer.Networking.Data;
 using LanroNix.DraperClient;
 using BravoNor.Cheats;
 using BravoNor.Common;
@@ -15,8 +13,6 @@ using BravoNor.Progression;
 using BravoNor.PVP;
 using BravoNor.Quests;
 using BravoNor.SettingsScreen;
-using BravoNor.Statistics;
-using BravoNor.Udm;
 using BravoNor.UI;
 using BravoNor.Utilities;
 using strange.extensions.signal.impl;

@@ -1,8 +1,11 @@
 using BravoNor.Application;
+using BravoNor.Engine.Dtos;
 using BravoNor.Engine.Utilities;
 using BravoNor.Multiplayer.Identity;
+using BravoNor.NetworkRequest;
 using strange.extensions.command.api;
 using strange.extensions.injector.api;
+using UnityEngine;
 
 namespace BravoNor.Identity
 {
@@ -31,9 +34,24 @@ namespace BravoNor.Identity
         public override void BindInjections(IInjectionBinder injectionBinder)
         {
             //identity
-            injectionBinder.Bind<IdentityFinderService>()
-                .Bind<AuthTokenProvider>()
-                .To<NimbleIdentityFinderService>().ToSingleton().CrossContext();
+            // The finder is picked by platform, as ApplicationBinder picks its platform bridge: the
+            // editor has no Nimble identity and gets the editor finder.
+            if (DefineReader.GetInstance().IsEditor())
+            {
+                injectionBinder.Bind<IdentityFinderService>()
+                    .Bind<AuthTokenProvider>()
+                    .To<UnityEditorIdentityFinderService>().ToSingleton().CrossContext();
+                injectionBinder.Bind<UnityEditorIdentityGenerator>().ToSingleton().CrossContext();
+                injectionBinder.Bind<UnityEditorIdentityPersister>().ToSingleton().CrossContext();
+                injectionBinder.Bind<UnityEditorIdentityProviderComponent>().ToValue(
+                    new GameObject("UnityEditorIdentityProvider").AddComponent<UnityEditorIdentityProviderComponent>()).CrossContext();
+            }
+            else
+            {
+                injectionBinder.Bind<IdentityFinderService>()
+                    .Bind<AuthTokenProvider>()
+                    .To<NimbleIdentityFinderService>().ToSingleton().CrossContext();
+            }
             // IdentityProvider and AuthedIdentityProvider both resolve to one shared
             // IdentityProvider singleton.
             injectionBinder.Bind<IdentityProvider>()
@@ -46,6 +64,7 @@ namespace BravoNor.Identity
                 .To<NimbleIdentityConflictManager>().ToSingleton().CrossContext();
             injectionBinder.Bind<PlayerDataStoreLocator>()
                 .To<PlayerDataStoreLocator>().ToSingleton().CrossContext();
+            injectionBinder.Bind<ISerializationPlatform>().To<JsonSerializationPlatform>().ToSingleton().CrossContext();
 
             //user
             injectionBinder.Bind<UserService>().To<LocalUserService>().ToSingleton().CrossContext();
@@ -67,6 +86,8 @@ namespace BravoNor.Identity
             injectionBinder.Bind<SyncDataCompleteSignal>().To<SyncDataCompleteSignal>().ToSingleton().CrossContext();
             injectionBinder.Bind<PeriodicServerDataSyncer>().To<PeriodicServerDataSyncer>().ToSingleton().CrossContext();
             injectionBinder.Bind<OnlineRequiredForServerSyncSignal>().To<OnlineRequiredForServerSyncSignal>().ToSingleton().CrossContext();
+            injectionBinder.Bind<ShowScreenBlockingNetworkRequestSpinnerSignal>().ToSingleton().CrossContext();
+            injectionBinder.Bind<HideScreenBlockingNetworkRequestSpinnerSignal>().ToSingleton().CrossContext();
 
             //server sync - sync driver signals
             injectionBinder.Bind<SyncUserSignal>().To<SyncUserSignal>().ToSingleton().CrossContext();

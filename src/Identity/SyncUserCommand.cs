@@ -128,9 +128,8 @@ namespace BravoNor.Identity
                 SyncRequest.OnCompletion(true);
                 ChannelLogger.LogDebug("PERSISTENCE",
                     "[SyncUserCommand] HandleSuccess done");
+                Release();
             }
-
-            Release();
         }
     }
 }

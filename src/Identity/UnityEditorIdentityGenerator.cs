@@ -32,7 +32,7 @@ namespace BravoNor.Identity
 
         string GenerateNewBase()
         {
-            return string.Empty;
+            return System.Guid.NewGuid().ToString("N");
         }
 
         string GenerateNewSuffix()
@@ -44,7 +44,7 @@ namespace BravoNor.Identity
 
         string FormatIdentity(UnityEditorIdentity identity)
         {
-            // Base "" and suffix "20240101-013000" give "-20240101-013000".
+            // Base "3f2a..." and suffix "20240101-013000" give "3f2a...-20240101-013000".
             return "{0}-{1}".Fmt(identity.Base, identity.Suffix);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using BravoNor.Engine.Data;
 
 namespace BravoNor.Inventory
 {
@@ -8,5 +9,7 @@ namespace BravoNor.Inventory
         /// Runs asynchronously; the bool reports success.
         /// </summary>
         void MarkPacksOpened(Action<bool> onCompletion);
+
+        void SyncInventory(PlayerInventory delta, Action<bool, PlayerInventory> onCompletion);
     }
 }

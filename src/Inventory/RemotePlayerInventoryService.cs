@@ -52,6 +52,20 @@ namespace BravoNor.Inventory
             WebRequestFactory.AddVersionsHeaders(request);            
             WebRequestProcessor.Process(request);
         }
+
+        /// <summary>
+        /// Posts the delta under its batch id; the server answers with the whole inventory.
+        /// </summary>
+        public void SyncInventory(PlayerInventory delta, Action<bool, PlayerInventory> onCompletion)
+        {
+            WebRequest request = WebRequestFactory.CreateSerializedJsonPostRequest<PlayerInventoryDto, PlayerInventoryDto>(
+                ServerEnvironment.GetBasePersistenceUrl() + SYNC_PATH, PlayerInventoryDtoTranslater.ToDto(delta),
+                dto => OnSuccess(dto, onCompletion), error => OnFailure(error, onCompletion));
+            request.HeaderProviders.Add(new BatchIdentifierWebRequestHeaderProvider(delta.BatchIdentifier));
+            WebRequestFactory.AddAuthTokenHeaders(request);
+            WebRequestFactory.AddVersionsHeaders(request);
+            WebRequestProcessor.Process(request);
+        }
         
         private void OnFailure(ServerErrorResponseDto serverErrorResponseDto, Action<bool, PlayerInventory> onCompletion)
         {

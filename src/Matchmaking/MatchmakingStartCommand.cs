@@ -41,8 +41,8 @@ namespace BravoNor.Matchmaking
 
         private void FindMatch()
         {
-            // The MARIGOLD mode challenges a specific opponent instead of joining the open queue.
-            if (PvpModel.Mode == PvpMode.MARIGOLD)
+            // The challenge mode challenges a specific opponent instead of joining the open queue.
+            if (PvpModel.Mode == PvpMode.PvpChallenge)
             {
                 ChallengeMatchmakingClient.CreateChallengeAsync(PvpModel.OpponentPlayerId);
             }

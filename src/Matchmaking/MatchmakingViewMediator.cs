@@ -110,6 +110,7 @@ namespace BravoNor.Matchmaking
         private void HandleViewReady()
         {
             SendMatchmakingRequestSignal.Dispatch();
+            Machine.TransitionTo("cancellable");
         }
 
         private void HandleMatchmakingDismissed()
@@ -135,6 +136,7 @@ namespace BravoNor.Matchmaking
 
         private void HandleMatchmakingComplete()
         {
+            Machine.TransitionTo("uncancellable");
             View.OutroCompleteSignal.AddListener(HandleOutroCompleteOnMatchMade);
             View.Hide();
         }

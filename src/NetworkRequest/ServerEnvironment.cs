@@ -40,6 +40,15 @@ namespace BravoNor.NetworkRequest
             return GetServerUrl() + "gats/";
         }
 
+        /// <summary>
+        /// Where telemetry would be posted; the telemetry stand-in keeps its metrics in memory and
+        /// posts nothing.
+        /// </summary>
+        public virtual string GetBaseMetricsUrl()
+        {
+            return GetServerUrl() + "metrics/";
+        }
+
         private string GetServerUrl()
         {
             if (ServerUrl == null)

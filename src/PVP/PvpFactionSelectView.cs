@@ -9,19 +9,18 @@ namespace BravoNor.PVP {
     public class PvpFactionSelectView : View {
         public PvpModeDeckWidgetContainer PlantWidget;
         public PvpModeDeckWidgetContainer ZombieWidget;
-        public Signal<FactionType> FactionChosenSignal;
+        public Signal<FactionType> FactionChosenSignal = new Signal<FactionType>();
         public Button PlantButton;
         public Button ZombieButton;
 
         private Animator Animator;
 
         /// <summary>
-        /// The signal is created in Awake, so mediators that register later can subscribe.
+        /// The signal is created with the view, so a mediator registered before Awake can subscribe.
         /// </summary>
         protected override void Awake() {
             base.Awake();
             Animator = GetComponent<Animator>();
-            FactionChosenSignal = new Signal<FactionType>();
         }
 
         public void SetMode(PvpMode mode) {

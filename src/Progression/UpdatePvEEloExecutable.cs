@@ -38,8 +38,8 @@ namespace BravoNor.Progression
             NodeConfig config = Grabboid.GrabCurrentConfig();
 
             int currentElo = UserService.GetTagValue(UserTag.EloPve);
-            // The opponent's rating is the node's base Elo plus a bonus from the difficulty band
-            // of the player's current Elo.
+            // The opponent's rating is the node's base Elo plus the bonus of the difficulty band
+            // the AI played with, chosen by the player's daily defeats.
             int opponentElo = GetOpponentElo(currentElo, config);
             int kValue = DetermineKValueForUser();
             int newElo = EloCalculator.CalculatePlayerElo(currentElo, opponentElo, kValue, result);
@@ -56,7 +56,7 @@ namespace BravoNor.Progression
 
         private int GetOpponentElo(int currentElo, NodeConfig config)
         {
-            DynamicDifficultyConfig difficultyConfig = DynamicDifficultyDataService.GetDifficultyConfig(currentElo);
+            DynamicDifficultyConfig difficultyConfig = DynamicDifficultyDataService.GetDifficultyConfig(UserService.GetTagValue(UserTag.DailyDefeats));
             int opponentElo = config.OpponentElo + difficultyConfig.AiEloBonus;
             return opponentElo;
         }

@@ -12,7 +12,7 @@ namespace BravoNor.Purchasing
         /// <summary>
         /// The bool tells if the catalog was fetched; check it before using the array.
         /// </summary>
-        void GetNimbleCatalog(Action<bool, MTXCatalogItem[]> onCompletion);
+        void GetNimbleCatalog(Action<bool, NimbleBridge_MTXCatalogItem[]> onCompletion);
         void RefreshCatalog();
         void DebugLogCatalog();
     }

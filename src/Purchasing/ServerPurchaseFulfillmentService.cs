@@ -7,7 +7,6 @@ using BravoNor.Engine.Dtos;
 using BravoNor.NetworkRequest;
 using BravoNor.Multiplayer.Networking;
 using BravoNor.Engine.Utilities;
-using BravoNor.Persistence;
 
 namespace BravoNor.Purchasing
 {

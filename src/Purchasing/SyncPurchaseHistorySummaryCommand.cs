@@ -2,14 +2,12 @@ using BravoNor.Application;
 using BravoNor.Common;
 using BravoNor.Cheats;
 using BravoNor.Engine;
-using BravoNor.Engine.Extensions;
 using BravoNor.Engine.Data;
 using BravoNor.Engine.Dtos;
 using BravoNor.Identity;
 using BravoNor.NetworkRequest;
 using BravoNor.Multiplayer.Networking;
 using BravoNor.Engine.Utilities;
-using BravoNor.Persistence;
 
 namespace BravoNor.Purchasing
 {

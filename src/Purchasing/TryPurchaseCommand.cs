@@ -60,6 +60,7 @@ namespace BravoNor.Purchasing
             if(DebugConfig.UseCheatsPurchaseFlow)
             {
                 ChannelLogger.LogDebug(LogChannels.MTX, "[TryPurchaseCommand] OnGetCatalogCompletion using cheats flow");
+                CheatPurchaseFlowContext.ConfigureSku(SkuId);
                 // Gem and silver purchases in cheat mode skip the selector and succeed after a one
                 // second delay.
                 if(sku.Currency == PriceCurrencyTypes.GEMS || sku.Currency == PriceCurrencyTypes.SILVER)

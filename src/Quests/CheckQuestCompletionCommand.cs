@@ -2,7 +2,6 @@ using BravoNor.Core.Data;
 using BravoNor.Core.Services;
 using BravoNor.Engine.Data;
 using BravoNor.Application;
-using BravoNor.Quests.NonUI;
 using BravoNor.Engine;
 namespace BravoNor.Quests
 {

@@ -1,6 +1,4 @@
-using BravoNor.CardEvolution;
 using BravoNor.Inventory;
-using BravoNor.Localization;
 using BravoNor.Utilities;
 using strange.extensions.mediation.impl;
 

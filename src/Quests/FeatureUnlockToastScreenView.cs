@@ -1,5 +1,3 @@
-using BravoNor.Services;
-using BravoNor.Rewards;
 using strange.extensions.mediation.impl;
 using BravoNor.Utilities;
 using TMPro;

@@ -1,7 +1,7 @@
 using System;
 using BravoNor.Common;
 using BravoNor.Core.Services;
-using BravoNor.Engine.Data.QuestProgression;
+using static BravoNor.Engine.Data.QuestProgression;
 using BravoNor.Quests.HeroQuest;
 using BravoNor.Utilities;
 using strange.extensions.injector.impl;

@@ -1,6 +1,6 @@
 using BravoNor.Application;
 using BravoNor.Engine.Data;
-using BravoNor.Engine.Data.QuestProgression;
+using static BravoNor.Engine.Data.QuestProgression;
 
 namespace BravoNor.Quests
 {

@@ -3,6 +3,7 @@ using BravoNor.Core.Data;
 using BravoNor.Core.Services;
 using BravoNor.Engine.Data;
 using BravoNor.Utilities;
+using BravoNor.Quests.HeroQuest;
 
 namespace BravoNor.Quests
 {

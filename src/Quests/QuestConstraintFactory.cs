@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BravoNor.Core.Systems.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Data;
-using BravoNor.Engine.Data.Conditions;
 using BravoNor.Quests.QuestConstraints;
 using strange.extensions.injector.api;
 using strange.extensions.injector.impl;

@@ -1,4 +1,3 @@
-using BravoNor.Effects;
 using UnityEngine;
 using UnityEngine.UI;
 

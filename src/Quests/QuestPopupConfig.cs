@@ -1,5 +1,5 @@
 using BravoNor.Engine.Data;
-using BravoNor.Engine.Data.QuestProgression;
+using static BravoNor.Engine.Data.QuestProgression;
 using BravoNor.Quests.HeroQuest;
 
 namespace BravoNor.Quests

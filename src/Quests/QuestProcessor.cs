@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BravoNor.Core.Systems.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Data;
-using BravoNor.Engine.QuestEvents.Game;
 using BravoNor.Quests.QuestConstraints;
 
 namespace BravoNor.Quests

@@ -9,6 +9,23 @@ namespace BravoNor.Quests
         public ChannelLogger ChannelLogger { private get; set; }
 
         /// <summary>
+        /// One record per quest, in the order the quests first appear.
+        /// </summary>
+        public List<QuestProgressRecord> GenerateCondensedRecordList(List<QuestProgressRecord> fullRecordList)
+        {
+            var condensedList = new List<QuestProgressRecord>();
+            var consumedRecordIndices = new HashSet<int>();
+            for (int i = 0; i < fullRecordList.Count; i++)
+            {
+                if (!consumedRecordIndices.Contains(i))
+                {
+                    CondenseMatchingRecords(fullRecordList, i, condensedList, consumedRecordIndices);
+                }
+            }
+            return condensedList;
+        }
+
+        /// <summary>
         /// Merges every later record with the same quest id into a copy of the record at
         /// firstRecordIndex and appends the result. Indices it absorbs go into
         /// consumedRecordIndices so the caller can skip them. The source records are not changed.

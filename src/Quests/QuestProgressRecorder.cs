@@ -1,4 +1,4 @@
-using BravoNor.Engine.Data.QuestProgression;
+using static BravoNor.Engine.Data.QuestProgression;
 using BravoNor.Identity;
 using BravoNor.Utilities;
 
@@ -81,7 +81,7 @@ namespace BravoNor.Quests
 
         private void UpdateLastQuestCompletedDate()
         {
-            UserService.SetDate(Engine.Data.NamedDates.LastSoloQuestCompleted, DateTimeFactory.UtcNow());
+            UserService.SetDate(Engine.Data.NamedDates.DateOfLastQuestCompleted, DateTimeFactory.UtcNow());
             UserService.Save();
         }
     }

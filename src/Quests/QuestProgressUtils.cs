@@ -13,7 +13,7 @@ namespace BravoNor.Quests
 {
     /// <summary>
     /// Derives quest progression state and totals from recorded progress, and reads or overwrites
-    /// linear progression stored as QUEST user tags.
+    /// linear progression stored as DynamicUserLQ user tags.
     /// </summary>
     public class QuestProgressUtils
     {
@@ -148,7 +148,7 @@ namespace BravoNor.Quests
                 // Any one quest in a step's list completes that step.
                 foreach (QuestComponent quest in linearQuestProgression.Quests2[i].QuestList)
                 {
-                    if (UserService.GetTagValue(QUEST, quest.name) < 1)
+                    if (UserService.GetTagValue(DynamicUserLQ, quest.name) < 1)
                     {
                         continue;
                     }
@@ -201,7 +201,7 @@ namespace BravoNor.Quests
             {
                 foreach (QuestComponent quest in linearQuestProgression.Quests2[i].QuestList)
                 {
-                    UnsafeSetTagValue(QUEST, quest.name, i < progress ? 1 : 0);
+                    UnsafeSetTagValue(DynamicUserLQ, quest.name, i < progress ? 1 : 0);
                 }
             }
 

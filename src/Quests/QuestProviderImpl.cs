@@ -17,6 +17,7 @@ using BravoNor.Engine.Data;
 using BravoNor.Engine.Dtos;
 using BravoNor.Utilities;
 using BravoNor.Engine.Utilities;
+using DateTimeUtils = BravoNor.Engine.Utilities.DateTimeUtils;
 using BravoNor.CopernicusEvents;
 
 namespace BravoNor.Quests
@@ -854,7 +855,7 @@ namespace BravoNor.Quests
             CopernicusQuestMetricsSender.SendGameCurrencyMetrics( clientQuestData );
             CopernicusQuestMetricsSender.SendQuestMetrics( questId, clientQuestData, CopernicusQuestEventType.Completed );
 
-            UserService.Tag(UserTag.CompletedQuest, 1);
+            UserService.Tag(UserTag.TotalQuestCompletions, 1);
 
             ClientQuestHolder.Quests.Remove(clientQuestData);
             QuestAvailabilityUpdatedSignal.Dispatch();

@@ -78,7 +78,7 @@ public class QuestRollupPresentationController
 			ViewPanelIndex = -1,
 			ProgressionController = BuildProgressionPresentationController(presentation, component)
 		};
-		if (presentation.Type == QuestRollupQuestPresentationType.New)
+		if (presentation.Type == QuestRollupQuestPresentationType.NewQuest)
 		{
 			NewQuestPresentations.Add(questRollupQuestPresentationState);
 		}
@@ -342,7 +342,7 @@ public class QuestRollupPresentationController
 	private void PopulatePanelWithPresentation(QuestPanelView panel, QuestRollupQuestPresentation presentation)
 	{
 		panel.PopulateData(presentation.PanelData);
-		panel.SetRefreshable(isRefreshable: false);
+		panel.SetRefreshable(canRefresh: false);
 	}
 
 	public class NewQuestRollin

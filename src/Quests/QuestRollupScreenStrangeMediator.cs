@@ -2,7 +2,6 @@ using System;
 using strange.extensions.mediation.impl;
 using BravoNor.Core.Services;
 using BravoNor.Common;
-using BravoNor.Core.Data.Identity;
 using BravoNor.Core.Data;
 using BravoNor.Engine;
 using BravoNor.Game;

@@ -1,9 +1,8 @@
 using BravoNor.Common;
 using BravoNor.Core.Data;
-using BravoNor.Core.Data.Identity;
 using BravoNor.Core.Services;
 using BravoNor.Engine;
-using BravoNor.Engine.Data.QuestProgression;
+using static BravoNor.Engine.Data.QuestProgression;
 using BravoNor.Game;
 using BravoNor.GameOver;
 using BravoNor.Utilities;

@@ -30,6 +30,7 @@ namespace BravoNor.Quests
             injectionBinder.Bind<QuestDataService>().To<JsonQuestDataService>().ToSingleton().CrossContext();
             injectionBinder.Bind<QuestConfigDataService>().ToSingleton().CrossContext();
             injectionBinder.Bind<QuestDefinitionDataService>().ToSingleton().CrossContext();
+            injectionBinder.Bind<HeroesQuestSettings>().ToValue(UnityEngine.Resources.Load<HeroesQuestSettingsComponent>("Quests/HeroesQuestSettings")).CrossContext();
             injectionBinder.Bind<QuestRefreshTimeKeeper>().ToSingleton().CrossContext();
             injectionBinder.Bind<QuestProvider>().To<QuestProviderImpl>().ToSingleton().CrossContext();
             injectionBinder.Bind<ClientQuestHolder>().ToSingleton().CrossContext();
@@ -76,6 +77,7 @@ namespace BravoNor.Quests
 
             // No ToSingleton, so every injection makes a new toast screen.
             injectionBinder.Bind<FeatureUnlockToastLoadableScreen>().To<FeatureUnlockToastLoadableScreen>();
+            injectionBinder.Bind<PrefabListLoadableScreenWithContext>().To<PrefabListLoadableScreenWithContext>();
             // CrossContext without ToSingleton, so each injection in any context gets its own
             // factory.
             injectionBinder.Bind<QuestPanelFactory>().To<QuestPanelFactory>().CrossContext();
@@ -119,6 +121,8 @@ namespace BravoNor.Quests
         {
             mediationBinder.Bind<QuestScreenView>().To<QuestScreenViewMediator>();
 
+            mediationBinder.Bind<QuestButtonView>().To<QuestButtonViewMediator>();
+
             mediationBinder.Bind<QuestPopupView>().To<QuestPopupViewMediator>();
 
             mediationBinder.Bind<QuestFeaturedSkuScreenView>().To<QuestFeaturedSkuScreenViewMediator>();
@@ -156,6 +160,7 @@ namespace BravoNor.Quests
             commandBinder.Bind<DoGameOverQuestRollupFlowSignal>().To<ShowQuestRollupScreenCommand>();
 
             commandBinder.Bind<ShowRewardsSignal>().To<ShowRewardsCommand>();
+            commandBinder.Bind<ShowFeatureUnlockToastScreenSignal>().To<ShowFeatureUnlockToastScreenCommand>();
 
             commandBinder.Bind<ShowQuestPopupsFromQueueSignal>().To<ShowQuestPopupsFromQueueCommand>();
             commandBinder.Bind<QueueQuestPopupsFromCondensedQuestRecordHistorySignal>().To<QueueQuestPopupsFromCondensedQuestRecordHistoryCommand>();
@@ -171,6 +176,8 @@ namespace BravoNor.Quests
             injectionBinder.Bind<HeroQuestPanelCreator>().To<HeroQuestPanelCreator>().ToSingleton().CrossContext();
             injectionBinder.Bind<QuestRewardCardViewController>().To<QuestRewardCardViewController>().ToSingleton().CrossContext();
             injectionBinder.Bind<QueueHeroQuestPopupSignal>().ToSingleton().CrossContext();
+            injectionBinder.Bind<DeckEditor.LockedItemSignal>().ToSingleton().CrossContext();
+            injectionBinder.Bind<DeckEditor.CancelLockedItemSignal>().ToSingleton().CrossContext();
            
         }
 

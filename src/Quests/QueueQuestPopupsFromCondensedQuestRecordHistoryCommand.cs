@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BravoNor.Engine.Data.QuestProgression;
+using static BravoNor.Engine.Data.QuestProgression;
 using BravoNor.Game;
 using BravoNor.Progression;
 using strange.extensions.command.impl;
@@ -72,19 +72,14 @@ namespace BravoNor.Quests
                 case ProgressionState.InProgress:
                 case ProgressionState.Failed:
                     return isHeroQuest
-                        ? QuestPopupTypeViewArg.QuestPopupType.HeroQuestProgress
+                        ? QuestPopupTypeViewArg.QuestPopupType.HeroProgress
                         : QuestPopupTypeViewArg.QuestPopupType.Progress;
 
                 case ProgressionState.Completed:
                 case ProgressionState.Abandoned:
                     return isHeroQuest
-                        ? QuestPopupTypeViewArg.QuestPopupType.HeroQuestComplete
-                        : QuestPopupTypeViewArg.QuestPopupType.Complete;
-
-                case ProgressionState.TimedOut:
-                    return isHeroQuest
-                        ? QuestPopupTypeViewArg.QuestPopupType.HeroQuestTimeout
-                        : QuestPopupTypeViewArg.QuestPopupType.Timeout;
+                        ? QuestPopupTypeViewArg.QuestPopupType.HeroCompleted
+                        : QuestPopupTypeViewArg.QuestPopupType.Completed;
 
                 default:
                     // Any other state, including one added later, yields Invalid rather than

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BravoNor.Engine.Data.QuestProgression;
+using static BravoNor.Engine.Data.QuestProgression;
 using strange.extensions.command.impl;
 
 namespace BravoNor.Quests

@@ -1,5 +1,6 @@
 namespace BravoNor.Social
 {
+    using AntFarm;
     using strange.extensions.mediation.impl;
     using UnityEngine;
 

@@ -1,5 +1,4 @@
 using AntFarm;
-using BravoNor.Effects;
 using BravoNor.Game;
 using strange.extensions.signal.impl;
 using UnityEngine.UI;

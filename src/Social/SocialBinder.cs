@@ -2,7 +2,7 @@ using strange.extensions.command.api;
 using strange.extensions.injector.api;
 using strange.extensions.mediation.api;
 using BravoNor.Application;
-using BravoNor.Pop;
+using BravoNor.Common;
 using BravoNor.Cheats;
 using BravoNor.PVP;
 
@@ -29,6 +29,7 @@ namespace BravoNor.Social
 			injectionBinder.Bind<OnPendingInviteSignal>().ToSingleton();
 			injectionBinder.Bind<TryDisplayFriendsScreenSignal>().ToSingleton();
 			injectionBinder.Bind<HeroesPresence>().ToSingleton();
+			injectionBinder.Bind<DisableChatIconSignal>().ToSingleton().CrossContext();
 
 			//Social Ranking/Tower of Fate
 			injectionBinder.Bind<HeroesCustomPresenceMetadataService>().ToSingleton().CrossContext();

@@ -4,7 +4,6 @@ using BravoNor.Engine.Data;
 using BravoNor.HeroReward;
 using BravoNor.Identity;
 using BravoNor.Progression;
-using ScreenInfo = BravoNor.Common.ScreenInfo;
 using ScreenLoader = BravoNor.Common.ScreenLoader;
 using ShowWhateverIsAfterTheSplashScreenSignal = BravoNor.Common.ShowWhateverIsAfterTheSplashScreenSignal;
 

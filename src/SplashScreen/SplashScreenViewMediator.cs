@@ -3,7 +3,6 @@ using BravoNor.Game;
 using BravoNor.Identity;
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
-using ScreenInfo = BravoNor.Common.ScreenInfo;
 using ShowWhateverIsAfterTheSplashScreenSignal = BravoNor.Common.ShowWhateverIsAfterTheSplashScreenSignal;
 
 namespace BravoNor.SplashScreen

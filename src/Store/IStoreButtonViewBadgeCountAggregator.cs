@@ -8,6 +8,6 @@ namespace BravoNor.Store
     {
         void SetCountOfCategory(StoreButtonViewBadgeCountCategory badgeCountCategory, int count);
         int GetTotalCount();
-        int GetTotalCount(StoreButtonViewBadgeCountCategory[] categories);
+        int GetTotalCount(params StoreButtonViewBadgeCountCategory[] categories);
     }
 }

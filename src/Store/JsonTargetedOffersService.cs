@@ -5,8 +5,6 @@ using BravoNor.Core.Utilities;
 using BravoNor.Engine;
 using BravoNor.Inventory;
 using BravoNor.Utilities;
-using ScrollViewData = BravoNor.UserInterface.ScrollViewData;
-using ScrollViewItemData = BravoNor.UserInterface.ScrollViewItemData;
 
 namespace BravoNor.Store
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BravoNor.LocalDataStore;
 using BravoNor.Engine.Data;
-using BravoNor.Localization;
 using BravoNor.Store;
 
 namespace BravoNor.Store

@@ -10,8 +10,6 @@ using BravoNor.Purchasing;
 using BravoNor.Social;
 using BravoNor.Store;
 using BravoNor.Draper;
-using EngineLib;
-using CardsCoreLib.QueryResponses;
 
 namespace BravoNor.Store
 {

@@ -6,11 +6,8 @@ using BravoNor;
 using BravoNor.Common;
 using BravoNor.Engine.Data;
 using BravoNor.Purchasing;
-using BravoNor.Purchasing.Signals;
 using BravoNor.Social;
 using BravoNor.Store;
-using BravoNor.Store.Signals;
-using CardsCoreLib.QueryResponses;
 
 namespace BravoNor.Store
 {
@@ -25,6 +22,13 @@ namespace BravoNor.Store
 
 		[Inject]
 		public OutOfCurrencyStoreOffersBuilder OffersBuilder
+		{
+			private get;
+			set;
+		}
+
+		[Inject]
+		public PurchasingPlatformProvider PurchasingPlatformProvider
 		{
 			private get;
 			set;
@@ -45,7 +49,7 @@ namespace BravoNor.Store
 			base.HandlePurchaseRequestComplete();
 			// Fires after the base handling so the original purchase or action can be retried with
 			// the updated inventory.
-			HandlePurchaseOrPopGemStoreSignal.Dispatch(View.AttemptedSku.Id, View.ActionFromSignal);
+			HandlePurchaseOrPopGemStoreSignal.Dispatch(View.AttemptedSku.GetSkuIdForPlatform(PurchasingPlatformProvider.GetPurchasingPlatform()), View.ActionFromSignal);
 		}
 
 		public override void FinishOnRemove()

@@ -1,15 +1,13 @@
 using BravoNor.Application;
-using BravoNor.Cache;
 using BravoNor.Common;
 using BravoNor.Currency;
 using BravoNor.Engine.Data;
 using BravoNor.Identity;
 using BravoNor.Inventory;
-using BravoNor.Logging;
 using BravoNor.Purchasing;
 using BravoNor.PackOpening;
 using BravoNor.Draper;
-using BravoNor.Music;
+using BravoNor.HeroReward;
 using strange.extensions.injector.api;
 using BravoNor.NetworkRequest;
 using strange.extensions.mediation.api;
@@ -18,11 +16,8 @@ using BravoNor.Core.Utilities;
 using BravoNor.Engine;
 using BravoNor.UI;
 using BravoNor.Nimble.Mtx;
-using BravoNor.Nimble.Chimera.Data.Client.Raw;
-using BravoNor.Nimble.Chimera.Data.Client.Data;
-using BravoNor.Nimble.Chimera.Client.Domain.Session.Data;
-using BravoNor.Core.Notifications;
 using BravoNor.CopernicusEvents;
+using ValidationAndParsing;
 
 namespace BravoNor.Store
 {
@@ -148,6 +143,13 @@ namespace BravoNor.Store
             injectionBinder.Bind<ShowPackOpeningScreenSignal>().ToSingleton().CrossContext();
             injectionBinder.Bind<IStoreButtonViewBadgeCountAggregator>().To<StoreButtonViewBadgeCountAggregator>().ToSingleton()
                 .CrossContext();
+            injectionBinder.Bind<CatalogService>().To<JsonCatalogService>().ToSingleton().CrossContext();
+            injectionBinder.Bind<CatalogHolder>().ToSingleton().CrossContext();
+            injectionBinder.Bind<string>().ToValue("DataAssets/Catalog").ToName(JsonCatalogServiceNamedInjection.Catalog).CrossContext();
+            injectionBinder.Bind<string>().ToValue("DataAssets/PlatformDefaultPrefixes")
+                .ToName(JsonCatalogServiceNamedInjection.PlatformDefaultPrefixes).CrossContext();
+            injectionBinder.Bind<HeroRewardChoiceConfigBuilder>().To<HeroRewardChoiceConfigBuilderImpl>().ToSingleton().CrossContext();
+            injectionBinder.Bind<LandingScreenStoreTutorialStartSignal>().ToSingleton().CrossContext();
         }
 
         public override void BindMediators(IMediationBinder mediationBinder)
@@ -159,6 +161,9 @@ namespace BravoNor.Store
             mediationBinder.Bind<PackOpeningOverlayView>().To<PackOpeningOverlayViewMediator>();
             mediationBinder.Bind<PackOpeningPanelView>().To<PackOpeningPanelViewMediator>();
             mediationBinder.Bind<PurchaseableSilverPackCounterView>().To<PurchaseableSilverPackCounterMediator>();
+            mediationBinder.Bind<StoreButtonView>().To<StoreButtonViewMediator>();
+            mediationBinder.Bind<LandingScreenStoreTutorialView>().To<LandingScreenStoreTutorialViewMediator>();
+            mediationBinder.Bind<HeroRewardChoiceView>().To<HeroRewardChoiceViewMediator>();
         }
 
         public override void BindCommands(ICommandBinder commandBinder)
@@ -192,7 +197,7 @@ namespace BravoNor.Store
             // InSequence runs these in listed order: overlay up, purchase or gem store, then
             // spinner, overlay and gem store are hidden before the signal's action fires.
             commandBinder.Bind<HandlePurchaseOrPopGemStoreSignal>().To<ShowPurchaseOverlayCommand>()
-                .To<HandlePurchaseOrPopGemStoreCommand>().To<HideScreenBlockingNetworkRequestSpinnerCommand>()
+                .To<HandlePurchaseOrPopGemStoreCommand>().To<HideNetworkRequestSpinnerCommand>()
                 .To<HidePurchaseOverlayCommand>().To<HideGemStoreCommand>()
                 .To<FireActionFromSignalCommand>().InSequence();
             // The overlay stays up until every unfulfilled purchase is handled, then the caller's
@@ -209,8 +214,9 @@ namespace BravoNor.Store
             commandBinder.Bind<ShowGemStoreSignal>().To<ShowGemStoreCommand>();
             // Spinner and purchase overlay are hidden first so pack opening is not shown beneath
             // them.
-            commandBinder.Bind<ShowPackOpeningScreenSignal>().To<HideScreenBlockingNetworkRequestSpinnerCommand>()
+            commandBinder.Bind<ShowPackOpeningScreenSignal>().To<HideNetworkRequestSpinnerCommand>()
                 .To<HidePurchaseOverlayCommand>().To<ShowPackOpeningScreenCommand>().InSequence();
+            commandBinder.Bind<HeroRewardChoiceUnlockedSignal>().To<ShowHeroRewardChoiceScreenCommand>();
             // The purchase is removed from the local tracker before Nimble finalizes it.
             commandBinder.Bind<FinalizeFulfilledPurchaseSignal>()
                 .To<RemoveFulfilledPurchaseFromUnfulfilledPurchaseTrackerCommand>()

@@ -58,7 +58,7 @@ namespace BravoNor.Store
             // Opening on the Gems tab is tracked as the gem store; every other tab counts as the
             // general store screen.
             UIBehaviorProgressTracker.StartTracking(ScreenEntrySource, DefaultStoreTab == StoreTab.Gems ? UIBehaviorType.GemStore :
-                UIBehaviorType.StoreScreen);
+                UIBehaviorType.CardStore);
         }
     }
 }

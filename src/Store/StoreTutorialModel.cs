@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BravoNor.Catalog;
 using BravoNor.Engine.Data;
 using BravoNor.Identity;
 using BravoNor.Inventory;
@@ -29,17 +28,17 @@ namespace BravoNor.Store
 
         public virtual bool ShouldShowLandingScreenStoreTutorial()
         {
-            return ShouldShowTutorial(UserTag.UI_LANDING_SCREEN_STORE_TUTORIAL_SEEN);
+            return ShouldShowTutorial(UserTag.HasSeenStore);
         }
 
         public virtual bool ShouldShowStoreTutorial()
         {
-            return ShouldShowTutorial(UserTag.UI_STORE_TUTORIAL_SEEN);
+            return ShouldShowTutorial(UserTag.TutorialSeenStoreOffers);
         }
 
         public virtual bool NeedsToSeeStoreTutorial()
         {
-            return NeedsToSeeTutorial(UserTag.UI_STORE_TUTORIAL_SEEN);
+            return NeedsToSeeTutorial(UserTag.TutorialSeenStoreOffers);
         }
 
         /// <summary>
@@ -121,19 +120,19 @@ namespace BravoNor.Store
             SingleSkuStoreOfferData packData = offer as SingleSkuStoreOfferData;
             if (packData != null)
             {
-                return catalog.GetSku(packData.SkuId);
+                return catalog.GetSkuFromPlatformIdentifier(packData.SkuId);
             }
             return null;
         }
 
         private static Sku GetSkuFromComboOffer(PackStoreComboOfferData packCombo, ValidationAndParsing.Catalog catalog)
         {
-            Sku primarySku = catalog.GetSku(packCombo.SkuId);
+            Sku primarySku = catalog.GetSkuFromPlatformIdentifier(packCombo.SkuId);
             if (primarySku == null)
             {
                 return null;
             }
-            Sku secondarySku = catalog.GetSku(packCombo.Sku2Id);
+            Sku secondarySku = catalog.GetSkuFromPlatformIdentifier(packCombo.Sku2Id);
             if (secondarySku == null)
             {
                 return null;

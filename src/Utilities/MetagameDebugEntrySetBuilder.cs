@@ -1,9 +1,7 @@
 using BravoNor.Core;
 using BravoNor.Engine;
 using BravoNor.Game;
-using BravoNor.Seasons;
 using BravoNor.Swrve;
-using BravoNor.Core.DTO.PlayerData;
 
 namespace BravoNor.Utilities
 {

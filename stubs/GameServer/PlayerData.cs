@@ -33,9 +33,13 @@ namespace GameServer
 
         private readonly HashSet<string> AppliedBatches = new HashSet<string>();
         private readonly Dictionary<string, JObject> CardsById = new Dictionary<string, JObject>();
+        private readonly QuestDefinitions QuestDefinitions;
+        private readonly StoreCatalog StoreCatalog;
 
         public PlayerData(string assetsPath)
         {
+            QuestDefinitions = new QuestDefinitions(assetsPath);
+            StoreCatalog = new StoreCatalog(assetsPath);
             string cards = Path.Combine(assetsPath ?? string.Empty, "Resources", "DataAssets", "Cards.json");
             if (File.Exists(cards))
             {
@@ -72,6 +76,59 @@ namespace GameServer
         }
 
         /// <summary>
+        /// What is known of other players, by persona id: LastPlayed and CardsCollected (for an
+        /// identity conflict), Rank, Stars and StreakStars (for friends' ranks). Empty unless
+        /// filled in; unknown personas answer zeros.
+        /// </summary>
+        public readonly Dictionary<string, JObject> PersonaSummaries = new Dictionary<string, JObject>();
+
+        public readonly JObject Pvp = new JObject { ["Rank"] = 0, ["Stars"] = 0, ["StreakStars"] = 0 };
+
+        /// <summary>
+        /// The client's PvP standing replaces the held one; the answer is the held standing.
+        /// </summary>
+        public JToken SyncPvp(JObject standing)
+        {
+            foreach (JProperty property in standing.Properties())
+            {
+                Merge(Pvp, property.Name, property.Value, false);
+            }
+            return Pvp;
+        }
+
+        /// <summary>
+        /// The ranks known for the personas asked for (those with a Rank in PersonaSummaries).
+        /// </summary>
+        public JToken GetFriendRanks(JObject request)
+        {
+            JArray ranks = new JArray();
+            foreach (string personaId in (Get(request, "PersonaIds") as JArray ?? new JArray()).Select(id => (string)id))
+            {
+                if (personaId != null && PersonaSummaries.TryGetValue(personaId, out JObject summary) && summary["Rank"] != null)
+                {
+                    ranks.Add(new JObject { ["PersonaId"] = personaId, ["Rank"] = summary["Rank"], ["Stars"] = summary["Stars"] ?? 0, ["StreakStars"] = summary["StreakStars"] ?? 0 });
+                }
+            }
+            return new JObject { ["Ranks"] = ranks };
+        }
+
+        public JToken LookUpPersonas(JObject request)
+        {
+            JArray found = new JArray();
+            foreach (JObject entry in (Get(request, "DataSet") as JArray ?? new JArray()).OfType<JObject>())
+            {
+                string personaId = (string)Get(entry, "PersonaID");
+                PersonaSummaries.TryGetValue(personaId ?? string.Empty, out JObject summary);
+                found.Add(new JObject
+                {
+                    ["Index"] = Get(entry, "Index") ?? 0, ["PersonaID"] = personaId,
+                    ["LastPlayed"] = summary?["LastPlayed"] ?? 0, ["CardsCollected"] = summary?["CardsCollected"] ?? 0
+                });
+            }
+            return new JObject { ["DataSet"] = found };
+        }
+
+        /// <summary>
         /// Counts in the delta are added and packs appended. Purchased gems only come from a
         /// purchase commit, so the client cannot add them here.
         /// </summary>
@@ -85,6 +142,36 @@ namespace GameServer
                 }
             }
             return Inventory;
+        }
+
+        /// <summary>
+        /// The player's decks, by deck id, as the client's PlayerDeck fields.
+        /// </summary>
+        public readonly JObject Decks = new JObject();
+
+        /// <summary>
+        /// Each deck in the delta replaces the held deck of its Id, or removes it when Deleted;
+        /// answers every held deck.
+        /// </summary>
+        public JToken SyncDecks(JObject delta, string batch)
+        {
+            if (FirstTime(batch))
+            {
+                foreach (JObject deck in (Get(delta, "Decks") as JArray ?? new JArray()).OfType<JObject>())
+                {
+                    string id = (string)Get(deck, "Id");
+                    if (string.IsNullOrEmpty(id))
+                    {
+                        throw new ServerError(400, "InvalidParameter", "A deck needs an Id");
+                    }
+                    Decks.Remove(id);
+                    if (!((bool?)Get(deck, "Deleted") ?? false))
+                    {
+                        Decks[id] = deck.DeepClone();
+                    }
+                }
+            }
+            return new JObject { ["Decks"] = new JArray(Decks.Properties().Select(p => p.Value.DeepClone())) };
         }
 
         public JToken ClearUnviewedPacks()
@@ -103,7 +190,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Spends GemCost gems, earned ones first, and counts the purchase of Sku.
+        /// Spends the cost of Sku (the catalog's for a catalog gem SKU, else GemCost), earned gems
+        /// first, grants the SKU's product and counts its purchase.
         /// </summary>
         public JToken CommitGemsPurchase(JObject request)
         {
@@ -113,6 +201,12 @@ namespace GameServer
             {
                 throw new ServerError(400, "InvalidParameter", "A gem purchase needs Sku and GemCost");
             }
+            JObject catalogSku = StoreCatalog.FindSku(sku);
+            if (catalogSku != null && (string)catalogSku["Currency"] != "GEMS")
+            {
+                throw new ServerError(400, "InvalidParameter", sku + " is not sold for gems");
+            }
+            cost = catalogSku == null ? cost : (int)catalogSku["Cost"];
             int earned = (int)Inventory["gemsEarned"];
             int purchased = (int)Inventory["gemsPurchased"];
             if (earned + purchased < cost)
@@ -122,8 +216,10 @@ namespace GameServer
             int fromEarned = Math.Min(earned, cost);
             Inventory["gemsEarned"] = earned - fromEarned;
             Inventory["gemsPurchased"] = purchased - (cost - fromEarned);
+            string product = catalogSku == null ? sku : (string)catalogSku["ProductId"];
+            StoreCatalog.Grant(Inventory, product, CardsById.Values);
             var counts = (JObject)PurchaseHistory["ProductPurchaseCounts"];
-            counts[sku] = ((int?)counts[sku] ?? 0) + 1;
+            counts[product] = ((int?)counts[product] ?? 0) + 1;
             JObject result = (JObject)PurchaseHistory.DeepClone();
             result["SuccessCode"] = "Success";
             return result;
@@ -155,8 +251,20 @@ namespace GameServer
             return new JObject { ["sparksGained"] = buy ? 0 : price, ["sparksSpent"] = buy ? price : 0 };
         }
 
+        /// <summary>
+        /// When the next quests are due, the held quests are topped up to the asked maxQuests. Each
+        /// owned hero with a chain and none held starts it.
+        /// </summary>
         public JToken GetActiveQuests(JObject request)
         {
+            if (NextAvailable <= Now())
+            {
+                AwardQuests((int?)Get(request, "maxQuests") ?? 0, null);
+            }
+            foreach (string heroId in QuestDefinitions.GetChainHeroIds().Where(h => Inventory["heroes"][h] != null && Chains[h] == null))
+            {
+                Chains[heroId] = new JObject { ["Status"] = CHAIN_ACTIVE, ["Active"] = NewQuest(QuestDefinitions.GetNextChainQuest(heroId, null)) };
+            }
             return AwardedQuests();
         }
 
@@ -180,8 +288,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A completed hero chain quest completes its chain: the stand-in knows no further quests
-        /// of it.
+        /// Grants the quest's rewards. A hero chain quest moves its chain to the next quest, or
+        /// completes the chain after its last.
         /// </summary>
         public JToken CompleteQuest(string questId)
         {
@@ -190,7 +298,14 @@ namespace GameServer
             {
                 throw new ServerError(400, "InvalidParameter", "Quest " + questId + " is not active");
             }
+            GrantRewards(QuestDefinitions.GetRewards(questId));
+            JProperty chain = Chains.Properties().FirstOrDefault(p => (string)p.Value["Active"]?["Id"] == questId);
             RemoveQuest(questId, CHAIN_COMPLETED);
+            string nextQuest = chain == null ? null : QuestDefinitions.GetNextChainQuest(chain.Name, questId);
+            if (nextQuest != null)
+            {
+                Chains[chain.Name] = new JObject { ["Status"] = CHAIN_ACTIVE, ["Active"] = NewQuest(nextQuest) };
+            }
             CompletedQuests.Add(questId);
             return new JObject();
         }
@@ -202,6 +317,7 @@ namespace GameServer
                 throw new ServerError(400, "InvalidParameter", "Quest " + questId + " is not active");
             }
             RemoveQuest(questId, CHAIN_ACTIVE);
+            AwardQuests(Quests.Count + 1, questId);
             return AwardedQuests();
         }
 
@@ -247,9 +363,45 @@ namespace GameServer
             return new JObject { ["Quests"] = Quests.DeepClone(), ["Chains"] = Chains.DeepClone(), ["NextAvailable"] = NextAvailable };
         }
 
-        private static JObject NewQuest(string questId)
+        private JObject NewQuest(string questId)
         {
-            return new JObject { ["Id"] = questId, ["Progress"] = new JArray(), ["ClaimToken"] = Guid.NewGuid().ToString(), ["Rewards"] = new JObject() };
+            return new JObject { ["Id"] = questId, ["Progress"] = new JArray(), ["ClaimToken"] = Guid.NewGuid().ToString(), ["Rewards"] = QuestDefinitions.GetRewards(questId).DeepClone() };
+        }
+
+        /// <summary>
+        /// Adds normal quests not held (nor except), in id order, until count are held.
+        /// </summary>
+        private void AwardQuests(int count, string except)
+        {
+            foreach (string questId in QuestDefinitions.GetAwardableQuestIds().Where(q => q != except && FindQuest(q) == null).ToList())
+            {
+                if (Quests.Count >= count)
+                {
+                    return;
+                }
+                Quests.Add(NewQuest(questId));
+            }
+        }
+
+        /// <summary>
+        /// gems, silver and sparks are added to the inventory, each pack id becomes an unopened
+        /// pack and cardId one more copy of that card.
+        /// </summary>
+        private void GrantRewards(JObject rewards)
+        {
+            Inventory["gemsEarned"] = (int)Inventory["gemsEarned"] + ((int?)rewards["gems"] ?? 0);
+            Inventory["silverAcquired"] = (int)Inventory["silverAcquired"] + ((int?)rewards["silver"] ?? 0);
+            Inventory["sparks"] = (int)Inventory["sparks"] + ((int?)rewards["sparks"] ?? 0);
+            foreach (JToken pack in rewards["pack"] as JArray ?? new JArray())
+            {
+                ((JArray)Inventory["unopenedPacks"]).Add(new JObject { ["PackTypeId"] = pack.DeepClone() });
+            }
+            string cardId = (string)rewards["cardId"];
+            if (cardId != null)
+            {
+                var cards = (JObject)Inventory["cards"];
+                cards[cardId] = ((int?)cards[cardId] ?? 0) + 1;
+            }
         }
 
         private JObject FindQuest(string questId)

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers (persistence, crafting, quests, multiplayer cheats, GATS config): an HttpListener on loopback routing each path the client builds to the one player's data.
+// Stand-in for the game's servers (persistence, crafting, quests, multiplayer cheats and matchmaking, GATS config): an HttpListener on loopback routing each path the client builds to the one player's data.
 using System;
 using System.IO;
 using System.Net;
@@ -23,11 +23,14 @@ namespace GameServer
 
         public readonly PlayerData Player;
 
+        public readonly Matchmaking Matchmaking;
+
         public Server(int port, string assetsPath)
         {
             Url = "http://127.0.0.1:" + port + "/";
             AssetsPath = assetsPath;
             Player = new PlayerData(assetsPath);
+            Matchmaking = new Matchmaking(Player);
             Listener.Prefixes.Add(Url);
         }
 
@@ -127,6 +130,10 @@ namespace GameServer
 
             string batch = request.Headers[BATCH_HEADER];
             string[] parts = path.Split('/');
+            if (parts.Length == 4 && parts[0] == "multiplayer" && (parts[2] == "matchmaking" || parts[2] == "games") && method == "GET")
+            {
+                return parts[2] == "games" ? Matchmaking.GameStatus(parts[3]) : Matchmaking.Poll(parts[3]);
+            }
             if (method == "GET" && path == "persistence/v1/playerInfo")
             {
                 return Player.GetPlayerInfo();
@@ -139,8 +146,16 @@ namespace GameServer
             {
                 case "persistence/v1/user/sync":
                     return Player.SyncUser(Body(text), batch);
+                case "persistence/v1/user/lookup":
+                    return Player.LookUpPersonas(Body(text));
+                case "persistence/v1/pvp/sync":
+                    return Player.SyncPvp(Body(text));
+                case "persistence/v1/pvp/friendRanks":
+                    return Player.GetFriendRanks(Body(text));
                 case "persistence/v1/inventory/sync":
                     return Player.SyncInventory(Body(text), batch);
+                case "persistence/v1/decks/sync":
+                    return Player.SyncDecks(Body(text), batch);
                 case "persistence/v1/inventory/clearUnviewedPacks":
                     return Player.ClearUnviewedPacks();
                 case "persistence/v1/inventory/commitCashPurchase":
@@ -161,6 +176,18 @@ namespace GameServer
                     return Player.GrantHeroChain(request.QueryString["heroId"], request.QueryString["questId"]);
                 case "multiplayer/cheat/quests/v1/resetAllHeroChains":
                     return Player.ResetHeroChains();
+            }
+            if (path == "multiplayer/v1/matchmaking/find" || path == "multiplayer/v1/matchmaking/challenge")
+            {
+                return Matchmaking.Find(Body(text), parts[3] == "challenge");
+            }
+            if (parts.Length == 5 && parts[0] == "multiplayer" && parts[4] == "cancel")
+            {
+                return Matchmaking.Cancel(parts[3]);
+            }
+            if (parts.Length == 5 && parts[0] == "multiplayer" && parts[2] == "games" && parts[4] == "join")
+            {
+                return Matchmaking.Join(parts[3]);
             }
             if (parts.Length == 5 && parts[0] == "quests" && parts[2] == "quest" && parts[4] == "complete")
             {

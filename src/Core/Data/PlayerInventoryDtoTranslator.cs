@@ -5,7 +5,7 @@ using BravoNor.Engine.Data;
 namespace BravoNor.Core.Data
 {
     /// <summary>
-    /// Turns the server's inventory into the client's; missing lists come through empty.
+    /// Turns the server's inventory into the client's and back; missing lists come through empty.
     /// </summary>
     public class PlayerInventoryDtoTranslator
     {
@@ -33,6 +33,22 @@ namespace BravoNor.Core.Data
                 inventory.UnopenedBoosterPacks.AddRange(dto.unopenedPacks);
             }
             return inventory;
+        }
+
+        public PlayerInventoryDto ToDto(PlayerInventory inventory)
+        {
+            return new PlayerInventoryDto
+            {
+                cards = new Dictionary<int, int>(inventory.Cards),
+                heroes = new Dictionary<string, int>(inventory.Heroes),
+                sparks = inventory.Sparks,
+                silverAcquired = inventory.SilverAcquired,
+                silverSpent = inventory.SilverSpent,
+                gemsEarned = inventory.GemsEarned,
+                gemsPurchased = inventory.GemsPurchased,
+                unopenedPacks = new List<UnopenedBoosterPack>(inventory.UnopenedBoosterPacks),
+                installTime = inventory.InstallTime
+            };
         }
     }
 }

@@ -3,7 +3,7 @@ using BravoNor.Core.Data;
 using BravoNor.Core.Services;
 using BravoNor.Game;
 using BravoNor.UI;
-using BravoNor.Utility;
+using BravoNor.Utilities;
 
 namespace BravoNor.DeckEditor.Ftue
 {

@@ -35,5 +35,8 @@ namespace BravoNor.Engine.Data
         public int ConsecutivePveLosses;
         public int PlantWinsSinceSessionStart;
         public int ZombieWinsSinceSessionStart;
+
+        public IdentityReconciliationHistory ProfileSelectionHistory;
+        public FriendsInformationCache FriendsInformationCache;
     }
 }

@@ -11,5 +11,10 @@ namespace BravoNor.Engine.Data
         public string Name;
         public string HeroId;
         public List<int> Cards = new List<int>();
+
+        /// <summary>
+        /// Set only on a deck in a delta, to tell the server the deck was deleted.
+        /// </summary>
+        public bool Deleted;
     }
 }

@@ -8,5 +8,10 @@ namespace BravoNor.Engine.Data
     public class PlayerDeckCollection
     {
         public List<PlayerDeck> Decks = new List<PlayerDeck>();
+
+        /// <summary>
+        /// Set on a delta sent to the server, so a batch sent again is applied once.
+        /// </summary>
+        public string BatchIdentifier;
     }
 }

@@ -23,6 +23,11 @@ namespace BravoNor.Engine.Data
         /// </summary>
         public long InstallTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
+        /// <summary>
+        /// Set on a delta sent to the server, so a batch sent again is applied once.
+        /// </summary>
+        public string BatchIdentifier;
+
         public int GetAvailableSilver()
         {
             return SilverAcquired - SilverSpent;

@@ -106,25 +106,39 @@ namespace UnityEngine
             return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(fullName)).FirstOrDefault(t => t != null);
         }
 
-        private static GameObject BuildPrefab(string name, IEnumerable<string> componentTypes)
+        private static GameObject BuildPrefab(string name, IEnumerable<string> lines)
         {
             GameObject root = new GameObject(name, true);
-            foreach (string line in componentTypes.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
+            Dictionary<string, Type[]> fieldParts = new Dictionary<string, Type[]>();
+            foreach (string line in lines.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
             {
-                Type type = FindType(line) ?? throw new UnityException("Prefab " + name + " names an unknown component type " + line);
-                root.AddComponentWithoutMessages(type);
+                int colon = line.IndexOf(':');
+                if (colon > 0)
+                {
+                    fieldParts[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(t => PrefabType(name, t)).ToArray();
+                }
+                else
+                {
+                    root.AddComponentWithoutMessages(PrefabType(name, line));
+                }
             }
             foreach (Component component in root.components.ToList())
             {
                 foreach (FieldInfo field in Cloner.SerializedFields(component.GetType()))
                 {
-                    FillPlaceholder(root, component, field);
+                    fieldParts.TryGetValue(field.Name, out Type[] parts);
+                    FillPlaceholder(root, component, field, parts);
                 }
             }
             return root;
         }
 
-        private static void FillPlaceholder(GameObject root, Component component, FieldInfo field)
+        private static Type PrefabType(string prefab, string name)
+        {
+            return FindType(name) ?? throw new UnityException("Prefab " + prefab + " names an unknown component type " + name);
+        }
+
+        private static void FillPlaceholder(GameObject root, Component component, FieldInfo field, Type[] parts)
         {
             Type type = field.FieldType;
             if (field.GetValue(component) != null)
@@ -139,11 +153,17 @@ namespace UnityEngine
             {
                 field.SetValue(component, Activator.CreateInstance(type));
             }
-            else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) && (!type.IsAbstract || parts != null))
             {
                 GameObject child = new GameObject(field.Name, true);
                 child.transform.SetParent(root.transform, false);
-                field.SetValue(component, type == typeof(GameObject) ? (object)child : child.AddComponentWithoutMessages(type));
+                Component first = null;
+                foreach (Type part in parts ?? (type == typeof(GameObject) ? new Type[0] : new[] { type }))
+                {
+                    Component added = child.AddComponentWithoutMessages(part);
+                    first = first ?? added;
+                }
+                field.SetValue(component, type == typeof(GameObject) ? (object)child : first);
             }
         }
 

@@ -47,6 +47,21 @@ namespace UnityEngine
             DestroyDue();
         }
 
+        public static void Reset()
+        {
+            foreach (GameObject root in SceneObjects().Where(g => ReferenceEquals(g.transform.parent, null)))
+            {
+                Lifecycle.DestroyNow(root);
+            }
+            Coroutines.Clear();
+            PendingDestroys.Clear();
+            lock (MainThreadActions)
+            {
+                MainThreadActions.Clear();
+            }
+            QuitRequested = false;
+        }
+
         public static void RunFrames(int count)
         {
             for (int i = 0; i < count && !QuitRequested; i++)

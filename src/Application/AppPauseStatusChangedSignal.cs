@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.Application
+{
+    public class AppPauseStatusChangedSignal : Signal<bool>
+    {
+    }
+}

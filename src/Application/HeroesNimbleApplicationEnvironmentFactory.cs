@@ -1,0 +1,7 @@
+namespace BravoNor.Application
+{
+    public interface HeroesNimbleApplicationEnvironmentFactory
+    {
+        HeroesNimbleApplicationEnvironmentWrapper GetInstance();
+    }
+}

@@ -1,0 +1,9 @@
+namespace BravoNor.Application
+{
+    public interface HeroesNimbleApplicationEnvironmentWrapper
+    {
+        void RefreshAgeCompliance();
+
+        int GetAgeCompliance();
+    }
+}

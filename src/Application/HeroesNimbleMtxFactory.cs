@@ -1,0 +1,7 @@
+namespace BravoNor.Application
+{
+    public interface HeroesNimbleMtxFactory
+    {
+        HeroesNimbleMtxWrapper GetInstance();
+    }
+}

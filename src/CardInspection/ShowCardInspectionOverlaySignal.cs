@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.CardInspection
+{
+    public class ShowCardInspectionOverlaySignal : Signal<CardInspectionOverlayConfig>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.Common
+{
+    public class HideGenericErrorMessageSignal : Signal<GenericErrorMessageBoxParameters> { }
+}

@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.CopernicusEvents
+{
+    public class SendCopernicusGameCurrencyEventSignal : Signal<CopernicusGameCurrencyEvent>
+    {
+    }
+}

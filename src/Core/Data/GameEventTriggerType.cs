@@ -1,0 +1,17 @@
+namespace BravoNor.Core.Data
+{
+    public enum GameEventTriggerType
+    {
+        CardPlayed,
+        TurnEvent,
+        FirstBlock,
+        PlayedAllCards,
+        BeforeCombatWithBlock,
+        AllInstancesOfRecord,
+        DrawSpecificCard,
+        AllInstancesOfPlayCard,
+        NewCards,
+        TransientModel,
+        DestroyedCard
+    }
+}

@@ -1,0 +1,9 @@
+namespace BravoNor.Core.Data
+{
+    public enum MessageViewType
+    {
+        TEXT_ONLY,
+        TEXT_WITH_NARRATOR,
+        CALLOUT
+    }
+}

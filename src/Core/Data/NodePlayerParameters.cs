@@ -1,0 +1,9 @@
+using BravoNor.Engine;
+
+namespace BravoNor.Core.Data
+{
+    public class NodePlayerParameters
+    {
+        public FactionType Faction;
+    }
+}

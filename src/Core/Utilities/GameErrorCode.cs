@@ -1,0 +1,12 @@
+namespace BravoNor.Core.Utilities
+{
+    public enum GameErrorCode
+    {
+        Unknown,
+        MatchmakingServerFailure,
+        MatchmakingNetworkFailure,
+        GameInitServerFailure,
+        GameInitNetworkFailure,
+        PvpModeNetworkFailure
+    }
+}

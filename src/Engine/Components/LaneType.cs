@@ -1,0 +1,9 @@
+namespace BravoNor.Engine.Components
+{
+    public enum LaneType
+    {
+        Normal,
+        Highground,
+        Water
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace BravoNor.Engine.Data
+{
+    [Serializable]
+    public class FriendInformation
+    {
+        public bool IsCoppaCompliant;
+    }
+}

@@ -1,0 +1,13 @@
+namespace BravoNor.Engine.Data
+{
+    /// <summary>
+    /// Dates kept on the user (UserService.SetDate / GetDate).
+    /// </summary>
+    public enum NamedDates
+    {
+        DateOfLastPvP,
+        DateOfLastQuestCompleted,
+        DateOfLastSession,
+        LastSoloQuestCompleted
+    }
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Utilities
+{
+    public interface IExecutable
+    {
+        void Execute();
+    }
+}

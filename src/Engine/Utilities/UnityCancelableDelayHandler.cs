@@ -1,0 +1,6 @@
+namespace BravoNor.Engine.Utilities
+{
+    public class UnityCancelableDelayHandler : CancelableDelayHandler
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Game
+{
+    public interface AttackAnimationFactory
+    {
+        EffectAnimation CreateAttackAnimation(EffectAnimationFactory factory, CardAvatarView attacker);
+    }
+}

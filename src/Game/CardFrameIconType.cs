@@ -1,0 +1,16 @@
+namespace BravoNor.Game
+{
+    public enum CardFrameIconType
+    {
+        BasicAttack,
+        BasicHealth,
+        Armor,
+        Deadly,
+        Frenzy,
+        Multi,
+        Strikethrough,
+        Truestrike,
+        Unhurtable,
+        Ambush
+    }
+}

@@ -1,0 +1,9 @@
+namespace BravoNor.Game
+{
+    public enum CardVisualEffectType
+    {
+        Slow,
+        Shield,
+        Glow
+    }
+}

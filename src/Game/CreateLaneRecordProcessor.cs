@@ -1,0 +1,17 @@
+using BravoNor.Engine.Records;
+
+namespace BravoNor.Game
+{
+    public class CreateLaneRecordProcessor : AnimatedRecordProcessor
+    {
+        [Inject]
+        public EntityViewMapper ViewMapper { private get; set; }
+
+        public override void ProcessRecord(DataBagRecord record)
+        {
+            int laneId = record.GetEntityId(RecordKey.ENTITY_ID);
+            int index = record.GetInt(RecordKey.LaneIndex);
+            QueueChange(() => ViewMapper.MapView(laneId, BoardViews.GameView.AddLane(index)));
+        }
+    }
+}

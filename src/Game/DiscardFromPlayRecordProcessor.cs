@@ -1,0 +1,44 @@
+using BravoNor.Engine.Records;
+
+namespace BravoNor.Game
+{
+    /// <summary>
+    /// A destroyed card dies on the board and is taken off it.
+    /// </summary>
+    public class DiscardFromPlayRecordProcessor : AnimatedRecordProcessor
+    {
+        [Inject]
+        public ObjectLifecycleManager Destroyer { private get; set; }
+
+        [Inject]
+        public EntityViewMapper ViewMapper { private get; set; }
+
+        public override void ProcessRecord(DataBagRecord record)
+        {
+            int cardId = record.GetEntityId(RecordKey.TargetID);
+            QueueChange(() =>
+            {
+                CardView card = BoardViews.GetCardView(cardId);
+                if (card == null)
+                {
+                    return;
+                }
+                if (card.GetAvatar() != null)
+                {
+                    card.GetAvatar().Die();
+                }
+                if (card.GetFrame() != null)
+                {
+                    card.GetFrame().Die();
+                }
+                foreach (LaneViewComponent lane in BoardViews.GameView.Lanes)
+                {
+                    lane.RemoveCard(card);
+                }
+                ViewMapper.UnmapView(cardId);
+                Destroyer.Destroy(card.GetGameObject());
+            });
+            QueueDelay(RecordDelayProcessor.SHORT_DELAY);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Game
+{
+    public class GameInputStateHolder
+    {
+        public GameInputState GameInputState = GameInputState.WaitingForTurn;
+    }
+}

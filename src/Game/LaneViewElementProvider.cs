@@ -1,0 +1,7 @@
+namespace BravoNor.Game
+{
+    public interface LaneViewElementProvider
+    {
+        LaneHighlight GetBackHighlight();
+    }
+}

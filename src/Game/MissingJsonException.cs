@@ -1,0 +1,11 @@
+using System;
+
+namespace BravoNor.Game
+{
+    public class MissingJsonException : Exception
+    {
+        public MissingJsonException(string path) : base("No JSON data at " + path)
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Game
+{
+    public interface RemoveGrantAbilityAnimationFactory
+    {
+        EffectAnimation CreateRemoveGrantAbilityAnimation(EffectAnimationFactory factory);
+    }
+}

@@ -1,0 +1,10 @@
+namespace BravoNor.Game
+{
+    public enum TargetState
+    {
+        None,
+        ValidTarget,
+        Hovered,
+        Selected
+    }
+}

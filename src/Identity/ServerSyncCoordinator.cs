@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using BravoNor.Engine.Utilities;
+
+namespace BravoNor.Identity
+{
+    /// <summary>
+    /// Gathers the data types to sync at the highest level asked for each, and runs them one at a
+    /// time through the ServerSyncSet. A SyncData call during a sync runs once that sync is done.
+    /// After a sync whose required request failed, the next SyncData retries the failed requests.
+    /// </summary>
+    public class ServerSyncCoordinator : ISyncCoordinator
+    {
+        private readonly SortedDictionary<SyncDataType, SyncLevelRequired> RequestedLevels = new SortedDictionary<SyncDataType, SyncLevelRequired>();
+        private bool SyncInProgress;
+        private bool SyncRequestedDuringSync;
+        private bool NeedsRetry;
+        private readonly List<SyncDataType> KeptForRetry = new List<SyncDataType>();
+
+        [Inject] public ServerSyncSet ServerSyncSet { private get; set; }
+
+        [Inject] public SyncDataCompleteSignal SyncDataCompleteSignal { private get; set; }
+
+        [Inject] public OnlineRequiredForServerSyncSignal OnlineRequiredForServerSyncSignal { private get; set; }
+
+        [PostConstruct]
+        public void Init()
+        {
+            ServerSyncSet.SetFinishedWithNeedsRetryFlagAndResultsSignal.AddListener(HandleSyncSetFinished);
+        }
+
+        public void RequestSyncLevel(SyncDataType syncDataType, SyncLevelRequired syncLevelRequired)
+        {
+            SyncLevelRequired requested;
+            if (!RequestedLevels.TryGetValue(syncDataType, out requested) || syncLevelRequired > requested)
+            {
+                RequestedLevels[syncDataType] = syncLevelRequired;
+            }
+        }
+
+        public void SyncData()
+        {
+            if (SyncInProgress)
+            {
+                SyncRequestedDuringSync = true;
+                return;
+            }
+
+            SyncInProgress = true;
+            var requests = new List<KeyValuePair<SyncDataType, SyncLevelRequired>>(RequestedLevels);
+            RequestedLevels.Clear();
+            foreach (var request in requests)
+            {
+                // A type still held from the failed sync is retried there rather than added twice.
+                if (!NeedsRetry || !KeptForRetry.Contains(request.Key))
+                {
+                    ServerSyncSet.AddRequest(request.Key, request.Value, true);
+                }
+            }
+
+            if (NeedsRetry)
+            {
+                ServerSyncSet.RetrySync();
+            }
+            else
+            {
+                ServerSyncSet.Sync();
+            }
+        }
+
+        private void HandleSyncSetFinished(bool needsRetry, ServerSyncResults results)
+        {
+            SyncInProgress = false;
+            NeedsRetry = needsRetry;
+            KeptForRetry.Clear();
+            KeptForRetry.AddRange(results.SyncResults.Keys);
+            if (needsRetry)
+            {
+                OnlineRequiredForServerSyncSignal.Dispatch();
+            }
+
+            SyncDataCompleteSignal.Dispatch(results);
+
+            if (SyncRequestedDuringSync)
+            {
+                SyncRequestedDuringSync = false;
+                SyncData();
+            }
+        }
+    }
+}

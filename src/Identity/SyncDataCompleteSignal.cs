@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.Identity
+{
+    public class SyncDataCompleteSignal : Signal<ServerSyncResults>
+    {
+    }
+}

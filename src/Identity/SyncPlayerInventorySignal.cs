@@ -1,0 +1,11 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.Identity
+{
+    /// <summary>
+    /// Asks for a sync of the player inventory; the handling command reports through the request's OnCompletion.
+    /// </summary>
+    public class SyncPlayerInventorySignal : Signal<SyncRequest>
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.Inventory
+{
+    public class AddSilverToLocalPlayerInventorySignal : Signal<int>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.LandingScreen
+{
+    public class LoadAssetsAndShowLandingScreenSignal : Signal { }
+}

@@ -1,0 +1,11 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.PVE
+{
+	/// <summary>
+	/// Opens the debug map of every PvE node.
+	/// </summary>
+	public class ShowDebugPVESignal : Signal
+	{
+	}
+}

@@ -1,0 +1,64 @@
+using BravoNor.Application;
+using BravoNor.Common;
+using BravoNor.Decks;
+using BravoNor.Engine;
+using BravoNor.Engine.Data;
+using BravoNor.Game;
+using BravoNor.UI;
+using UnityEngine;
+
+namespace BravoNor.ProgressionScreen
+{
+    /// <summary>
+    /// Shows the campaign maps of a faction with its most recent valid deck chosen for play. The
+    /// screen's deck widget is made once the screen's prefab is there.
+    /// </summary>
+    public class ShowProgressionScreenCommand : HeroesCommand
+    {
+        public const string PREFAB_PATH = "Prefabs/UI/ProgressionScreen";
+
+        [Inject]
+        public FactionType Faction { private get; set; }
+
+        [Inject]
+        public GameConfig GameConfig { private get; set; }
+
+        [Inject]
+        public SelectedDeckProvider SelectedDeckProvider { private get; set; }
+
+        [Inject]
+        public DeckWidgetFactory DeckWidgetFactory { private get; set; }
+
+        [Inject]
+        public RefreshDeckSelectionSignal RefreshDeckSelectionSignal { private get; set; }
+
+        [Inject]
+        public ScreenLoader ScreenLoader { private get; set; }
+
+        [Inject]
+        public PrefabListLoadableScreen Screen { private get; set; }
+
+        public override void Execute()
+        {
+            Retain();
+            GameConfig.PlayerSelectionData.Faction = Faction;
+            PlayerDeck deck = SelectedDeckProvider.GetMostRecentValidDeck(Faction);
+            GameConfig.PlayerSelectionData.DeckId = deck == null ? null : deck.Id;
+            GameConfig.PlayerSelectionData.HeroId = deck == null ? null : deck.HeroId;
+
+            Screen.Name = Faction == FactionType.Plants ? ScreenName.PLANT_PROGRESSION : ScreenName.ZOMBIE_PROGRESSION;
+            Screen.PrefabPaths.Add(PREFAB_PATH);
+            Screen.ScreenConfig = new ScreenConfig { HudConfig = TopHudConfig.VisibleConfig };
+            Screen.PrefabInstantiatedSignal = new strange.extensions.signal.impl.Signal<string, GameObject>();
+            Screen.PrefabInstantiatedSignal.AddOnce(HandlePrefabInstantiated);
+            ScreenLoader.ReplaceScreenAsync(Screen);
+        }
+
+        private void HandlePrefabInstantiated(string prefabPath, GameObject instance)
+        {
+            instance.GetComponent<ProgressionScreenView>().CreateDeckWidget(DeckWidgetFactory);
+            RefreshDeckSelectionSignal.Dispatch();
+            Release();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.Purchasing
+{
+    public class FinalizeFulfilledPurchaseSignal : Signal<PurchaseReceipt>
+    {
+    }
+}

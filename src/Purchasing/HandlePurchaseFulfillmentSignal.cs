@@ -1,0 +1,9 @@
+using System;
+using strange.extensions.signal.impl;
+
+namespace BravoNor.Purchasing
+{
+    public class HandlePurchaseFulfillmentSignal : Signal<PurchaseReceipt, Action<PurchaseRequestResult>>
+    {
+    }
+}

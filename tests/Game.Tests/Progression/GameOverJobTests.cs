@@ -1,0 +1,48 @@
+using BravoNor.Common;
+using BravoNor.Engine;
+using BravoNor.Game;
+using BravoNor.GameOver;
+using BravoNor.Inventory;
+using BravoNor.Progression;
+using BravoNor.ProgressionScreen;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Progression
+{
+    [Collection("Engine")]
+    public class GameOverJobTests
+    {
+        // A campaign battle is won: the result screen, its silver collected, the quest roll-up, then the next battle.
+        [Fact]
+        public void WonBattleShowsResultAndRewardsThenPlaysTheNextBattle()
+        {
+            using (var app = ProgressionJobContext.Create())
+            {
+                app.GiveDeck("Penelopea");
+                app.Get<ShowProgressionScreenSignal>().Dispatch(FactionType.Plants);
+                Assert.True(app.RunUntil(() => GameObject.Find("Campaign_Plant_001_1") != null));
+                Object.FindObjectOfType<ProgressionScreenView>().HandlePlayPressed();
+                Assert.True(app.RunUntil(() => Object.FindObjectOfType<GameContextView>() != null));
+                int silver = app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory().GetAvailableSilver();
+
+                // As the match's game over record does.
+                ((GameContext)Object.FindObjectOfType<GameContextView>().context).injectionBinder.GetInstance<GameOverSignal>().Dispatch(true);
+                GameWonLossView result = null;
+                Assert.True(app.RunUntil(() => (result = Object.FindObjectOfType<GameWonLossView>()) != null));
+                result.ContinueButton.onClick.Invoke();
+                GameOverRewardsView rewards = null;
+                Assert.True(app.RunUntil(() => (rewards = Object.FindObjectOfType<GameOverRewardsView>()) != null));
+                Assert.Equal("+50", rewards.RewardsText.text);
+                Assert.Equal(silver + 50, app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory().GetAvailableSilver());
+                Assert.Equal(1, app.Get<PvEProgressTracker>().GetWins(101, 0));
+
+                rewards.CollectButton.onClick.Invoke();
+                Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen()?.Name == "QuestRollupScreen"));
+                app.Get<GameOverFlowCoordinator>().HandleQuestRollupDone();
+                Assert.True(app.RunUntil(() => app.Get<GameConfig>().ProgressionNode.NodeId == "Campaign_Plant_001_2"
+                    && app.Get<ScreenLoader>().GetTopScreen()?.Name == ShowGameCommand.GAME_SCREEN_NAME));
+            }
+        }
+    }
+}
