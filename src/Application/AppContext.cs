@@ -147,6 +147,8 @@ namespace BravoNor.Application
             injectionBinder.Bind<GameConfig>().ToSingleton().CrossContext();
             injectionBinder.Bind<PackDataModel>().ToSingleton().CrossContext();
             injectionBinder.Bind<AchievementManager>().ToSingleton().CrossContext();
+            injectionBinder.Bind<DeckProcessorDecider>().ToSingleton().CrossContext();
+            injectionBinder.Bind<SelectHeroForNewDeckLoadableScreen>().To<SelectHeroForNewDeckLoadableScreen>().CrossContext();
             injectionBinder.Bind<IHeroesSwrveComponent>().To<HeroesSwrveComponent>().ToSingleton().CrossContext();
             injectionBinder.Bind<IHeroesSwrveClient>().To<HeroesSwrveClient>().ToSingleton().CrossContext();
             injectionBinder.Bind<AutoGUISoundEventGenerator>().ToValue(CreateSoundEventGenerator()).CrossContext();
@@ -197,6 +199,9 @@ namespace BravoNor.Application
             commandBinder.Bind<LoadAssetsAndShowLandingScreenSignal>().InSequence().To<LoadMenuSoundBankCommand>().To<ShowLandingScreenCommand>();
             commandBinder.Bind<ShowLandingScreenSignal>().To<ShowLandingScreenCommand>();
             commandBinder.Bind<ShowGameSignal>().To<ShowGameCommand>();
+            commandBinder.Bind<BravoNor.HeroSelect.FinalizeDeckSignal>().To<BravoNor.HeroSelect.FinalizeDeckSelectionCommand>();
+            commandBinder.Bind<ShowSelectHeroForNewDeckScreenSignal>().To<ShowSelectHeroForNewDeckScreenCommand>();
+            mediationBinder.Bind<SelectHeroForNewDeckScreenView>().To<SelectHeroForNewDeckScreenViewMediator>();
             commandBinder.Bind<ShowVersusScreenSignal>().To<ShowGameCommand>();
             commandBinder.Bind<ScreenLoadedSignal>().To<SetPresenceFromLoadedScreenCommand>().To<RegisterGUIWithSoundGeneratorCommand>().To<LoadLandingScreenDraperInterstitialCommand>();
         }
