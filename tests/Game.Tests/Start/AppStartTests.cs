@@ -18,7 +18,7 @@ namespace Game.Tests.Start
         };
 
         [Fact]
-        public void StartSignalRunsEachStartUpStepInOrderToTheFirstScreen()
+        public void StartSignalRunsEachStartUpStepInOrderThenThePrologueLeadsIntoTheFirstMatch()
         {
             List<string> finished = new List<string>();
             UnityEngine.Application.LogCallback log = (text, stack, type) =>
@@ -38,6 +38,12 @@ namespace Game.Tests.Start
                     // A new player's first screen after the init screen is the prologue.
                     Assert.True(app.RunUntil(() => screens.GetTopScreen() != null));
                     Assert.Equal("PrologueNarrative", screens.GetTopScreen().Name);
+                    // Tapping through the prologue leads a new player into the first-time-user match.
+                    Assert.True(app.RunUntil(() =>
+                    {
+                        Host.AppStart.Give(new KeyValuePair<string, string>("ContinueButton", null));
+                        return screens.GetTopScreen().Name == "Game";
+                    }));
                     Assert.Equal(Steps, finished.Where(Steps.Contains).Distinct());
                     Assert.Null(GameObject.Find("InitScreen(Clone)"));
                 }
