@@ -29,7 +29,6 @@ using BravoNor.Screens.Common;
 using BravoNor.UI;
 using BravoNor.HeroReward;
 using BravoNor.AgeGate;
-using BravoNor.Core.DeckEditor;
 using BravoNor.PVP;
 using BravoNor.Cheats;
 using BravoNor.Social;
@@ -157,8 +156,6 @@ namespace BravoNor.Application
             injectionBinder.Bind<PvpSelectionPersister>().ToSingleton().CrossContext();
             injectionBinder.Bind<DeckWidgetConfigurator>().ToSingleton().CrossContext();
             injectionBinder.Bind<DeckWidgetFactory>().ToSingleton().CrossContext();
-            injectionBinder.Bind<DeckListConverter>().ToSingleton().CrossContext();
-            injectionBinder.Bind<DeckEditorDeckValidator>().ToSingleton().CrossContext();
             injectionBinder.Bind<PvpDataService>().ToSingleton().CrossContext();
             injectionBinder.Bind<PvpDataPersister>().ToSingleton().CrossContext();
             injectionBinder.Bind<ProgressionUtility>().To<ProgressionUtilityImpl>().ToSingleton().CrossContext();
@@ -354,7 +351,6 @@ namespace BravoNor.Application
             commandBinder.Bind<ShowPostGameHoldingTankSignal>().To<ShowPostGameHoldingTankCommand>();
             commandBinder.Bind<NotifyGameOverFlowCoordinatorExtraScreenShownSignal>().To<NotifyGameOverFlowCoordinatorExtraScreenShownCommand>();
             commandBinder.Bind<NotifyGameOverFlowCoordinatorExtraScreenClosedSignal>().To<NotifyGameOverFlowCoordinatorExtraScreenClosedCommand>();
-            commandBinder.Bind<LoadMenuSoundBankSignal>().InSequence().To<LoadMenuSoundBankCommand>().To<NotifyGameOverFlowCoordinatorSoundBanksSwappedCommand>();
             commandBinder.Bind<ShowPVPValidatedSignal>().InSequence().To<SetPvpCommand>().To<ShowPvpModeSelectCommand>();
             commandBinder.Bind<StartNewPvpGameSignal>().InSequence().To<SetPvpCommand>().To<ShowPvpModeSelectCommand>();
             commandBinder.Bind<ShowMatchMakingSignal>().To<ShowMatchmakingCommand>();

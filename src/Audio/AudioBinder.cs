@@ -30,7 +30,7 @@ namespace BravoNor.Audio
 		{
 			// Each dispatch of a signal runs its bound command; these work only because the
 			// signals are also bound for injection above.
-			commandBinder.Bind<LoadMenuSoundBankSignal>().To<LoadMenuSoundBankCommand>();
+			commandBinder.Bind<LoadMenuSoundBankSignal>().InSequence().To<LoadMenuSoundBankCommand>().To<NotifyGameOverFlowCoordinatorSoundBanksSwappedCommand>();
 			commandBinder.Bind<GenericSoundSignal>().To<GenericSoundEventCommand>();
 		}
 	}
