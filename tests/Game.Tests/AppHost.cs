@@ -5,7 +5,12 @@ using System.Net;
 using System.Net.Sockets;
 using BravoNor.Application;
 using AppContext = BravoNor.Application.AppContext;
+using BravoNor.Common;
+using BravoNor.Engine.Data;
+using BravoNor.Game;
+using BravoNor.Identity;
 using BravoNor.NetworkRequest;
+using BravoNor.Progression;
 using UnityEngine;
 
 namespace Game.Tests
@@ -13,21 +18,51 @@ namespace Game.Tests
     // Starts the app as the host does (with the game server stand-in on a free loopback port), for the job tests.
     public sealed class AppHost : IDisposable
     {
-        private readonly string Data = Path.Combine(Path.GetTempPath(), "app-host-" + Guid.NewGuid().ToString("N"));
+        private readonly string Data;
 
-        public AppHost()
+        public AppHost() : this(null, Path.Combine(Path.GetTempPath(), "app-host-" + Guid.NewGuid().ToString("N")))
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+        }
+
+        private AppHost(GameServer.Server server, string data)
+        {
+            Data = data;
             string assets = Host.AppStart.FindAssets();
-            Server = new GameServer.Server(port, assets);
-            Server.Start();
+            if (server == null)
+            {
+                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                server = new GameServer.Server(port, assets);
+                server.Start();
+            }
+            Server = server;
             Environment.SetEnvironmentVariable(ServerEnvironment.SERVER_URL_VARIABLE, Server.Url);
             EngineLoop.Reset();
             Host.AppStart.Start(assets, Data);
             Context = (AppContext)GameObject.Find("ApplicationRoot").GetComponent<AppContextView>().context;
+        }
+
+        // A player who has won the first-time-user match and done its tutorial, launching the app again:
+        // the first launch records that through the game's own services, the second one starts on the same data and server.
+        public static AppHost StartReturningPlayer()
+        {
+            AppHost first = new AppHost();
+            ScreenLoader screens = first.Get<ScreenLoader>();
+            first.RunUntil(() => screens.GetTopScreen() != null);
+            first.Get<ProgressionUtility>().SetGameConfigWithFtueProgression();
+            ProgressionNode node = first.Get<GameConfig>().ProgressionNode;
+            PvEProgressTracker progress = first.Get<PvEProgressTracker>();
+            progress.RecordWin(node.ProgressionId, node.NodeIndex);
+            progress.Save();
+            UserService user = first.Get<UserService>();
+            user.Tag(UserTag.Tutorial1Completed);
+            user.Save();
+            first.Stop();
+            AppHost next = new AppHost(first.Server, first.Data);
+            next.RunUntil(() => next.Get<ScreenLoader>().GetTopScreen() != null);
+            return next;
         }
 
         public GameServer.Server Server { get; }
@@ -54,11 +89,16 @@ namespace Game.Tests
             return RunUntil(() => Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text)));
         }
 
-        public void Dispose()
+        private void Stop()
         {
             UnityEngine.Application.Quit();
             EngineLoop.Reset();
             EngineLoop.RunFrame();
+        }
+
+        public void Dispose()
+        {
+            Stop();
             Server.Dispose();
             Directory.Delete(Data, true);
         }

@@ -53,5 +53,14 @@ namespace Game.Tests.Start
                 UnityEngine.Application.logMessageReceived -= log;
             }
         }
+    
+        [Fact]
+        public void AReturningPlayerWhoFinishedTheFirstMatchLandsOnTheLandingScreen()
+        {
+            using (AppHost app = AppHost.StartReturningPlayer())
+            {
+                Assert.Equal("LandingScreen", app.Get<ScreenLoader>().GetTopScreen().Name);
+            }
+        }
     }
 }
