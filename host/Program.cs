@@ -33,15 +33,19 @@ namespace Host
             }
             AppStart.Start(AppStart.FindAssets(), data);
             Stopwatch clock = Stopwatch.StartNew();
+            string shown = null;
             for (int frame = 0; frame < frames && !EngineLoop.QuitRequested; frame++)
             {
                 // Frames are paced to the stand-in's frame step, as the engine keeps its frame rate.
                 Thread.Sleep(Math.Max(0, (int)(frame * EngineLoop.FrameStep * 1000 - clock.ElapsedMilliseconds)));
                 EngineLoop.RunFrame();
-                while (inputs.Count > 0 && AppStart.Give(inputs.Peek()))
+                // An object is acted on a frame after it is shown, as a user sees it first (its Start has run).
+                while (inputs.Count > 0 && inputs.Peek().Key == shown && AppStart.Give(inputs.Peek()))
                 {
                     inputs.Dequeue();
+                    shown = null;
                 }
+                shown = inputs.Count > 0 && GameObject.Find(inputs.Peek().Key) != null ? inputs.Peek().Key : null;
             }
             UnityEngine.Application.Quit();
             EngineLoop.RunFrame();

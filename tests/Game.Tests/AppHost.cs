@@ -84,8 +84,14 @@ namespace Game.Tests
             return condition();
         }
 
+        // As a user does, acts on an object one frame after it is shown (its Start has run).
         public bool Give(string objectName, string text = null)
         {
+            if (!RunUntil(() => GameObject.Find(objectName) != null))
+            {
+                return false;
+            }
+            EngineLoop.RunFrame();
             return RunUntil(() => Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text)));
         }
 
