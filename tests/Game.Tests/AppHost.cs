@@ -45,8 +45,8 @@ namespace Game.Tests
         }
 
         // A player who has won the first-time-user match and done its tutorial, launching the app again:
-        // the first launch records that through the game's own services, the second one starts on the same data and server.
-        public static AppHost StartReturningPlayer()
+        // the first launch records that (and the tags given) through the game's own services, the second one starts on the same data and server.
+        public static AppHost StartReturningPlayer(params UserTag[] tags)
         {
             AppHost first = new AppHost();
             ScreenLoader screens = first.Get<ScreenLoader>();
@@ -58,6 +58,7 @@ namespace Game.Tests
             progress.Save();
             UserService user = first.Get<UserService>();
             user.Tag(UserTag.Tutorial1Completed);
+            Array.ForEach(tags, tag => user.Tag(tag));
             user.Save();
             first.Stop();
             AppHost next = new AppHost(first.Server, first.Data);

@@ -1,3 +1,9 @@
+using System.Linq;
+using BravoNor.Common;
+using BravoNor.Core.Services;
+using BravoNor.Core.Utilities;
+using BravoNor.Game;
+using BravoNor.Progression;
 using BravoNor.Quests;
 using Xunit;
 
@@ -6,33 +12,59 @@ namespace Game.Tests.Quests
     [Collection("Engine")]
     public class HeroQuestJobTests
     {
+        // The owned hero's chain starts with the server's first quest; the match is a campaign match with that hero,
+        // played by the AI.
         [Fact]
-        public void GrantedChainQuestProgressesInMatchAndTurningItInMovesTheChainOn()
+        public void ChainQuestProgressesInMatchAndTurningItInMovesTheChainOn()
         {
-            using (var context = QuestJobContext.Create())
+            using (AppHost app = QuestApp.Start())
             {
-                var holder = context.Get<ClientQuestHolder>();
-                var chains = context.Get<IHeroQuestProgressService>();
-                context.Get<DebugGrantHeroQuestSignal>().Dispatch(new HeroQuestInfo { HeroId = "Penelopea", QuestId = "HQ_Penelopea_1" });
-                Assert.True(context.RunUntil(() => holder.GetActiveHeroQuest("Penelopea") == "HQ_Penelopea_1"));
+                var holder = app.Get<ClientQuestHolder>();
+                var chains = app.Get<IHeroQuestProgressService>();
+                Assert.Equal("HQ_Penelopea_1", holder.GetActiveHeroQuest("Penelopea"));
                 Assert.DoesNotContain("HQ_Penelopea_1", holder.GetActiveNonHeroQuests());
                 HeroQuestChainProgress progress = chains.GetProgressForHero("Penelopea");
                 Assert.Equal(QuestChainStatus.InProgress, progress.ChainProgressStatus);
                 Assert.Equal(new[] { 0, 2 }, new[] { progress.CurrentQuestIndex, progress.TotalQuestsInChain });
                 Assert.Equal("HQ_PENELOPEA_OVERVIEW", progress.OverviewLocKey);
 
-                chains.RecordProgress("HQ_Penelopea_1", 2);
-                Assert.False(context.Get<QuestProvider>().TurnInPendingQuests());
-                chains.RecordProgress("HQ_Penelopea_1", 1);
-                bool redeemed = false;
-                context.Get<QuestRedemptionCompletedSignal>().AddListener(() => redeemed = true);
-                context.Get<TurnInPendingQuestsSignal>().Dispatch();
-                Assert.True(context.RunUntil(() => redeemed));
-                Assert.True(context.SyncQuests());
+                var config = app.Get<GameConfig>();
+                config.PlayerSelectionData.HeroId = "Penelopea";
+                config.PlayerSelectionData.DeckId = "QuestDeck";
+                config.LocalPlayerIsAI = true;
+                config.ProgressionNode = new ProgressionNode("Campaign_Plant_001", 2, "Campaign_Plant_001_1", 0, false);
+                var deck = new DeckData { DeckName = "QuestDeck" };
+                deck.MainDeckCardIds.AddRange(Enumerable.Repeat(13, 20).Concat(Enumerable.Repeat(10, 20)));
+                app.Get<ConfigurableDeckDataService>().SetDeck("QuestDeck", deck);
+                app.Get<ShowVersusScreenSignal>().Dispatch();
+                var utils = app.Get<QuestProgressUtils>();
+                Assert.True(app.RunUntil(() => utils.GetTotalQuestProgress("HQ_Penelopea_1") >= 3, 20000));
 
+                bool redeemed = false;
+                app.Get<QuestRedemptionCompletedSignal>().AddListener(() => redeemed = true);
+                app.Get<TurnInPendingQuestsSignal>().Dispatch();
+                Assert.True(app.RunUntil(() => redeemed));
+                Assert.True(app.SyncQuests());
                 Assert.Equal("HQ_Penelopea_2", holder.GetActiveHeroQuest("Penelopea"));
                 Assert.Equal(1, chains.GetProgressForHero("Penelopea").CurrentQuestIndex);
-                Assert.Equal(20, (int)context.Server.Player.Inventory["gemsEarned"]);
+                Assert.Equal(20, (int)app.Server.Player.Inventory["gemsEarned"]);
+            }
+        }
+
+        // The debug menu dispatches the reset and the grant.
+        [Fact]
+        public void DebugCheatsResetTheChainsAndGrantAChainStep()
+        {
+            using (AppHost app = QuestApp.Start())
+            {
+                var holder = app.Get<ClientQuestHolder>();
+                app.Get<DebugResetHeroQuestsSignal>().Dispatch();
+                Assert.True(app.RunUntil(() => app.Server.Player.Chains.Count == 0));
+
+                app.Get<DebugGrantHeroQuestSignal>().Dispatch(new HeroQuestInfo { HeroId = "Penelopea", QuestId = "HQ_Penelopea_2" });
+
+                Assert.True(app.RunUntil(() => holder.GetActiveHeroQuest("Penelopea") == "HQ_Penelopea_2"));
+                Assert.Equal(1, app.Get<IHeroQuestProgressService>().GetProgressForHero("Penelopea").CurrentQuestIndex);
             }
         }
     }

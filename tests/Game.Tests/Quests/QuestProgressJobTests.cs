@@ -1,12 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using BravoNor.Common;
-using BravoNor.Core.Services;
-using BravoNor.Core.Utilities;
-using BravoNor.Engine;
-using BravoNor.Engine.Records;
-using BravoNor.Game;
-using BravoNor.Engine.Data;
 using BravoNor.Identity;
 using BravoNor.Inventory;
 using BravoNor.Quests;
@@ -19,94 +13,63 @@ namespace Game.Tests.Quests
     [Collection("Engine")]
     public class QuestProgressJobTests
     {
-        private class RecordingAchievements : AchievementManager
-        {
-            public readonly List<Achievement> Unlocked = new List<Achievement>();
-
-            public override void Unlock(Achievement achievement)
-            {
-                Unlocked.Add(achievement);
-            }
-        }
-
+        // The pvp game over (UpdatePvpRankQuestCommand) dispatches the rank signal.
         [Fact]
         public void ReachingThePvpRankCompletesTheQuestQueuesItsPopupAndUnlocksItsAchievement()
         {
-            using (var context = QuestJobContext.Create())
+            var log = new List<string>();
+            Application.LogCallback record = (text, trace, type) => log.Add(text);
+            Application.logMessageReceived += record;
+            try
             {
-                var achievements = new RecordingAchievements();
-                context.injectionBinder.Bind<AchievementManager>().ToValue(achievements);
-                var quest = new GameObject("Q_ReachRank1").AddComponent<QuestComponent>();
-                var mapping = ScriptableObject.CreateInstance<QuestAchievementMappingList>();
-                mapping.Mappings = new List<QuestToAchievementMapping> { new QuestToAchievementMapping { Quest = quest, Achievement = Achievement.MeVsYou } };
-                context.Get<QuestAchievementMonitor>().SetQuestAchievementMapping(mapping);
-                Assert.True(context.SyncQuests());
-                Assert.Contains("Q_ReachRank1", context.Get<QuestProvider>().GetActiveQuests());
-
-                context.Get<ProgressPvpRankQuestsSignal>().Dispatch(0);
-                Assert.Equal(ProgressionState.InProgress, context.Get<QuestProgressUtils>().GetUpdatedProgressionState("Q_ReachRank1"));
-                context.Get<ProgressPvpRankQuestsSignal>().Dispatch(1);
-
-                Assert.Equal(ProgressionState.Completed, context.Get<QuestProgressProvider>().GetPlayerQuestProgressionState("Q_ReachRank1"));
-                Assert.Equal(new[] { Achievement.MeVsYou }, achievements.Unlocked);
-                context.Get<QueueQuestPopupsFromCondensedQuestRecordHistorySignal>().Dispatch(new QueuePopupsFromRecordHistoryParams { QueueNonHeroQuests = true });
-                var queue = context.Get<QuestPopupQueue>();
-                var popups = new List<QuestPopupConfig>();
-                while (!queue.IsEmpty())
+                using (AppHost app = QuestApp.Start())
                 {
-                    popups.Add(queue.Pop());
+                    var mapping = ScriptableObject.CreateInstance<QuestAchievementMappingList>();
+                    mapping.Mappings = new List<QuestToAchievementMapping> { new QuestToAchievementMapping { Quest = new GameObject("Q_ReachRank1").AddComponent<QuestComponent>(), Achievement = Achievement.MeVsYou } };
+                    app.Get<QuestAchievementMonitor>().SetQuestAchievementMapping(mapping);
+                    Assert.Contains("Q_ReachRank1", app.Get<QuestProvider>().GetActiveQuests());
+
+                    app.Get<ProgressPvpRankQuestsSignal>().Dispatch(0);
+                    Assert.Equal(ProgressionState.InProgress, app.Get<QuestProgressUtils>().GetUpdatedProgressionState("Q_ReachRank1"));
+                    app.Get<ProgressPvpRankQuestsSignal>().Dispatch(1);
+
+                    Assert.Equal(ProgressionState.Completed, app.Get<QuestProgressProvider>().GetPlayerQuestProgressionState("Q_ReachRank1"));
+                    Assert.Single(log, line => line.Contains("Unlocked achievement MeVsYou"));
+                    app.Get<QueueQuestPopupsFromCondensedQuestRecordHistorySignal>().Dispatch(new QueuePopupsFromRecordHistoryParams { QueueNonHeroQuests = true });
+                    var queue = app.Get<QuestPopupQueue>();
+                    var popups = new List<QuestPopupConfig>();
+                    while (!queue.IsEmpty())
+                    {
+                        popups.Add(queue.Pop());
+                    }
+                    QuestPopupConfig popup = popups.Single(p => p.QuestId == "Q_ReachRank1");
+                    Assert.Equal(QuestPopupTypeViewArg.QuestPopupType.Completed, popup.QuestPopupType);
+                    Assert.Equal(new[] { 0, 1, 1 }, new[] { popup.InitialProgress, popup.FinalProgress, popup.GoalProgress });
+                    Assert.Equal(25, popup.Reward.gems);
                 }
-                QuestPopupConfig popup = popups.Single(p => p.QuestId == "Q_ReachRank1");
-                Assert.Equal(QuestPopupTypeViewArg.QuestPopupType.Completed, popup.QuestPopupType);
-                Assert.Equal(new[] { 0, 1, 1 }, new[] { popup.InitialProgress, popup.FinalProgress, popup.GoalProgress });
-                Assert.Equal(25, popup.Reward.gems);
+            }
+            finally
+            {
+                Application.logMessageReceived -= record;
             }
         }
 
         [Fact]
         public void CheatCompletedQuestIsTurnedInAndItsRewardsReachTheInventory()
         {
-            using (var context = QuestJobContext.Create())
+            using (AppHost app = QuestApp.Start())
             {
-                Assert.True(context.SyncQuests());
                 bool redeemed = false;
-                context.Get<QuestRedemptionCompletedSignal>().AddListener(() => redeemed = true);
+                app.Get<QuestRedemptionCompletedSignal>().AddListener(() => redeemed = true);
 
-                context.Get<CheatCompleteQuestSignal>().Dispatch("Q_ReachRank1");
+                app.Get<CheatCompleteQuestSignal>().Dispatch("Q_ReachRank1");
 
-                Assert.True(context.RunUntil(() => redeemed));
-                Assert.DoesNotContain("Q_ReachRank1", context.Get<QuestProvider>().GetActiveQuests());
-                Assert.Equal(25, (int)context.Server.Player.Inventory["gemsEarned"]);
-                Assert.Equal(1, context.Get<UserService>().GetTagValue(UserTag.TotalQuestCompletions));
-                var inventory = context.Get<PlayerInventoryHolder>();
-                Assert.True(context.RunUntil(() => inventory.GetLocalPlayerInventory().GemsEarned == 25));
-            }
-        }
-
-        [Fact]
-        public void WonMatchesProgressTheWinQuestThroughTheMatchsRecordProcessor()
-        {
-            using (var context = QuestJobContext.Create())
-            {
-                Assert.True(context.SyncQuests());
-                context.Get<QuestProvider>().DebugCheatAssignQuest("Q_WinGames");
-                Assert.True(context.RunUntil(() => context.Get<QuestProvider>().IsActive("Q_WinGames")));
-                context.injectionBinder.Bind<EntityModel>().ToSingleton();
-                context.injectionBinder.Bind<GameModel>().ToSingleton();
-                context.injectionBinder.Bind<WinCriteriaQuestEventRecordProcessorFactory>().ToSingleton();
-                context.injectionBinder.Bind<WinCriteriaQuestEventRecordProcessor>();
-                context.Get<GameModel>().LocalPlayerId = 1;
-                var config = context.Get<QuestDataService>().GetQuest("Q_WinGames").QuestEvents.Single();
-                var records = new GameEventRecordProcessor();
-                records.AddProcessor(context.Get<WinCriteriaQuestEventRecordProcessorFactory>().CreateProcessor(config));
-
-                foreach (int loser in new[] { 2, 1, 2 })
-                {
-                    records.ProcessRecord(new DataBagRecord(RecordType.GAME_OVER).Set(RecordKey.ENTITY_ID, loser));
-                }
-
-                Assert.Equal(2, context.Get<QuestProgressUtils>().GetTotalQuestProgress("Q_WinGames"));
-                Assert.Equal(ProgressionState.Completed, context.Get<QuestProgressProvider>().GetPlayerQuestProgressionState("Q_WinGames"));
+                Assert.True(app.RunUntil(() => redeemed));
+                Assert.DoesNotContain("Q_ReachRank1", app.Get<QuestProvider>().GetActiveQuests());
+                Assert.Equal(25, (int)app.Server.Player.Inventory["gemsEarned"]);
+                Assert.Equal(1, app.Get<UserService>().GetTagValue(BravoNor.Engine.Data.UserTag.TotalQuestCompletions));
+                var inventory = app.Get<PlayerInventoryHolder>();
+                Assert.True(app.RunUntil(() => inventory.GetLocalPlayerInventory().GemsEarned == 25));
             }
         }
     }

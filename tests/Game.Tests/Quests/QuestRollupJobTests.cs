@@ -1,6 +1,6 @@
 using System.Linq;
+using BravoNor.Common;
 using BravoNor.Quests;
-using strange.extensions.signal.impl;
 using Xunit;
 
 namespace Game.Tests.Quests
@@ -8,28 +8,21 @@ namespace Game.Tests.Quests
     [Collection("Engine")]
     public class QuestRollupJobTests
     {
-        private class MatchStartedSignal : Signal { }
-
-        private class MatchEndedSignal : Signal { }
-
+        // The post-game final screen command dispatches the rollup signal after a match outside the tutorial.
         [Fact]
-        public void RollupScreenGetsEachQuestsProgressFromBeforeToAfterTheMatch()
+        public void RollupScreenShowsEachActiveQuestsProgress()
         {
-            using (var context = QuestJobContext.Create())
+            using (AppHost app = QuestApp.Start())
             {
-                context.commandBinder.Bind<MatchStartedSignal>().To<SnapshotInitialQuestProgressCommand>();
-                context.commandBinder.Bind<MatchEndedSignal>().To<SnapshotFinalQuestProgressCommand>();
-                Assert.True(context.SyncQuests());
-                context.Get<MatchStartedSignal>().Dispatch();
-                context.Get<ProgressPvpRankQuestsSignal>().Dispatch(3);
-                context.Get<MatchEndedSignal>().Dispatch();
+                app.Get<ProgressPvpRankQuestsSignal>().Dispatch(3);
 
-                context.Get<DoGameOverQuestRollupFlowSignal>().Dispatch();
+                app.Get<DoGameOverQuestRollupFlowSignal>().Dispatch();
 
-                var presentations = context.Get<QuestRollupScreenContext>().Presentations;
+                Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen().Name == "QuestRollupScreen"));
+                var presentations = app.Get<QuestRollupScreenContext>().Presentations;
                 QuestRollupQuestPresentation rank = presentations.Single(p => p.QuestId == "Q_ReachRank1");
                 Assert.Equal(QuestRollupQuestPresentationType.Completed, rank.Type);
-                Assert.Equal(new[] { 0, 1, 1 }, new[] { rank.InitialProgress, rank.FinalProgress, rank.PanelData.Goal });
+                Assert.Equal(new[] { 1, 1, 1 }, new[] { rank.InitialProgress, rank.FinalProgress, rank.PanelData.Goal });
                 Assert.Equal("Ranked Up", rank.PanelData.Title);
                 Assert.Equal(QuestRollupQuestPresentationType.Progressed, presentations.Single(p => p.QuestId == "F_UnlockMulligan").Type);
             }

@@ -8,28 +8,29 @@ namespace Game.Tests.Quests
     [Collection("Engine")]
     public class QuestScreenJobTests
     {
+        // The HUD's quest button (not on the stand-in's landing screen) dispatches the show signal.
         [Fact]
-        public void QuestScreenOpensOverTheCurrentScreenAndARandomQuestCanBeRefreshedOnce()
+        public void QuestScreenOpensOverTheLandingScreenAndARandomQuestCanBeRefreshedOnce()
         {
-            using (var context = QuestJobContext.Create())
+            using (AppHost app = QuestApp.Start())
             {
                 bool visible = false;
-                context.Get<QuestScreenIsVisibleSignal>().AddListener(() => visible = true);
-                Assert.True(context.SyncQuests());
+                app.Get<QuestScreenIsVisibleSignal>().AddListener(() => visible = true);
 
-                context.Get<ShowQuestScreenSignal>().Dispatch();
+                app.Get<ShowQuestScreenSignal>().Dispatch();
 
-                Assert.True(context.RunUntil(() => visible));
+                Assert.True(app.RunUntil(() => visible));
+                Assert.Equal("QuestScreen", app.Get<ScreenLoader>().GetTopScreen().Name);
                 Assert.NotNull(Object.FindObjectOfType<QuestScreenView>());
-                var quests = context.Get<QuestProvider>();
+                var quests = app.Get<QuestProvider>();
                 Assert.False(quests.CanRefresh("Q_ReachRank1"));
                 quests.DebugCheatAssignQuest("R_CraftCards");
-                Assert.True(context.RunUntil(() => quests.IsActive("R_CraftCards")));
+                Assert.True(app.RunUntil(() => quests.IsActive("R_CraftCards")));
                 Assert.True(quests.CanRefresh("R_CraftCards"));
 
                 quests.RefreshQuest("R_CraftCards");
 
-                Assert.True(context.RunUntil(() => quests.IsActive("Q_WinGames")));
+                Assert.True(app.RunUntil(() => quests.IsActive("Q_WinGames")));
                 Assert.False(quests.IsActive("R_CraftCards"));
                 Assert.False(quests.CanRefresh("Q_WinGames"));
             }
@@ -38,15 +39,15 @@ namespace Game.Tests.Quests
         [Fact]
         public void QuestScreenIsComingSoonWhileQuestsAreDisabled()
         {
-            using (var context = QuestJobContext.Create())
+            using (AppHost app = QuestApp.Start())
             {
-                var settings = context.Get<HeroesQuestSettings>();
+                var settings = app.Get<HeroesQuestSettings>();
                 settings.SetQuestsEnabled(false);
                 try
                 {
-                    context.Get<ShowQuestScreenSignal>().Dispatch();
+                    app.Get<ShowQuestScreenSignal>().Dispatch();
 
-                    Assert.True(context.RunUntil(() => GameObject.Find("ComingSoon") != null));
+                    Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen().Name == "ComingSoon"));
                     Assert.Null(Object.FindObjectOfType<QuestScreenView>());
                 }
                 finally

@@ -9,16 +9,27 @@ namespace Game.Tests.Quests
     public class QuestSyncTests
     {
         [Fact]
-        public void SyncLoadsTheServersQuestsAndTheAvailableFeatureUnlockQuest()
+        public void StartLoadsTheServersQuestsTheOwnedHerosChainQuestAndTheAvailableFeatureUnlockQuest()
         {
-            using (var context = QuestJobContext.Create())
+            using (AppHost app = QuestApp.Start())
             {
-                Assert.True(context.SyncQuests());
-
-                var active = context.Get<QuestProvider>().GetActiveQuests();
+                var active = app.Get<QuestProvider>().GetActiveQuests();
                 Assert.Contains("F_UnlockMulligan", active);
-                Assert.Equal(((JArray)context.Server.Player.Quests).Select(q => (string)q["Id"]), active.Where(id => !id.StartsWith("F_")));
-                Assert.Single(context.Server.Player.Quests);
+                Assert.Single(app.Server.Player.Quests);
+                var served = ((JArray)app.Server.Player.Quests).Select(q => (string)q["Id"]).Concat(app.Server.Player.Chains.Properties().Select(p => (string)p.Value["Active"]["Id"]));
+                Assert.Equal(new[] { "Q_ReachRank1", "HQ_Penelopea_1" }, served);
+                Assert.Equal(served, active.Where(id => !id.StartsWith("F_")));
+            }
+        }
+
+        [Fact]
+        public void APlayerBeforeTheCompetitiveOnboardingGetsNoQuests()
+        {
+            using (AppHost app = AppHost.StartReturningPlayer())
+            {
+                Assert.True(app.SyncQuests());
+                Assert.Empty(app.Get<QuestProvider>().GetActiveQuests());
+                Assert.Empty(app.Server.Player.Quests);
             }
         }
     }
