@@ -27,6 +27,7 @@ namespace Game.Tests.Quests
                 Assert.Equal(QuestChainStatus.InProgress, progress.ChainProgressStatus);
                 Assert.Equal(new[] { 0, 2 }, new[] { progress.CurrentQuestIndex, progress.TotalQuestsInChain });
                 Assert.Equal("HQ_PENELOPEA_OVERVIEW", progress.OverviewLocKey);
+                Assert.False(app.Get<QuestProvider>().TurnInPendingQuests());
 
                 var config = app.Get<GameConfig>();
                 config.PlayerSelectionData.HeroId = "Penelopea";
