@@ -59,13 +59,14 @@ namespace Game.Tests.Quests
             using (AppHost app = QuestApp.Start())
             {
                 var holder = app.Get<ClientQuestHolder>();
-                app.Get<DebugResetHeroQuestsSignal>().Dispatch();
-                Assert.True(app.RunUntil(() => app.Server.Player.Chains.Count == 0));
-
                 app.Get<DebugGrantHeroQuestSignal>().Dispatch(new HeroQuestInfo { HeroId = "Penelopea", QuestId = "HQ_Penelopea_2" });
 
                 Assert.True(app.RunUntil(() => holder.GetActiveHeroQuest("Penelopea") == "HQ_Penelopea_2"));
                 Assert.Equal(1, app.Get<IHeroQuestProgressService>().GetProgressForHero("Penelopea").CurrentQuestIndex);
+
+                // The resync is not chained to the reset, so the chain is either gone or started again.
+                app.Get<DebugResetHeroQuestsSignal>().Dispatch();
+                Assert.True(app.RunUntil(() => (string)app.Server.Player.Chains["Penelopea"]?["Active"]?["Id"] != "HQ_Penelopea_2"));
             }
         }
     }
