@@ -86,7 +86,9 @@ namespace Game.Tests
 
         public bool Give(string objectName, string text = null)
         {
-            return RunUntil(() => Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text)));
+            // Given once: the condition is checked again after the loop, and a click may hide its button.
+            bool given = false;
+            return RunUntil(() => given || (given = Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text))));
         }
 
         private void Stop()

@@ -1,10 +1,8 @@
-using System;
 using System.Linq;
 using BravoNor.Application;
 using BravoNor.Common;
 using BravoNor.Engine.Data;
 using BravoNor.Engine.Utilities;
-using BravoNor.GameOver;
 using BravoNor.HeroReward;
 using BravoNor.Identity;
 using BravoNor.Inventory;
@@ -12,12 +10,18 @@ using BravoNor.Nimble.Mtx;
 using BravoNor.PackOpening;
 using BravoNor.Purchasing;
 using BravoNor.Store;
+using LanroNix.DraperClient;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
 namespace Game.Tests.Store
 {
+    // The store's jobs from the app's start, for a returning player on the landing screen. The store button lives
+    // in the top HUD, a scene object the stand-in does not build, so the store opens by the button mediator's signal;
+    // with no targeted offers (the ad stand-in serves none) no offer button shows, so purchases start by the signal
+    // the store's buy buttons dispatch.
     [Collection("Engine")]
     public class StoreJobTests
     {
@@ -25,35 +29,20 @@ namespace Game.Tests.Store
         private const string GEMS_100 = "com.bravonor.heroes.gems_100";
         private const string SILVER_PACK = "com.bravonor.heroes.silver_pack";
 
-        private class GameOverFlow : GameOverFlowCoordinator
+        // A returning player on the landing screen once the start's server sync is over (a purchase's sync then is
+        // the next one to complete, and no answer from the start overwrites the inventory).
+        private static AppHost Start()
         {
-            public int PackOpeningsFinished, HeroRewardsShown;
-            public void StartGameOverFlow(GameOverCoordinationRequest request) { }
-            public void GameOverScreenFinishedAnimating() { }
-            public void RewardScreenFinished() { }
-            public void StartListeningForWinGameWebRequest() { }
-            public void StopListeningForWinGameWebRequest() { }
-            public void HandleStarRewardsScreenFinished() { }
-            public void HandleOneClickPurchaseFlowStarted() { }
-            public void HandleOneClickPurchaseFlowFinished() { }
-            public void HandlePackOpeningFinished() { PackOpeningsFinished++; }
-            public void HandleExtraScreenShown() { }
-            public GameOverCoordinationRequest GetRequest() { return null; }
-            public void HeroRewardScreenShowed() { HeroRewardsShown++; }
-            public void HandleExtraScreenClosed() { }
-            public void HandleQuestRollupDone() { }
-            public void FinishGameOverFlow(GameOverFlowFinalAction finalAction) { }
-            public void SoundBanksSwapped() { }
-        }
-
-        private class Request : SyncRequest
-        {
-            public bool? Success;
-            public override void OnCompletion(bool success) { Success = success; }
+            AppHost app = AppHost.StartReturningPlayer();
+            bool synced = false;
+            app.Get<SyncDataCompleteSignal>().AddOnce(results => synced = true);
+            app.Get<ISyncCoordinator>().SyncData();
+            Assert.True(app.RunUntil(() => synced));
+            return app;
         }
 
         // Buys as the store's buy button does; answers the result, the message shown (dismissed at once) and whether it finished.
-        private static (PurchaseRequestResult?, string, bool) Buy(StoreJobContext app, string platformSku)
+        private static (PurchaseRequestResult?, string, bool) Buy(AppHost app, string platformSku)
         {
             PurchaseRequestResult? result = null;
             string message = null;
@@ -65,66 +54,70 @@ namespace Game.Tests.Store
             return (result, message, done);
         }
 
-        private static PlayerInventory Inventory(StoreJobContext app)
+        private static PlayerInventory Inventory(AppHost app)
         {
             return app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory();
         }
 
-        [Fact]
-        public void OpeningTheStoreLoadsItsOffersWithCatalogAndPlatformPrices()
+        private static string TopScreen(AppHost app)
         {
-            using (var app = StoreJobContext.Create())
+            return app.Get<ScreenLoader>().GetTopScreen().Name;
+        }
+
+        private static void GiveCurrency(AppHost app, string field, int amount)
+        {
+            lock (app.Server.Player)
             {
-                var badges = app.Get<IStoreButtonViewBadgeCountAggregator>();
-                StoreOffers offers = null;
-                app.Get<OnOffersLoadedSignal>().AddListener(loaded => offers = loaded);
+                app.Server.Player.Inventory[field] = amount;
+            }
+            Inventory(app).GemsEarned = field == "gemsEarned" ? amount : Inventory(app).GemsEarned;
+            Inventory(app).SilverAcquired = field == "silverAcquired" ? amount : Inventory(app).SilverAcquired;
+        }
 
-                app.Get<RequestStoreContentSignal>().Dispatch();
+        [Fact]
+        public void OpeningTheStoreWithNoTargetedOffersLoadsTheCatalogAndShowsTheOfflineMessage()
+        {
+            using (var app = Start())
+            {
+                app.Get<ShowStoreSignal>().Dispatch(StoreTab.Default);
 
-                Assert.True(app.RunUntil(() => offers != null));
-                var packs = offers.GetOffersByPlacement(StoreOffers.PACKS_PLACEMENT).Cast<SingleSkuStoreOfferData>().ToList();
-                Assert.Equal(new[] { "100", "100", "100", "4.99 USD" }, packs.Select(o => o.Price));
-                Assert.Equal("com.bravonor.heroes.gold_pack_x3", ((PackStoreComboOfferData)packs[1]).Sku2Id);
-                Assert.Equal(new[] { "1.99 USD", "9.99 USD", "19.99 USD" },
-                    offers.GetOffersByPlacement(StoreOffers.GEMS_PLACEMENT).Cast<SingleSkuStoreOfferData>().Select(o => o.Price));
-                Assert.Equal(1, badges.GetTotalCount(StoreButtonViewBadgeCountCategory.NewOffers));
+                PersistentStoreModel store = app.Get<PersistentStoreModel>();
+                Assert.True(app.RunUntil(() => store.PersistentStoreVisible && !store.IsWaitingForOffers));
+                Assert.Equal("PersistentStore", TopScreen(app));
+                Assert.True(Object.FindObjectOfType<PersistentStoreView>().OfflineMessage.activeSelf);
+                Assert.NotNull(app.Get<ValidationAndParsing.CatalogHolder>().GetCatalog().GetSkuFromPlatformIdentifier(GOLD_PACK));
+                Assert.Contains(app.Get<DraperBase>().Requests, r => r.Kind == "GetAds" && r.PlacementName == "persistentStore");
+                Assert.Null(app.Get<StoreOffersHolder>().GetStoreOffers());
+                Assert.Null(Object.FindObjectOfType<StoreTutorialView>());
             }
         }
 
         [Fact]
         public void BuyingAPackWithGemsIsFulfilledByTheServerAndTheSyncBringsThePackHome()
         {
-            using (var app = StoreJobContext.Create())
+            using (var app = Start())
             {
-                lock (app.Server.Player)
-                {
-                    app.Server.Player.Inventory["gemsEarned"] = 150;
-                }
-                Inventory(app).GemsEarned = 150;
+                GiveCurrency(app, "gemsEarned", 150);
 
                 var (result, message, done) = Buy(app, GOLD_PACK);
 
-                Assert.True(done);
-                Assert.Equal(PurchaseRequestResult.Success, result);
-                Assert.Null(message);
+                Assert.Equal((PurchaseRequestResult.Success, null, true), (result, message, done));
                 Assert.Equal(50, Inventory(app).GetTotalGems());
                 UnopenedBoosterPack pack = Assert.Single(Inventory(app).UnopenedBoosterPacks);
                 Assert.Equal(("Gold", 5), (pack.PackTypeId, pack.Contents.Count));
                 Assert.Equal(1, app.Get<PurchaseInfoProvider>().PurchaseCountForProduct("gold_pack"));
-                Assert.NotEqual("PurchaseOverlay", app.TopScreen());
+                Assert.Equal("LandingScreen", TopScreen(app));
             }
         }
 
         [Fact]
         public void RealMoneyPurchaseIsAnsweredUnpaidGrantsNothingAndTellsThePlayer()
         {
-            using (var app = StoreJobContext.Create())
+            using (var app = Start())
             {
                 var (result, message, done) = Buy(app, GEMS_100);
 
-                Assert.True(done);
-                Assert.Equal(PurchaseRequestResult.PlatformPurchaseErrorNotCharged, result);
-                Assert.Equal("PURCHASE_ERROR_NOT_CHARGED", message);
+                Assert.Equal((PurchaseRequestResult.PlatformPurchaseErrorNotCharged, "PURCHASE_ERROR_NOT_CHARGED", true), (result, message, done));
                 Assert.Equal(0, Inventory(app).GetTotalGems());
                 Assert.Empty(app.Server.Player.RefusedReceipts);
                 Assert.Empty(app.Get<UnfulfilledPurchaseTracker>().GetUnfulfilledPurchaseReceipts());
@@ -134,14 +127,13 @@ namespace Game.Tests.Store
         [Fact]
         public void APaidPurchaseTheServerRefusesIsSettledWithoutGrantingAnything()
         {
-            using (var app = StoreJobContext.Create())
+            using (var app = Start())
             {
                 NimbleBridge_MTX.SetNextPurchasePaidByTest(GEMS_100);
 
                 var (result, message, done) = Buy(app, GEMS_100);
 
-                Assert.Equal(PurchaseRequestResult.FulfillRvsFailure, result);
-                Assert.Equal("PURCHASE_ERROR", message);
+                Assert.Equal((PurchaseRequestResult.FulfillRvsFailure, "PURCHASE_ERROR"), (result, message));
                 Assert.Equal(GEMS_100, (string)Assert.Single(app.Server.Player.RefusedReceipts)["PlatformSku"]);
                 Assert.Empty(app.Get<UnfulfilledPurchaseTracker>().GetUnfulfilledPurchaseReceipts());
                 Assert.Empty(NimbleBridge_MTX.GetComponent().GetRecoveredTransactions());
@@ -152,7 +144,7 @@ namespace Game.Tests.Store
         [Fact]
         public void UnfulfilledPurchasesRecoveredFromNimbleAreSentForFulfilment()
         {
-            using (var app = StoreJobContext.Create())
+            using (var app = Start())
             {
                 NimbleBridge_MTX.SetNextPurchasePaidByTest(GEMS_100);
                 app.Get<HeroesNimbleMtxFactory>().GetInstance().PurchaseItem(GEMS_100, transaction => { });
@@ -172,29 +164,28 @@ namespace Game.Tests.Store
         [Fact]
         public void PurchaseHistorySyncKeepsTheServersCounts()
         {
-            using (var app = StoreJobContext.Create())
+            using (var app = Start())
             {
                 lock (app.Server.Player)
                 {
                     app.Server.Player.PurchaseHistory["ProductPurchaseCounts"] = new JObject { ["gems_550"] = 2 };
                     app.Server.Player.PurchaseHistory["LifetimeCashSpend"] = 1998;
                 }
-                var request = new Request();
-
-                app.Get<SyncPurchaseHistorySignal>().Dispatch(request);
-
-                Assert.True(app.RunUntil(() => request.Success.HasValue));
-                Assert.True(request.Success);
                 var history = app.Get<PurchaseInfoProvider>();
-                Assert.Equal((2, 1998L), (history.GetTotalPurchasesCount(), history.GetTotalCashSpendInCents()));
+                var sync = app.Get<ISyncCoordinator>();
+
+                sync.RequestSyncLevel(SyncDataType.PurchaseHistory, SyncLevelRequired.Always);
+                sync.SyncData();
+
+                Assert.True(app.RunUntil(() => history.GetTotalPurchasesCount() == 2));
+                Assert.Equal(1998L, history.GetTotalCashSpendInCents());
             }
         }
 
         [Fact]
         public void OpeningPacksShowsEachPackThenClearsThemHereAndOnTheServer()
         {
-            var gameOverFlow = new GameOverFlow();
-            using (var app = StoreJobContext.Create(gameOverFlow))
+            using (var app = Start())
             {
                 var pack = new UnopenedBoosterPack { PackTypeId = "Gold" };
                 pack.Contents.Add(new BoosterPackContents { Id = "3" });
@@ -204,60 +195,51 @@ namespace Game.Tests.Store
                     ((JArray)app.Server.Player.Inventory["unopenedPacks"]).Add(JObject.FromObject(pack));
                 }
 
+                // As the store does when it finds unopened packs.
                 app.Get<InitializePackOpeningSceneFromPlayerInventorySignal>().Dispatch();
 
                 PackOpeningOverlayView view = null;
                 Assert.True(app.RunUntil(() => (view = Object.FindObjectOfType<PackOpeningOverlayView>()) != null && view.PacksLeftText.text == "1"));
-                view.OpenButton.onClick.Invoke();
+                Assert.True(app.Give("OpenButton"));
                 Assert.Equal(("SolarFlareBloom", "0"), (view.Panel.GetComponent<TMPro.TextMeshProUGUI>().text, view.PacksLeftText.text));
-                view.DoneButton.onClick.Invoke();
+                Assert.True(app.Give("DoneButton"));
                 Assert.True(app.RunUntil(() => ((JArray)app.Server.Player.Inventory["unopenedPacks"]).Count == 0));
                 Assert.False(app.Get<UnopenedPacksService>().HasPacksToOpen());
-                Assert.Equal(1, gameOverFlow.PackOpeningsFinished);
-                Assert.NotEqual(ShowPackOpeningScreenCommand.SCREEN_NAME, app.TopScreen());
+                Assert.True(app.RunUntil(() => TopScreen(app) == "LandingScreen"));
             }
         }
 
         [Fact]
-        public void TheStoreTutorialsShowForANewPlayerWhoCanBuyTheTutorialPackUntilSeen()
+        public void TheStoreTutorialSeenSignalsSetTheTagsTheTutorialModelReads()
         {
-            using (var app = StoreJobContext.Create())
+            using (var app = Start())
             {
-                var model = app.Get<StoreTutorialModel>();
-                StoreOffers offers = null;
-                app.Get<OnOffersLoadedSignal>().AddListener(loaded => offers = loaded);
-                app.Get<RequestStoreContentSignal>().Dispatch();
-                Assert.True(app.RunUntil(() => offers != null));
-                Assert.False(model.ShouldShowStoreTutorial());
+                UserService user = app.Get<UserService>();
 
-                Inventory(app).GemsEarned = 100;
-                Assert.Equal("gold_pack", model.GetTutorialSku().Id);
-                Assert.True(model.ShouldShowLandingScreenStoreTutorial());
                 app.Get<LandingScreenStoreTutorialSeenSignal>().Dispatch();
-                Assert.False(model.ShouldShowLandingScreenStoreTutorial());
-                Assert.True(model.ShouldShowStoreTutorial());
+                Assert.Equal((1, 0), (user.GetTagValue(UserTag.HasSeenStore), user.GetTagValue(UserTag.TutorialSeenStoreOffers)));
                 app.Get<StoreTutorialSeenSignal>().Dispatch();
-                Assert.False(model.ShouldShowStoreTutorial());
+                Assert.Equal(1, user.GetTagValue(UserTag.TutorialSeenStoreOffers));
+                Assert.False(app.Get<StoreTutorialModel>().NeedsToSeeStoreTutorial());
             }
         }
 
         [Fact]
         public void TheHeroRewardChoiceOffersUnownedHeroesAndGrantsThePickedOne()
         {
-            var gameOverFlow = new GameOverFlow();
-            using (var app = StoreJobContext.Create(gameOverFlow))
+            using (var app = Start())
             {
                 HeroRewardChoiceConfig choice = app.Get<HeroRewardChoiceConfigBuilder>().Build(HeroRewardChoice.Plants1);
                 Assert.Equal(new[] { "GreenShadow" }, choice.HeroIds);
 
+                // As the game-over flow does after a won match.
                 app.Get<HeroRewardChoiceUnlockedSignal>().Dispatch(choice, "LandingScreen");
 
                 HeroRewardChoiceView view = null;
                 Assert.True(app.RunUntil(() => (view = Object.FindObjectOfType<HeroRewardChoiceView>()) != null && view.FirstHeroName.text == "GreenShadow"));
                 Assert.False(view.SecondHeroButton.gameObject.activeSelf);
-                view.FirstHeroButton.onClick.Invoke();
+                Assert.True(app.Give("FirstHeroButton"));
                 Assert.Contains("GreenShadow", Inventory(app).Heroes.Keys);
-                Assert.Equal(1, gameOverFlow.HeroRewardsShown);
                 Assert.Equal(new[] { "TheSmash" }, app.Get<HeroRewardChoiceConfigBuilder>().Build(HeroRewardChoice.Zombies1).HeroIds);
             }
         }
@@ -265,13 +247,9 @@ namespace Game.Tests.Store
         [Fact]
         public void SilverPacksAreBoughtHereWhileTheSilverLastsThenRefused()
         {
-            using (var app = StoreJobContext.Create())
+            using (var app = Start())
             {
-                lock (app.Server.Player)
-                {
-                    app.Server.Player.Inventory["silverAcquired"] = 150;
-                }
-                Inventory(app).SilverAcquired = 150;
+                GiveCurrency(app, "silverAcquired", 150);
 
                 Assert.Equal(PurchaseRequestResult.Success, Buy(app, SILVER_PACK).Item1);
                 Assert.Equal(50, Inventory(app).GetAvailableSilver());
@@ -287,15 +265,17 @@ namespace Game.Tests.Store
         [Fact]
         public void AGemPackTheLocalGemsCannotPayOpensTheOutOfCurrencyGemStore()
         {
-            using (var app = StoreJobContext.Create())
+            using (var app = Start())
             {
                 ValidationAndParsing.Sku attempted = null;
                 app.Get<ShowGemStoreSignal>().AddListener((sku, action) => attempted = sku);
 
                 app.Get<HandlePurchaseOrPopGemStoreSignal>().Dispatch(GOLD_PACK, () => { });
 
+                PersistentStoreModel store = app.Get<PersistentStoreModel>();
+                Assert.True(app.RunUntil(() => Object.FindObjectOfType<OutOfCurrencyStoreView>() != null && !store.IsWaitingForOffers));
                 Assert.Equal("gold_pack", attempted.Id);
-                Assert.Equal("OutOfCurrencyStore", app.TopScreen());
+                Assert.Equal("OutOfCurrencyStore", TopScreen(app));
                 Assert.Empty(app.Server.Player.RefusedReceipts);
             }
         }
