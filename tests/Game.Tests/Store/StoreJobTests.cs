@@ -34,11 +34,21 @@ namespace Game.Tests.Store
         private static AppHost Start()
         {
             AppHost app = AppHost.StartReturningPlayer();
+            Sync(app);
+            return app;
+        }
+
+        // Syncs the data types with the server as the app's sync coordinator does, and waits for the sync to end.
+        private static void Sync(AppHost app, params SyncDataType[] types)
+        {
             bool synced = false;
             app.Get<SyncDataCompleteSignal>().AddOnce(results => synced = true);
+            foreach (SyncDataType type in types)
+            {
+                app.Get<ISyncCoordinator>().RequestSyncLevel(type, SyncLevelRequired.Always);
+            }
             app.Get<ISyncCoordinator>().SyncData();
             Assert.True(app.RunUntil(() => synced));
-            return app;
         }
 
         // Buys as the store's buy button does; answers the result, the message shown (dismissed at once) and whether it finished.
@@ -64,14 +74,13 @@ namespace Game.Tests.Store
             return app.Get<ScreenLoader>().GetTopScreen().Name;
         }
 
-        private static void GiveCurrency(AppHost app, string field, int amount)
+        private static void GiveOnServer(AppHost app, string field, int amount)
         {
             lock (app.Server.Player)
             {
                 app.Server.Player.Inventory[field] = amount;
             }
-            Inventory(app).GemsEarned = field == "gemsEarned" ? amount : Inventory(app).GemsEarned;
-            Inventory(app).SilverAcquired = field == "silverAcquired" ? amount : Inventory(app).SilverAcquired;
+            Sync(app, SyncDataType.PlayerInventory);
         }
 
         [Fact]
@@ -97,7 +106,7 @@ namespace Game.Tests.Store
         {
             using (var app = Start())
             {
-                GiveCurrency(app, "gemsEarned", 150);
+                GiveOnServer(app, "gemsEarned", 150);
 
                 var (result, message, done) = Buy(app, GOLD_PACK);
 
@@ -172,12 +181,10 @@ namespace Game.Tests.Store
                     app.Server.Player.PurchaseHistory["LifetimeCashSpend"] = 1998;
                 }
                 var history = app.Get<PurchaseInfoProvider>();
-                var sync = app.Get<ISyncCoordinator>();
 
-                sync.RequestSyncLevel(SyncDataType.PurchaseHistory, SyncLevelRequired.Always);
-                sync.SyncData();
+                Sync(app, SyncDataType.PurchaseHistory);
 
-                Assert.True(app.RunUntil(() => history.GetTotalPurchasesCount() == 2));
+                Assert.Equal(2, history.GetTotalPurchasesCount());
                 Assert.Equal(1998L, history.GetTotalCashSpendInCents());
             }
         }
@@ -187,13 +194,14 @@ namespace Game.Tests.Store
         {
             using (var app = Start())
             {
-                var pack = new UnopenedBoosterPack { PackTypeId = "Gold" };
-                pack.Contents.Add(new BoosterPackContents { Id = "3" });
-                Inventory(app).UnopenedBoosterPacks.Add(pack);
                 lock (app.Server.Player)
                 {
-                    ((JArray)app.Server.Player.Inventory["unopenedPacks"]).Add(JObject.FromObject(pack));
+                    ((JArray)app.Server.Player.Inventory["unopenedPacks"]).Add(new JObject
+                    {
+                        ["PackTypeId"] = "Gold", ["Contents"] = new JArray(new JObject { ["Id"] = "3", ["IsHero"] = false })
+                    });
                 }
+                Sync(app, SyncDataType.PlayerInventory);
 
                 // As the store does when it finds unopened packs.
                 app.Get<InitializePackOpeningSceneFromPlayerInventorySignal>().Dispatch();
@@ -249,7 +257,7 @@ namespace Game.Tests.Store
         {
             using (var app = Start())
             {
-                GiveCurrency(app, "silverAcquired", 150);
+                GiveOnServer(app, "silverAcquired", 150);
 
                 Assert.Equal(PurchaseRequestResult.Success, Buy(app, SILVER_PACK).Item1);
                 Assert.Equal(50, Inventory(app).GetAvailableSilver());
@@ -263,20 +271,27 @@ namespace Game.Tests.Store
         }
 
         [Fact]
-        public void AGemPackTheLocalGemsCannotPayOpensTheOutOfCurrencyGemStore()
+        public void AGemPackTheLocalGemsCannotPayOpensTheOutOfCurrencyGemStoreAndClosingItEndsThePurchase()
         {
             using (var app = Start())
             {
                 ValidationAndParsing.Sku attempted = null;
+                bool done = false;
                 app.Get<ShowGemStoreSignal>().AddListener((sku, action) => attempted = sku);
 
-                app.Get<HandlePurchaseOrPopGemStoreSignal>().Dispatch(GOLD_PACK, () => { });
+                app.Get<HandlePurchaseOrPopGemStoreSignal>().Dispatch(GOLD_PACK, () => done = true);
 
                 PersistentStoreModel store = app.Get<PersistentStoreModel>();
-                Assert.True(app.RunUntil(() => Object.FindObjectOfType<OutOfCurrencyStoreView>() != null && !store.IsWaitingForOffers));
+                OutOfCurrencyStoreView view = null;
+                Assert.True(app.RunUntil(() => (view = Object.FindObjectOfType<OutOfCurrencyStoreView>()) != null && !store.IsWaitingForOffers));
                 Assert.Equal("gold_pack", attempted.Id);
                 Assert.Equal("OutOfCurrencyStore", TopScreen(app));
+                Assert.False(done);
+                // What the close button calls (its click is wired in the prefab, not in the stand-in's placeholder).
+                view.OnCloseButtonClicked();
+                Assert.True(app.RunUntil(() => done && TopScreen(app) == "LandingScreen"));
                 Assert.Empty(app.Server.Player.RefusedReceipts);
+                Assert.Equal(0, Inventory(app).GetTotalGems());
             }
         }
     }
