@@ -93,7 +93,9 @@ namespace Game.Tests
                 return false;
             }
             EngineLoop.RunFrame();
-            return RunUntil(() => Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text)));
+            // Given once: the condition is checked again after the loop, and a click may hide its button.
+            bool given = false;
+            return RunUntil(() => given || (given = Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text))));
         }
 
         private void Stop()
