@@ -5,7 +5,8 @@ namespace BravoNor.Identity
 {
     /// <summary>
     /// Gathers the data types to sync at the highest level asked for each, and runs them one at a
-    /// time through the ServerSyncSet. A SyncData call during a sync runs once that sync is done.
+    /// time through the ServerSyncSet. A SyncData call during a sync runs once that sync is done,
+    /// and the completion of both is dispatched after it.
     /// After a sync whose required request failed, the next SyncData retries the failed requests.
     /// </summary>
     public class ServerSyncCoordinator : ISyncCoordinator
@@ -15,6 +16,7 @@ namespace BravoNor.Identity
         private bool SyncRequestedDuringSync;
         private bool NeedsRetry;
         private readonly List<SyncDataType> KeptForRetry = new List<SyncDataType>();
+        private ServerSyncResults HeldResults;
 
         [Inject] public ServerSyncSet ServerSyncSet { private get; set; }
 
@@ -78,13 +80,29 @@ namespace BravoNor.Identity
                 OnlineRequiredForServerSyncSignal.Dispatch();
             }
 
-            SyncDataCompleteSignal.Dispatch(results);
+            if (HeldResults != null)
+            {
+                foreach (var held in HeldResults.SyncResults)
+                {
+                    if (!results.SyncResults.ContainsKey(held.Key))
+                    {
+                        results.SyncResults[held.Key] = held.Value;
+                    }
+                }
+                HeldResults = null;
+            }
 
             if (SyncRequestedDuringSync)
             {
+                // The callers waiting on this sync may have asked for the one that follows, so
+                // they hear of both once it is done.
                 SyncRequestedDuringSync = false;
+                HeldResults = results;
                 SyncData();
+                return;
             }
+
+            SyncDataCompleteSignal.Dispatch(results);
         }
     }
 }

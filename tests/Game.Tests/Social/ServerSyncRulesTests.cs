@@ -16,7 +16,7 @@ namespace Game.Tests.Social
     public class ServerSyncRulesTests
     {
         [Fact]
-        public void ARequiredSyncThatFailedIsRetriedNextTimeAndASyncAskedForMeanwhileRunsAfter()
+        public void ARequiredSyncThatFailedIsRetriedNextTimeAndASyncAskedForMeanwhileRunsBeforeTheCompletion()
         {
             var binder = new InjectionBinder();
             binder.Bind<ChannelLogger>().To<ChannelLoggerServer>().ToSingleton();
@@ -44,16 +44,16 @@ namespace Game.Tests.Social
             Assert.Equal(SyncLevelRequired.Always, decks[0].LevelRequired);
             decks[0].OnCompletion(false);
 
-            Assert.Equal(SyncStatus.Failed, results[0].SyncResults[SyncDataType.Decks]);
+            Assert.Empty(results);
             Assert.Equal(1, onlineRequired);
             Assert.Equal(2, decks.Count);
             decks[1].OnCompletion(true);
-            Assert.Equal(SyncStatus.Succeeded, results[1].SyncResults[SyncDataType.Decks]);
+            Assert.Equal(SyncStatus.Succeeded, Assert.Single(results).SyncResults[SyncDataType.Decks]);
 
             coordinator.RequestSyncLevel(SyncDataType.Decks, SyncLevelRequired.IfNecessary);
             coordinator.SyncData();
             decks[2].OnCompletion(false);
-            Assert.Equal(SyncStatus.Failed, results[2].SyncResults[SyncDataType.Decks]);
+            Assert.Equal(SyncStatus.Failed, results[1].SyncResults[SyncDataType.Decks]);
             Assert.Equal(1, onlineRequired);
         }
 
