@@ -395,6 +395,7 @@ namespace BravoNor.Application
                 .To<LoadQuestSettingsCommand>()
                 .To<InitializeFeatureTogglesCommand>()
                 .To<LoadLocalFeatureToggleOverridesCommand>()
+                .To<BindStoreTogglesCommand>()
                 .To<InitFeatureUnlockUtilsCommand>()
                 .To<InitializeCopernicusCommand>()
                 .To<InitializeCopernicusGameplayTrackerCommand>()
@@ -415,6 +416,7 @@ namespace BravoNor.Application
                 .To<StartPushNoteServiceCommand>()
                 .To<StartGameCenterAuthenticationCommand>()
                 .To<RefreshAvailableQuestsCommand>()
+                .To<PreloadStoreDataForTutorialCommand>()
                 .To<BindMultiplayerConfigUrlsCommand>()
                 .To<HideInitScreenCommand>();
         }
