@@ -1,5 +1,5 @@
 using System;
-using System.IO;
+using BravoNor.Common;
 using BravoNor.Identity;
 using SwrveUnity;
 using UnityEngine;
@@ -23,31 +23,32 @@ namespace Game.Tests.Social
         [Fact]
         public void ChoosingTheOtherPersonaEndsTheSwrveSessionAndRestartsButKeepingTheCurrentOneDoesNot()
         {
-            string data = Path.Combine(Path.GetTempPath(), "conflict-" + Guid.NewGuid().ToString("N"));
-            var context = SocialJobContext.Create(data);
-            string current = context.Get<IdentityProvider>().GetIdentity();
-            var resolver = context.Get<IdentityConflictResolver>();
-            var manager = context.Get<IdentityConflictManager>();
-            SwrveSDK.Instance.Init(1, "key", current);
+            using (var app = new AppHost())
+            {
+                Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen() != null));
+                string current = app.Get<IdentityProvider>().GetIdentity();
+                var resolver = app.Get<IdentityConflictResolver>();
+                var manager = app.Get<IdentityConflictManager>();
+                SwrveSDK.Instance.Init(1, "key", current);
 
-            var keep = new PersonaConflict { Ids = new[] { current, "other-persona" } };
-            resolver.HandleConflict(keep);
-            manager.ResolveConflict(current);
-            EngineLoop.RunFrame();
-            Assert.Equal(current, keep.Chosen);
-            Assert.True(GameObject.Find("ApplicationRoot") != null);
+                var keep = new PersonaConflict { Ids = new[] { current, "other-persona" } };
+                resolver.HandleConflict(keep);
+                manager.ResolveConflict(current);
+                EngineLoop.RunFrame();
+                Assert.Equal(current, keep.Chosen);
+                Assert.True(GameObject.Find("ApplicationRoot") != null);
 
-            var change = new PersonaConflict { Ids = new[] { current, "other-persona" } };
-            resolver.HandleConflict(change);
-            Assert.Throws<Exception>(() => manager.ResolveConflict("stranger"));
-            manager.ResolveConflict("other-persona");
-            EngineLoop.RunFrame();
+                var change = new PersonaConflict { Ids = new[] { current, "other-persona" } };
+                resolver.HandleConflict(change);
+                Assert.Throws<Exception>(() => manager.ResolveConflict("stranger"));
+                manager.ResolveConflict("other-persona");
+                EngineLoop.RunFrame();
 
-            Assert.Equal("other-persona", change.Chosen);
-            Assert.False(manager.HasConflict());
-            Assert.False(SwrveSDK.Instance.Initialised);
-            Assert.True(GameObject.Find("ApplicationRoot") == null);
-            Directory.Delete(data, true);
+                Assert.Equal("other-persona", change.Chosen);
+                Assert.False(manager.HasConflict());
+                Assert.False(SwrveSDK.Instance.Initialised);
+                Assert.True(GameObject.Find("ApplicationRoot") == null);
+            }
         }
     }
 }

@@ -1,9 +1,10 @@
-using System;
 using System.IO;
+using System.Linq;
 using BravoNor.Engine.Data;
 using BravoNor.Identity;
 using BravoNor.Inventory;
 using BravoNor.Multiplayer.Identity;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Social
@@ -12,19 +13,18 @@ namespace Game.Tests.Social
     public class IdentityJobTests
     {
         [Fact]
-        public void StartFindsTheSameEditorIdentityEachLaunchAndSetsUpTheNewUser()
+        public void TheEditorIdentityFoundAtTheFirstLaunchIsFoundAgainWithTheNewUserSetUpUnderIt()
         {
-            string data = Path.Combine(Path.GetTempPath(), "identity-" + Guid.NewGuid().ToString("N"));
-            var context = SocialJobContext.Create(data);
-            var identity = context.Get<IdentityProvider>();
+            using (var app = AppHost.StartReturningPlayer())
+            {
+                string identity = app.Get<IdentityProvider>().GetIdentity();
 
-            Assert.True(identity.HasIdentity());
-            Assert.Equal("EditorUseOnly", context.Get<AuthTokenProvider>().GetCurrentAuthToken());
-            Assert.Contains("Penelopea", context.Get<PlayerInventoryHolder>().GetLocalPlayerInventory().Heroes.Keys);
-            Assert.Equal(1000, context.Get<UserService>().GetTagValue(UserTag.EloPve));
-
-            Assert.Equal(identity.GetIdentity(), SocialJobContext.Create(data).Get<IdentityProvider>().GetIdentity());
-            Directory.Delete(data, true);
+                Assert.Equal(new[] { identity }, Directory.GetDirectories(Application.persistentDataPath + "/PlayerData").Select(Path.GetFileName));
+                Assert.Equal("EditorUseOnly", app.Get<AuthTokenProvider>().GetCurrentAuthToken());
+                Assert.Contains("Penelopea", app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory().Heroes.Keys);
+                Assert.Equal(1000, app.Get<UserService>().GetTagValue(UserTag.EloPve));
+                Assert.True(app.Get<UserService>().TagDefined(UserTag.Tutorial1Completed));
+            }
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using BravoNor.Engine.Data;
 using BravoNor.Engine.Utilities;
 using BravoNor.Engine;
@@ -60,28 +59,29 @@ namespace Game.Tests.Social
         [Fact]
         public void UserCountersAddUpDatesKeepTheirSecondAndTheServerUserKeepsChangesNotYetSent()
         {
-            string data = Path.Combine(Path.GetTempPath(), "user-rules-" + Guid.NewGuid().ToString("N"));
-            var context = SocialJobContext.Create(data);
-            var user = context.Get<UserService>();
-            var date = new DateTime(2021, 3, 4, 5, 6, 7, DateTimeKind.Utc);
+            using (var app = new AppHost())
+            {
+                Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen() != null));
+                var user = app.Get<UserService>();
+                var date = new DateTime(2021, 3, 4, 5, 6, 7, DateTimeKind.Utc);
 
-            user.Tag(UserTag.DailyDefeats, 2);
-            user.Tag(UserTag.DailyDefeats, -1);
-            user.Tag(DynamicTagType.QuestProgress, "q1", 4);
-            user.SetDate(NamedDates.DateOfLastSession, date.AddMilliseconds(600));
-            user.SetPromoExpiration("spring", date);
-            var fromServer = new User();
-            fromServer.Tag(UserTag.DailyDefeats, 10);
-            user.AcceptUserFromServer(fromServer);
+                user.Tag(UserTag.DailyDefeats, 2);
+                user.Tag(UserTag.DailyDefeats, -1);
+                user.Tag(DynamicTagType.QuestProgress, "q1", 4);
+                user.SetDate(NamedDates.DateOfLastSession, date.AddMilliseconds(600));
+                user.SetPromoExpiration("spring", date);
+                var fromServer = new User();
+                fromServer.Tag(UserTag.DailyDefeats, 10);
+                user.AcceptUserFromServer(fromServer);
 
-            Assert.Equal(11, user.GetTagValue(UserTag.DailyDefeats));
-            Assert.Equal(4, user.GetTagValue(DynamicTagType.QuestProgress, "q1"));
-            Assert.Equal(0, user.GetTagValue(DynamicTagType.QuestCompleted, "q1"));
-            Assert.Equal(date, user.GetDate(NamedDates.DateOfLastSession));
-            Assert.Equal(date, user.GetPromoExpiration("spring"));
-            Assert.Null(user.GetDate(NamedDates.DateOfLastPvP));
-            Assert.False(user.TagDefined(UserTag.HasSeenStore));
-            Directory.Delete(data, true);
+                Assert.Equal(11, user.GetTagValue(UserTag.DailyDefeats));
+                Assert.Equal(4, user.GetTagValue(DynamicTagType.QuestProgress, "q1"));
+                Assert.Equal(0, user.GetTagValue(DynamicTagType.QuestCompleted, "q1"));
+                Assert.Equal(date, user.GetDate(NamedDates.DateOfLastSession));
+                Assert.Equal(date, user.GetPromoExpiration("spring"));
+                Assert.Null(user.GetDate(NamedDates.DateOfLastPvP));
+                Assert.False(user.TagDefined(UserTag.HasSeenStore));
+            }
         }
     }
 }
