@@ -95,6 +95,7 @@ namespace BravoNor.Social
 
 			// Name changing stuff
 			commandBinder.Bind<ShowPersonaNameSelectorSignal>().To<ShowPersonaNameSelectorCommand>();
+			commandBinder.Bind<BravoNor.PVP.ShowPVPSignal>().To<VerifyPersonaNameSelectedForPVPCommand>();
 
 			commandBinder.Bind<StartChallengeGameSignal>().To<StartChallengeGameCommand>();
 			

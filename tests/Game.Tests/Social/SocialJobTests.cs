@@ -60,6 +60,24 @@ namespace Game.Tests.Social
                 Assert.Empty(social.GetFriendsPersionaIds());
             }
         }
+        [Fact]
+        public void PvpAsksAPlayerWithNoPersonaNameForOneThenShowsTheModeSelect()
+        {
+            using (var app = AppHost.StartReturningPlayer())
+            {
+                Assert.True(app.RunUntil(() => FindSocialModule().IsNimbleInitializeInvoked()));
+                app.Get<SocialService>().CheatResetPersonaName();
+                app.Get<BravoNor.PVP.ShowPVPSignal>().Dispatch();
+                var nameEntry = OpenScreen<NameEntryView>(FindSocialModule());
+                Assert.Equal(NameEntryResult.Invalid, nameEntry.SubmitName("R!"));
+                Assert.Equal(BravoNor.Common.ScreenName.LANDING_SCREEN, app.Get<BravoNor.Common.ScreenLoader>().GetTopScreen().Name);
+
+                Assert.Equal(NameEntryResult.Accepted, nameEntry.SubmitName("Rosa_7"));
+                Assert.True(app.RunUntil(() => app.Get<BravoNor.Common.ScreenLoader>().GetTopScreen().Name == BravoNor.Common.ScreenName.PVP_MODE_SELECT));
+                Assert.Equal("Rosa_7", app.Get<SocialService>().GetPersonaNameSetByUser());
+            }
+        }
+
         // Ends a start-up step's run: the sequence reaches it only once the step before released.
         private class StepDone : strange.extensions.command.impl.Command
         {
