@@ -123,7 +123,7 @@ namespace Game.Tests.Social
         }
 
         [Fact]
-        public void ChatToastsFollowThePresenceAndAFriendOnAnotherVersionCannotBeChallenged()
+        public void ChatToastsFollowThePresenceAndAFriendOnTheSameVersionCanBeChallengedIntoAMatch()
         {
             using (var app = StartWithSocialModule())
             {
@@ -147,6 +147,12 @@ namespace Game.Tests.Social
                 Assert.Equal(HeroesCustomPresenceMetadataService.CHALLENGE_DENY_REASON_LOCAL_VERSION_IS_NEWER, challenges.LastDenialReason);
                 friend.CustomGameMeta = module.CustomMetadata;
                 Assert.True(challenges.SendChallenge(friend, null));
+
+                challenges.ChallengeAccepted(module.CustomMetadata);
+                var pvp = app.Get<BravoNor.Multiplayer.Networking.PvpModel>();
+                Assert.True(app.RunUntil(() => pvp.OpponentPlayerId == friend.PersonaId));
+                Assert.Equal("Matchmaking", app.Get<BravoNor.Common.ScreenLoader>().GetTopScreen().Name);
+                Assert.Equal(BravoNor.Engine.PvpMode.PvpChallenge, pvp.Mode);
             }
         }
         [Fact]
