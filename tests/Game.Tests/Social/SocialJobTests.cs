@@ -161,16 +161,17 @@ namespace Game.Tests.Social
             using (var app = StartWithSocialModule())
             {
                 var farm = FindSocialModule();
+                string current = app.Get<BravoNor.Identity.IdentityProvider>().GetIdentity();
                 app.Server.Player.PersonaSummaries["persona-b"] = new Newtonsoft.Json.Linq.JObject { ["LastPlayed"] = 1600000000L, ["CardsCollected"] = 212 };
                 IdentityData[] shown = null;
                 farm.GetSignalWithParam<OnCompleteFetchDataForIdentityReconciliationSignal, IdentityData[]>().AddListener(data => shown = data);
 
-                farm.GetSignalWithParam<StartFetchDataForIdentityReconciliationSignal, List<string>>().Dispatch(new List<string> { "persona-a", "persona-b" });
+                farm.GetSignalWithParam<StartFetchDataForIdentityReconciliationSignal, List<string>>().Dispatch(new List<string> { current, "persona-b" });
                 Assert.True(app.RunUntil(() => shown != null));
                 Assert.Equal(new[] { 0, 212 }, shown.Select(data => data.CardsCollected));
                 Assert.Equal(1600000000L, shown[1].LastPlayed);
 
-                farm.DispatchSignalWithValues<SaveToIdentityReconciliationHistorySignal, List<string>, string>(new List<string> { "persona-a", "persona-b" }, "persona-b");
+                farm.DispatchSignalWithValues<SaveToIdentityReconciliationHistorySignal, List<string>, string>(new List<string> { current, "persona-b" }, "persona-b");
                 farm.DispatchSignal<SocialTriggerSoftRestartSignal>();
                 EngineLoop.RunFrame();
                 Assert.Equal("persona-b", app.Get<LocalDataProvider>().GetLocalData().ProfileSelectionHistory.Selections[0].IdentityPicked);
