@@ -60,6 +60,24 @@ namespace Game.Tests.Social
                 Assert.Empty(social.GetFriendsPersionaIds());
             }
         }
+        [Fact]
+        public void PvpAsksAPlayerWithNoPersonaNameForOneThenShowsTheModeSelect()
+        {
+            using (var app = AppHost.StartReturningPlayer())
+            {
+                Assert.True(app.RunUntil(() => FindSocialModule().IsNimbleInitializeInvoked()));
+                app.Get<SocialService>().CheatResetPersonaName();
+                app.Get<BravoNor.PVP.ShowPVPSignal>().Dispatch();
+                var nameEntry = OpenScreen<NameEntryView>(FindSocialModule());
+                Assert.Equal(NameEntryResult.Invalid, nameEntry.SubmitName("R!"));
+                Assert.Equal(BravoNor.Common.ScreenName.LANDING_SCREEN, app.Get<BravoNor.Common.ScreenLoader>().GetTopScreen().Name);
+
+                Assert.Equal(NameEntryResult.Accepted, nameEntry.SubmitName("Rosa_7"));
+                Assert.True(app.RunUntil(() => app.Get<BravoNor.Common.ScreenLoader>().GetTopScreen().Name == BravoNor.Common.ScreenName.PVP_MODE_SELECT));
+                Assert.Equal("Rosa_7", app.Get<SocialService>().GetPersonaNameSetByUser());
+            }
+        }
+
         // Ends a start-up step's run: the sequence reaches it only once the step before released.
         private class StepDone : strange.extensions.command.impl.Command
         {
@@ -105,7 +123,7 @@ namespace Game.Tests.Social
         }
 
         [Fact]
-        public void ChatToastsFollowThePresenceAndAFriendOnAnotherVersionCannotBeChallenged()
+        public void ChatToastsFollowThePresenceAndAFriendOnTheSameVersionCanBeChallengedIntoAMatch()
         {
             using (var app = StartWithSocialModule())
             {
@@ -129,6 +147,12 @@ namespace Game.Tests.Social
                 Assert.Equal(HeroesCustomPresenceMetadataService.CHALLENGE_DENY_REASON_LOCAL_VERSION_IS_NEWER, challenges.LastDenialReason);
                 friend.CustomGameMeta = module.CustomMetadata;
                 Assert.True(challenges.SendChallenge(friend, null));
+
+                challenges.ChallengeAccepted(module.CustomMetadata);
+                var pvp = app.Get<BravoNor.Multiplayer.Networking.PvpModel>();
+                Assert.True(app.RunUntil(() => pvp.OpponentPlayerId == friend.PersonaId));
+                Assert.Equal("Matchmaking", app.Get<BravoNor.Common.ScreenLoader>().GetTopScreen().Name);
+                Assert.Equal(BravoNor.Engine.PvpMode.PvpChallenge, pvp.Mode);
             }
         }
         [Fact]
@@ -137,16 +161,17 @@ namespace Game.Tests.Social
             using (var app = StartWithSocialModule())
             {
                 var farm = FindSocialModule();
+                string current = app.Get<BravoNor.Identity.IdentityProvider>().GetIdentity();
                 app.Server.Player.PersonaSummaries["persona-b"] = new Newtonsoft.Json.Linq.JObject { ["LastPlayed"] = 1600000000L, ["CardsCollected"] = 212 };
                 IdentityData[] shown = null;
                 farm.GetSignalWithParam<OnCompleteFetchDataForIdentityReconciliationSignal, IdentityData[]>().AddListener(data => shown = data);
 
-                farm.GetSignalWithParam<StartFetchDataForIdentityReconciliationSignal, List<string>>().Dispatch(new List<string> { "persona-a", "persona-b" });
+                farm.GetSignalWithParam<StartFetchDataForIdentityReconciliationSignal, List<string>>().Dispatch(new List<string> { current, "persona-b" });
                 Assert.True(app.RunUntil(() => shown != null));
                 Assert.Equal(new[] { 0, 212 }, shown.Select(data => data.CardsCollected));
                 Assert.Equal(1600000000L, shown[1].LastPlayed);
 
-                farm.DispatchSignalWithValues<SaveToIdentityReconciliationHistorySignal, List<string>, string>(new List<string> { "persona-a", "persona-b" }, "persona-b");
+                farm.DispatchSignalWithValues<SaveToIdentityReconciliationHistorySignal, List<string>, string>(new List<string> { current, "persona-b" }, "persona-b");
                 farm.DispatchSignal<SocialTriggerSoftRestartSignal>();
                 EngineLoop.RunFrame();
                 Assert.Equal("persona-b", app.Get<LocalDataProvider>().GetLocalData().ProfileSelectionHistory.Selections[0].IdentityPicked);
