@@ -77,7 +77,9 @@ namespace Game.Tests
 
         public bool RunUntil(Func<bool> condition, int maxFrames = 900)
         {
-            for (int i = 0; i < maxFrames && !condition(); i++)
+            // The servers answer on other threads: the frames take at least their real time, as in the host.
+            System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+            for (int i = 0; (i < maxFrames || clock.Elapsed.TotalSeconds < maxFrames * EngineLoop.FrameStep) && !condition(); i++)
             {
                 EngineLoop.RunFrame();
                 System.Threading.Thread.Sleep(i % 10 == 0 ? 1 : 0);
