@@ -86,7 +86,9 @@ namespace Game.Tests
 
         public bool Give(string objectName, string text = null)
         {
-            return RunUntil(() => Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text)));
+            // Once: RunUntil asks its condition again after it holds.
+            bool given = false;
+            return RunUntil(() => given || (given = Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text))));
         }
 
         private void Stop()

@@ -1,103 +1,180 @@
+using System.Collections.Generic;
 using System.Linq;
 using BravoNor.Common;
-using BravoNor.Core.Services;
 using BravoNor.Core.Utilities;
+using BravoNor.Decks;
+using BravoNor.Engine;
+using BravoNor.Engine.Components;
+using BravoNor.Engine.Data;
 using BravoNor.Game;
 using BravoNor.Progression;
-using UnityEngine;
-using Component = UnityEngine.Component;
-using UnityEngine.EventSystems;
-using UnityEngine.UI;
+using BravoNor.ProgressionScreen;
 using strange.extensions.context.impl;
+using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
+using Component = UnityEngine.Component;
+using Object = UnityEngine.Object;
 
 namespace Game.Tests.Game
 {
     [Collection("Engine")]
     public class MatchJobTests
     {
-        private static void Tap(Component component)
+        private static GameView WaitForBoard(AppHost app)
         {
-            component.GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
+            GameView board = null;
+            Assert.True(app.RunUntil(() => (board = Object.FindObjectOfType<GameView>()) != null && board.Lanes.Count == 5));
+            return board;
+        }
+
+        private static MVCSContext GameContext(GameView board)
+        {
+            return (MVCSContext)board.GetComponentInParent<GameContextView>().context;
+        }
+
+        // Each turn the player taps the first fighter they can pay for, then a free lane, then the fight button.
+        private static int PlayOut(AppHost app, GameView board)
+        {
+            int played = 0;
+            for (int turn = 0; turn < 100 && string.IsNullOrEmpty(board.GetResult()); turn++)
+            {
+                Assert.True(app.RunUntil(() => board.EndTurnButton.interactable || !string.IsNullOrEmpty(board.GetResult()), 3000));
+                CardView card = board.LocalHand.GetCards().FirstOrDefault(c => c.GetCardData().IsFighter
+                    && c.GetCardData().DisplaySunCost <= board.LocalPlayer.GetSun());
+                LaneViewComponent lane = board.Lanes.FirstOrDefault(l => l.GetCard(true) == null);
+                if (string.IsNullOrEmpty(board.GetResult()) && card != null && lane != null)
+                {
+                    int sun = board.LocalPlayer.GetSun();
+                    ExecuteEvents.Execute(((Component)card).gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+                    Assert.True(app.Give(lane.name));
+                    Assert.True(app.RunUntil(() => lane.GetCard(true) == card));
+                    Assert.DoesNotContain(card, board.LocalHand.GetCards());
+                    Assert.Equal(sun - card.GetCardData().DisplaySunCost, board.LocalPlayer.GetSun());
+                    played++;
+                }
+                if (string.IsNullOrEmpty(board.GetResult()))
+                {
+                    Assert.True(app.Give("EndTurnButton"));
+                }
+            }
+            return played;
         }
 
         [Fact]
-        public void FtueMatchIsSetUpPlayedThroughTheBoardAndFinished()
+        public void NewPlayerPlaysTheFirstMatchFromThePrologueToItsEnd()
         {
-            using (var app = new MatchTestApp())
+            using (var app = new AppHost())
             {
-                var config = app.Get<GameConfig>();
-                config.PlayerSelectionData.PlayerId = "10";
-                config.ProgressionNode = new ProgressionNode("FTUE", 1, "FTUE_1", 0, false);
-                app.Get<ShowGameSignal>().Dispatch();
+                ScreenLoader screens = app.Get<ScreenLoader>();
+                Assert.True(app.RunUntil(() => screens.GetTopScreen() != null));
+                Assert.True(app.RunUntil(() => app.Give("ContinueButton") && screens.GetTopScreen().Name == ShowGameCommand.GAME_SCREEN_NAME));
+                GameView board = WaitForBoard(app);
+                Assert.Equal("FTUE_1", app.Get<GameConfig>().ProgressionNode.NodeId);
 
+                // The tutorial message holds the replay and the moves until it is tapped.
                 Assert.True(app.RunUntil(() => Object.FindObjectOfType<FTUEMessageViewComponent>() != null));
-                GameView board = app.Board;
-                Assert.True(app.RunUntil(() => board.LocalHand.GetCards().Count == 4 && board.OpponentHand.GetCards().Count == 4));
-                Assert.Equal(5, board.Lanes.Count);
-                Assert.Equal(4, board.LocalHand.GetCards().Count);
-                Assert.Equal(4, board.OpponentHand.GetCards().Count);
-                Tap(Object.FindObjectOfType<FTUEMessageViewComponent>().TapArea);
+                History history = GameContext(board).injectionBinder.GetInstance<History>();
+                int records = history.GetRecords().Count;
+                app.RunUntil(() => false, 200);
+                Assert.Equal(records, history.GetRecords().Count);
+                Assert.Equal(0, board.LocalPlayer.GetSun());
+                Assert.True(app.Give("TapArea"));
+                Assert.True(app.RunUntil(() => board.LocalPlayer.GetSun() == 1 && board.LocalHand.GetCards().Count == 4));
+                Assert.True(Object.FindObjectOfType<FTUEMessageViewComponent>() == null);
 
-                GameModel model = null;
-                int played = 0;
-                for (int step = 0; step < 200 && (model == null || model.GameState != GameState.Over); step++)
-                {
-                    Assert.True(app.RunUntil(() => board.EndTurnButton.interactable || !string.IsNullOrEmpty(board.GetResult())));
-                    model = ((strange.extensions.context.impl.MVCSContext)board.GetComponentInParent<GameContextView>().context).injectionBinder.GetInstance<GameModel>();
-                    if (!string.IsNullOrEmpty(board.GetResult()))
-                    {
-                        break;
-                    }
-                    CardView card = board.LocalHand.GetCards().FirstOrDefault(c => c.GetCardData().IsFighter
-                        && c.GetCardData().DisplaySunCost <= board.LocalPlayer.GetSun());
-                    LaneViewComponent lane = board.Lanes.FirstOrDefault(l => l.GetCard(true) == null);
-                    if (card != null && lane != null)
-                    {
-                        int sun = board.LocalPlayer.GetSun();
-                        Tap((Component)card);
-                        Tap(lane);
-                        Assert.True(app.RunUntil(() => lane.GetCard(true) == card));
-                        Assert.DoesNotContain(card, board.LocalHand.GetCards());
-                        Assert.Equal(sun - card.GetCardData().DisplaySunCost, board.LocalPlayer.GetSun());
-                        played++;
-                    }
-                    Tap(board.EndTurnButton);
-                    EngineLoop.RunFrame();
-                }
-                Assert.Equal(GameState.Over, model.GameState);
-                Assert.True(played > 0);
-                Assert.Contains(board.GetResult(), new[] { GameOverRecordProcessor.WON_TEXT, GameOverRecordProcessor.LOST_TEXT });
+                Assert.True(PlayOut(app, board) > 0);
+                Assert.Equal(GameState.Over, GameContext(board).injectionBinder.GetInstance<GameModel>().GameState);
                 Assert.True(board.LocalPlayer.GetHealth() <= 0 || board.OpponentPlayer.GetHealth() <= 0);
+                string won = board.OpponentPlayer.GetHealth() <= 0 ? GameOverRecordProcessor.WON_TEXT : GameOverRecordProcessor.LOST_TEXT;
+                Assert.Equal(won, board.GetResult());
+                Assert.True(app.RunUntil(() => screens.GetTopScreen().Name == (won == GameOverRecordProcessor.WON_TEXT ? "PVEYouWon" : "PVEYouLost")));
             }
         }
-    
+
+        // The campaign's first battle with the player's own deck; each time the player is asked to move, the board shows what the engine holds.
+        [Fact]
+        public void ReturningPlayerPlaysACampaignBattleWithTheirDeckAndTheBoardFollowsTheEngine()
+        {
+            using (var app = AppHost.StartReturningPlayer())
+            {
+                DeckAndTutorialJobTests.EarnCardsFor(app, "Penelopea", 4, 4);
+                app.Get<EnsureDeckExistsForHeroSignal>().Dispatch("Penelopea");
+                app.Get<ShowProgressionScreenSignal>().Dispatch(FactionType.Plants);
+                GameConfig config = app.Get<GameConfig>();
+                string deckId = config.PlayerSelectionData.DeckId;
+                List<int> deck = app.Get<PlayerDeckProvider>().FindDeckById(deckId).Cards;
+                ProgressionNode node = app.Get<ProgressionUtility>().GetProgressionNodesForProgressionName("Campaign_Plant_001")[0];
+                app.Get<ShowWhatsAfterProgressionScreenSignal>().Dispatch(node);
+
+                GameView board = WaitForBoard(app);
+                Assert.Equal(ShowGameCommand.GAME_SCREEN_NAME, app.Get<ScreenLoader>().GetTopScreen().Name);
+                Assert.Equal("Campaign_Plant_001_1", config.ProgressionNode.NodeId);
+                Assert.Equal(deckId, config.PlayerSelectionData.DeckId);
+                MVCSContext game = GameContext(board);
+                var engine = game.injectionBinder.GetInstance<GameEngine>();
+                var model = game.injectionBinder.GetInstance<GameModel>();
+                var mismatches = new List<string>();
+                int checks = 0;
+                game.injectionBinder.GetInstance<AnimationQueueEmptySignal>().AddListener(() =>
+                {
+                    if (engine.IsGameOver || game.injectionBinder.GetInstance<HistoryProcessorModel>().CurrentPositionInHistory < engine.History.GetRecords().Count)
+                    {
+                        return;
+                    }
+                    checks++;
+                    foreach (bool local in new[] { true, false })
+                    {
+                        Entity hero = engine.Entities.GetEntityById(local ? model.LocalPlayerId : model.OpponentPlayerId);
+                        PlayerViewComponent heroView = local ? board.LocalPlayer : board.OpponentPlayer;
+                        HandView hand = local ? (HandView)board.LocalHand : board.OpponentHand;
+                        if (!hero.GetComponent<Player>().Hand.SequenceEqual(hand.GetCards().Select(c => c.GetCardEntityId()))
+                            || heroView.GetSun() != hero.GetComponent<Player>().Sun || heroView.GetHealth() != hero.GetComponent<Health>().Current)
+                        {
+                            mismatches.Add("turn " + engine.TurnNumber + (local ? " local" : " opponent") + " hand, sun or health");
+                        }
+                    }
+                    foreach (LaneViewComponent lane in board.Lanes)
+                    {
+                        foreach (bool plants in new[] { true, false })
+                        {
+                            Entity fighter = engine.GetFighterInLane(lane.Index, plants);
+                            CardView shown = lane.GetCard(plants);
+                            if ((fighter == null ? -1 : fighter.Id) != (shown == null ? -1 : shown.GetCardEntityId()))
+                            {
+                                mismatches.Add("turn " + engine.TurnNumber + " lane " + lane.Index);
+                            }
+                        }
+                    }
+                });
+                Assert.True(app.RunUntil(() => board.LocalHand.GetCards().Count == 4));
+                Assert.All(board.LocalHand.GetCards(), card => Assert.Contains(card.GetCardData().Id, deck));
+
+                Assert.True(PlayOut(app, board) > 0);
+                Assert.True(engine.IsGameOver);
+                Assert.True(checks > 3);
+                Assert.Empty(mismatches);
+            }
+        }
 
         [Fact]
-        public void CampaignMatchStartsFromTheVersusSignalWithTheChosenDeckAndEnds()
+        public void MatchWhoseDeckCannotBeFoundIsNotStarted()
         {
-            using (var app = new MatchTestApp())
+            using (var app = new AppHost())
             {
-                var config = app.Get<GameConfig>();
-                config.PlayerSelectionData.PlayerId = "10";
-                config.PlayerSelectionData.HeroId = "GreenShadow";
-                config.PlayerSelectionData.DeckId = "MyDeck";
-                config.LocalPlayerIsAI = true;
-                config.ProgressionNode = new ProgressionNode("Campaign_Plant_001", 2, "Campaign_Plant_001_1", 0, false);
-                var deck = new DeckData { DeckName = "MyDeck" };
-                deck.MainDeckCardIds.AddRange(Enumerable.Repeat(13, 20).Concat(Enumerable.Repeat(10, 20)));
-                app.Get<ConfigurableDeckDataService>().SetDeck("MyDeck", deck);
-                bool? localPlayerWon = null;
+                Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen() != null));
+                GameConfig config = app.Get<GameConfig>();
+                config.PlayerSelectionData.HeroId = "Penelopea";
+                config.PlayerSelectionData.DeckId = "NoSuchDeck";
+                config.ProgressionNode = app.Get<ProgressionUtility>().GetProgressionNodesForProgressionName("Campaign_Plant_001")[0];
                 app.Get<ShowVersusScreenSignal>().Dispatch();
 
-                Assert.True(app.RunUntil(() => app.Board != null && app.Board.LocalHand.GetCards().Count == 4));
-                var gameContext = (MVCSContext)app.Board.GetComponentInParent<GameContextView>().context;
-                gameContext.injectionBinder.GetInstance<GameOverSignal>().AddListener(won => localPlayerWon = won);
-                Assert.All(app.Board.LocalHand.GetCards(), card => Assert.Contains(card.GetCardData().Id, new[] { 10, 13 }));
-
-                Assert.True(app.RunUntil(() => localPlayerWon.HasValue, 20000));
-                Assert.Equal(localPlayerWon.Value ? GameOverRecordProcessor.WON_TEXT : GameOverRecordProcessor.LOST_TEXT, app.Board.GetResult());
-                Assert.Equal(GameState.Over, gameContext.injectionBinder.GetInstance<GameModel>().GameState);
+                Assert.True(app.RunUntil(() => Object.FindObjectOfType<GameView>() != null));
+                app.RunUntil(() => false, 30);
+                MVCSContext game = GameContext(Object.FindObjectOfType<GameView>());
+                Assert.Equal(GameState.Error, game.injectionBinder.GetInstance<GameModel>().GameState);
+                Assert.Empty(game.injectionBinder.GetInstance<GameEngine>().History.GetRecords());
+                Assert.Empty(Object.FindObjectOfType<GameView>().Lanes);
             }
         }
     }
