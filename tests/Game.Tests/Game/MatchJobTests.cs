@@ -5,10 +5,14 @@ using BravoNor.Core.Utilities;
 using BravoNor.Decks;
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
+using BravoNor.Engine.Records;
 using BravoNor.Engine.Data;
+using BravoNor.Engine.Utilities;
 using BravoNor.Game;
+using BravoNor.Identity;
 using BravoNor.Progression;
 using BravoNor.ProgressionScreen;
+using BravoNor.Quests;
 using strange.extensions.context.impl;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -92,14 +96,19 @@ namespace Game.Tests.Game
             }
         }
 
-        // The campaign's first battle with the player's own deck; each time the player is asked to move, the board shows what the engine holds.
+        // The campaign's first battle with the player's own deck and the hero's chain quest active; each time the player
+        // is asked to move, the board shows what the engine holds.
         [Fact]
-        public void ReturningPlayerPlaysACampaignBattleWithTheirDeckAndTheBoardFollowsTheEngine()
+        public void ReturningPlayerPlaysACampaignBattleAgainstTheAiWithTheirDeckAndQuest()
         {
             using (var app = AppHost.StartReturningPlayer())
             {
                 DeckAndTutorialJobTests.EarnCardsFor(app, "Penelopea", 4, 4);
                 app.Get<EnsureDeckExistsForHeroSignal>().Dispatch("Penelopea");
+                // A player past onboarding gets the quests, among them the chain quest of each hero they own.
+                app.Get<UserService>().Tag(UserTag.Competitve_Onboarding_Complete);
+                app.Get<QuestProvider>().LoadAvailableQuestsAndSync(new QuestProviderImpl.IsolatedSyncRequest { LevelRequired = SyncLevelRequired.Force });
+                Assert.True(app.RunUntil(() => app.Get<ClientQuestHolder>().GetActiveHeroQuest("Penelopea") == "HQ_Penelopea_1"));
                 app.Get<ShowProgressionScreenSignal>().Dispatch(FactionType.Plants);
                 GameConfig config = app.Get<GameConfig>();
                 string deckId = config.PlayerSelectionData.DeckId;
@@ -150,8 +159,13 @@ namespace Game.Tests.Game
                 Assert.True(app.RunUntil(() => board.LocalHand.GetCards().Count == 4));
                 Assert.All(board.LocalHand.GetCards(), card => Assert.Contains(card.GetCardData().Id, deck));
 
-                Assert.True(PlayOut(app, board) > 0);
+                int played = PlayOut(app, board);
                 Assert.True(engine.IsGameOver);
+                // The AI played its cards too; the hero's chain quest counted the player's plays.
+                int plays = engine.History.GetRecords().OfType<DataBagRecord>().Count(record => record.RecordType == RecordType.PlayCard);
+                Assert.True(played > 0 && plays > played);
+                int progress = app.Get<QuestProgressUtils>().GetTotalQuestProgress("HQ_Penelopea_1");
+                Assert.True(progress >= played && progress <= plays, progress + " of " + played + " played");
                 Assert.True(checks > 3);
                 Assert.Empty(mismatches);
             }
