@@ -32,6 +32,11 @@ namespace Game.Tests.Game
             return board;
         }
 
+        private static void Tap(CardView card)
+        {
+            ExecuteEvents.Execute(((Component)card).gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        }
+
         private static MVCSContext GameContext(GameView board)
         {
             return (MVCSContext)board.GetComponentInParent<GameContextView>().context;
@@ -50,7 +55,7 @@ namespace Game.Tests.Game
                 if (string.IsNullOrEmpty(board.GetResult()) && card != null && lane != null)
                 {
                     int sun = board.LocalPlayer.GetSun();
-                    ExecuteEvents.Execute(((Component)card).gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+                    Tap(card);
                     Assert.True(app.Give(lane.name));
                     Assert.True(app.RunUntil(() => lane.GetCard(true) == card));
                     Assert.DoesNotContain(card, board.LocalHand.GetCards());
@@ -65,15 +70,26 @@ namespace Game.Tests.Game
             return played;
         }
 
+        // A new player taps through the prologue into the first match.
+        private static GameView StartFirstMatch(AppHost app)
+        {
+            ScreenLoader screens = app.Get<ScreenLoader>();
+            Assert.True(app.RunUntil(() => screens.GetTopScreen() != null));
+            Assert.True(app.RunUntil(() =>
+            {
+                Host.AppStart.Give(new KeyValuePair<string, string>("ContinueButton", null));
+                return screens.GetTopScreen().Name == ShowGameCommand.GAME_SCREEN_NAME;
+            }));
+            return WaitForBoard(app);
+        }
+
         [Fact]
         public void NewPlayerPlaysTheFirstMatchFromThePrologueToItsEnd()
         {
             using (var app = new AppHost())
             {
                 ScreenLoader screens = app.Get<ScreenLoader>();
-                Assert.True(app.RunUntil(() => screens.GetTopScreen() != null));
-                Assert.True(app.RunUntil(() => app.Give("ContinueButton") && screens.GetTopScreen().Name == ShowGameCommand.GAME_SCREEN_NAME));
-                GameView board = WaitForBoard(app);
+                GameView board = StartFirstMatch(app);
                 Assert.Equal("FTUE_1", app.Get<GameConfig>().ProgressionNode.NodeId);
 
                 // The tutorial message holds the replay and the moves until it is tapped.
@@ -168,6 +184,55 @@ namespace Game.Tests.Game
                 Assert.True(progress >= played && progress <= plays, progress + " of " + played + " played");
                 Assert.True(checks > 3);
                 Assert.Empty(mismatches);
+            }
+        }
+
+        // A card the player cannot pay for, or a lane that is taken, is refused: the card stays in the hand and the sun is kept.
+        [Fact]
+        public void PlaysTheEngineRefusesLeaveTheCardInTheHand()
+        {
+            using (var app = new AppHost())
+            {
+                GameView board = StartFirstMatch(app);
+                Assert.True(app.Give("TapArea"));
+                int refusedCost = 0, refusedLane = 0;
+                for (int turn = 0; turn < 10 && refusedLane == 0; turn++)
+                {
+                    Assert.True(app.RunUntil(() => board.EndTurnButton.interactable));
+                    int sun = board.LocalPlayer.GetSun();
+                    CardView costly = board.LocalHand.GetCards().FirstOrDefault(c => c.GetCardData().IsFighter && c.GetCardData().DisplaySunCost > sun);
+                    LaneViewComponent free = board.Lanes.First(l => l.GetCard(true) == null);
+                    if (costly != null)
+                    {
+                        Tap(costly);
+                        Assert.True(app.Give(free.name));
+                        app.RunUntil(() => false, 30);
+                        Assert.Contains(costly, board.LocalHand.GetCards());
+                        Assert.Null(free.GetCard(true));
+                        Assert.Equal(sun, board.LocalPlayer.GetSun());
+                        Assert.Equal(-1, board.LocalHand.GetSelectedCardId());
+                        refusedCost++;
+                    }
+                    CardView card = board.LocalHand.GetCards().FirstOrDefault(c => c.GetCardData().IsFighter && c.GetCardData().DisplaySunCost <= sun);
+                    if (card != null)
+                    {
+                        Tap(card);
+                        Assert.True(app.Give(free.name));
+                        Assert.True(app.RunUntil(() => free.GetCard(true) == card));
+                        CardView next = board.LocalHand.GetCards().FirstOrDefault(c => c.GetCardData().IsFighter);
+                        if (next != null)
+                        {
+                            Tap(next);
+                            Assert.True(app.Give(free.name));
+                            app.RunUntil(() => false, 30);
+                            Assert.Contains(next, board.LocalHand.GetCards());
+                            Assert.Same(card, free.GetCard(true));
+                            refusedLane++;
+                        }
+                    }
+                    Assert.True(app.Give("EndTurnButton"));
+                }
+                Assert.True(refusedCost > 0 && refusedLane > 0);
             }
         }
 
