@@ -236,16 +236,27 @@ namespace Game.Tests.Game
             }
         }
 
+        // Play on the map with no valid deck (the player's cards make only half a deck) says so and stays; a match whose deck is
+        // not there is set up in the error state, with nothing played.
         [Fact]
-        public void MatchWhoseDeckCannotBeFoundIsNotStarted()
+        public void MatchWithoutAPlayableDeckIsNotStarted()
         {
-            using (var app = new AppHost())
+            using (var app = AppHost.StartReturningPlayer())
             {
-                Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen() != null));
+                app.Get<EnsureDeckExistsForHeroSignal>().Dispatch("Penelopea");
+                app.Get<ShowProgressionScreenSignal>().Dispatch(FactionType.Plants);
+                bool invalid = false;
+                app.Get<InvalidDeckSelectedSignal>().AddListener(() => invalid = true);
+                ProgressionNode node = app.Get<ProgressionUtility>().GetProgressionNodesForProgressionName("Campaign_Plant_001")[0];
+                app.Get<ShowWhatsAfterProgressionScreenSignal>().Dispatch(node);
+                app.RunUntil(() => false, 30);
+                Assert.True(invalid);
+                Assert.Equal(ScreenName.PLANT_PROGRESSION, app.Get<ScreenLoader>().GetTopScreen().Name);
+
                 GameConfig config = app.Get<GameConfig>();
                 config.PlayerSelectionData.HeroId = "Penelopea";
                 config.PlayerSelectionData.DeckId = "NoSuchDeck";
-                config.ProgressionNode = app.Get<ProgressionUtility>().GetProgressionNodesForProgressionName("Campaign_Plant_001")[0];
+                config.ProgressionNode = node;
                 app.Get<ShowVersusScreenSignal>().Dispatch();
 
                 Assert.True(app.RunUntil(() => Object.FindObjectOfType<GameView>() != null));
