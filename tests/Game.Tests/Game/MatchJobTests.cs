@@ -42,17 +42,18 @@ namespace Game.Tests.Game
             return (MVCSContext)board.GetComponentInParent<GameContextView>().context;
         }
 
-        // Each turn the player taps the first fighter they can pay for, then a free lane, then the fight button.
+        // Each turn the player taps each fighter they can pay for, then a free lane, then the fight button.
         private static int PlayOut(AppHost app, GameView board)
         {
             int played = 0;
             for (int turn = 0; turn < 100 && string.IsNullOrEmpty(board.GetResult()); turn++)
             {
                 Assert.True(app.RunUntil(() => board.EndTurnButton.interactable || !string.IsNullOrEmpty(board.GetResult()), 3000));
-                CardView card = board.LocalHand.GetCards().FirstOrDefault(c => c.GetCardData().IsFighter
-                    && c.GetCardData().DisplaySunCost <= board.LocalPlayer.GetSun());
-                LaneViewComponent lane = board.Lanes.FirstOrDefault(l => l.GetCard(true) == null);
-                if (string.IsNullOrEmpty(board.GetResult()) && card != null && lane != null)
+                CardView card;
+                LaneViewComponent lane;
+                while (string.IsNullOrEmpty(board.GetResult())
+                    && (card = board.LocalHand.GetCards().FirstOrDefault(c => c.GetCardData().IsFighter && c.GetCardData().DisplaySunCost <= board.LocalPlayer.GetSun())) != null
+                    && (lane = board.Lanes.FirstOrDefault(l => l.GetCard(true) == null)) != null)
                 {
                     int sun = board.LocalPlayer.GetSun();
                     Tap(card);
