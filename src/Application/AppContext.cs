@@ -351,6 +351,7 @@ namespace BravoNor.Application
             commandBinder.Bind<ShowPostGameHoldingTankSignal>().To<ShowPostGameHoldingTankCommand>();
             commandBinder.Bind<NotifyGameOverFlowCoordinatorExtraScreenShownSignal>().To<NotifyGameOverFlowCoordinatorExtraScreenShownCommand>();
             commandBinder.Bind<NotifyGameOverFlowCoordinatorExtraScreenClosedSignal>().To<NotifyGameOverFlowCoordinatorExtraScreenClosedCommand>();
+            commandBinder.Bind<ShowPVPSignal>().To<VerifyPersonaNameSelectedForPVPCommand>();
             commandBinder.Bind<ShowPVPValidatedSignal>().InSequence().To<SetPvpCommand>().To<ShowPvpModeSelectCommand>();
             commandBinder.Bind<StartNewPvpGameSignal>().InSequence().To<SetPvpCommand>().To<ShowPvpModeSelectCommand>();
             commandBinder.Bind<ShowMatchMakingSignal>().To<ShowMatchmakingCommand>();

@@ -20,6 +20,7 @@ namespace BravoNor.Game
         {
             Binding.To<InitializeGameViewCommand>()
                 .To<InitializeOpponentDataCommand>()
+                .To<BravoNor.PVP.PvpInitializeGameStateCommand>()
                 .To<InitializeGameStateCommand>()
                 .To<InitializeGameEventsCommand>()
                 .To<InitializeInGameQuestsCommand>()

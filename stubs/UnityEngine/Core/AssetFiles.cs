@@ -130,6 +130,22 @@ namespace UnityEngine
                     FillPlaceholder(root, component, field, parts);
                 }
             }
+            // A line "Field.Inner: Type1 Type2" gives the placeholder of Field a placeholder child for its field Inner (paths go deeper the same way).
+            foreach (KeyValuePair<string, Type[]> nested in fieldParts.Where(p => p.Key.Contains('.')).OrderBy(p => p.Key.Count(c => c == '.')))
+            {
+                string[] path = nested.Key.Split('.');
+                object owner = root.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == path[0]));
+                for (int i = 0; owner != null && i < path.Length - 1; i++)
+                {
+                    owner = Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == path[i])?.GetValue(owner);
+                }
+                FieldInfo field = owner == null ? null : Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == path[path.Length - 1]);
+                if (!(owner is Component component) || field == null)
+                {
+                    throw new UnityException("Prefab " + name + " names an unknown field path " + nested.Key);
+                }
+                FillPlaceholder(component.gameObject, component, field, nested.Value);
+            }
             return root;
         }
 

@@ -1,8 +1,6 @@
-using System.Linq;
 using BravoNor.Common;
 using BravoNor.Engine;
 using BravoNor.Game;
-using BravoNor.Progression;
 using BravoNor.ProgressionScreen;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,20 +11,21 @@ namespace Game.Tests.Progression
     [Collection("Engine")]
     public class CampaignJobTests
     {
-        // The plant campaign's maps: page to the next map and back, then Play starts the current battle.
+        // From the landing screen, the plant campaign's maps: page to the next map and back (the arrows' art calls the
+        // view's handlers), then the first battle picked on the map starts its game with the faction's deck.
         [Fact]
-        public void MapScreenPagesThroughMapsAndPlaysTheCurrentBattle()
+        public void MapScreenPagesThroughMapsAndStartsThePickedBattle()
         {
-            using (var app = ProgressionJobContext.Create())
+            using (var app = AppHost.StartReturningPlayer())
             {
                 string deckId = app.GiveDeck("Penelopea");
+                // As the landing screen's campaign button does.
                 app.Get<ShowProgressionScreenSignal>().Dispatch(FactionType.Plants);
                 ProgressionScreenView view = null;
                 Assert.True(app.RunUntil(() => (view = Object.FindObjectOfType<ProgressionScreenView>()) != null && !view.IsTransitioning
                     && GameObject.Find("Campaign_Plant_001_1") != null));
                 Assert.True(view.NextButton.activeSelf);
                 Assert.False(view.PreviousButton.activeSelf);
-                Assert.True(GameObject.Find("Campaign_Plant_001_1").GetComponent<Button>().interactable);
                 Assert.False(GameObject.Find("Campaign_Plant_001_2").GetComponent<Button>().interactable);
 
                 view.HandleSelectNextPressed();
@@ -36,7 +35,7 @@ namespace Game.Tests.Progression
                 view.HandleSelectPreviousPressed();
                 Assert.True(app.RunUntil(() => !view.IsTransitioning && GameObject.Find("Campaign_Plant_002_1") == null));
 
-                view.HandlePlayPressed();
+                Assert.True(app.Give("Campaign_Plant_001_1"));
                 Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen()?.Name == ShowGameCommand.GAME_SCREEN_NAME));
                 GameConfig config = app.Get<GameConfig>();
                 Assert.Equal("Campaign_Plant_001_1", config.ProgressionNode.NodeId);

@@ -13,11 +13,12 @@ namespace Game.Tests.Progression
     [Collection("Engine")]
     public class GameOverJobTests
     {
-        // A campaign battle is won: the result screen, its silver collected, the quest roll-up, then the next battle.
+        // A campaign battle started from the map is won: the result screen, its silver collected, the quest roll-up, then
+        // the next battle.
         [Fact]
         public void WonBattleShowsResultAndRewardsThenPlaysTheNextBattle()
         {
-            using (var app = ProgressionJobContext.Create())
+            using (var app = AppHost.StartReturningPlayer())
             {
                 app.GiveDeck("Penelopea");
                 app.Get<ShowProgressionScreenSignal>().Dispatch(FactionType.Plants);

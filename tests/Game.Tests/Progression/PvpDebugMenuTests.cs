@@ -12,17 +12,18 @@ namespace Game.Tests.Progression
     [Collection("Engine")]
     public class PvpDebugMenuTests
     {
-        // The debug menu's PvP entries, built as PvpDebugScopeCommand builds them in a cheats build: the rank and stars
-        // set the standing, Reset Selections forgets the faction, and the star reward screen opens.
+        // The debug menu's PvP entries, built on the app's bindings as PvpDebugScopeCommand builds them in a cheats build (this
+        // build binds no cheats): the rank and stars set the standing, Reset Selections forgets the faction, and the star
+        // reward screen opens.
         [Fact]
         public void PvpEntriesChangeTheStandingAndSelections()
         {
-            using (var app = ProgressionJobContext.Create())
+            using (var app = AppHost.StartReturningPlayer())
             {
-                app.injectionBinder.Bind<PvpDebugEntrySetBuilder>().ToSingleton();
-                app.injectionBinder.Bind<BravoNor.Social.ShowManualChallengeScreenSignal>().ToSingleton();
+                app.Context.injectionBinder.Bind<PvpDebugEntrySetBuilder>().ToSingleton();
+                app.Context.injectionBinder.Bind<BravoNor.Social.ShowManualChallengeScreenSignal>().ToSingleton();
                 PvpDebugEntrySetBuilder builder = app.Get<PvpDebugEntrySetBuilder>();
-                builder.InjectionBinder = app.injectionBinder;
+                builder.InjectionBinder = app.Context.injectionBinder;
                 var entries = new DebugMenuEntrySet();
                 builder.AddEntries(entries);
                 DebugEntryNode Entry(string path) => entries.Entries.Single(entry => entry.Key == path).Value;

@@ -17,16 +17,15 @@ namespace Game.Tests.Progression
     [Collection("Engine")]
     public class RatingRulesTests
     {
-        // PvE Elo: K is 150 up to the provisional period's last game and 70 after it; the AI's rating is the node's plus
+        // PvE Elo (a new player starts at 1000): K is 150 up to the provisional period's last game and 70 after it; the AI's rating is the node's plus
         // the bonus of the difficulty band the daily defeats pick (3 defeats: -100).
         [Fact]
         public void PveEloMovesByKTimesScoreAgainstTheNodesRating()
         {
-            using (var app = ProgressionJobContext.Create())
+            using (var app = StartedApp())
             {
                 UserService user = app.Get<UserService>();
                 app.Get<GameConfig>().ProgressionNode = app.Get<ProgressionUtility>().GetCurrentPlantProgressionNode();
-                user.Tag(UserTag.EloPve, 1000);
                 app.Get<UpdateEloSignal>().Dispatch(MatchResult.Win);
                 Assert.Equal(1075, user.GetTagValue(UserTag.EloPve));
 
@@ -44,7 +43,7 @@ namespace Game.Tests.Progression
         [Fact]
         public void RankedResultsMoveStarsRanksAndTiers()
         {
-            using (var app = ProgressionJobContext.Create())
+            using (var app = StartedApp())
             {
                 app.Get<MatchType>().SetToPvpMatch();
                 app.Get<PvpModel>().Mode = PvpMode.Ranked;
@@ -80,7 +79,7 @@ namespace Game.Tests.Progression
         [Fact]
         public void MatchRewardsFollowTheResultAndTheBattlesRecord()
         {
-            using (var app = ProgressionJobContext.Create())
+            using (var app = StartedApp())
             {
                 GameOverRewardsGenerator generator = app.Get<GameOverRewardsGenerator>();
                 ProgressionNode node = app.Get<ProgressionUtility>().GetCurrentPlantProgressionNode();
@@ -95,6 +94,14 @@ namespace Game.Tests.Progression
                 Assert.True(again.MaxSilverAcquired);
                 Assert.Equal(10, generator.GenerateRewards(new GameOverCoordinationRequest { WonGame = true }).Silver);
             }
+        }
+
+        // The app started for a new player, its start-up steps done.
+        private static AppHost StartedApp()
+        {
+            var app = new AppHost();
+            app.RunUntil(() => app.Get<BravoNor.Common.ScreenLoader>().GetTopScreen() != null);
+            return app;
         }
 
         private static (int, int, int) Of(PvpData data)
