@@ -29,17 +29,16 @@ namespace Game.Tests.Progression
 
                 // As the match's game over record does.
                 ((GameContext)Object.FindObjectOfType<GameContextView>().context).injectionBinder.GetInstance<GameOverSignal>().Dispatch(true);
-                GameWonLossView result = null;
-                Assert.True(app.RunUntil(() => (result = Object.FindObjectOfType<GameWonLossView>()) != null));
-                result.ContinueButton.onClick.Invoke();
+                Assert.True(app.Give("ContinueButton"));
                 GameOverRewardsView rewards = null;
                 Assert.True(app.RunUntil(() => (rewards = Object.FindObjectOfType<GameOverRewardsView>()) != null));
                 Assert.Equal("+50", rewards.RewardsText.text);
                 Assert.Equal(silver + 50, app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory().GetAvailableSilver());
                 Assert.Equal(1, app.Get<PvEProgressTracker>().GetWins(101, 0));
 
-                rewards.CollectButton.onClick.Invoke();
+                Assert.True(app.Give("CollectButton"));
                 Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen()?.Name == "QuestRollupScreen"));
+                // As the roll-up screen's continue does (that screen's prefab is not shipped).
                 app.Get<GameOverFlowCoordinator>().HandleQuestRollupDone();
                 Assert.True(app.RunUntil(() => app.Get<GameConfig>().ProgressionNode.NodeId == "Campaign_Plant_001_2"
                     && app.Get<ScreenLoader>().GetTopScreen()?.Name == ShowGameCommand.GAME_SCREEN_NAME));
