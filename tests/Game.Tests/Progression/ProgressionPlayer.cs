@@ -15,7 +15,8 @@ using UnityEngine;
 
 namespace Game.Tests.Progression
 {
-    // What the progression tests do for the player or the engine: a deck built without the deck editor, a dialog's outro played.
+    // What the progression tests do for the player, the match or the engine: a deck built without the deck editor, the PvP
+    // screen opened, a match ended, a dialog's outro played.
     internal static class ProgressionPlayer
     {
         // Gives the player a deck for a hero, four of each card the hero may play up to forty, with its cards (granted as the
@@ -51,6 +52,12 @@ namespace Game.Tests.Progression
             nameEntry?.SubmitName("Sunflower");
             app.RunUntil(() => (view = Object.FindObjectOfType<PvpModeSelectView>()) != null && view.FactionSelect.PlantWidget.DeckWidget != null);
             return view;
+        }
+
+        // Ends the match being played, as its game over record does.
+        public static void EndMatch(this AppHost app, bool won)
+        {
+            ((GameContext)Object.FindObjectOfType<GameContextView>().context).injectionBinder.GetInstance<GameOverSignal>().Dispatch(won);
         }
 
         // The animator's exit state played through, as the engine runs a dialog's outro (the stand-in has no state machine).

@@ -52,8 +52,8 @@ namespace Game.Tests.Progression
                 Assert.True(app.RunUntil(() => joined && app.Get<ScreenLoader>().GetTopScreen()?.Name == ShowGameCommand.GAME_SCREEN_NAME));
                 Assert.Equal(PvpMode.Ranked, model.Mode);
 
-                // The ranked match won (as its game over record does): the result, its silver, then the star earned on the stars screen.
-                ((GameContext)Object.FindObjectOfType<GameContextView>().context).injectionBinder.GetInstance<GameOverSignal>().Dispatch(true);
+                // The ranked match won: the result, its silver, then the star earned on the stars screen.
+                app.EndMatch(true);
                 Assert.True(app.Give("ContinueButton"));
                 Assert.True(app.Give("CollectButton"));
                 Assert.True(app.RunUntil(() => Object.FindObjectOfType<BravoNor.GameOver.StarRewardsScreenView>() != null));
