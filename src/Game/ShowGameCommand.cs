@@ -4,8 +4,8 @@ using BravoNor.Common;
 namespace BravoNor.Game
 {
     /// <summary>
-    /// Replaces the current screen with the match screen, whose context sets up and starts the
-    /// match GameConfig describes.
+    /// Replaces every screen (a finished match and its game-over screens too) with the match
+    /// screen, whose context sets up and starts the match GameConfig describes.
     /// </summary>
     public class ShowGameCommand : HeroesCommand
     {
@@ -26,7 +26,7 @@ namespace BravoNor.Game
             GameConfig.IsGameInProgress = true;
             Screen.PrefabPaths.Add(GAME_PREFAB_PATH);
             Screen.Name = GAME_SCREEN_NAME;
-            ScreenLoader.ReplaceScreenAsync(Screen);
+            ScreenLoader.PopAllAndShow(Screen);
         }
     }
 }

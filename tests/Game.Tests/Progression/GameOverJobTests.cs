@@ -56,6 +56,7 @@ namespace Game.Tests.Progression
 
                 app.Get<GameOverFlowCoordinator>().HandleQuestRollupDone();
                 Assert.True(app.RunUntil(() => Object.FindObjectsOfType<GameContextView>().Any(view => view != lost)));
+                Assert.True(app.RunUntil(() => lost == null));
                 Assert.Equal("Campaign_Plant_001_1", app.Get<GameConfig>().ProgressionNode.NodeId);
             }
         }
