@@ -263,6 +263,8 @@ namespace BravoNor.Application
             commandBinder.Bind<SendCopernicusGameplayEventSignal>().To<SendCopernicusGameplayEventCommand>();
             commandBinder.Bind<InitializeCopernicusSignal>().To<InitializeCopernicusCommand>();
             commandBinder.Bind<RateUsAdClickedSignal>().To<RateUsAdClickedCommand>();
+            injectionBinder.Bind<ShowPVPSignal>().ToSingleton().CrossContext();
+            commandBinder.Bind<ShowScreenSignal>().To<ShowScreenFromDraperAdCommand>();
         }
 
         private void BindProgressionAndGameOver()
@@ -416,6 +418,7 @@ namespace BravoNor.Application
                 .To<StartGameCenterAuthenticationCommand>()
                 .To<RefreshAvailableQuestsCommand>()
                 .To<BindMultiplayerConfigUrlsCommand>()
+                .To<LoadAndShowSessionStartDraperInterstitialCommand>()
                 .To<HideInitScreenCommand>();
         }
     }

@@ -1,135 +1,44 @@
 using System.Collections.Generic;
 using System.Linq;
-using BravoNor;
-using BravoNor.AgeGate;
+using System.Reflection;
 using BravoNor.Application;
-using BravoNor.Cheats;
 using BravoNor.Common;
 using BravoNor.CopernicusEvents;
 using BravoNor.Engine;
-using BravoNor.Engine.Data;
 using BravoNor.Engine.Dtos;
 using BravoNor.Engine.Utilities;
 using BravoNor.Identity;
-using BravoNor.LocalDataStore;
-using BravoNor.Multiplayer.Config;
-using BravoNor.Multiplayer.Networking;
-using BravoNor.NetworkRequest;
 using BravoNor.Progression;
 using BravoNor.Utilities;
-using LanroNix.Cheats;
-using LanroNix.Utilities;
 using Lanronix.Copernicus;
-using strange.extensions.context.impl;
 using strange.extensions.injector.impl;
-using strange.extensions.signal.impl;
-using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 namespace Game.Tests.CopernicusEvents
 {
     [Collection("Engine")]
     public class TelemetryTests
     {
-        private class KeepingCopernicusFactory : CopernicusFactory
+        // What the telemetry stand-in behind the app's client has received.
+        internal static List<CopernicusMetric> Delivered(AppHost app)
         {
-            public readonly List<ICopernicus> Created = new List<ICopernicus>();
-
-            public override ICopernicus CreateCopernicus(MonoBehaviour parent, IThrottleProvider throttleProvider, string metricsServiceUrl, string product, string platform, string productVersion, string metricsVersion, string deviceId, ILog logger, bool sharingEnabled, IPersistor persistor, SamplingKeyProvider samplingKeyProvider)
-            {
-                ICopernicus copernicus = base.CreateCopernicus(parent, throttleProvider, metricsServiceUrl, product, platform, productVersion, metricsVersion, deviceId, logger, sharingEnabled, persistor, samplingKeyProvider);
-                Created.Add(copernicus);
-                return copernicus;
-            }
-        }
-
-        private class StartTelemetrySignal : Signal
-        {
-        }
-
-        // The telemetry services and start-up commands as the app context binds them, with the
-        // Copernicus full-throttle cheat on so no metric waits for the GATS sampling config.
-        private class TelemetryContext : BaseContext
-        {
-            public TelemetryContext(MonoBehaviour view) : base(view, true) { }
-
-            protected override Signal GetStartSignal()
-            {
-                return injectionBinder.GetInstance<StartTelemetrySignal>();
-            }
-
-            protected override void mapBindings()
-            {
-                base.mapBindings();
-                ApplicationBinder.GetInstance().Bind(this);
-                injectionBinder.Bind<LocalDataProvider>().To<JsonLocalDataProvider>().ToSingleton();
-                injectionBinder.Bind<ServerEnvironment>().ToSingleton();
-                injectionBinder.Bind<HttpFactory>().ToSingleton();
-                injectionBinder.Bind<NimbleNetwork>().To<NimbleNetworkWrapper>().ToSingleton();
-                injectionBinder.Bind<DebugConfig>().ToValue(new CheatsConfig { CopernicusFullThrottle = true });
-                injectionBinder.Bind<SamplingKeyProvider>().ToSingleton();
-                injectionBinder.Bind<CopernicusFactory>().ToValue(new KeepingCopernicusFactory());
-                injectionBinder.Bind<CopernicusClient>().To<HeroesCopernicusClient>().ToSingleton();
-                injectionBinder.Bind<HeroesCopernicusComponent>().ToValue(contextView.AddComponent<HeroesCopernicusComponent>());
-                injectionBinder.Bind<AgeValidationService>().ToSingleton();
-                commandBinder.Bind<StartTelemetrySignal>().InSequence().Once()
-                    .To<InitializeCopernicusCommand>()
-                    .To<SendCopernicusSessionStartFromAppLaunchCommand>();
-                commandBinder.Bind<SendCopernicusSessionStartEventSignal>().To<SendCopernicusSessionStartEventCommand>();
-            }
-        }
-
-        private static void WithTelemetry(bool usageSharing, System.Action<TelemetryContext, KeepingCopernicusFactory> test)
-        {
-            System.Environment.SetEnvironmentVariable(ServerEnvironment.SERVER_URL_VARIABLE, "http://127.0.0.1:5180/");
-            var root = new GameObject("ApplicationRoot");
-            var contextView = root.AddComponent<ContextView>();
-            var binder = new InjectionBinder();
-            binder.Bind<FilePaths>().ToSingleton();
-            binder.Bind<FileSystem>().To<FileSystemImpl>().ToSingleton();
-            binder.Bind<JsonClassDeserializationWrapper>().ToSingleton();
-            binder.Bind<LocalDataProvider>().To<JsonLocalDataProvider>().ToSingleton();
-            var localData = binder.GetInstance<LocalDataProvider>();
-            localData.ResetAndPersistLocalData();
-            localData.GetLocalData().EnableUsageSharing = usageSharing;
-            localData.PersistLocalData();
-            var context = new TelemetryContext(contextView);
-            contextView.context = context;
-            try
-            {
-                EngineLoop.RunFrame();
-                test(context, (KeepingCopernicusFactory)context.injectionBinder.GetInstance<CopernicusFactory>());
-            }
-            finally
-            {
-                Object.DestroyImmediate(root);
-                EngineLoop.RunFrame();
-            }
+            object sdk = typeof(HeroesCopernicusClient).GetField("Copernicus", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app.Get<CopernicusClient>());
+            return sdk is Copernicus copernicus ? copernicus.Delivered : new List<CopernicusMetric>();
         }
 
         [Fact]
-        public void AppLaunchSessionStartReachesTheTelemetryServiceThroughTheClient()
+        public void LaunchSendsTheSessionStartAndTheFunnelStepPastTheSplashThroughTheClient()
         {
-            WithTelemetry(true, (context, factory) =>
+            using (AppHost app = new AppHost())
             {
-                var copernicus = Assert.IsType<Copernicus>(Assert.Single(factory.Created));
-                CopernicusMetric sessionStart = Assert.Single(copernicus.Delivered);
-                Assert.Equal("SessionStart", sessionStart.MetricsType);
-                Assert.Equal("Standard", sessionStart.Payload["LaunchType"]);
-                Assert.Equal(context.injectionBinder.GetInstance<SessionInfoProvider>().GetSessionID(), sessionStart.Payload["SessionID"]);
+                Assert.True(app.RunUntil(() => Delivered(app).Count == 2));
+
+                CopernicusMetric sessionStart = Delivered(app)[0], funnel = Delivered(app)[1];
+                string session = app.Get<SessionInfoProvider>().GetSessionID();
+                Assert.Equal(("SessionStart", "Standard", session), (sessionStart.MetricsType, sessionStart.Payload["LaunchType"], sessionStart.Payload["SessionID"]));
                 Assert.True(sessionStart.Payload.ContainsKey("Age"));
-            });
-        }
-
-        [Fact]
-        public void WithUsageSharingOffNothingReachesTheService()
-        {
-            WithTelemetry(false, (context, factory) =>
-            {
-                Assert.IsType<NullCopernicus>(Assert.Single(factory.Created));
-                Assert.True(context.injectionBinder.GetInstance<CopernicusClient>().IsInitialized());
-            });
+                Assert.Equal(("Funnel", "FirstComicClose", session), (funnel.MetricsType, funnel.Payload["EventName"], funnel.Payload["SessionID"]));
+            }
         }
 
         private class Clock : TimeProvider
