@@ -84,6 +84,7 @@ namespace BravoNor.Application
             CraftingBinder.GetInstance().Bind(this);
             NotificationsBinder.GetInstance().Bind(this);
             new InGameQuestBinder().Bind(this);
+            BravoNor.SettingsScreen.SettingsScreenBinder.GetInstance().Bind(this);
             DebugBinder.GetInstance(DefineReader.GetInstance()).Bind(this);
             CommonMediationBindings.AddCommonBindings(mediationBinder);
             CommonContextViewInjectableBindings.AddBindings(injectionBinder);

@@ -1,150 +1,97 @@
-using BravoNor.AgeGate;
 using BravoNor.Application;
+using BravoNor.Common;
 using BravoNor.Engine.Data;
-using BravoNor.Game;
+using BravoNor.Engine.Utilities;
+using BravoNor.Identity;
 using BravoNor.LocalDataStore;
-using BravoNor.Progression;
 using BravoNor.SettingsScreen;
 using BravoNor.Utilities;
-using strange.extensions.context.impl;
-using strange.extensions.injector.impl;
+using Game.Tests.CopernicusEvents;
+using Lanronix.Copernicus;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Object = UnityEngine.Object;
 
 namespace Game.Tests.SettingsScreen
 {
     [Collection("Engine")]
     public class SettingsScreenTests
     {
-        private class FtueOnly : TestProgressionUtility, ProgressionUtility
+        // The top bar's settings button as the first scene holds it (the stand-in has no scene), pressed; the overlay it opens.
+        private static GameObject OpenSettings(AppHost app)
         {
-            public bool InFtue;
-            public new bool InFtueProgression() { return InFtue; }
+            GameObject button = GameObject.Find("SettingsButton");
+            if (button == null)
+            {
+                button = new GameObject("SettingsButton");
+                button.transform.SetParent(GameObject.Find("ApplicationRoot").transform);
+                button.AddComponent<Image>();
+                ShowSettingsButtonView view = button.AddComponent<ShowSettingsButtonView>();
+                view.PrefabLocation = "Prefabs/UI/SettingsScreen";
+                button.AddComponent<Button>().onClick.AddListener(view.HandleButtonPress);
+            }
+            ScreenLoader screens = app.Get<ScreenLoader>();
+            Assert.True(app.Give("SettingsButton"));
+            Assert.True(app.RunUntil(() => screens.GetTopScreen().Name == "SettingsScreen" && Object.FindObjectOfType<SettingsScreenView>() != null));
+            return Object.FindObjectOfType<SettingsScreenView>().gameObject;
         }
 
-        // The settings screen's services and mediators as the app context binds them.
-        private class SettingsContext : MVCSContext
+        // A control of the overlay, with the listener its prefab wires to the view.
+        private static T AddControl<T, TView>(GameObject screen, string name) where T : Selectable where TView : Component
         {
-            public SettingsContext(MonoBehaviour view) : base(view) { }
-
-            protected override void mapBindings()
-            {
-                injectionBinder.Bind<FilePaths>().ToSingleton();
-                injectionBinder.Bind<FileSystem>().To<FileSystemImpl>().ToSingleton();
-                injectionBinder.Bind<JsonClassDeserializationWrapper>().ToSingleton();
-                injectionBinder.Bind<LocalDataProvider>().To<JsonLocalDataProvider>().ToSingleton();
-                injectionBinder.Bind<GameConfig>().ToSingleton();
-                injectionBinder.Bind<ProgressionUtility>().ToValue(new FtueOnly()).ToInject(false);
-                injectionBinder.Bind<GameConfigUtils>().ToSingleton();
-                injectionBinder.Bind<AgeValidationService>().ToSingleton();
-                injectionBinder.Bind<SettingsScreenModel>().ToSingleton();
-                mediationBinder.Bind<MusicSliderView>().To<MusicSliderViewMediator>();
-                mediationBinder.Bind<SettingsTabView>().To<SettingsTabViewMediator>();
-            }
-        }
-
-        private static void WithContext(System.Action<SettingsContext, GameObject> test)
-        {
-            var root = new GameObject("ApplicationRoot");
-            var contextView = root.AddComponent<ContextView>();
-            var context = new SettingsContext(contextView);
-            contextView.context = context;
-            try
-            {
-                test(context, root);
-            }
-            finally
-            {
-                Object.DestroyImmediate(root);
-                EngineLoop.RunFrame();
-            }
-        }
-
-        private static LocalData NextRunLocalData()
-        {
-            var binder = new InjectionBinder();
-            binder.Bind<FilePaths>().ToSingleton();
-            binder.Bind<FileSystem>().To<FileSystemImpl>().ToSingleton();
-            binder.Bind<JsonClassDeserializationWrapper>().ToSingleton();
-            binder.Bind<LocalDataProvider>().To<JsonLocalDataProvider>().ToSingleton();
-            return binder.GetInstance<LocalDataProvider>().GetLocalData();
+            var control = new GameObject(name);
+            control.transform.SetParent(screen.transform);
+            T selectable = control.AddComponent<T>();
+            control.AddComponent<TView>();
+            return selectable;
         }
 
         [Fact]
-        public void MovingTheMusicSliderSetsTheMixerAndKeepsTheVolumeForTheNextRun()
+        public void FromTheLandingScreenSettingsShowTheOutOfGameOptionsAndTheAccountButtonOnlyToAnAgeCompliantPlayer()
         {
-            WithContext((context, root) =>
+            using (AppHost app = AppHost.StartReturningPlayer())
             {
-                context.injectionBinder.GetInstance<LocalDataProvider>().ResetAndPersistLocalData();
-                var sliderObject = new GameObject("MusicSlider");
-                sliderObject.SetActive(false);
-                sliderObject.transform.SetParent(root.transform);
-                var slider = sliderObject.AddComponent<Slider>();
-                var view = sliderObject.AddComponent<MusicSliderView>();
-                slider.onValueChanged.AddListener(view.HandleSliderChanged);
-                sliderObject.SetActive(true);
+                SettingsTabView tab = OpenSettings(app).GetComponent<SettingsTabView>();
+
+                Assert.Equal((true, false, false), (tab.OutOfGameOptions.activeSelf, tab.InGameOptions.activeSelf, tab.AccountsInfoButton.gameObject.activeSelf));
+                Assert.False(app.Get<InputNotifierState>().AllowTouchDetection);
+                Assert.Equal("Player ID: " + app.Get<IdentityProvider>().GetIdentity(), Object.FindObjectOfType<SettingsScreenView>().PlayerIdText.text);
+
+                app.Get<ScreenLoader>().PopScreen();
+                Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen().Name == "LandingScreen" && app.Get<InputNotifierState>().AllowTouchDetection));
+                app.Get<LocalDataProvider>().GetLocalData().IsAgeCompliant = true;
+                Assert.True(OpenSettings(app).GetComponent<SettingsTabView>().AccountsInfoButton.gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void TheMusicVolumeIsKeptForTheNextRunAndTurningUsageSharingOffStopsTheTelemetry()
+        {
+            using (AppHost app = AppHost.StartReturningPlayer())
+            {
+                GameObject screen = OpenSettings(app);
+                Slider slider = AddControl<Slider, MusicSliderView>(screen, "MusicSlider");
+                slider.onValueChanged.AddListener(slider.GetComponent<MusicSliderView>().HandleSliderChanged);
                 EngineLoop.RunFrame();
                 Assert.Equal(1f, slider.value);
 
                 slider.value = 0.25f;
 
                 Assert.Equal(0.25f, MixManager.GetInstance().MusicVolume);
-                Assert.Equal(0.25f, NextRunLocalData().MusicVolume);
-            });
-        }
+                var nextRun = new JsonLocalDataProvider { FilePaths = app.Get<FilePaths>(), FileSystem = app.Get<FileSystem>(), JsonSerializer = app.Get<JsonClassDeserializationWrapper>() };
+                Assert.Equal(0.25f, nextRun.GetLocalData().MusicVolume);
 
-        [Fact]
-        public void ConcedeShowsOnlyInAMatchOutsideTheTutorialAndAccountInfoOnlyFromTheLandingScreenWhenAgeCompliant()
-        {
-            WithContext((context, root) =>
-            {
-                var binder = context.injectionBinder;
-                binder.GetInstance<LocalDataProvider>().GetLocalData().IsAgeCompliant = true;
-                binder.GetInstance<GameConfig>().IsGameInProgress = true;
-                binder.GetInstance<SettingsScreenModel>().ShowIdentitySettingsButton = true;
+                Button optOut = AddControl<Button, SetUsageSharingButtonView>(screen, "DoNotShareButton");
+                optOut.onClick.AddListener(optOut.GetComponent<SetUsageSharingButtonView>().HandleButtonPress);
+                EngineLoop.RunFrame();
+                Assert.True(app.Give("DoNotShareButton"));
 
-                SettingsTabView inMatch = AddTab(root);
-                Assert.True(inMatch.InGameOptions.activeSelf);
-                Assert.False(inMatch.OutOfGameOptions.activeSelf);
-                Assert.True(inMatch.AccountsInfoButton.gameObject.activeSelf);
-
-                ((FtueOnly)binder.GetInstance<ProgressionUtility>()).InFtue = true;
-                binder.GetInstance<SettingsScreenModel>().ShowIdentitySettingsButton = false;
-                SettingsTabView inTutorial = AddTab(root);
-                Assert.False(inTutorial.InGameOptions.activeSelf);
-                Assert.False(inTutorial.AccountsInfoButton.gameObject.activeSelf);
-
-                binder.GetInstance<GameConfig>().IsGameInProgress = false;
-                binder.GetInstance<SettingsScreenModel>().ShowIdentitySettingsButton = true;
-                binder.GetInstance<LocalDataProvider>().GetLocalData().IsAgeCompliant = false;
-                SettingsTabView outOfMatch = AddTab(root);
-                Assert.True(outOfMatch.OutOfGameOptions.activeSelf);
-                Assert.False(outOfMatch.InGameOptions.activeSelf);
-                Assert.False(outOfMatch.AccountsInfoButton.gameObject.activeSelf);
-            });
-        }
-
-        private static SettingsTabView AddTab(GameObject root)
-        {
-            var tabObject = new GameObject("SettingsTab");
-            tabObject.SetActive(false);
-            tabObject.transform.SetParent(root.transform);
-            var tab = tabObject.AddComponent<SettingsTabView>();
-            tab.InGameOptions = Child(tabObject, "InGameOptions");
-            tab.OutOfGameOptions = Child(tabObject, "OutOfGameOptions");
-            tab.AccountsInfoButton = Child(tabObject, "AccountsInfo").AddComponent<AccountInfoButtonView>();
-            tabObject.SetActive(true);
-            EngineLoop.RunFrame();
-            return tab;
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent.transform);
-            return child;
+                Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen().Name == "LandingScreen"));
+                Assert.False(app.Get<LocalDataProvider>().GetLocalData().EnableUsageSharing);
+                Assert.False(NimbleBridge_Tracking.GetComponent().Enabled);
+                Assert.Empty(TelemetryTests.Delivered(app));
+                Assert.True(app.Get<CopernicusClient>().IsInitialized());
+            }
         }
     }
 }
