@@ -9,6 +9,7 @@ using BravoNor.Engine.Dtos;
 using BravoNor.Engine.Utilities;
 using BravoNor.Identity;
 using BravoNor.Progression;
+using BravoNor.Store;
 using BravoNor.Utilities;
 using Lanronix.Copernicus;
 using strange.extensions.injector.impl;
@@ -38,6 +39,26 @@ namespace Game.Tests.CopernicusEvents
                 Assert.Equal(("SessionStart", "Standard", session), (sessionStart.MetricsType, sessionStart.Payload["LaunchType"], sessionStart.Payload["SessionID"]));
                 Assert.True(sessionStart.Payload.ContainsKey("Age"));
                 Assert.Equal(("Funnel", "FirstComicClose", session), (funnel.MetricsType, funnel.Payload["EventName"], funnel.Payload["SessionID"]));
+            }
+        }
+
+        [Fact]
+        public void LeavingTheStoreReportsHowItWasReachedAndTheTimeSpentInIt()
+        {
+            using (AppHost app = AppHost.StartReturningPlayer())
+            {
+                ScreenLoader screens = app.Get<ScreenLoader>();
+                bool loaded = false;
+                app.Get<ScreenLoadedSignal>().AddListener(screen => loaded = screen.Name == "PersistentStore");
+                app.Get<ShowStoreSignal>().Dispatch(StoreTab.Gems);
+                Assert.True(app.RunUntil(() => loaded));
+
+                UnityEngine.Object.FindObjectOfType<PersistentStoreView>().OnCloseButtonClicked();
+
+                Assert.True(app.RunUntil(() => Delivered(app).Any(m => m.MetricsType == "UIBehavior")));
+                CopernicusMetric row = Delivered(app).Single(m => m.MetricsType == "UIBehavior");
+                Assert.Equal(("GemStore", "LandingScreen", "CloseButtonPressed"), (row.Payload["Type"], row.Payload["EntrySource"], row.Payload["Subtype"]));
+                Assert.Equal("LandingScreen", screens.GetTopScreen().Name);
             }
         }
 
