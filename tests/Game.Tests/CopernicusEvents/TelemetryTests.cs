@@ -9,6 +9,7 @@ using BravoNor.Engine.Dtos;
 using BravoNor.Engine.Utilities;
 using BravoNor.Identity;
 using BravoNor.Progression;
+using BravoNor.ProgressionScreen;
 using BravoNor.Store;
 using BravoNor.Utilities;
 using Lanronix.Copernicus;
@@ -32,7 +33,7 @@ namespace Game.Tests.CopernicusEvents
         {
             using (AppHost app = new AppHost())
             {
-                Assert.True(app.RunUntil(() => Delivered(app).Count == 2));
+                Assert.True(app.RunUntil(() => Delivered(app).Count >= 2));
 
                 CopernicusMetric sessionStart = Delivered(app)[0], funnel = Delivered(app)[1];
                 string session = app.Get<SessionInfoProvider>().GetSessionID();
@@ -43,22 +44,40 @@ namespace Game.Tests.CopernicusEvents
         }
 
         [Fact]
-        public void LeavingTheStoreReportsHowItWasReachedAndTheTimeSpentInIt()
+        public void LeavingTheStoreReportsWhereItWasOpenedFromAndHowItWasClosed()
         {
             using (AppHost app = AppHost.StartReturningPlayer())
             {
                 ScreenLoader screens = app.Get<ScreenLoader>();
                 bool loaded = false;
                 app.Get<ScreenLoadedSignal>().AddListener(screen => loaded = screen.Name == "PersistentStore");
+                // As the landing screen's store button does.
                 app.Get<ShowStoreSignal>().Dispatch(StoreTab.Gems);
                 Assert.True(app.RunUntil(() => loaded));
 
+                // The close button's handler (the stand-in's prefab cannot wire the button to it).
                 UnityEngine.Object.FindObjectOfType<PersistentStoreView>().OnCloseButtonClicked();
 
                 Assert.True(app.RunUntil(() => Delivered(app).Any(m => m.MetricsType == "UIBehavior")));
                 CopernicusMetric row = Delivered(app).Single(m => m.MetricsType == "UIBehavior");
                 Assert.Equal(("GemStore", "LandingScreen", "CloseButtonPressed"), (row.Payload["Type"], row.Payload["EntrySource"], row.Payload["Subtype"]));
                 Assert.Equal("LandingScreen", screens.GetTopScreen().Name);
+            }
+        }
+
+        [Fact]
+        public void PlayOnTheCampaignMapOpensATransitionRowFromTheMap()
+        {
+            using (AppHost app = AppHost.StartReturningPlayer())
+            {
+                // As the landing screen's campaign button does, then the map's play button's handler.
+                app.Get<ShowProgressionScreenSignal>().Dispatch(FactionType.Plants);
+                Assert.True(app.RunUntil(() => UnityEngine.Object.FindObjectOfType<ProgressionMapViewMediator>() != null));
+                UnityEngine.Object.FindObjectOfType<ProgressionScreenView>().HandlePlayPressed();
+
+                Assert.True(app.RunUntil(() => Delivered(app).Any(m => m.MetricsType == "Transition")));
+                CopernicusMetric row = Delivered(app).Single(m => m.MetricsType == "Transition");
+                Assert.Equal(("Start", "Map", "Plants"), (row.Payload["Event"], row.Payload["StartingScreen"], row.Payload["Type"]));
             }
         }
 

@@ -31,15 +31,19 @@ namespace Game.Tests.Draper
         }
 
         [Fact]
-        public void AnAdsOpenScreenActionShowsTheStore()
+        public void AnAdsOpenScreenActionShowsTheStoreWhoseTargetedOffersAreAskedOfTheAdService()
         {
             using (AppHost app = AppHost.StartReturningPlayer())
             {
                 ScreenLoader screens = app.Get<ScreenLoader>();
 
+                // A native ad's click as its canvas hands it on (the stand-in serves no ad to click).
                 app.Get<HeroesNativeAdProviderActionDelegatee>().HandleAction(new Hashtable { { "action", "OpenScreen:store-packs" } }, false);
 
                 Assert.True(app.RunUntil(() => screens.GetTopScreen().Name == "PersistentStore"));
+                DraperBase draper = app.Get<DraperBase>();
+                Assert.True(app.RunUntil(() => draper.Requests.Count(r => r.Kind == "GetAds") == 2));
+                Assert.Equal(new[] { "persistentStore", "featuredOffers" }, draper.Requests.Where(r => r.Kind == "GetAds").Select(r => r.PlacementName));
             }
         }
     }
