@@ -24,8 +24,15 @@ namespace Game.Tests.Draper
                     draper.Requests.Where(r => r.Kind == "Load").Select(r => r.PlacementName));
                 DraperBase.Request landing = draper.Requests.Last();
                 Assert.Equal(("2", "True", "False"), (landing.Attributes["TotHeroesOwned"], landing.Attributes["HeroPenelopeaowned"], landing.Attributes["AgeVerified"]));
+                var coordinator = (HeroesDraperInterstitialCoordinatorImpl)app.Get<HeroesDraperInterstitialCoordinator>();
+                Assert.Equal(InterstitialCoordinatorState.Idle, coordinator.GetCurrentState());
+
+                // The game-over flow's step: with no ad loaded it goes on at once, as not clicked.
+                bool? clicked = null;
+                coordinator.Load("postGameInterstitial");
+                coordinator.ShowIfReady(wasClicked => clicked = wasClicked);
+                Assert.False(clicked);
                 Assert.DoesNotContain(draper.Requests, r => r.Kind == "Show");
-                Assert.Equal(InterstitialCoordinatorState.Idle, ((HeroesDraperInterstitialCoordinatorImpl)app.Get<HeroesDraperInterstitialCoordinator>()).GetCurrentState());
                 Assert.Equal(0, adShown);
             }
         }

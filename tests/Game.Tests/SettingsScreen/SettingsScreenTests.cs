@@ -8,6 +8,7 @@ using BravoNor.SettingsScreen;
 using BravoNor.Utilities;
 using Game.Tests.CopernicusEvents;
 using Lanronix.Copernicus;
+using SelviVik.SettingsScreen;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -65,29 +66,40 @@ namespace Game.Tests.SettingsScreen
         }
 
         [Fact]
-        public void TheMusicVolumeIsKeptForTheNextRunAndTurningUsageSharingOffStopsTheTelemetry()
+        public void TheSoundAndNotificationChoicesAreKeptForTheNextRunALegalLinkOpensInThePlayersLanguageAndUsageSharingOffStopsTheTelemetry()
         {
             using (AppHost app = AppHost.StartReturningPlayer())
             {
+                System.Func<LocalData> nextRun = () => new JsonLocalDataProvider { FilePaths = app.Get<FilePaths>(), FileSystem = app.Get<FileSystem>(), JsonSerializer = app.Get<JsonClassDeserializationWrapper>() }.GetLocalData();
                 GameObject screen = OpenSettings(app);
                 Slider slider = AddControl<Slider, MusicSliderView>(screen, "MusicSlider");
                 slider.onValueChanged.AddListener(slider.GetComponent<MusicSliderView>().HandleSliderChanged);
-                EngineLoop.RunFrame();
-                Assert.Equal(1f, slider.value);
-
-                slider.value = 0.25f;
-
-                Assert.Equal(0.25f, MixManager.GetInstance().MusicVolume);
-                var nextRun = new JsonLocalDataProvider { FilePaths = app.Get<FilePaths>(), FileSystem = app.Get<FileSystem>(), JsonSerializer = app.Get<JsonClassDeserializationWrapper>() };
-                Assert.Equal(0.25f, nextRun.GetLocalData().MusicVolume);
-
+                Toggle notifications = AddControl<Toggle, NotificationsToggleView>(screen, "NotificationsToggle");
+                notifications.onValueChanged.AddListener(notifications.GetComponent<NotificationsToggleView>().HandleToggleChanged);
+                Button privacy = AddControl<Button, ViewLegalUrlButtonView>(screen, "PrivacyButton");
+                privacy.GetComponent<ViewLegalUrlButtonView>().DocType = LegalUrlBuilder.LegalWebDoc.Privacy;
+                privacy.onClick.AddListener(privacy.GetComponent<ViewLegalUrlButtonView>().HandleButtonPress);
                 Button optOut = AddControl<Button, SetUsageSharingButtonView>(screen, "DoNotShareButton");
                 optOut.onClick.AddListener(optOut.GetComponent<SetUsageSharingButtonView>().HandleButtonPress);
                 EngineLoop.RunFrame();
+                Assert.Equal((1f, true), (slider.value, notifications.isOn));
+
+                slider.value = 0.25f;
+                notifications.isOn = false;
+
+                Assert.Equal(0.25f, MixManager.GetInstance().MusicVolume);
+                Assert.Equal((0.25f, false), (nextRun().MusicVolume, nextRun().SendNotifications));
+                string opened = null;
+                UnityEngine.Application.LogCallback log = (text, stack, type) => opened = text.StartsWith("Application.OpenURL: ") ? text.Substring(21) : opened;
+                UnityEngine.Application.logMessageReceived += log;
+                Assert.True(app.Give("PrivacyButton"));
+                UnityEngine.Application.logMessageReceived -= log;
+                Assert.Equal("http://legal-docs.example/legalapp/WEBPRIVACY/US/en/PC/", opened);
+
                 Assert.True(app.Give("DoNotShareButton"));
 
                 Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen().Name == "LandingScreen"));
-                Assert.False(app.Get<LocalDataProvider>().GetLocalData().EnableUsageSharing);
+                Assert.False(nextRun().EnableUsageSharing);
                 Assert.False(NimbleBridge_Tracking.GetComponent().Enabled);
                 Assert.Empty(TelemetryTests.Delivered(app));
                 Assert.True(app.Get<CopernicusClient>().IsInitialized());
