@@ -84,6 +84,7 @@ namespace BravoNor.Application
             CraftingBinder.GetInstance().Bind(this);
             NotificationsBinder.GetInstance().Bind(this);
             new InGameQuestBinder().Bind(this);
+            BravoNor.SettingsScreen.SettingsScreenBinder.GetInstance().Bind(this);
             DebugBinder.GetInstance(DefineReader.GetInstance()).Bind(this);
             CommonMediationBindings.AddCommonBindings(mediationBinder);
             CommonContextViewInjectableBindings.AddBindings(injectionBinder);
@@ -263,6 +264,8 @@ namespace BravoNor.Application
             commandBinder.Bind<SendCopernicusGameplayEventSignal>().To<SendCopernicusGameplayEventCommand>();
             commandBinder.Bind<InitializeCopernicusSignal>().To<InitializeCopernicusCommand>();
             commandBinder.Bind<RateUsAdClickedSignal>().To<RateUsAdClickedCommand>();
+            injectionBinder.Bind<ShowPVPSignal>().ToSingleton().CrossContext();
+            commandBinder.Bind<ShowScreenSignal>().To<ShowScreenFromDraperAdCommand>();
         }
 
         private void BindProgressionAndGameOver()
@@ -418,6 +421,7 @@ namespace BravoNor.Application
                 .To<RefreshAvailableQuestsCommand>()
                 .To<PreloadStoreDataForTutorialCommand>()
                 .To<BindMultiplayerConfigUrlsCommand>()
+                .To<LoadAndShowSessionStartDraperInterstitialCommand>()
                 .To<HideInitScreenCommand>();
         }
     }
