@@ -50,7 +50,10 @@ namespace Game.Tests
         {
             AppHost first = new AppHost();
             ScreenLoader screens = first.Get<ScreenLoader>();
-            first.RunUntil(() => screens.GetTopScreen() != null);
+            if (!first.RunUntil(() => screens.GetTopScreen() != null))
+            {
+                throw new TimeoutException("The first launch showed no screen.");
+            }
             first.Get<ProgressionUtility>().SetGameConfigWithFtueProgression();
             ProgressionNode node = first.Get<GameConfig>().ProgressionNode;
             PvEProgressTracker progress = first.Get<PvEProgressTracker>();

@@ -18,11 +18,11 @@ namespace Game.Tests.Draper
                 int adShown = 0;
                 app.Get<DraperAdShownSignal>().AddListener(() => adShown++);
                 DraperBase draper = app.Get<DraperBase>();
-                Assert.True(app.RunUntil(() => draper.Requests.Count == 2));
+                Assert.True(app.RunUntil(() => draper.Requests.Count(r => r.Kind == "Load") == 2));
 
                 Assert.Equal(new[] { DraperPlacementNames.SessionStartInterstitial, "OverHQsInterstitial" },
                     draper.Requests.Where(r => r.Kind == "Load").Select(r => r.PlacementName));
-                DraperBase.Request landing = draper.Requests.Last();
+                DraperBase.Request landing = draper.Requests.Last(r => r.Kind == "Load");
                 Assert.Equal(("2", "True", "False"), (landing.Attributes["TotHeroesOwned"], landing.Attributes["HeroPenelopeaowned"], landing.Attributes["AgeVerified"]));
                 var coordinator = (HeroesDraperInterstitialCoordinatorImpl)app.Get<HeroesDraperInterstitialCoordinator>();
                 Assert.Equal(InterstitialCoordinatorState.Idle, coordinator.GetCurrentState());
