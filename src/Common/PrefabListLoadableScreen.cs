@@ -46,11 +46,11 @@ namespace BravoNor.Common
 			foreach (string path in PrefabPaths.ToArray())
 			{
 				bool created = false;
-				resourceInstantiator.InstantiatePrefabAsync<Transform>(path, instance =>
+				resourceInstantiator.LoadResourceAsync<GameObject>(path, prefab =>
 				{
-					HandlePrefabInstantiated(path, instance);
+					HandlePrefabInstantiated(path, prefab == null ? null : InstantiateBeforeViewsWake(resourceInstantiator, path, prefab, rootObject));
 					created = true;
-				}, rootObject);
+				});
 				while (!created)
 				{
 					yield return null;
@@ -63,21 +63,39 @@ namespace BravoNor.Common
 		{
 			foreach (string path in PrefabPaths.ToArray())
 			{
-				HandlePrefabInstantiated(path, resourceInstantiator.InstantiatePrefab<Transform>(path, rootObject));
+				HandlePrefabInstantiated(path, resourceInstantiator.InstantiatePrefab<Transform>(path, rootObject), false);
 			}
 			OnScreenLoaded();
 		}
 
 		/// <summary>
+		/// The prefab is cloned inactive, so PrefabInstantiated hands its values to the new object before
+		/// the object's views wake and their mediators run.
+		/// </summary>
+		private Transform InstantiateBeforeViewsWake(ResourceInstantiator resourceInstantiator, string prefabPath, GameObject prefab, GameObject rootObject)
+		{
+			bool active = prefab.activeSelf;
+			prefab.SetActive(false);
+			GameObject instance = resourceInstantiator.InstantiatePrefabWithoutContextAdd(prefab, rootObject);
+			prefab.SetActive(active);
+			PrefabInstantiated(prefabPath, instance);
+			instance.SetActive(active);
+			return instance.transform;
+		}
+
+		/// <summary>
 		/// A prefab that failed to load is skipped; the screen loads without it.
 		/// </summary>
-		private void HandlePrefabInstantiated(string prefabPath, Transform instance)
+		private void HandlePrefabInstantiated(string prefabPath, Transform instance, bool instantiatedBefore = true)
 		{
 			if (instance == null)
 			{
 				return;
 			}
-			PrefabInstantiated(prefabPath, instance.gameObject);
+			if (!instantiatedBefore)
+			{
+				PrefabInstantiated(prefabPath, instance.gameObject);
+			}
 			if (PrefabInstantiatedSignal != null)
 			{
 				PrefabInstantiatedSignal.Dispatch(prefabPath, instance.gameObject);

@@ -46,7 +46,8 @@ namespace Game.Tests
 
         // A player who has won the first-time-user match and done its tutorial, launching the app again:
         // the first launch records that through the game's own services, the second one starts on the same data and server.
-        public static AppHost StartReturningPlayer()
+        // Without the tutorial tag, the player is still to meet the deck-builder tutorial.
+        public static AppHost StartReturningPlayer(bool tutorialCompleted = true)
         {
             AppHost first = new AppHost();
             ScreenLoader screens = first.Get<ScreenLoader>();
@@ -57,7 +58,10 @@ namespace Game.Tests
             progress.RecordWin(node.ProgressionId, node.NodeIndex);
             progress.Save();
             UserService user = first.Get<UserService>();
-            user.Tag(UserTag.Tutorial1Completed);
+            if (tutorialCompleted)
+            {
+                user.Tag(UserTag.Tutorial1Completed);
+            }
             user.Save();
             first.Stop();
             AppHost next = new AppHost(first.Server, first.Data);
@@ -86,7 +90,9 @@ namespace Game.Tests
 
         public bool Give(string objectName, string text = null)
         {
-            return RunUntil(() => Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text)));
+            // Once given, not again: RunUntil checks its condition once more before it returns.
+            bool given = false;
+            return RunUntil(() => given || (given = Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text))));
         }
 
         private void Stop()

@@ -2,152 +2,135 @@ using System.Collections.Generic;
 using System.Linq;
 using BravoNor.CardInspection;
 using BravoNor.CollectionScreen;
-using BravoNor.Decks;
+using BravoNor.Common;
+using BravoNor.Core.Services;
 using BravoNor.DeckEditor;
-using BravoNor.Engine;
+using BravoNor.Engine.Components;
 using BravoNor.Engine.Data;
-using BravoNor.Game;
 using BravoNor.HeroSelect;
 using BravoNor.Identity;
 using BravoNor.Inventory;
 using BravoNor.UI;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace Game.Tests.Collection
 {
-    // The jobs of the collection, card inspection and crafting, decks and hero selection, for a new player who owns
-    // the basic cards of Penelopea and Captain Brainz.
+    // The collection, card inspection, crafting and the hero and class overlays, for a returning player who owns the
+    // basic cards of Penelopea and Captain Brainz. The landing screen holds no collection button here, so the
+    // collection is opened with the signal the button's mediator dispatches.
     [Collection("Engine")]
     public class CollectionJobTests
     {
-        private static List<int> CardsShown(CollectionScreenView view, CardLocation location)
+        private static string TopScreen(AppHost app)
         {
-            return view.CardPanel.GetCardGroupViews(location)[0].GetComponentsInChildren<CollectionCardFrameView>().Select(card => card.CardId).ToList();
+            return app.Get<ScreenLoader>().GetTopScreen().Name;
+        }
+
+        private static List<int> CardsShown(CardLocation location)
+        {
+            return Object.FindObjectsOfType<CollectionCardFrameView>().Where(card => card.name.StartsWith(location + "_"))
+                .Select(card => card.CardId).ToList();
+        }
+
+        // The view once its screen is on top and shown.
+        private static T Shown<T>(AppHost app, string screen) where T : Object
+        {
+            T view = null;
+            Assert.True(app.RunUntil(() => TopScreen(app) == screen && (view = Object.FindObjectOfType<T>()) != null));
+            return view;
+        }
+
+        // Taps (or types into) the named object, then lets the frame end.
+        private static void Give(AppHost app, string name, string text = null)
+        {
+            Assert.True(app.Give(name, text));
+            EngineLoop.RunFrame();
+        }
+
+        private static CollectionScreenView OpenCollection(AppHost app)
+        {
+            app.Get<ShowCollectionScreenSignal>().Dispatch();
+            return Shown<CollectionScreenView>(app, ScreenName.COLLECTION_SCREEN);
         }
 
         [Fact]
-        public void TheCollectionShowsOwnedAndMissingCardsWithSetProgressAndFindsCardsByName()
+        public void TheCollectionShowsOwnedAndMissingCardsWithSetProgressFindsCardsByNameAndLeadsBack()
         {
-            using (var app = CollectionJobContext.Create())
+            using (AppHost app = AppHost.StartReturningPlayer())
             {
-                var view = app.Show<CollectionScreenView>(ShowCollectionScreenCommand.PREFAB_PATH);
+                CollectionScreenView view = OpenCollection(app);
 
-                Assert.Equal(new[] { 1, 2, 4, 6, 8 }, CardsShown(view, CardLocation.Owned).Where(id => id < 30).OrderBy(id => id));
-                Assert.Contains(10, CardsShown(view, CardLocation.Unowned));
-                Assert.True(view.CardPanel.GetCardGroupViews(CardLocation.Unowned)[0].GetComponentsInChildren<CollectionCardFrameView>().All(card => card.IsDisabled));
+                Assert.Equal(new[] { 1, 2, 4, 6, 8 }, CardsShown(CardLocation.Owned).Where(id => id < 30).OrderBy(id => id));
+                Assert.Contains(10, CardsShown(CardLocation.Unowned));
+                Assert.True(Object.FindObjectsOfType<CollectionCardFrameView>().Where(card => card.CardId == 10).All(card => card.IsDisabled));
                 // 11 basic cards owned at the deck limit, of 17 collectable basic cards.
                 Assert.StartsWith("Gold: 0/", view.StatisticsLabel.text);
                 Assert.Contains("Silver: 44/68", view.StatisticsLabel.text);
 
-                view.SearchField.text = "sunflower";
-                EngineLoop.RunFrame();
-                Assert.Equal(new[] { 1, 2 }, CardsShown(view, CardLocation.Owned).OrderBy(id => id));
-                Assert.Empty(CardsShown(view, CardLocation.Unowned));
+                Give(app, "SearchField", "sunflower");
+                Assert.Equal(new[] { 1, 2 }, CardsShown(CardLocation.Owned).OrderBy(id => id));
+                Assert.Empty(CardsShown(CardLocation.Unowned));
+
+                Give(app, "BackButton");
+                Assert.True(app.RunUntil(() => TopScreen(app) == ScreenName.LANDING_SCREEN));
             }
         }
 
         [Fact]
-        public void ACardIsInspectedAndCraftedInTheOverlayAndTheCraftReachesTheServer()
+        public void ACardTappedInTheCollectionIsInspectedCraftedAndTheCraftReachesTheServer()
         {
-            using (var app = CollectionJobContext.Create())
+            using (AppHost app = AppHost.StartReturningPlayer())
             {
+                // Sparks granted on the server reach the player with the next inventory sync.
                 app.Server.Player.Inventory["sparks"] = 120;
-                app.Server.Player.Inventory["cards"]["1"] = 4;
-                app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory().Sparks = 120;
+                Assert.True(app.Sync<SyncPlayerInventorySignal>());
+                PlayerInventoryHolder holder = app.Get<PlayerInventoryHolder>();
+                Assert.Equal(120, holder.GetLocalPlayerInventory().Sparks);
+                OpenCollection(app);
 
-                app.Get<ShowCardInspectionOverlaySignal>().Dispatch(new CardInspectionOverlayConfig
-                {
-                    CardsToBeViewed = new List<int> { 1, 10 }, InitiallyViewedCardIndex = 1, ShowCrafting = true, Wrapping = true
-                });
-                CardInspectionOverlayView overlay = null;
-                Assert.True(app.RunUntil(() => (overlay = Object.FindObjectOfType<CardInspectionOverlayView>()) != null));
-                Assert.Equal(10, overlay.GetComponentInChildren<CardInspectionPanelView>().InspectedCardId);
+                Give(app, "Unowned_Card_10");
+                var overlay = Shown<CardInspectionOverlayView>(app, ShowCardInspectionOverlayCommand.SCREEN_NAME);
+                Assert.True(app.RunUntil(() => overlay.GetComponentInChildren<CardInspectionPanelView>().InspectedCardId == 10));
 
-                overlay.BuyButton.onClick.Invoke();
-                overlay.BuyButton.onClick.Invoke();
+                Give(app, "BuyButton");
+                Give(app, "BuyButton");
                 Assert.Equal("x2", overlay.OwnedCountLabel.text);
                 Assert.False(overlay.BuyButton.interactable);       // 20 sparks left, 50 a copy
-                overlay.NextButton.onClick.Invoke();                // pages on to Sunflower, committing the craft
+                Give(app, "CloseButton");               // closing commits the craft
 
-                PlayerInventory inventory = app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory();
+                PlayerInventory inventory = holder.GetLocalPlayerInventory();
                 Assert.True(app.RunUntil(() => inventory.Cards.ContainsKey(10)));
                 Assert.Equal((2, 20), (inventory.Cards[10], inventory.Sparks));
                 Assert.Equal((2, 20), ((int)app.Server.Player.Inventory["cards"]["10"], (int)app.Server.Player.Inventory["sparks"]));
-                Assert.Equal(1, overlay.GetComponentInChildren<CardInspectionPanelView>().InspectedCardId);
                 Assert.Equal(2, app.Get<LocalPlayerInventoryPersister>().LoadOrCreate().Cards[10]);
+                Assert.True(app.RunUntil(() => TopScreen(app) == ScreenName.COLLECTION_SCREEN));
+                Assert.Contains(10, CardsShown(CardLocation.Owned));
             }
         }
 
-        // The overlay screen as its prefab holds it, its values set before it wakes.
-        private static T ShowOverlay<T>(CollectionJobContext app, string prefabPath, System.Action<T> configure) where T : UnityEngine.Component
-        {
-            var holder = new GameObject("Overlay");
-            holder.SetActive(false);
-            holder.transform.SetParent(((GameObject)app.contextView).transform, false);
-            T view = Object.Instantiate(Resources.Load<GameObject>(prefabPath), holder.transform).GetComponent<T>();
-            configure(view);
-            holder.SetActive(true);
-            return view;
-        }
-
         [Fact]
-        public void TheHeroOverlayShowsItsClassesAndABadgeOpensTheOverlayOfItsClass()
+        public void AClassBadgeOpensItsClassOverlayAndTheHeroOverlayShowsTheHerosClasses()
         {
-            using (var app = CollectionJobContext.Create())
+            using (AppHost app = AppHost.StartReturningPlayer())
             {
-                var hero = ShowOverlay<HeroDescriptionScreenView>(app, "Prefabs/UI/HeroDescriptionScreen",
-                    view => view.HeroConfig = app.Get<BravoNor.Core.Services.HeroDataService>().GetHero("Penelopea"));
-                Assert.Equal("Penelopea_description", hero.Text.text);
-                Assert.Equal((BravoNor.Engine.Components.CardColor.Guardian, BravoNor.Engine.Components.CardColor.Solar),
-                    (hero.ColorIconLeft.CardColor, hero.FrameRight.CardColor));
-
-                var solar = ShowOverlay<CardColorDescriptionScreenView>(app, "Prefabs/UI/CardColorDescriptionScreen",
-                    view => view.SetCardColor(hero.HeroSecondColorButton.Color));
+                OpenCollection(app);
+                Give(app, "Owned_Card_1");
+                var overlay = Shown<CardInspectionOverlayView>(app, ShowCardInspectionOverlayCommand.SCREEN_NAME);
+                Give(app, "ColorButtonRight");
+                var solar = Shown<CardColorDescriptionScreenView>(app, "CardColorDescriptionScreen");
                 Assert.Equal("Color_Solar_description", solar.DescriptionLabel.text);
                 Assert.Single(solar.HeroIcons);                   // Penelopea is the one Solar hero
 
-                hero.HeroFirstColorButton.OnPointerClick(null);
+                // The hero overlay is opened by the hero inspection panel, which no screen here holds.
+                app.Get<ShowHeroDescriptionSignal>().Dispatch(app.Get<HeroDataService>().GetHero("Penelopea"));
+                var hero = Shown<HeroDescriptionScreenView>(app, "HeroDescriptionScreen");
+                Assert.Equal("Penelopea_description", hero.Text.text);
+                Assert.Equal((CardColor.Guardian, CardColor.Solar), (hero.ColorIconLeft.CardColor, hero.FrameRight.CardColor));
+
+                Give(app, "HeroFirstColorButton");
                 Assert.True(app.RunUntil(() => Object.FindObjectsOfType<CardColorDescriptionScreenView>()
-                    .Any(view => view.CardColor == BravoNor.Engine.Components.CardColor.Guardian)));
-            }
-        }
-
-        [Fact]
-        public void DecksAreStoredRenamedAndSyncedAndAHeroIsPickedForADeck()
-        {
-            using (var app = CollectionJobContext.Create())
-            {
-                var decks = app.Get<PlayerDeckProvider>();
-                PlayerDeck deck = decks.CreateNewDeck("Penelopea");
-                Assert.Equal("Penelopea Deck 1", deck.Name);
-                deck.Cards.AddRange(new[] { 1, 1, 6 });
-                decks.PersistChanges();
-                string deletedId = decks.CreateNewDeck("CptBrainz").Id;
-                decks.PersistChanges();
-                decks.DeleteDeck(deletedId);
-                decks.PersistChanges();
-                Assert.Equal(new[] { deck.Id }, decks.GetDeckIdsForFaction(FactionType.Plants));
-                Assert.False(decks.HasDecksForFaction(FactionType.Zombies));
-
-                app.Get<GameConfig>().PlayerSelectionData.DeckId = deck.Id;
-                var nameScreen = app.Show<DeckNameScreenView>("Prefabs/UI/DeckNameScreen");
-                nameScreen.NameInput.text = "Sunny";
-                nameScreen.OnDismiss();
-
-                Assert.True(app.Sync(app.Get<SyncDecksSignal>()));
-                Assert.False(app.Get<DecksDeltaHolder>().NeedsSync());
-                JObject serverDeck = (JObject)Assert.Single(app.Server.Player.Decks.Properties()).Value;
-                Assert.Equal(("Sunny", "Penelopea"), ((string)serverDeck["Name"], (string)serverDeck["HeroId"]));
-                Assert.Equal(new[] { 1, 1, 6 }, serverDeck["Cards"].Values<int>());
-                Assert.Equal("Sunny", app.Get<LocalPlayerDecksPersister>().LoadOrCreate().Decks.Single().Name);
-
-                Assert.Equal(new[] { "Penelopea" }, app.Get<UnlockedHeroesSelector>().GetUnlockedHeroes(FactionType.Plants));
-                app.Get<GameConfig>().PlayerSelectionData.HeroId = "Penelopea";
-                app.Get<FinalizeHeroSelectionSignal>().Dispatch();
-                Assert.Equal("Hero_Penelopea", app.Get<GameConfig>().PlayerSelectionData.HeroAssetId);
+                    .Any(view => view.CardColor == CardColor.Guardian)));
             }
         }
     }
