@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using strange.extensions.context.api;
+using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
 using UnityEngine;
 
@@ -29,6 +31,9 @@ namespace BravoNor.Common
 
 		[Inject]
 		public ResourceLoader Loader { protected get; set; }
+
+		[Inject(ContextKeys.CONTEXT)]
+		public IContext Context { private get; set; }
 
 		public ScreenConfig ScreenConfig { get; set; }
 
@@ -70,7 +75,7 @@ namespace BravoNor.Common
 
 		/// <summary>
 		/// The prefab is cloned inactive, so PrefabInstantiated hands its values to the new object before
-		/// the object's views wake and their mediators run.
+		/// the object's views wake and their mediators run; views under an inactive root join the context too.
 		/// </summary>
 		private Transform InstantiateBeforeViewsWake(ResourceInstantiator resourceInstantiator, string prefabPath, GameObject prefab, GameObject rootObject)
 		{
@@ -80,6 +85,10 @@ namespace BravoNor.Common
 			prefab.SetActive(active);
 			PrefabInstantiated(prefabPath, instance);
 			instance.SetActive(active);
+			foreach (View view in instance.GetComponentsInChildren<View>(true))
+			{
+				Context.AddView(view);
+			}
 			return instance.transform;
 		}
 

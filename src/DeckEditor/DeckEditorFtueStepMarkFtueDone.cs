@@ -15,13 +15,13 @@ namespace BravoNor.DeckEditor
 			switch (controller.ProgressionUtility.GetPlantFtueProgress())
 			{
 				case PlantFtueProgress.InDeckbuilderTutorial1:
-					controller.UserService.Tag(UserTag.PARTIAL_VERSION_FTUE_DECKBUILDER_1, 1);
+					controller.UserService.Tag(UserTag.Tutorial3Completed, 1);
 					break;
 				case PlantFtueProgress.InDeckbuilderTutorial2:
-					controller.UserService.Tag(UserTag.PARTIAL_VERSION_FTUE_DECKBUILDER_2, 1);
+					controller.UserService.Tag(UserTag.Tutorial2Completed, 1);
 					break;
 				case PlantFtueProgress.InDeckbuilderTutorial3:
-					controller.UserService.Tag(UserTag.PARTIAL_VERSION_FTUE_DECKBUILDER_3, 1);
+					controller.UserService.Tag(UserTag.Tutorial1Completed, 1);
 					break;
 			}
 

@@ -240,7 +240,8 @@ namespace BravoNor.Screens.Common
 				}
 			}
 			int layer = Grid.GetLayerIndex(next);
-			if (next == null || layer < 0)
+			// A screen placed on top since this transition was queued is shown by its own transition, not hidden here.
+			if (next == null || layer < 0 || next != GetTopScreen())
 			{
 				return;
 			}

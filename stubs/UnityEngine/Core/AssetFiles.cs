@@ -110,10 +110,15 @@ namespace UnityEngine
         {
             GameObject root = new GameObject(name, true);
             Dictionary<string, Type[]> fieldParts = new Dictionary<string, Type[]>();
+            Dictionary<string, string> prefabFields = new Dictionary<string, string>();
             foreach (string line in lines.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
             {
                 int colon = line.IndexOf(':');
-                if (colon > 0)
+                if (colon > 0 && line.Substring(colon + 1).Contains("/"))
+                {
+                    prefabFields[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
+                }
+                else if (colon > 0)
                 {
                     fieldParts[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(t => PrefabType(name, t)).ToArray();
                 }
@@ -126,6 +131,13 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in Cloner.SerializedFields(component.GetType()))
                 {
+                    if (prefabFields.TryGetValue(field.Name, out string prefabPath))
+                    {
+                        // A field that points at another prefab holds that prefab (its root, or the root's component of the field's type).
+                        GameObject other = Resources.Load<GameObject>(prefabPath) ?? throw new UnityException("Prefab " + name + " points at a missing prefab " + prefabPath);
+                        field.SetValue(component, field.FieldType == typeof(GameObject) ? (object)other : other.GetComponent(field.FieldType));
+                        continue;
+                    }
                     fieldParts.TryGetValue(field.Name, out Type[] parts);
                     FillPlaceholder(root, component, field, parts);
                 }
@@ -180,12 +192,47 @@ namespace UnityEngine
                 return null;
             }
             Object asset = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Blank(type);
-            JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = new FieldResolver() });
+            JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = new FieldResolver(), Converters = { new ScriptableObjectConverter() } });
             using (JsonReader reader = data.CreateReader())
             {
                 serializer.Populate(reader, asset);
             }
             return asset;
+        }
+
+        // A ScriptableObject held in a field or list is of the type its own "m_Script" names, as a sub-asset is.
+        private sealed class ScriptableObjectConverter : JsonConverter
+        {
+            public override bool CanWrite => false;
+
+            public override bool CanConvert(Type objectType)
+            {
+                return typeof(ScriptableObject).IsAssignableFrom(objectType);
+            }
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                if (reader.TokenType == JsonToken.Null)
+                {
+                    return null;
+                }
+                JObject data = JObject.Load(reader);
+                Type type = FindType((string)data["m_Script"] ?? "") ?? objectType;
+                ScriptableObject asset = type.IsAbstract ? null : ScriptableObject.CreateInstance(type);
+                if (asset != null)
+                {
+                    using (JsonReader fields = data.CreateReader())
+                    {
+                        serializer.Populate(fields, asset);
+                    }
+                }
+                return asset;
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+            {
+                throw new NotSupportedException();
+            }
         }
 
         private sealed class FieldResolver : DefaultContractResolver

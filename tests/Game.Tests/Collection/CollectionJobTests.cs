@@ -37,7 +37,7 @@ namespace Game.Tests.Collection
         private static T Shown<T>(AppHost app, string screen) where T : Object
         {
             T view = null;
-            Assert.True(app.RunUntil(() => TopScreen(app) == screen && (view = Object.FindObjectOfType<T>()) != null));
+            Assert.True(app.RunUntil(() => TopScreen(app) == screen && (view = Object.FindObjectOfType<T>()) != null), TopScreen(app));
             return view;
         }
 

@@ -1,141 +1,122 @@
 using System.Linq;
+using BravoNor;
 using BravoNor.Common;
-using BravoNor.CopernicusEvents;
 using BravoNor.DeckEditor;
-using BravoNor.DeckEditor.Ftue;
 using BravoNor.Decks;
 using BravoNor.Engine;
 using BravoNor.Engine.Data;
 using BravoNor.Game;
-using BravoNor.Progression;
+using BravoNor.HeroSelect;
+using BravoNor.Identity;
 using BravoNor.Tutorial;
 using BravoNor.UI;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
-using ButtonStyle = BravoNor.UI.CollectionCardButtonUnderlayView.ButtonStyleType;
 
 namespace Game.Tests.Collection
 {
+    // The deck builder from the app's start: the tutorial a player meets after winning the first match without the
+    // tutorial tag, and a new deck built for a picked hero, saved, renamed and synced.
     [Collection("Engine")]
     public class DeckEditorJobTests
     {
-        // The editor screen as its prefab holds it: the deck editor view referenced, the config set before it wakes.
-        private static DeckEditorController OpenEditor(CollectionJobContext app, CardScreenConfig config)
+        private static string TopScreen(AppHost app)
         {
-            var screen = new GameObject("DeckEditor");
-            screen.SetActive(false);
-            screen.transform.SetParent(((GameObject)app.contextView).transform, false);
-            var view = screen.AddComponent<DeckEditorInstantiatingView>();
-            view.DeckEditorParent = new GameObject("Parent", typeof(RectTransform)).GetComponent<RectTransform>();
-            view.DeckEditorParent.SetParent(screen.transform, false);
-            view.DeckEditorPrefab = Resources.Load<GameObject>("Prefabs/UI/DeckEditorView").GetComponent<DeckEditorView>();
-            view.CardScreenConfig = config;
-            view.RootConfirmationScreenGameObject = new GameObject("Confirmation");
-            view.RootConfirmationScreenGameObject.transform.SetParent(screen.transform, false);
-            bool loaded = false;
-            view.OnDeckEditorLoadedSignal.AddListener(() => loaded = true);
-            screen.SetActive(true);
-            Assert.True(app.RunUntil(() => loaded));
-            view.OnTransitionFinishedSignal.Dispatch();
-            return (DeckEditorController)typeof(DeckEditorInstantiatingViewMediator).GetField("CardScreenController",
-                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(screen.GetComponent<DeckEditorInstantiatingViewMediator>());
+            return app.Get<ScreenLoader>().GetTopScreen().Name;
         }
 
-        private static void Tap(DeckEditorController editor, int cardId, CardLocation location, ButtonStyle button)
+        private static T Shown<T>(AppHost app, string screen) where T : Object
         {
-            CardScreenPanelManager panel = editor.DeckEditorView.CardScreenPanelManager;
-            int viewId = editor.CardViews.FindViewIdForCardIdInLocation(cardId, location);
-            panel.GetCardGroupView(viewId).GetCardView(viewId).OnPointerClick(null);
-            CollectionCardButtonUnderlayView underlay = panel.GetCardGroupView(viewId).GetButtonUnderlay(viewId);
-            Assert.Contains(button, underlay.ShownButtons);
-            underlay.GetButton(button).onClick.Invoke();
+            T view = null;
+            Assert.True(app.RunUntil(() => TopScreen(app) == screen && (view = Object.FindObjectOfType<T>()) != null), TopScreen(app));
+            return view;
+        }
+
+        // Taps a card of the editor, then the named button its underlay shows.
+        private static void Tap(AppHost app, string card, string button)
+        {
+            Assert.True(app.Give(card));
+            Assert.True(app.Give(card + "_Buttons_" + button));
+            EngineLoop.RunFrame();
+        }
+
+        private static int DeckCount(int cardId)
+        {
+            return Object.FindObjectsOfType<CollectionCardFrameView>().Where(card => card.name == "Deck_Card_" + cardId).Sum(card => card.Count);
         }
 
         [Fact]
-        public void TheDeckBuilderLessonArrowsTheNewCardsAndSavesAnAutoBuiltDeckForEachFaction()
+        public void TheDeckBuilderTutorialArrowsTheNewCardsAndSavesTheDeckAsTheHerosDefault()
         {
-            using (var app = CollectionJobContext.Create())
+            using (AppHost app = AppHost.StartReturningPlayer(tutorialCompleted: false))
             {
-                app.injectionBinder.Bind<FunnelProgressTracker>().ToSingleton();
-                app.injectionBinder.Bind<SendCopernicusFunnelEventSignal>().ToSingleton();
-                app.injectionBinder.Bind<ShowGameSignal>().ToSingleton();
-                app.injectionBinder.Bind<ShowPlantNarrativeMomentSignal>().ToSingleton();
-                var script = ScriptableObject.CreateInstance<DeckEditorFtueScript>();
-                script.HeroId = "Penelopea";
-                script.CardsInDeck.CardEntries.Add(new CardEntry { CardGuid = 1, NumCopies = 4 });
-                script.CardsToAdd.CardEntries.Add(new CardEntry { CardGuid = 2, NumCopies = 2 });
-                var scrim = ScriptableObject.CreateInstance<DeckEditorFtueStepShowScrim>();
-                scrim.ScrimPrefabPath = "Prefabs/FTUE/DeckEditorFtueScrimIntro";
-                script.Steps.AddRange(new DeckEditorFtueStep[]
-                {
-                    scrim, ScriptableObject.CreateInstance<DeckEditorFtueStepShowBouncingArrowOnCardsNotInDeck>(),
-                    ScriptableObject.CreateInstance<DeckEditorFtueStepWaitForAllCardsToBeAdded>(),
-                    ScriptableObject.CreateInstance<DeckEditorFtueStepSaveAsDefaultDeck>()
-                });
-                var data = app.Get<FtueDeckEditorDataProvider>();
-                data.Script = script;
-                var editor = (DeckEditorFtueFromScriptController)OpenEditor(app, new CardScreenConfig
-                {
-                    HeroId = "Penelopea", DeckEditorControllerType = typeof(DeckEditorFtueFromScriptController), DeckEditorDataProvider = data
-                });
+                Shown<DeckEditorInstantiatingView>(app, ScreenName.DECK_EDITOR);
+                Assert.True(app.RunUntil(() => Object.FindObjectOfType<TutorialScrimView>() != null));
+                Object.FindObjectOfType<TutorialScrimView>().OnPointerClick(null);
+                EngineLoop.RunFrame();
 
-                TutorialScrimView shownScrim = null;
-                Assert.True(app.RunUntil(() => (shownScrim = Object.FindObjectOfType<TutorialScrimView>()) != null));
-                Assert.Empty(editor.BouncingArrowsForCardViewIds);
-                shownScrim.OnPointerClick(null);
-                Assert.Single(editor.BouncingArrowsForCardViewIds);
-                Tap(editor, 1, CardLocation.Owned, ButtonStyle.CantAdd);    // only arrowed cards may be added
-                Tap(editor, 2, CardLocation.Owned, ButtonStyle.Add);
-                Tap(editor, 2, CardLocation.Owned, ButtonStyle.Add);
+                Assert.True(app.Give("Owned_Card_12"));
+                Assert.NotNull(GameObject.Find("Owned_Card_12_Buttons_CantAdd"));    // only the arrowed cards may be added
+                Tap(app, "Owned_Card_5", "Add");
+                Tap(app, "Owned_Card_5", "Add");
 
-                Assert.Empty(editor.BouncingArrowsForCardViewIds);
-                Assert.Equal(6, editor.CardCounts.GetCardCount(CardLocation.Deck));
-                // Six cards make no valid deck, so the saved deck is auto-built from the player's cards.
                 var decks = app.Get<PlayerDeckProvider>();
-                PlayerDeck plants = decks.FindDeckById(Assert.Single(decks.GetDeckIdsForHero("Penelopea")));
+                Assert.True(app.RunUntil(() => decks.GetDeckIdsForHero("Penelopea").Count == 1));
+                PlayerDeck plants = decks.FindDeckById(decks.GetDeckIdsForHero("Penelopea").Single());
+                // 26 cards make no valid deck, so the saved deck is auto-built from the player's cards.
                 Assert.Equal(20, plants.Cards.Count);
                 Assert.Single(decks.GetDeckIdsForHero("CptBrainz"));
                 Assert.Equal(plants.Id, app.Get<RecentDeckHelper>().GetRecentDeckId(FactionType.Plants));
+                Assert.True(app.Get<UserService>().GetTagValue(UserTag.Tutorial1Completed) > 0);
             }
         }
 
         [Fact]
-        public void ADeckIsEditedWithinTheDeckRulesAndSavedWhenLeaving()
+        public void AHeroPickedForANewDeckOpensItsEditorWhereCardsMoveWithinTheRulesAndTheDeckIsSavedRenamedAndSynced()
         {
-            using (var app = CollectionJobContext.Create())
+            using (AppHost app = AppHost.StartReturningPlayer())
             {
-                var decks = app.Get<PlayerDeckProvider>();
-                PlayerDeck deck = decks.CreateNewDeck("Penelopea");
-                deck.Cards.AddRange(new[] { 1, 1, 1, 1, 2, 3 });    // no Solar Flare Bloom (3) is owned
-                var data = app.Get<PlayerDeckDeckEditorDataProvider>();
-                data.DeckId = deck.Id;
-                DeckEditorController editor = OpenEditor(app, new CardScreenConfig
-                {
-                    HeroId = "Penelopea", DeckEditorControllerType = typeof(DeckEditorController), DeckEditorDataProvider = data
-                });
-
-                Assert.Equal((5, 0, 3), (editor.CardCounts.GetCardCount(CardLocation.Deck), editor.CardCounts.GetCardCount(1, CardLocation.Owned),
-                    editor.CardCounts.GetCardCount(2, CardLocation.Owned)));
-                Assert.Contains(3, editor.CardCounts.GetCardTypes(CardLocation.Unowned));
-                Assert.Equal(3, editor.CardCounts.GetCardTypes(CardLocation.Superpower).Count);
-                Assert.DoesNotContain(10, editor.CardCounts.GetCardTypes(CardLocation.Unowned));  // not Penelopea's class
+                // No screen here holds the new-deck button, so its signal is dispatched.
+                app.Get<ShowSelectHeroForNewDeckScreenSignal>().Dispatch(FactionType.Plants);
+                var heroes = Shown<SelectHeroForNewDeckScreenView>(app, ScreenName.SELECT_HERO_FOR_NEW_DECK);
+                heroes.DeckHeaderHeroSelectionPanelView.HandleHeroIconTap("Penelopea");
+                var editor = Shown<DeckEditorInstantiatingView>(app, ScreenName.DECK_EDITOR);
+                PlayerDeck deck = app.Get<PlayerDeckProvider>().FindDeckById(app.Get<PlayerDeckProvider>().GetDeckIdsForHero("Penelopea").Single());
+                Assert.Equal("Penelopea Deck 1", deck.Name);
 
                 for (int i = 0; i < 4; i++)
                 {
-                    Tap(editor, 4, CardLocation.Owned, ButtonStyle.Add);
+                    Tap(app, "Owned_Card_4", "Add");
                 }
-                Assert.False(editor.CanAddToDeck(4));               // four copies at most
-                Tap(editor, 1, CardLocation.Deck, ButtonStyle.Remove);
-                Assert.Equal(8, editor.DeckEditorView.DeckHeaderDeckInfoBarView.CardCount);
+                Assert.True(app.Give("Owned_Card_4"));
+                Assert.Null(GameObject.Find("Owned_Card_4_Buttons_Add"));     // four copies at most
+                Tap(app, "Owned_Card_1", "Add");
+                Tap(app, "Deck_Card_1", "Remove");
+                Assert.Equal((4, 0), (DeckCount(4), DeckCount(1)));
 
-                var owner = Object.FindObjectOfType<DeckEditorInstantiatingView>();
-                owner.HandleBackButtonPressed();
-                Assert.True(owner.RootConfirmationScreenGameObject.activeSelf);   // 8 of 40 cards: asked first
-                owner.HandleSaveAndLeaveButtonPressed();
-
-                Assert.Equal(new[] { 1, 1, 1, 2, 4, 4, 4, 4 }, deck.Cards.OrderBy(id => id));
+                editor.HandleBackButtonPressed();
+                Assert.True(editor.RootConfirmationScreenGameObject.activeSelf);   // 4 of 40 cards: asked first
+                editor.HandleSaveAndLeaveButtonPressed();
+                Assert.Equal(new[] { 4, 4, 4, 4 }, deck.Cards);
                 Assert.Equal(deck.Id, app.Get<RecentDeckHelper>().GetRecentDeckId(FactionType.Plants));
-                Assert.Equal(8, app.Get<LocalPlayerDecksPersister>().LoadOrCreate().Decks.Single().Cards.Count);
+
+                // Nothing opens the rename screen from the app's screens; it is shown through the app's instantiator.
+                app.Get<GameConfig>().PlayerSelectionData.DeckId = deck.Id;
+                var nameScreen = app.Get<ResourceInstantiator>().InstantiatePrefab<DeckNameScreenView>("Prefabs/UI/DeckNameScreen", (GameObject)app.Context.contextView);
+                Assert.True(app.Give("NameInput", "Sunny"));
+                nameScreen.OnDismiss();
+
+                Assert.True(app.Sync<SyncDecksSignal>());
+                JObject serverDeck = (JObject)Assert.Single(app.Server.Player.Decks.Properties()).Value;
+                Assert.Equal(("Sunny", "Penelopea"), ((string)serverDeck["Name"], (string)serverDeck["HeroId"]));
+                Assert.Equal(new[] { 4, 4, 4, 4 }, serverDeck["Cards"].Values<int>());
+                Assert.Equal("Sunny", app.Get<LocalPlayerDecksPersister>().LoadOrCreate().Decks.Single().Name);
+
+                // Nothing dispatches the hero selection's end; it is dispatched as its command expects.
+                app.Get<GameConfig>().PlayerSelectionData.HeroId = "Penelopea";
+                app.Get<FinalizeHeroSelectionSignal>().Dispatch();
+                Assert.Equal("Hero_Penelopea", app.Get<GameConfig>().PlayerSelectionData.HeroAssetId);
             }
         }
     }
