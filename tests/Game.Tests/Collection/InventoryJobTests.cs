@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BravoNor.Common;
 using BravoNor.Engine.Data;
 using BravoNor.Identity;
 using BravoNor.Inventory;
@@ -9,14 +10,17 @@ using Xunit;
 
 namespace Game.Tests.Collection
 {
+    // The inventory jobs from the app's start. Nothing in the app dispatches the silver, card and pack signals
+    // here (their screens are not in this client), so each is dispatched from the app's own bindings.
     [Collection("Engine")]
     public class InventoryJobTests
     {
         [Fact]
         public void ANewPlayerIsSeededAndTheInventoryChangesAreSavedSyncedAndMarkedOpened()
         {
-            using (var app = CollectionJobContext.Create())
+            using (AppHost app = new AppHost())
             {
+                Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen() != null));
                 PlayerInventory inventory = app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory();
                 Assert.Equal(new[] { "CptBrainz", "Penelopea" }, new SortedSet<string>(inventory.Heroes.Keys));
                 Assert.Equal(4, inventory.Cards[1]);        // Sunflower: Penelopea's basic Solar card
@@ -33,7 +37,7 @@ namespace Game.Tests.Collection
                 PlayerInventory saved = app.Get<LocalPlayerInventoryPersister>().LoadOrCreate();
                 Assert.Equal((2, 50), (saved.Cards[10], saved.GetAvailableSilver()));
 
-                Assert.True(app.Sync(app.Get<SyncPlayerInventorySignal>()));
+                Assert.True(app.Sync<SyncPlayerInventorySignal>());
                 Assert.False(app.Get<PlayerInventoryDeltaHolder>().NeedsSync());
                 JObject server = app.Server.Player.Inventory;
                 Assert.Equal((2, 4, 150, 100), ((int)server["cards"]["10"], (int)server["cards"]["1"], (int)server["silverAcquired"], (int)server["silverSpent"]));
