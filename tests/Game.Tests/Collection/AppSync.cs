@@ -11,23 +11,15 @@ namespace Game.Tests.Collection
         public static bool Sync<T>(this AppHost app) where T : Signal<SyncRequest>
         {
             bool? done = null;
-            app.Get<T>().Dispatch(new Request(success => done = success) { LevelRequired = SyncLevelRequired.Force });
+            app.Get<T>().Dispatch(new Request { LevelRequired = SyncLevelRequired.Force, Done = success => done = success });
             return app.RunUntil(() => done.HasValue) && done.Value;
         }
 
         private class Request : SyncRequest
         {
-            private readonly Action<bool> Done;
+            public Action<bool> Done;
 
-            public Request(Action<bool> done)
-            {
-                Done = done;
-            }
-
-            public override void OnCompletion(bool success)
-            {
-                Done(success);
-            }
+            public override void OnCompletion(bool success) => Done(success);
         }
     }
 }
