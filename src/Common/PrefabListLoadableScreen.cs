@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using strange.extensions.context.api;
+using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
 using UnityEngine;
 
@@ -30,6 +32,9 @@ namespace BravoNor.Common
 		[Inject]
 		public ResourceLoader Loader { protected get; set; }
 
+		[Inject(ContextKeys.CONTEXT)]
+		public IContext Context { private get; set; }
+
 		public ScreenConfig ScreenConfig { get; set; }
 
 		public PrefabListLoadableScreen()
@@ -46,11 +51,11 @@ namespace BravoNor.Common
 			foreach (string path in PrefabPaths.ToArray())
 			{
 				bool created = false;
-				resourceInstantiator.InstantiatePrefabAsync<Transform>(path, instance =>
+				resourceInstantiator.LoadResourceAsync<GameObject>(path, prefab =>
 				{
-					HandlePrefabInstantiated(path, instance);
+					HandlePrefabInstantiated(path, prefab == null ? null : InstantiateBeforeViewsWake(resourceInstantiator, path, prefab, rootObject));
 					created = true;
-				}, rootObject);
+				});
 				while (!created)
 				{
 					yield return null;
@@ -63,21 +68,43 @@ namespace BravoNor.Common
 		{
 			foreach (string path in PrefabPaths.ToArray())
 			{
-				HandlePrefabInstantiated(path, resourceInstantiator.InstantiatePrefab<Transform>(path, rootObject));
+				HandlePrefabInstantiated(path, resourceInstantiator.InstantiatePrefab<Transform>(path, rootObject), false);
 			}
 			OnScreenLoaded();
 		}
 
 		/// <summary>
+		/// The prefab is cloned inactive, so PrefabInstantiated hands its values to the new object before
+		/// the object's views wake and their mediators run; views under an inactive root join the context too.
+		/// </summary>
+		private Transform InstantiateBeforeViewsWake(ResourceInstantiator resourceInstantiator, string prefabPath, GameObject prefab, GameObject rootObject)
+		{
+			bool active = prefab.activeSelf;
+			prefab.SetActive(false);
+			GameObject instance = resourceInstantiator.InstantiatePrefabWithoutContextAdd(prefab, rootObject);
+			prefab.SetActive(active);
+			PrefabInstantiated(prefabPath, instance);
+			instance.SetActive(active);
+			foreach (View view in instance.GetComponentsInChildren<View>(true))
+			{
+				Context.AddView(view);
+			}
+			return instance.transform;
+		}
+
+		/// <summary>
 		/// A prefab that failed to load is skipped; the screen loads without it.
 		/// </summary>
-		private void HandlePrefabInstantiated(string prefabPath, Transform instance)
+		private void HandlePrefabInstantiated(string prefabPath, Transform instance, bool instantiatedBefore = true)
 		{
 			if (instance == null)
 			{
 				return;
 			}
-			PrefabInstantiated(prefabPath, instance.gameObject);
+			if (!instantiatedBefore)
+			{
+				PrefabInstantiated(prefabPath, instance.gameObject);
+			}
 			if (PrefabInstantiatedSignal != null)
 			{
 				PrefabInstantiatedSignal.Dispatch(prefabPath, instance.gameObject);

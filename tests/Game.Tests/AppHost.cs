@@ -46,7 +46,8 @@ namespace Game.Tests
 
         // A player who has won the first-time-user match and done its tutorial, launching the app again:
         // the first launch records that (and the tags given) through the game's own services, the second one starts on the same data and server.
-        public static AppHost StartReturningPlayer(params UserTag[] tags)
+        // Without the tutorial tag, the player is still to meet the deck-builder tutorial.
+        public static AppHost StartReturningPlayer(bool tutorialCompleted = true, params UserTag[] tags)
         {
             AppHost first = new AppHost();
             ScreenLoader screens = first.Get<ScreenLoader>();
@@ -60,7 +61,10 @@ namespace Game.Tests
             progress.RecordWin(node.ProgressionId, node.NodeIndex);
             progress.Save();
             UserService user = first.Get<UserService>();
-            user.Tag(UserTag.Tutorial1Completed);
+            if (tutorialCompleted)
+            {
+                user.Tag(UserTag.Tutorial1Completed);
+            }
             Array.ForEach(tags, tag => user.Tag(tag));
             user.Save();
             first.Stop();

@@ -12,7 +12,7 @@ namespace Game.Tests.Quests
     {
         public static AppHost Start()
         {
-            AppHost app = AppHost.StartReturningPlayer(UserTag.Competitve_Onboarding_Complete);
+            AppHost app = AppHost.StartReturningPlayer(true, UserTag.Competitve_Onboarding_Complete);
             QuestProvider quests = app.Get<QuestProvider>();
             app.RunUntil(() => quests.GetActiveQuests().Exists(id => !id.StartsWith("F_")));
             return app;
