@@ -38,7 +38,9 @@ namespace Host
         public static bool Give(KeyValuePair<string, string> input)
         {
             GameObject target = GameObject.Find(input.Key);
-            if (target == null)
+            // As a user waits, the host waits while the control is shown but cannot be used.
+            Selectable control = target == null ? null : target.GetComponent<Selectable>();
+            if (target == null || (control != null && !control.IsInteractable()))
             {
                 return false;
             }
