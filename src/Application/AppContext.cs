@@ -264,6 +264,7 @@ namespace BravoNor.Application
             commandBinder.Bind<SendCopernicusGameplayEventSignal>().To<SendCopernicusGameplayEventCommand>();
             commandBinder.Bind<InitializeCopernicusSignal>().To<InitializeCopernicusCommand>();
             commandBinder.Bind<RateUsAdClickedSignal>().To<RateUsAdClickedCommand>();
+            commandBinder.Bind<SendCopernicusPvpRetrySignal>().To<SendCopernicusPvpRetryCommand>();
             injectionBinder.Bind<ShowPVPSignal>().ToSingleton().CrossContext();
             commandBinder.Bind<ShowScreenSignal>().To<ShowScreenFromDraperAdCommand>();
         }

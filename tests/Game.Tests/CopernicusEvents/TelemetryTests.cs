@@ -44,6 +44,20 @@ namespace Game.Tests.CopernicusEvents
         }
 
         [Fact]
+        public void APingTheServerDoesNotAnswerIsReportedToTheErrorTable()
+        {
+            using (AppHost app = AppHost.StartReturningPlayer())
+            {
+                app.Server.Dispose();
+                app.Get<BravoNor.Matchmaking.Pinger>().Ping();
+
+                Assert.True(app.RunUntil(() => Delivered(app).Any(metric => metric.MetricsType == "ErrorLogging")));
+                CopernicusMetric error = Delivered(app).Last(metric => metric.MetricsType == "ErrorLogging");
+                Assert.EndsWith("v1/ping", (string)error.Payload["URL"]);
+            }
+        }
+
+        [Fact]
         public void LeavingTheStoreReportsWhereItWasOpenedFromAndHowItWasClosed()
         {
             using (AppHost app = AppHost.StartReturningPlayer())
