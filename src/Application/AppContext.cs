@@ -339,7 +339,8 @@ namespace BravoNor.Application
             commandBinder.Bind<NodeSelectedForPlaySignal>().To<StartSelectedNodeCommand>();
             commandBinder.Bind<PlayNextBattleSignal>().To<PlayNextBattleCommand>();
             commandBinder.Bind<PlayPveBattleAgainSignal>().To<PlayPveBattleAgainCommand>();
-            commandBinder.Bind<GameOverSignal>().To<StartGameOverFlowCommand>();
+            // The quests' state after the match is taken before the game-over flow updates or shows it.
+            commandBinder.Bind<GameOverSignal>().InSequence().To<SnapshotFinalQuestProgressCommand>().To<StartGameOverFlowCommand>();
             commandBinder.Bind<RunPostGameServerInteractionsSignal>().To<RunPostGameServerInteractionsCommand>();
             commandBinder.Bind<UpdateEloSignal>().To<UpdateEloCommand>();
             commandBinder.Bind<ShowGameWonLossScreenSignal>().To<ShowGameWonLossScreenCommand>();

@@ -5,7 +5,8 @@ namespace BravoNor.Game
 {
     /// <summary>
     /// The start of a match against the AI: the board, the AI's difficulty and selection, the
-    /// match in the engine, its game events and in-game quests, then the first moves. The
+    /// match in the engine, its game events and in-game quests, the quests' state before the
+    /// match, then the first moves. The
     /// opponent data goes after the difficulty so the AI keeps the node's hero.
     /// </summary>
     public class DefaultBindingExecutable : IExecutable
@@ -25,6 +26,7 @@ namespace BravoNor.Game
                 .To<InitializeGameStateCommand>()
                 .To<InitializeGameEventsCommand>()
                 .To<InitializeInGameQuestsCommand>()
+                .To<BravoNor.Quests.SnapshotInitialQuestProgressCommand>()
                 .To<StartGameCommand>();
         }
     }

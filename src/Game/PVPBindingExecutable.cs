@@ -5,7 +5,8 @@ namespace BravoNor.Game
 {
     /// <summary>
     /// The start of a PvP match: the board and the opponent found by matchmaking, without the
-    /// AI's difficulty, then the match, its game events and in-game quests and the first moves.
+    /// AI's difficulty, then the match, its game events and in-game quests, the quests' state before the match
+    /// and the first moves.
     /// </summary>
     public class PVPBindingExecutable : IExecutable
     {
@@ -24,6 +25,7 @@ namespace BravoNor.Game
                 .To<InitializeGameStateCommand>()
                 .To<InitializeGameEventsCommand>()
                 .To<InitializeInGameQuestsCommand>()
+                .To<BravoNor.Quests.SnapshotInitialQuestProgressCommand>()
                 .To<StartGameCommand>();
         }
     }

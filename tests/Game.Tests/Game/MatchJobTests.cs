@@ -183,6 +183,11 @@ namespace Game.Tests.Game
                 Assert.True(played > 0 && plays > played);
                 int progress = app.Get<QuestProgressUtils>().GetTotalQuestProgress("HQ_Penelopea_1");
                 Assert.True(progress >= played && progress <= plays, progress + " of " + played + " played");
+                // The game-over summary holds the quest's state from before and after the match.
+                var summary = app.Get<GameOverQuestProgressModel>();
+                Assert.True(app.RunUntil(() => summary.NewQuestProgress.Exists(quest => quest.QuestId == "HQ_Penelopea_1")));
+                Assert.Equal((0, progress), (summary.OldQuestProgress.Find(quest => quest.QuestId == "HQ_Penelopea_1").Progress,
+                    summary.NewQuestProgress.Find(quest => quest.QuestId == "HQ_Penelopea_1").Progress));
                 Assert.True(checks > 3);
                 Assert.Empty(mismatches);
             }
