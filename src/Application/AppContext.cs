@@ -201,7 +201,8 @@ namespace BravoNor.Application
             commandBinder.Bind<ShowSelectHeroForNewDeckScreenSignal>().To<ShowSelectHeroForNewDeckScreenCommand>();
             mediationBinder.Bind<SelectHeroForNewDeckScreenView>().To<SelectHeroForNewDeckScreenViewMediator>();
             commandBinder.Bind<ShowVersusScreenSignal>().To<ShowGameCommand>();
-            commandBinder.Bind<ScreenLoadedSignal>().To<SetPresenceFromLoadedScreenCommand>().To<RegisterGUIWithSoundGeneratorCommand>().To<LoadLandingScreenDraperInterstitialCommand>();
+            commandBinder.Bind<ScreenLoadedSignal>().To<SetPresenceFromLoadedScreenCommand>().To<RegisterGUIWithSoundGeneratorCommand>().To<LoadLandingScreenDraperInterstitialCommand>()
+                .To<CheckQuestNavigationCommand>();
         }
 
         private void BindTelemetryAndAds()
