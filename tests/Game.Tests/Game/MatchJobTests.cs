@@ -178,11 +178,11 @@ namespace Game.Tests.Game
 
                 int played = PlayOut(app, board);
                 Assert.True(engine.IsGameOver);
-                // The AI played its cards too; the hero's chain quest counted the player's plays.
+                // The AI played its cards too; the hero's chain quest counted only the player's plant plays.
                 int plays = engine.History.GetRecords().OfType<DataBagRecord>().Count(record => record.RecordType == RecordType.PlayCard);
                 Assert.True(played > 0 && plays > played);
                 int progress = app.Get<QuestProgressUtils>().GetTotalQuestProgress("HQ_Penelopea_1");
-                Assert.True(progress >= played && progress <= plays, progress + " of " + played + " played");
+                Assert.True(progress == played, progress + " of " + played + " played of " + plays);
                 // The game-over summary holds the quest's state from before and after the match.
                 var summary = app.Get<GameOverQuestProgressModel>();
                 Assert.True(app.RunUntil(() => summary.NewQuestProgress.Exists(quest => quest.QuestId == "HQ_Penelopea_1")));
