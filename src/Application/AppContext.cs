@@ -422,6 +422,9 @@ namespace BravoNor.Application
                 .To<RefreshAvailableQuestsCommand>()
                 .To<PreloadStoreDataForTutorialCommand>()
                 .To<BindMultiplayerConfigUrlsCommand>()
+                .To<StartAssetBundleDownloadProcessCommand>()
+                .To<WaitForAssetBundleDownloadCompleteCommand>()
+                .To<CopyFtueStreamingAudioCommand>()
                 .To<LoadAndShowSessionStartDraperInterstitialCommand>()
                 .To<HideInitScreenCommand>();
         }

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers (persistence, crafting, quests, multiplayer cheats and matchmaking, GATS config): an HttpListener on loopback routing each path the client builds to the one player's data.
+// Stand-in for the game's servers (persistence, crafting, quests, multiplayer cheats and matchmaking, GATS config, content): an HttpListener on loopback routing each path the client builds to the one player's data.
 using System;
 using System.IO;
 using System.Net;
@@ -10,8 +10,8 @@ using Newtonsoft.Json.Linq;
 namespace GameServer
 {
     /// <summary>
-    /// Every path but ping and the GATS config needs the client's auth token header. Errors answer
-    /// a 4xx status with {"ErrorCode", "ErrorDetail"}.
+    /// Every path but ping, the GATS config and the content needs the client's auth token header.
+    /// Errors answer a 4xx status with {"ErrorCode", "ErrorDetail"}.
     /// </summary>
     public class Server : IDisposable
     {
@@ -29,12 +29,18 @@ namespace GameServer
         {
             Url = "http://127.0.0.1:" + port + "/";
             AssetsPath = assetsPath;
+            ContentPath = Path.Combine(assetsPath, "ContentServer");
             Player = new PlayerData(assetsPath);
             Matchmaking = new Matchmaking(Player);
             Listener.Prefixes.Add(Url);
         }
 
         public string Url { get; private set; }
+
+        /// <summary>
+        /// The content server's folder: "content/{path}" answers the file at that path in it.
+        /// </summary>
+        public string ContentPath { get; set; }
 
         public void Start()
         {
@@ -76,6 +82,12 @@ namespace GameServer
         {
             int status = 200;
             string body;
+            string path = context.Request.Url.AbsolutePath.Trim('/');
+            if (context.Request.HttpMethod == "GET" && path.StartsWith("content/"))
+            {
+                AnswerContent(context.Response, Uri.UnescapeDataString(path.Substring("content/".Length)));
+                return;
+            }
             try
             {
                 string text;
@@ -201,7 +213,24 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The config served for a key is the project's default config file of that platform.
+        /// The file's bytes as they are, or 404 for a path outside the content folder or not in it.
+        /// </summary>
+        private void AnswerContent(HttpListenerResponse response, string path)
+        {
+            string folder = Path.GetFullPath(ContentPath) + Path.DirectorySeparatorChar;
+            string file = Path.GetFullPath(Path.Combine(folder, path));
+            byte[] bytes = file.StartsWith(folder) && File.Exists(file) ? File.ReadAllBytes(file) : null;
+            response.StatusCode = bytes == null ? 404 : 200;
+            bytes = bytes ?? Encoding.UTF8.GetBytes(new JObject { ["ErrorCode"] = "NOT_FOUND", ["ErrorDetail"] = "No content at " + path }.ToString(Formatting.None));
+            response.ContentType = "application/octet-stream";
+            response.ContentLength64 = bytes.Length;
+            response.OutputStream.Write(bytes, 0, bytes.Length);
+            response.Close();
+        }
+
+        /// <summary>
+        /// The config served for a key is the project's default config file of that platform, with
+        /// this server's content folder as each environment's asset bundle server.
         /// </summary>
         private JToken ReadGatsConfig(string key)
         {
@@ -211,7 +240,12 @@ namespace GameServer
             {
                 throw new ServerError(404, "NOT_FOUND", "No GATS config for " + key);
             }
-            return JObject.Parse(File.ReadAllText(file));
+            JObject config = JObject.Parse(File.ReadAllText(file));
+            foreach (JProperty environment in (config["environments"] as JObject)?.Properties() ?? new JProperty[0])
+            {
+                environment.Value["AssetBundleServerUri"] = Url + "content";
+            }
+            return config;
         }
 
         private static JObject Body(string text)

@@ -1,19 +1,35 @@
-// Stand-in for UnityEngine.AssetBundle: a named bundle whose assets are the stand-in's files under Application.dataPath.
+// Stand-in for UnityEngine.AssetBundle: a bundle's bytes are UTF-8 JSON, one property an asset (a string is a text asset, an object the asset's serialized fields).
+using System;
 using System.IO;
 using System.Linq;
+using System.Text;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace UnityEngine
 {
     public class AssetBundle : Object
     {
-        internal static AssetBundle Open(string bundleName)
+        private JObject assets;
+
+        /// <summary>
+        /// Null when the bytes are not a bundle.
+        /// </summary>
+        internal static AssetBundle Read(string bundleName, byte[] bytes)
         {
-            return new AssetBundle { name = bundleName };
+            try
+            {
+                return new AssetBundle { name = bundleName, assets = JObject.Parse(Encoding.UTF8.GetString(bytes)) };
+            }
+            catch (JsonReaderException)
+            {
+                return null;
+            }
         }
 
         public static AssetBundle LoadFromFile(string path)
         {
-            return File.Exists(path) ? Open(Path.GetFileName(path)) : null;
+            return File.Exists(path) ? Read(Path.GetFileName(path), File.ReadAllBytes(path)) : null;
         }
 
         public Object LoadAsset(string name)
@@ -26,32 +42,26 @@ namespace UnityEngine
             return (T)LoadAsset(name, typeof(T));
         }
 
-        public Object LoadAsset(string name, System.Type type)
+        /// <summary>
+        /// Names match without case; a name the bundle does not hold, or a type its asset is not of,
+        /// loads as null.
+        /// </summary>
+        public Object LoadAsset(string name, Type type)
         {
-            string path = name.Replace('\\', '/');
-            string folder = Application.dataPath;
-            foreach (string prefix in new[] { "assets/", "resources/" })
+            JProperty asset = assets.Properties().FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+            Object loaded = asset == null ? null
+                : asset.Value.Type == JTokenType.String ? (type.IsAssignableFrom(typeof(TextAsset)) ? new TextAsset((string)asset.Value) : null)
+                : AssetFiles.ReadAsset(asset.Value.ToString(), type);
+            if (loaded != null)
             {
-                if (path.ToLowerInvariant().StartsWith(prefix))
-                {
-                    path = path.Substring(prefix.Length);
-                    folder = prefix == "assets/" ? Application.dataPath : Path.Combine(folder, "Resources");
-                }
+                loaded.name = Path.GetFileNameWithoutExtension(asset.Name);
             }
-            if (folder == Application.dataPath && !path.Contains("/"))
-            {
-                folder = Path.Combine(folder, "Resources");
-            }
-            string extension = Path.GetExtension(path);
-            return AssetFiles.Load(folder, extension.Length > 0 && File.Exists(Path.Combine(folder, path)) ? path : Path.ChangeExtension(path, null), type);
+            return loaded;
         }
 
         public string[] GetAllAssetNames()
         {
-            string folder = Path.Combine(Application.dataPath, "Resources", name);
-            return Directory.Exists(folder)
-                ? Directory.GetFiles(folder, "*", SearchOption.AllDirectories).Select(f => "assets/" + Path.GetRelativePath(Application.dataPath, f).Replace('\\', '/').ToLowerInvariant()).ToArray()
-                : new string[0];
+            return assets.Properties().Select(p => p.Name.ToLowerInvariant()).ToArray();
         }
 
         public void Unload(bool unloadAllLoadedObjects)

@@ -195,7 +195,7 @@ namespace UnityEngine
             }
         }
 
-        private static Object ReadAsset(string json, Type type)
+        internal static Object ReadAsset(string json, Type type)
         {
             JObject data = JObject.Parse(json);
             string scriptType = (string)data["m_Script"];

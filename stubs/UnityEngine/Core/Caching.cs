@@ -1,57 +1,45 @@
-// Stand-in for UnityEngine.Caching: remembers which bundle URL was downloaded at which version.
-using System.Collections.Generic;
+// Stand-in for UnityEngine.Caching: the engine's bundle cache, a file per bundle name and version under Application.persistentDataPath.
 using System.IO;
 
 namespace UnityEngine
 {
+    /// <summary>
+    /// A bundle downloaded at a version is kept at UnityCache/Shared/{last part of its URL}/{version
+    /// as 32 hex digits, or the hash}/__data, as WWW.LoadFromCacheOrDownload writes it.
+    /// </summary>
     public static class Caching
     {
-        private static readonly Dictionary<string, string> Versions = new Dictionary<string, string>();
-
         public static bool ready
         {
             get { return true; }
         }
 
-        internal static void Store(string url, string version)
+        internal static string PathFor(string url, string version)
         {
-            lock (Versions)
-            {
-                Versions[Path.GetFileName(url)] = version;
-            }
+            return Path.Combine(Application.persistentDataPath, "UnityCache", "Shared", Path.GetFileName(url), version, "__data");
+        }
+
+        internal static string VersionText(int version)
+        {
+            return version.ToString("x32");
         }
 
         public static bool IsVersionCached(string url, int version)
         {
-            return IsVersionCached(url, version.ToString());
+            return File.Exists(PathFor(url, VersionText(version)));
         }
 
         public static bool IsVersionCached(string url, Hash128 hash)
         {
-            return IsVersionCached(url, hash.ToString());
-        }
-
-        private static bool IsVersionCached(string url, string version)
-        {
-            lock (Versions)
-            {
-                return Versions.TryGetValue(Path.GetFileName(url), out string cached) && cached == version;
-            }
-        }
-
-        public static int? GetCachedVersion(string bundleName)
-        {
-            lock (Versions)
-            {
-                return Versions.TryGetValue(Path.GetFileName(bundleName), out string cached) && int.TryParse(cached, out int version) ? version : (int?)null;
-            }
+            return File.Exists(PathFor(url, hash.ToString()));
         }
 
         public static bool CleanCache()
         {
-            lock (Versions)
+            string folder = Path.Combine(Application.persistentDataPath, "UnityCache");
+            if (Directory.Exists(folder))
             {
-                Versions.Clear();
+                Directory.Delete(folder, true);
             }
             return true;
         }

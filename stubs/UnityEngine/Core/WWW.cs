@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW: real HTTP through System.Net.Http (file:// read from disk); bundles come from the stand-in's asset files.
+// Stand-in for UnityEngine.WWW: real HTTP through System.Net.Http (file:// read from disk); a bundle is read from the engine's cache or downloaded into it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         private static readonly HttpClient Client = new HttpClient();
         private readonly Task request;
-        private readonly bool isBundle;
+        private readonly string cacheFile;
         private byte[] body = new byte[0];
 
         public WWW(string url) : this(url, null, null)
@@ -24,15 +24,15 @@ namespace UnityEngine
         {
         }
 
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, headers, null)
         {
-            this.url = url;
-            request = Task.Run(() => Send(postData, headers));
         }
 
-        private WWW(string url, bool bundle) : this(url)
+        private WWW(string url, byte[] postData, Dictionary<string, string> headers, string cacheFile)
         {
-            isBundle = bundle;
+            this.url = url;
+            this.cacheFile = cacheFile;
+            request = Task.Run(() => Send(postData, headers));
         }
 
         public string url { get; }
@@ -68,7 +68,7 @@ namespace UnityEngine
 
         public AssetBundle assetBundle
         {
-            get { return isBundle && isDone && error == null ? AssetBundle.Open(Path.GetFileName(new Uri(url).AbsolutePath)) : null; }
+            get { return cacheFile != null && isDone && error == null ? AssetBundle.Read(Path.GetFileName(new Uri(url).AbsolutePath), body) : null; }
         }
 
         public override bool keepWaiting
@@ -78,14 +78,12 @@ namespace UnityEngine
 
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
-            Caching.Store(url, version.ToString());
-            return new WWW(url, true);
+            return new WWW(url, null, null, Caching.PathFor(url, Caching.VersionText(version)));
         }
 
         public static WWW LoadFromCacheOrDownload(string url, Hash128 hash)
         {
-            Caching.Store(url, hash.ToString());
-            return new WWW(url, true);
+            return new WWW(url, null, null, Caching.PathFor(url, hash.ToString()));
         }
 
         public static string EscapeURL(string s)
@@ -106,43 +104,60 @@ namespace UnityEngine
         {
             try
             {
+                if (cacheFile != null && File.Exists(cacheFile))
+                {
+                    body = File.ReadAllBytes(cacheFile);
+                    return;
+                }
                 Uri uri = new Uri(url);
                 if (uri.IsFile)
                 {
                     body = File.ReadAllBytes(uri.LocalPath);
-                    return;
                 }
-                using (HttpRequestMessage message = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, uri))
+                else
                 {
-                    if (postData != null)
-                    {
-                        message.Content = new ByteArrayContent(postData);
-                    }
-                    foreach (KeyValuePair<string, string> header in headers ?? new Dictionary<string, string>())
-                    {
-                        if (!message.Headers.TryAddWithoutValidation(header.Key, header.Value))
-                        {
-                            message.Content = message.Content ?? new ByteArrayContent(new byte[0]);
-                            message.Content.Headers.Remove(header.Key);
-                            message.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
-                        }
-                    }
-                    using (HttpResponseMessage response = await Client.SendAsync(message).ConfigureAwait(false))
-                    {
-                        body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                        responseHeaders = response.Headers.Concat(response.Content.Headers)
-                            .GroupBy(h => h.Key.ToUpperInvariant()).ToDictionary(g => g.Key, g => string.Join(", ", g.First().Value));
-                        responseHeaders["STATUS"] = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
-                        if (!response.IsSuccessStatusCode)
-                        {
-                            error = (int)response.StatusCode + " " + response.ReasonPhrase;
-                        }
-                    }
+                    await Download(uri, postData, headers).ConfigureAwait(false);
+                }
+                if (cacheFile != null && error == null)
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(cacheFile));
+                    File.WriteAllBytes(cacheFile, body);
                 }
             }
             catch (Exception e)
             {
                 error = e.InnerException?.Message ?? e.Message;
+            }
+        }
+
+        private async Task Download(Uri uri, byte[] postData, Dictionary<string, string> headers)
+        {
+            using (HttpRequestMessage message = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, uri))
+            {
+                if (postData != null)
+                {
+                    message.Content = new ByteArrayContent(postData);
+                }
+                foreach (KeyValuePair<string, string> header in headers ?? new Dictionary<string, string>())
+                {
+                    if (!message.Headers.TryAddWithoutValidation(header.Key, header.Value))
+                    {
+                        message.Content = message.Content ?? new ByteArrayContent(new byte[0]);
+                        message.Content.Headers.Remove(header.Key);
+                        message.Content.Headers.TryAddWithoutValidation(header.Key, header.Value);
+                    }
+                }
+                using (HttpResponseMessage response = await Client.SendAsync(message).ConfigureAwait(false))
+                {
+                    body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                    responseHeaders = response.Headers.Concat(response.Content.Headers)
+                        .GroupBy(h => h.Key.ToUpperInvariant()).ToDictionary(g => g.Key, g => string.Join(", ", g.First().Value));
+                    responseHeaders["STATUS"] = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                    }
+                }
             }
         }
     }

@@ -33,9 +33,9 @@ namespace Game.Tests.CopernicusEvents
         {
             using (AppHost app = new AppHost())
             {
-                Assert.True(app.RunUntil(() => Delivered(app).Count >= 2));
+                Assert.True(app.RunUntil(() => Delivered(app).Any(metric => metric.MetricsType == "Funnel")));
 
-                CopernicusMetric sessionStart = Delivered(app)[0], funnel = Delivered(app)[1];
+                CopernicusMetric sessionStart = Delivered(app)[0], funnel = Delivered(app).First(metric => metric.MetricsType == "Funnel");
                 string session = app.Get<SessionInfoProvider>().GetSessionID();
                 Assert.Equal(("SessionStart", "Standard", session), (sessionStart.MetricsType, sessionStart.Payload["LaunchType"], sessionStart.Payload["SessionID"]));
                 Assert.True(sessionStart.Payload.ContainsKey("Age"));

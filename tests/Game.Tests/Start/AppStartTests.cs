@@ -14,7 +14,10 @@ namespace Game.Tests.Start
         {
             "DebugGlobalExceptionHandlerCommand", "WaitForGatsCommand", "EnforceMinimumAppVersionCommand",
             "LoadPackArtMapCommand", "InitializeCopernicusCommand",
-            "UpdateIdentityCommand", "InitializeUIBehaviorTrackersCommand", "StartSocialServiceCommand", "HideInitScreenCommand"
+            "UpdateIdentityCommand", "InitializeUIBehaviorTrackersCommand", "StartSocialServiceCommand",
+            "StartAssetBundleDownloadProcessCommand", "ShowAssetBundleDownloadProgressCommand", "LoadAssetBundleVersionMapCommand",
+            "CheckForManifestUpdatesCommand", "LoadUnityManifestFromServerCommand", "LoadAssetPathsManifestCommand",
+            "WaitForAssetBundleDownloadCompleteCommand", "CopyFtueStreamingAudioCommand", "HideInitScreenCommand"
         };
 
         [Fact]
