@@ -51,7 +51,7 @@ namespace UnityEngine
             JProperty asset = assets.Properties().FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
             Object loaded = asset == null ? null
                 : asset.Value.Type == JTokenType.String ? (type.IsAssignableFrom(typeof(TextAsset)) ? new TextAsset((string)asset.Value) : null)
-                : AssetFiles.ReadAsset(asset.Value.ToString(), type);
+                : AssetFiles.ReadAsset((JObject)asset.Value, type);
             if (loaded != null)
             {
                 loaded.name = Path.GetFileNameWithoutExtension(asset.Name);

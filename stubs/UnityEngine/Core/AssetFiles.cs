@@ -55,7 +55,7 @@ namespace UnityEngine
                 }
                 if (extension == ".asset")
                 {
-                    return ReadAsset(File.ReadAllText(file), type);
+                    return ReadAsset(JObject.Parse(File.ReadAllText(file)), type);
                 }
                 if (TextExtensions.Contains(extension) && type.IsAssignableFrom(typeof(TextAsset)))
                 {
@@ -195,9 +195,8 @@ namespace UnityEngine
             }
         }
 
-        internal static Object ReadAsset(string json, Type type)
+        internal static Object ReadAsset(JObject data, Type type)
         {
-            JObject data = JObject.Parse(json);
             string scriptType = (string)data["m_Script"];
             if (scriptType != null)
             {
@@ -228,21 +227,7 @@ namespace UnityEngine
 
             public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
             {
-                if (reader.TokenType == JsonToken.Null)
-                {
-                    return null;
-                }
-                JObject data = JObject.Load(reader);
-                Type type = FindType((string)data["m_Script"] ?? "") ?? objectType;
-                ScriptableObject asset = type.IsAbstract ? null : ScriptableObject.CreateInstance(type);
-                if (asset != null)
-                {
-                    using (JsonReader fields = data.CreateReader())
-                    {
-                        serializer.Populate(fields, asset);
-                    }
-                }
-                return asset;
+                return reader.TokenType == JsonToken.Null ? null : ReadAsset(JObject.Load(reader), objectType);
             }
 
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
