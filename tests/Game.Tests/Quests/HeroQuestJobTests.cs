@@ -3,6 +3,7 @@ using BravoNor.Common;
 using BravoNor.Core.Services;
 using BravoNor.Core.Utilities;
 using BravoNor.Game;
+using BravoNor.Identity;
 using BravoNor.Progression;
 using BravoNor.Quests;
 using Xunit;
@@ -45,7 +46,7 @@ namespace Game.Tests.Quests
                 app.Get<QuestRedemptionCompletedSignal>().AddListener(() => redeemed = true);
                 app.Get<TurnInPendingQuestsSignal>().Dispatch();
                 Assert.True(app.RunUntil(() => redeemed));
-                Assert.True(app.SyncQuests());
+                Assert.True(app.Sync<SyncQuestsSignal>());
                 Assert.Equal("HQ_Penelopea_2", holder.GetActiveHeroQuest("Penelopea"));
                 Assert.Equal(1, chains.GetProgressForHero("Penelopea").CurrentQuestIndex);
                 Assert.Equal(20, (int)app.Server.Player.Inventory["gemsEarned"]);

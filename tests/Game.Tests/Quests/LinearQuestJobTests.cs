@@ -29,7 +29,7 @@ namespace Game.Tests.Quests
                 app.Get<HeroesQuestSettings>().SetActiveLocalQuestProgression(progression);
                 var utils = app.Get<QuestProgressUtils>();
                 app.Get<UserService>().Tag(UserTag.Competitve_Onboarding_Complete);
-                Assert.True(app.SyncQuests());
+                Assert.True(app.Sync<SyncQuestsSignal>());
                 Assert.Equal(QuestType.LinearProgression, app.Get<ClientQuestHolder>().Quests.Single(q => q.Id == "Q_ReachRank1").QuestType);
                 Assert.Equal(0, utils.GetLinearQuestProgress());
 

@@ -1,7 +1,4 @@
-using System;
 using BravoNor.Engine.Data;
-using BravoNor.Engine.Utilities;
-using BravoNor.Identity;
 using BravoNor.Quests;
 
 namespace Game.Tests.Quests
@@ -16,29 +13,6 @@ namespace Game.Tests.Quests
             QuestProvider quests = app.Get<QuestProvider>();
             app.RunUntil(() => quests.GetActiveQuests().Exists(id => !id.StartsWith("F_")));
             return app;
-        }
-
-        // Syncs the quests as the server sync set does for a quest sync request, and waits for the answer.
-        public static bool SyncQuests(this AppHost app)
-        {
-            bool? done = null;
-            app.Get<SyncQuestsSignal>().Dispatch(new Request(success => done = success) { LevelRequired = SyncLevelRequired.Force });
-            return app.RunUntil(() => done.HasValue) && done.Value;
-        }
-
-        private class Request : SyncRequest
-        {
-            private readonly Action<bool> Done;
-
-            public Request(Action<bool> done)
-            {
-                Done = done;
-            }
-
-            public override void OnCompletion(bool success)
-            {
-                Done(success);
-            }
         }
     }
 }

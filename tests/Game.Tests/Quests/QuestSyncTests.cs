@@ -1,4 +1,5 @@
 using System.Linq;
+using BravoNor.Identity;
 using BravoNor.Quests;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -27,7 +28,7 @@ namespace Game.Tests.Quests
         {
             using (AppHost app = AppHost.StartReturningPlayer())
             {
-                Assert.True(app.SyncQuests());
+                Assert.True(app.Sync<SyncQuestsSignal>());
                 Assert.Empty(app.Get<QuestProvider>().GetActiveQuests());
                 Assert.Empty(app.Server.Player.Quests);
             }

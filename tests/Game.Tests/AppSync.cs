@@ -3,7 +3,7 @@ using BravoNor.Engine.Utilities;
 using BravoNor.Identity;
 using strange.extensions.signal.impl;
 
-namespace Game.Tests.Collection
+namespace Game.Tests
 {
     // Dispatches one of the app's sync signals as the server sync set does, and runs frames until its outcome.
     internal static class AppSync
