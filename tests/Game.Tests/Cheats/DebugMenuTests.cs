@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using BravoNor;
 using BravoNor.Application;
 using BravoNor.AutomationServer;
@@ -13,6 +11,7 @@ using BravoNor.Engine.Data;
 using BravoNor.Engine.Utilities;
 using BravoNor.Utilities;
 using strange.extensions.context.impl;
+using Game.Tests.Collection;
 using strange.extensions.signal.impl;
 using UnityEngine;
 using UnityEngine.UI;
@@ -69,11 +68,6 @@ namespace Game.Tests.Cheats
             }
         }
 
-        private static string ShippedAssets([CallerFilePath] string file = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "../../../src/Assets"));
-        }
-
         private static GameObject Find(GameObject root, string name)
         {
             return root.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
@@ -88,26 +82,26 @@ namespace Game.Tests.Cheats
 
         private static void WithMenu(System.Action<DebugMenuContext, DebugMenuComponent, GameObject> test)
         {
-            string assets = Application.dataPath, persistent = Application.persistentDataPath;
-            EngineLoop.Configure(ShippedAssets(), persistent);
-            var root = new GameObject("ApplicationRoot");
-            var contextView = root.AddComponent<ContextView>();
-            var context = new DebugMenuContext(contextView);
-            contextView.context = context;
-            var menu = new GameObject("DebugMenu");
-            menu.transform.SetParent(root.transform);
-            var view = menu.AddComponent<DebugMenuComponent>();
-            try
+            CollectionTestAssets.WithShippedAssets(() =>
             {
-                EngineLoop.RunFrame();
-                test(context, view, root);
-            }
-            finally
-            {
-                Object.DestroyImmediate(root);
-                EngineLoop.RunFrame();
-                EngineLoop.Configure(assets, persistent);
-            }
+                var root = new GameObject("ApplicationRoot");
+                var contextView = root.AddComponent<ContextView>();
+                var context = new DebugMenuContext(contextView);
+                contextView.context = context;
+                var menu = new GameObject("DebugMenu");
+                menu.transform.SetParent(root.transform);
+                var view = menu.AddComponent<DebugMenuComponent>();
+                try
+                {
+                    EngineLoop.RunFrame();
+                    test(context, view, root);
+                }
+                finally
+                {
+                    Object.DestroyImmediate(root);
+                    EngineLoop.RunFrame();
+                }
+            });
         }
 
         [Fact]
