@@ -85,13 +85,16 @@ namespace Game.Tests
         public bool RunUntil(Func<bool> condition, int maxFrames = 900)
         {
             // The servers answer on other threads: the frames take at least their real time, as in the host.
+            // The condition is asked once a frame, and not again after it holds (a click may be the condition).
             System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
-            for (int i = 0; (i < maxFrames || clock.Elapsed.TotalSeconds < maxFrames * EngineLoop.FrameStep) && !condition(); i++)
+            bool met = condition();
+            for (int i = 0; (i < maxFrames || clock.Elapsed.TotalSeconds < maxFrames * EngineLoop.FrameStep) && !met; i++)
             {
                 EngineLoop.RunFrame();
                 System.Threading.Thread.Sleep(i % 10 == 0 ? 1 : 0);
+                met = condition();
             }
-            return condition();
+            return met;
         }
 
         // As a user does, acts on an object one frame after it is shown (its Start has run).
@@ -102,9 +105,7 @@ namespace Game.Tests
                 return false;
             }
             EngineLoop.RunFrame();
-            // Given once: the condition is checked again after the loop, and a click may hide its button.
-            bool given = false;
-            return RunUntil(() => given || (given = Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text))));
+            return RunUntil(() => Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text)));
         }
 
         private void Stop()
