@@ -7,7 +7,8 @@ namespace BravoNor.Utilities
     /// </summary>
     public class UnityDeviceInfoProvider : DeviceInfoProvider
     {
-        private readonly UniqueDeviceIdentifierProvider UniqueDeviceIdentifierProvider = new UnityUniqueDeviceIdentifierProvider();
+        [Inject]
+        public UniqueDeviceIdentifierProvider UniqueDeviceIdentifierProvider { private get; set; }
 
         public string GetDeviceId()
         {
