@@ -3,6 +3,7 @@ using BravoNor.Common;
 using BravoNor.Core.Data;
 using BravoNor.Core.Services;
 using BravoNor.Engine.Components;
+using BravoNor.Game;
 using BravoNor.HeroSelect;
 using BravoNor.Utilities;
 using strange.extensions.mediation.impl;
@@ -15,8 +16,6 @@ namespace BravoNor.CardInspection
     /// </summary>
     public class HeroInspectionPanelViewMediator : Mediator
     {
-        private const string HERO_NAME_SUFFIX = "_name";
-
         [Inject] public HeroInspectionPanelView View { private get; set; }
         [Inject] public HeroDataService HeroDataService { private get; set; }
         [Inject] public LocalizationMapper LocalizationMapper { private get; set; }
@@ -45,7 +44,7 @@ namespace BravoNor.CardInspection
         private void ShowHero(string heroId)
         {
             HeroConfig hero = HeroDataService.GetHero(heroId);
-            View.SetText(LocalizationMapper.TranslateString(heroId + HERO_NAME_SUFFIX), LocalizationMapper.TranslateString(hero.DescriptionLocTag));
+            View.SetText(LocalizationMapper.TranslateString(HeroTextConstants.GetNameLocKey(heroId)), LocalizationMapper.TranslateString(hero.DescriptionLocTag));
             List<CardColor> colors = CardColorUtils.GetColors(hero.Colors);
             View.ColorButtonLeft.Color = colors.Count > 0 ? colors[0] : CardColor.Colorless;
             View.ColorButtonRight.Color = colors.Count > 1 ? colors[1] : View.ColorButtonLeft.Color;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using BravoNor.Core.Services;
 using BravoNor.Engine;
 using BravoNor.Engine.Data;
+using BravoNor.Game;
 using BravoNor.Utilities;
 
 namespace BravoNor.Decks
@@ -13,7 +14,6 @@ namespace BravoNor.Decks
     public class LocalPlayerDeckProvider : PlayerDeckProvider, CustomDeckListProvider
     {
         public const string DEFAULT_DECK_NAME_KEY = "DECK_DEFAULT_NAME";
-        private const string HERO_NAME_SUFFIX = "_name";
 
         [Inject] public DecksHolder DecksHolder { private get; set; }
         [Inject] public DecksDeltaHolder DecksDeltaHolder { private get; set; }
@@ -69,7 +69,7 @@ namespace BravoNor.Decks
 
         public string GetDefaultDeckName(string heroId, int deckIndex)
         {
-            string heroName = LocalizationMapper.TranslateString(heroId + HERO_NAME_SUFFIX);
+            string heroName = LocalizationMapper.TranslateString(HeroTextConstants.GetNameLocKey(heroId));
             return LocalizationMapper.TranslateString(DEFAULT_DECK_NAME_KEY).Fmt(heroName, deckIndex);
         }
 
