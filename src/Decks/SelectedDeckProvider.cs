@@ -1,6 +1,7 @@
 using BravoNor.Core.DeckEditor;
 using BravoNor.Engine;
 using BravoNor.Engine.Data;
+using BravoNor.Engine.Dtos;
 using BravoNor.Inventory;
 
 namespace BravoNor.Decks
@@ -39,6 +40,18 @@ namespace BravoNor.Decks
             }
             string firstValid = deckIds.Find(IsValidDeck);
             return firstValid == null ? null : PlayerDeckProvider.FindDeckById(firstValid);
+        }
+
+        /// <summary>
+        /// Chooses the faction for play with its most recent valid deck and that deck's hero; no
+        /// deck and no hero when the faction has no valid deck.
+        /// </summary>
+        public void SelectMostRecentValidDeck(PlayerSelectionData selection, FactionType faction)
+        {
+            PlayerDeck deck = GetMostRecentValidDeck(faction);
+            selection.Faction = faction;
+            selection.DeckId = deck == null ? null : deck.Id;
+            selection.HeroId = deck == null ? null : deck.HeroId;
         }
     }
 }

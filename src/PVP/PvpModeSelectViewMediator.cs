@@ -95,10 +95,7 @@ namespace BravoNor.PVP
 
         private void HandleFactionChosen(FactionType faction)
         {
-            PlayerDeck deck = SelectedDeckProvider.GetMostRecentValidDeck(faction);
-            GameConfig.PlayerSelectionData.Faction = faction;
-            GameConfig.PlayerSelectionData.DeckId = deck == null ? null : deck.Id;
-            GameConfig.PlayerSelectionData.HeroId = deck == null ? null : deck.HeroId;
+            SelectedDeckProvider.SelectMostRecentValidDeck(GameConfig.PlayerSelectionData, faction);
             PvpSelectionPersister.PersistFaction(faction.ToString());
             UpdatePlayEnabled();
         }

@@ -2,7 +2,6 @@ using BravoNor.Application;
 using BravoNor.Common;
 using BravoNor.Decks;
 using BravoNor.Engine;
-using BravoNor.Engine.Data;
 using BravoNor.Game;
 using BravoNor.UI;
 using UnityEngine;
@@ -41,10 +40,7 @@ namespace BravoNor.ProgressionScreen
         public override void Execute()
         {
             Retain();
-            GameConfig.PlayerSelectionData.Faction = Faction;
-            PlayerDeck deck = SelectedDeckProvider.GetMostRecentValidDeck(Faction);
-            GameConfig.PlayerSelectionData.DeckId = deck == null ? null : deck.Id;
-            GameConfig.PlayerSelectionData.HeroId = deck == null ? null : deck.HeroId;
+            SelectedDeckProvider.SelectMostRecentValidDeck(GameConfig.PlayerSelectionData, Faction);
 
             Screen.Name = Faction == FactionType.Plants ? ScreenName.PLANT_PROGRESSION : ScreenName.ZOMBIE_PROGRESSION;
             Screen.PrefabPaths.Add(PREFAB_PATH);
