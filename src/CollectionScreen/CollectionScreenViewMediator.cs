@@ -3,11 +3,8 @@ using System.Text;
 using BravoNor.CardInspection;
 using BravoNor.Core.Utilities;
 using BravoNor.DeckEditor;
-using BravoNor.Engine.Components;
-using BravoNor.Game;
 using BravoNor.Inventory;
 using BravoNor.LandingScreen;
-using BravoNor.UI;
 using BravoNor.Utilities;
 using strange.extensions.mediation.impl;
 
@@ -78,18 +75,8 @@ namespace BravoNor.CollectionScreen
                 }
                 int owned = PlayerInventoryUtility.GetCardInventoryCount(card.Id, ownedCards);
                 CardLocation location = owned > 0 ? CardLocation.Owned : CardLocation.Unowned;
-                View.CardPanel.AddCard(location, CardViews.Add(card.Id, location), new CollectionCardFrameViewConfiguration
-                {
-                    CardId = card.Id,
-                    CardName = LocalizationMapper.TranslateString(CardTextConstants.GetName(card.PrefabName)),
-                    Faction = card.Faction,
-                    Rarity = (RarityValue)card.Rarity,
-                    Color = card.Color,
-                    IsFighter = card.IsFighter,
-                    Count = owned,
-                    ShowCount = owned > 0,
-                    Disabled = owned == 0
-                });
+                View.CardPanel.AddCard(location, CardViews.Add(card.Id, location),
+                    CardScreenCardConfiguration.Create(card, location, owned, LocalizationMapper));
                 ShownCardIds.Add(card.Id);
             }
 

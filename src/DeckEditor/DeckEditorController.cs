@@ -6,10 +6,8 @@ using BravoNor.Core.DeckEditor;
 using BravoNor.Core.Services;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
-using BravoNor.Engine.Components;
 using BravoNor.Game;
 using BravoNor.Inventory;
-using BravoNor.UI;
 using BravoNor.Utilities;
 using strange.extensions.signal.impl;
 using CardButtonStyleType = BravoNor.UI.CollectionCardButtonUnderlayView.ButtonStyleType;
@@ -279,20 +277,7 @@ namespace BravoNor.DeckEditor
                 return;
             }
 
-            CardData cardData = CardDataProvider.GetCardData(cardId);
-            var configuration = new CollectionCardFrameViewConfiguration
-            {
-                CardId = cardId,
-                CardName = LocalizationMapper.TranslateString(CardTextConstants.GetName(cardData.PrefabName)),
-                Faction = cardData.Faction,
-                Rarity = (RarityValue)cardData.Rarity,
-                Color = cardData.Color,
-                IsFighter = cardData.IsFighter,
-                IsPower = cardData.IsPower,
-                Count = count,
-                ShowCount = location == CardLocation.Deck || location == CardLocation.Owned,
-                Disabled = location == CardLocation.Unowned || (location == CardLocation.Owned && count == 0)
-            };
+            var configuration = CardScreenCardConfiguration.Create(CardDataProvider.GetCardData(cardId), location, count, LocalizationMapper);
             if (viewId == CardViewIds.NO_VIEW)
             {
                 panelManager.AddCard(location, CardViews.Add(cardId, location), configuration);
