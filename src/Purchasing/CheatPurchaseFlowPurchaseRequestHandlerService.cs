@@ -33,37 +33,24 @@ namespace BravoNor.Purchasing
         public void RequestPurchase(string sku, Action<PurchaseRequestResult> onCompletion)
         {
             Logger.LogDebug(LogChannels.MTX, "[CheatPurchaseFlowPurchaseRequestHandlerService] RequestPurchase " + sku);
-            CatalogService.GetCatalog((success, catalog) =>
+            RealPurchaseFlowRequestHandlerService.FindValidSku(CatalogService, SkuValidationService, sku, onCompletion, catalogSku =>
             {
-                Sku catalogSku = success ? catalog.GetSkuFromPlatformIdentifier(sku) : null;
-                if (catalogSku == null)
+                if (catalogSku.Currency != PriceCurrencyTypes.CASH)
                 {
-                    onCompletion(PurchaseRequestResult.SkuValidationInvalid);
-                    return;
+                    RoutineRunner.StartCoroutine(FakeFulfillment(null, onCompletion));
                 }
-                SkuValidationService.ValidateSku(sku, validation =>
+                else
                 {
-                    if (validation != SkuValidationServiceResults.Valid)
+                    PlatformPurchaseService.RequestPurchase(sku, (result, receipt) =>
                     {
-                        onCompletion(validation == SkuValidationServiceResults.Invalid ? PurchaseRequestResult.SkuValidationInvalid : PurchaseRequestResult.SkuValidationError);
-                    }
-                    else if (catalogSku.Currency != PriceCurrencyTypes.CASH)
-                    {
-                        RoutineRunner.StartCoroutine(FakeFulfillment(null, onCompletion));
-                    }
-                    else
-                    {
-                        PlatformPurchaseService.RequestPurchase(sku, (result, receipt) =>
+                        if (result != PlatformPurchaseServiceResults.Success)
                         {
-                            if (result != PlatformPurchaseServiceResults.Success)
-                            {
-                                onCompletion(RealPurchaseFlowRequestHandlerService.ToRequestResult(result));
-                                return;
-                            }
-                            RoutineRunner.StartCoroutine(FakeFulfillment(receipt, onCompletion));
-                        });
-                    }
-                });
+                            onCompletion(RealPurchaseFlowRequestHandlerService.ToRequestResult(result));
+                            return;
+                        }
+                        RoutineRunner.StartCoroutine(FakeFulfillment(receipt, onCompletion));
+                    });
+                }
             });
         }
 

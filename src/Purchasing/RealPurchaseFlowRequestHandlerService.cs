@@ -33,7 +33,28 @@ namespace BravoNor.Purchasing
         public void RequestPurchase(string sku, Action<PurchaseRequestResult> onCompletion)
         {
             Logger.LogDebug(LogChannels.MTX, "[RealPurchaseFlowRequestHandlerService] RequestPurchase " + sku);
-            CatalogService.GetCatalog((success, catalog) =>
+            FindValidSku(CatalogService, SkuValidationService, sku, onCompletion, catalogSku =>
+            {
+                if (catalogSku.Currency != PriceCurrencyTypes.CASH)
+                {
+                    Fulfill(catalogSku, null, onCompletion);
+                }
+                else
+                {
+                    PlatformPurchaseService.RequestPurchase(sku, (result, receipt) => HandlePlatformPurchase(catalogSku, result, receipt, onCompletion));
+                }
+            });
+        }
+
+        /// <summary>
+        /// The stages every purchase flow starts with: the SKU must be in the catalog and pass
+        /// validation. A valid SKU goes on to onValid as the catalog holds it; otherwise the request
+        /// ends with the validation result.
+        /// </summary>
+        public static void FindValidSku(CatalogService catalogService, SkuValidationService skuValidationService, string sku,
+            Action<PurchaseRequestResult> onCompletion, Action<Sku> onValid)
+        {
+            catalogService.GetCatalog((success, catalog) =>
             {
                 Sku catalogSku = success ? catalog.GetSkuFromPlatformIdentifier(sku) : null;
                 if (catalogSku == null)
@@ -41,20 +62,14 @@ namespace BravoNor.Purchasing
                     onCompletion(PurchaseRequestResult.SkuValidationInvalid);
                     return;
                 }
-                SkuValidationService.ValidateSku(sku, validation =>
+                skuValidationService.ValidateSku(sku, validation =>
                 {
                     if (validation != SkuValidationServiceResults.Valid)
                     {
                         onCompletion(validation == SkuValidationServiceResults.Invalid ? PurchaseRequestResult.SkuValidationInvalid : PurchaseRequestResult.SkuValidationError);
+                        return;
                     }
-                    else if (catalogSku.Currency != PriceCurrencyTypes.CASH)
-                    {
-                        Fulfill(catalogSku, null, onCompletion);
-                    }
-                    else
-                    {
-                        PlatformPurchaseService.RequestPurchase(sku, (result, receipt) => HandlePlatformPurchase(catalogSku, result, receipt, onCompletion));
-                    }
+                    onValid(catalogSku);
                 });
             });
         }
