@@ -26,12 +26,20 @@ namespace AntFarm
         /// </summary>
         public void CloseImmediately()
         {
-            Transform screen = transform;
+            CloseScreenOf(this);
+        }
+
+        /// <summary>
+        /// What CloseImmediately does, for any of the module's views.
+        /// </summary>
+        public static void CloseScreenOf(Component view)
+        {
+            Transform screen = view.transform;
             while (screen.parent != null && screen.parent.GetComponent<AntFarmInterface>() == null)
             {
                 screen = screen.parent;
             }
-            Destroy(screen.parent != null ? screen.gameObject : gameObject);
+            Destroy(screen.parent != null ? screen.gameObject : view.gameObject);
         }
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for AntFarm.ToasterView and AntFarm.ToastViewMediator: the short notice of a friend's chat message, closed with its button.
 using strange.extensions.mediation.impl;
 using strange.extensions.signal.impl;
-using UnityEngine;
 using UnityEngine.UI;
 
 namespace AntFarm
@@ -25,12 +24,7 @@ namespace AntFarm
 
         public void Close()
         {
-            Transform screen = transform;
-            while (screen.parent != null && screen.parent.GetComponent<AntFarmInterface>() == null)
-            {
-                screen = screen.parent;
-            }
-            Destroy(screen.parent != null ? screen.gameObject : gameObject);
+            ScreenView.CloseScreenOf(this);
         }
 
         public void SetMessage(string message)
