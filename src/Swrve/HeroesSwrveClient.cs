@@ -10,26 +10,23 @@ namespace BravoNor.Swrve
     /// </summary>
     public class HeroesSwrveClient : IHeroesSwrveClient
     {
-        private IHeroesSwrveComponent Component;
         private Dictionary<string, Dictionary<string, string>> UserResources = new Dictionary<string, Dictionary<string, string>>();
         private Dictionary<string, Dictionary<string, string>> CampaignResources = new Dictionary<string, Dictionary<string, string>>();
 
         [Inject]
         public IHeroesSwrveComponent HeroesSwrveComponent { private get; set; }
 
+        /// <summary>
+        /// The injected component serves until another is given here.
+        /// </summary>
         public void Initialize(IHeroesSwrveComponent heroesSwrveComponent)
         {
-            Component = heroesSwrveComponent;
-        }
-
-        private IHeroesSwrveComponent GetComponent()
-        {
-            return Component ?? HeroesSwrveComponent;
+            HeroesSwrveComponent = heroesSwrveComponent;
         }
 
         public void GetUserResourcesDiffAsync(Action<bool> onCompletion)
         {
-            GetComponent().GetUserResourcesDiff((all, assigned, districtId) =>
+            HeroesSwrveComponent.GetUserResourcesDiff((all, assigned, districtId) =>
             {
                 UserResources = all;
                 CampaignResources = assigned;
@@ -61,7 +58,7 @@ namespace BravoNor.Swrve
         /// </summary>
         public void UserUpdate()
         {
-            GetComponent().EventUserUpdate(new Dictionary<string, string> { { "ab_campaigns", string.Join(",", GetActiveCampaignIDs().OrderBy(id => id)) } });
+            HeroesSwrveComponent.EventUserUpdate(new Dictionary<string, string> { { "ab_campaigns", string.Join(",", GetActiveCampaignIDs().OrderBy(id => id)) } });
         }
 
         private static string JoinValues(Dictionary<string, Dictionary<string, string>> resources, string attribute)
