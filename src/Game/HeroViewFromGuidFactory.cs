@@ -19,9 +19,9 @@ namespace BravoNor.Game
         public GameObject CreateHeroView(string heroGuid, GameObject parent)
         {
             HeroConfig hero = HeroDataService.GetHero(heroGuid);
-            string path = "Prefabs/Heroes/" + hero.AssetId;
-            GameObject view = ResourceInstantiator.LoadResource<GameObject>(path) != null
-                ? ResourceInstantiator.InstantiatePrefabWithoutContextAdd(path, parent)
+            GameObject prefab = ResourceInstantiator.LoadResource<GameObject>("Prefabs/Heroes/" + hero.AssetId);
+            GameObject view = prefab != null
+                ? ResourceInstantiator.InstantiatePrefabWithoutContextAdd(prefab, parent)
                 : new GameObject(hero.AssetId);
             if (parent != null)
             {
