@@ -74,5 +74,16 @@ namespace BravoNor.Game
             create.OnCreated = onCreated;
             AnimationQueue.AddAnimation(create);
         }
+
+        /// <summary>
+        /// The record's card (TargetID) joins its player's hand: face up in the local hand, as a
+        /// card back in the opponent's.
+        /// </summary>
+        protected void QueueCreateCardInHand(DataBagRecord record)
+        {
+            int playerId = record.GetEntityId(RecordKey.PlayerID);
+            CardViewConfiguration configuration = GameModel.IsLocalPlayer(playerId) ? CardViewConfigurations.FaceUp() : CardViewConfigurations.FaceDown();
+            QueueCreateCardView(record, RecordKey.TargetID, configuration, card => GetHand(playerId).AddCard(card));
+        }
     }
 }

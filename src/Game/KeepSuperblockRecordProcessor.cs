@@ -9,10 +9,7 @@ namespace BravoNor.Game
     {
         public override void ProcessRecord(DataBagRecord record)
         {
-            int playerId = record.GetEntityId(RecordKey.PlayerID);
-            bool isLocal = GameModel.IsLocalPlayer(playerId);
-            CardViewConfiguration configuration = isLocal ? CardViewConfigurations.FaceUp() : CardViewConfigurations.FaceDown();
-            QueueCreateCardView(record, RecordKey.TargetID, configuration, card => GetHand(playerId).AddCard(card));
+            QueueCreateCardInHand(record);
             AnimationQueue.AddAnimation(AnimationFactory.CreateEffectAnimation<EndSubTurnStateAnimation>());
         }
     }
