@@ -19,10 +19,7 @@ namespace BravoNor.Game
                 {
                     return;
                 }
-                foreach (LaneViewComponent lane in BoardViews.GameView.Lanes)
-                {
-                    lane.RemoveCard(card);
-                }
+                BoardViews.GameView.RemoveCardFromLanes(card);
                 BoardViews.GetLaneView(laneIndex).PlaceCard(card, isPlant);
             });
         }

@@ -31,10 +31,7 @@ namespace BravoNor.Game
                 {
                     card.GetFrame().Die();
                 }
-                foreach (LaneViewComponent lane in BoardViews.GameView.Lanes)
-                {
-                    lane.RemoveCard(card);
-                }
+                BoardViews.GameView.RemoveCardFromLanes(card);
                 ViewMapper.UnmapView(cardId);
                 Destroyer.Destroy(card.GetGameObject());
             });

@@ -35,6 +35,17 @@ namespace BravoNor.Game
             return lane;
         }
 
+        /// <summary>
+        /// The card leaves whichever lane holds it.
+        /// </summary>
+        public void RemoveCardFromLanes(CardView card)
+        {
+            foreach (LaneViewComponent lane in Lanes)
+            {
+                lane.RemoveCard(card);
+            }
+        }
+
         public void SetPhase(Turn phase)
         {
             if (PhaseText != null)

@@ -18,10 +18,7 @@ namespace BravoNor.Game
                 {
                     return;
                 }
-                foreach (LaneViewComponent lane in BoardViews.GameView.Lanes)
-                {
-                    lane.RemoveCard(card);
-                }
+                BoardViews.GameView.RemoveCardFromLanes(card);
                 if (card.GetFrame() != null)
                 {
                     card.GetFrame().ResetState();
