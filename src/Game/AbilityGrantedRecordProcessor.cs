@@ -8,9 +8,6 @@ namespace BravoNor.Game
     /// </summary>
     public class AbilityGrantedRecordProcessor : AnimatedRecordProcessor
     {
-        [Inject]
-        public EntityViewMapper ViewMapper { private get; set; }
-
         public override void ProcessRecord(DataBagRecord record)
         {
             var target = ViewMapper.GetViewObject<AbilityGrantableTarget>(record.GetEntityId(RecordKey.TargetID));

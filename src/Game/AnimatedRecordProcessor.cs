@@ -27,6 +27,12 @@ namespace BravoNor.Game
         [Inject]
         public EntityModel EntityModel { protected get; set; }
 
+        [Inject]
+        public EntityViewMapper ViewMapper { protected get; set; }
+
+        [Inject]
+        public ObjectLifecycleManager Destroyer { protected get; set; }
+
         public abstract void ProcessRecord(DataBagRecord record);
 
         protected void QueueChange(Action change)
@@ -51,6 +57,15 @@ namespace BravoNor.Game
         protected PlayerView GetPlayerView(DataBagRecord record)
         {
             return BoardViews.GetPlayerView(record.GetEntityId(RecordKey.PlayerID));
+        }
+
+        /// <summary>
+        /// The card's view leaves the match: no longer mapped to its entity, and destroyed.
+        /// </summary>
+        protected void DestroyCardView(int cardEntityId, CardView card)
+        {
+            ViewMapper.UnmapView(cardEntityId);
+            Destroyer.Destroy(card.GetGameObject());
         }
 
         protected HandView GetHand(int playerEntityId)

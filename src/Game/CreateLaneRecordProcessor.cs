@@ -4,9 +4,6 @@ namespace BravoNor.Game
 {
     public class CreateLaneRecordProcessor : AnimatedRecordProcessor
     {
-        [Inject]
-        public EntityViewMapper ViewMapper { private get; set; }
-
         public override void ProcessRecord(DataBagRecord record)
         {
             int laneId = record.GetEntityId(RecordKey.ENTITY_ID);

@@ -7,12 +7,6 @@ namespace BravoNor.Game
     /// </summary>
     public class DiscardFromPlayRecordProcessor : AnimatedRecordProcessor
     {
-        [Inject]
-        public ObjectLifecycleManager Destroyer { private get; set; }
-
-        [Inject]
-        public EntityViewMapper ViewMapper { private get; set; }
-
         public override void ProcessRecord(DataBagRecord record)
         {
             int cardId = record.GetEntityId(RecordKey.TargetID);
@@ -32,8 +26,7 @@ namespace BravoNor.Game
                     card.GetFrame().Die();
                 }
                 BoardViews.GameView.RemoveCardFromLanes(card);
-                ViewMapper.UnmapView(cardId);
-                Destroyer.Destroy(card.GetGameObject());
+                DestroyCardView(cardId, card);
             });
             QueueDelay(RecordDelayProcessor.SHORT_DELAY);
         }

@@ -7,12 +7,6 @@ namespace BravoNor.Game
     /// </summary>
     public class MulliganCardRecordProcessor : AnimatedRecordProcessor
     {
-        [Inject]
-        public ObjectLifecycleManager Destroyer { private get; set; }
-
-        [Inject]
-        public EntityViewMapper ViewMapper { private get; set; }
-
         public override void ProcessRecord(DataBagRecord record)
         {
             int playerId = record.GetEntityId(RecordKey.PlayerID);
@@ -23,8 +17,7 @@ namespace BravoNor.Game
                 if (card != null)
                 {
                     GetHand(playerId).RemoveCard(card);
-                    ViewMapper.UnmapView(cardId);
-                    Destroyer.Destroy(card.GetGameObject());
+                    DestroyCardView(cardId, card);
                 }
             });
         }

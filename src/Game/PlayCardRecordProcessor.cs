@@ -8,9 +8,6 @@ namespace BravoNor.Game
     /// </summary>
     public class PlayCardRecordProcessor : AnimatedRecordProcessor
     {
-        [Inject]
-        public ObjectLifecycleManager Destroyer { private get; set; }
-
         public override void ProcessRecord(DataBagRecord record)
         {
             int playerId = record.GetEntityId(RecordKey.PlayerID);

@@ -7,12 +7,6 @@ namespace BravoNor.Game
     /// </summary>
     public class PlayOneTimeEffectRecordProcessor : AnimatedRecordProcessor
     {
-        [Inject]
-        public ObjectLifecycleManager Destroyer { private get; set; }
-
-        [Inject]
-        public EntityViewMapper ViewMapper { private get; set; }
-
         public override void ProcessRecord(DataBagRecord record)
         {
             int playerId = record.GetEntityId(RecordKey.PlayerID);
@@ -37,8 +31,7 @@ namespace BravoNor.Game
                 CardView card = BoardViews.GetCardView(cardId);
                 if (card != null)
                 {
-                    ViewMapper.UnmapView(cardId);
-                    Destroyer.Destroy(card.GetGameObject());
+                    DestroyCardView(cardId, card);
                 }
             });
         }

@@ -7,12 +7,6 @@ namespace BravoNor.Game
     /// </summary>
     public class PlaySuperblockRecordProcessor : AnimatedRecordProcessor
     {
-        [Inject]
-        public ObjectLifecycleManager Destroyer { private get; set; }
-
-        [Inject]
-        public EntityViewMapper ViewMapper { private get; set; }
-
         public override void ProcessRecord(DataBagRecord record)
         {
             int cardId = record.GetEntityId(RecordKey.TargetID);
@@ -21,8 +15,7 @@ namespace BravoNor.Game
             QueueChange(() =>
             {
                 CardView card = BoardViews.GetCardView(cardId);
-                ViewMapper.UnmapView(cardId);
-                Destroyer.Destroy(card.GetGameObject());
+                DestroyCardView(cardId, card);
             });
             AnimationQueue.AddAnimation(AnimationFactory.CreateEffectAnimation<EndSubTurnStateAnimation>());
         }

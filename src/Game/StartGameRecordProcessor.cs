@@ -12,9 +12,6 @@ namespace BravoNor.Game
     public class StartGameRecordProcessor : AnimatedRecordProcessor
     {
         [Inject]
-        public EntityViewMapper ViewMapper { private get; set; }
-
-        [Inject]
         public GameConfig GameConfig { private get; set; }
 
         [Inject]
