@@ -1,5 +1,3 @@
-using BravoNor.Engine;
-using BravoNor.Engine.Components;
 using BravoNor.Game.GameGui;
 
 namespace BravoNor.Game
@@ -14,7 +12,7 @@ namespace BravoNor.Game
         public EntityViewMapper ViewMapper { private get; set; }
 
         [Inject]
-        public EntityModel EntityModel { private get; set; }
+        public CardGuidFinder CardGuidFinder { private get; set; }
 
         public GameView GameView { get; set; }
 
@@ -31,8 +29,7 @@ namespace BravoNor.Game
             }
             foreach (CardView card in GameView.LocalHand.GetCards())
             {
-                Entity entity = EntityModel.GetEntityById(card.GetCardEntityId());
-                if (entity != null && entity.GetComponent<Card>().Guid == cardGuid)
+                if (CardGuidFinder.GetAssetId(card.GetCardEntityId()) == cardGuid)
                 {
                     return card as CardViewComponent;
                 }
