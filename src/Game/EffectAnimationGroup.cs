@@ -16,11 +16,6 @@ namespace BravoNor.Game
             Animations.Add(animation);
         }
 
-        public int Count
-        {
-            get { return Animations.Count; }
-        }
-
         protected override void OnStarted()
         {
             StartReadyAnimations();
