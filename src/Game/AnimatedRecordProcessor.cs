@@ -27,6 +27,12 @@ namespace BravoNor.Game
         [Inject]
         public EntityModel EntityModel { protected get; set; }
 
+        [Inject]
+        public EntityViewMapper ViewMapper { protected get; set; }
+
+        [Inject]
+        public ObjectLifecycleManager Destroyer { protected get; set; }
+
         public abstract void ProcessRecord(DataBagRecord record);
 
         protected void QueueChange(Action change)
@@ -53,6 +59,15 @@ namespace BravoNor.Game
             return BoardViews.GetPlayerView(record.GetEntityId(RecordKey.PlayerID));
         }
 
+        /// <summary>
+        /// The card's view leaves the match: no longer mapped to its entity, and destroyed.
+        /// </summary>
+        protected void DestroyCardView(int cardEntityId, CardView card)
+        {
+            ViewMapper.UnmapView(cardEntityId);
+            Destroyer.Destroy(card.GetGameObject());
+        }
+
         protected HandView GetHand(int playerEntityId)
         {
             return GameModel.IsLocalPlayer(playerEntityId) ? (HandView)BoardViews.GameView.LocalHand : BoardViews.GameView.OpponentHand;
@@ -73,6 +88,17 @@ namespace BravoNor.Game
             create.Parent = BoardViews.GameView.gameObject;
             create.OnCreated = onCreated;
             AnimationQueue.AddAnimation(create);
+        }
+
+        /// <summary>
+        /// The record's card (TargetID) joins its player's hand: face up in the local hand, as a
+        /// card back in the opponent's.
+        /// </summary>
+        protected void QueueCreateCardInHand(DataBagRecord record)
+        {
+            int playerId = record.GetEntityId(RecordKey.PlayerID);
+            CardViewConfiguration configuration = GameModel.IsLocalPlayer(playerId) ? CardViewConfigurations.FaceUp() : CardViewConfigurations.FaceDown();
+            QueueCreateCardView(record, RecordKey.TargetID, configuration, card => GetHand(playerId).AddCard(card));
         }
     }
 }

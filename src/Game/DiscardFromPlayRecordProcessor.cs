@@ -7,12 +7,6 @@ namespace BravoNor.Game
     /// </summary>
     public class DiscardFromPlayRecordProcessor : AnimatedRecordProcessor
     {
-        [Inject]
-        public ObjectLifecycleManager Destroyer { private get; set; }
-
-        [Inject]
-        public EntityViewMapper ViewMapper { private get; set; }
-
         public override void ProcessRecord(DataBagRecord record)
         {
             int cardId = record.GetEntityId(RecordKey.TargetID);
@@ -31,12 +25,8 @@ namespace BravoNor.Game
                 {
                     card.GetFrame().Die();
                 }
-                foreach (LaneViewComponent lane in BoardViews.GameView.Lanes)
-                {
-                    lane.RemoveCard(card);
-                }
-                ViewMapper.UnmapView(cardId);
-                Destroyer.Destroy(card.GetGameObject());
+                BoardViews.GameView.RemoveCardFromLanes(card);
+                DestroyCardView(cardId, card);
             });
             QueueDelay(RecordDelayProcessor.SHORT_DELAY);
         }
