@@ -78,8 +78,8 @@ namespace BravoNor.Game
 
         private void HandleCardTapped(int cardId)
         {
-            bool wasSelected = View.LocalHand.GetSelectedCardId() == cardId;
-            if (View.LocalHand.GetSelectedCardId() != -1)
+            bool wasSelected = View.LocalHand.GetDraggedCardId() == cardId;
+            if (View.LocalHand.GetDraggedCardId() != -1)
             {
                 HandStateMachine.Event(CardInHandStateMachine.DragEvent.OnDragReleased);
             }
@@ -92,7 +92,7 @@ namespace BravoNor.Game
 
         private void HandleLaneTapped(int laneIndex)
         {
-            if (View.LocalHand.GetSelectedCardId() == -1)
+            if (View.LocalHand.GetDraggedCardId() == -1)
             {
                 return;
             }

@@ -47,11 +47,6 @@ namespace BravoNor.Game
             SelectedCardId = cardId;
         }
 
-        public int GetSelectedCardId()
-        {
-            return SelectedCardId;
-        }
-
         public int GetDraggedCardId()
         {
             return SelectedCardId;

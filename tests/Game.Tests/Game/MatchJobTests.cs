@@ -216,7 +216,7 @@ namespace Game.Tests.Game
                         Assert.Contains(costly, board.LocalHand.GetCards());
                         Assert.Null(free.GetCard(true));
                         Assert.Equal(sun, board.LocalPlayer.GetSun());
-                        Assert.Equal(-1, board.LocalHand.GetSelectedCardId());
+                        Assert.Equal(-1, board.LocalHand.GetDraggedCardId());
                         refusedCost++;
                     }
                     CardView card = board.LocalHand.GetCards().FirstOrDefault(c => c.GetCardData().IsFighter && c.GetCardData().DisplaySunCost <= sun);
