@@ -33,7 +33,7 @@ namespace BravoNor.Common
 		public ResourceLoader Loader { protected get; set; }
 
 		[Inject(ContextKeys.CONTEXT)]
-		public IContext Context { private get; set; }
+		public IContext ViewContext { private get; set; }
 
 		public ScreenConfig ScreenConfig { get; set; }
 
@@ -87,7 +87,7 @@ namespace BravoNor.Common
 			instance.SetActive(active);
 			foreach (View view in instance.GetComponentsInChildren<View>(true))
 			{
-				Context.AddView(view);
+				ViewContext.AddView(view);
 			}
 			return instance.transform;
 		}
