@@ -57,7 +57,8 @@ namespace UnityEngine
 
         public static void LogException(Exception exception)
         {
-            Write(LogType.Exception, exception.ToString(), exception.StackTrace);
+            // The console shows the whole exception; listeners get the engine's "Type: Message" and the trace apart.
+            Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace, exception.ToString());
         }
 
         public static void LogException(Exception exception, Object context)
@@ -85,11 +86,11 @@ namespace UnityEngine
         {
         }
 
-        private static void Write(LogType type, object message, string stackTrace = "")
+        private static void Write(LogType type, object message, string stackTrace = "", string consoleText = null)
         {
             string text = message == null ? "Null" : message.ToString();
             string prefix = type == LogType.Log ? "" : type + ": ";
-            Console.WriteLine(prefix + text);
+            Console.WriteLine(prefix + (consoleText ?? text));
             Application.Logged(text, stackTrace ?? "", type);
         }
     }
