@@ -110,8 +110,8 @@ namespace BravoNor.Application
             injectionBinder.Bind<AutomationServerData>().ToSingleton().CrossContext();
             injectionBinder.Bind<AutomationTimeRecorder>().To<AutomationTimeRecorderImpl>().ToSingleton().CrossContext();
             injectionBinder.Bind<AutomationServerControllerInterface>().To<AutomationServerController>().ToSingleton().CrossContext();
-            injectionBinder.Bind<AsyncScheduler>().ToValue(contextView.GetComponent<AsyncSchedulerComponent>() ?? contextView.AddComponent<AsyncSchedulerComponent>()).CrossContext();
-            injectionBinder.Bind<InputNotifier>().ToValue(contextView.GetComponent<InputNotifier>() ?? contextView.AddComponent<InputNotifier>()).CrossContext();
+            injectionBinder.Bind<AsyncScheduler>().ToValue(contextView.AddComponent<AsyncSchedulerComponent>()).CrossContext();
+            injectionBinder.Bind<InputNotifier>().ToValue(contextView.AddComponent<InputNotifier>()).CrossContext();
             injectionBinder.Bind<ResourceInstantiator>().To<UnityResourceInstantiator>().ToSingleton().CrossContext();
             injectionBinder.Bind<GameObjectInstantiator>().To<SimpleUnityGameObjectInstantiator>().ToSingleton().CrossContext();
             injectionBinder.Bind<ScreenLoader>().To<HeroesScreenLoader>().ToSingleton().CrossContext();
