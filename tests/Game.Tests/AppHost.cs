@@ -82,6 +82,19 @@ namespace Game.Tests
             return Context.injectionBinder.GetInstance<T>();
         }
 
+        public string TopScreen()
+        {
+            return Get<ScreenLoader>().GetTopScreen().Name;
+        }
+
+        // Waits until the screen is on top with its view, and answers the view.
+        public T Shown<T>(string screen) where T : UnityEngine.Object
+        {
+            T view = null;
+            Xunit.Assert.True(RunUntil(() => TopScreen() == screen && (view = UnityEngine.Object.FindObjectOfType<T>()) != null), TopScreen());
+            return view;
+        }
+
         public bool RunUntil(Func<bool> condition, int maxFrames = 900)
         {
             // The servers answer on other threads: the frames take at least their real time, as in the host.

@@ -22,11 +22,6 @@ namespace Game.Tests.Collection
     [Collection("Engine")]
     public class CollectionJobTests
     {
-        private static string TopScreen(AppHost app)
-        {
-            return app.Get<ScreenLoader>().GetTopScreen().Name;
-        }
-
         private static List<int> CardsShown(CardLocation location)
         {
             return Object.FindObjectsOfType<CollectionCardFrameView>().Where(card => card.name.StartsWith(location + "_"))
@@ -34,13 +29,6 @@ namespace Game.Tests.Collection
         }
 
         // The view once its screen is on top and shown.
-        private static T Shown<T>(AppHost app, string screen) where T : Object
-        {
-            T view = null;
-            Assert.True(app.RunUntil(() => TopScreen(app) == screen && (view = Object.FindObjectOfType<T>()) != null), TopScreen(app));
-            return view;
-        }
-
         // Taps (or types into) the named object, then lets the frame end.
         private static void Give(AppHost app, string name, string text = null)
         {
@@ -51,7 +39,7 @@ namespace Game.Tests.Collection
         private static CollectionScreenView OpenCollection(AppHost app)
         {
             app.Get<ShowCollectionScreenSignal>().Dispatch();
-            return Shown<CollectionScreenView>(app, ScreenName.COLLECTION_SCREEN);
+            return app.Shown<CollectionScreenView>(ScreenName.COLLECTION_SCREEN);
         }
 
         [Fact]
@@ -73,7 +61,7 @@ namespace Game.Tests.Collection
                 Assert.Empty(CardsShown(CardLocation.Unowned));
 
                 Give(app, "BackButton");
-                Assert.True(app.RunUntil(() => TopScreen(app) == ScreenName.LANDING_SCREEN));
+                Assert.True(app.RunUntil(() => app.TopScreen() == ScreenName.LANDING_SCREEN));
             }
         }
 
@@ -90,7 +78,7 @@ namespace Game.Tests.Collection
                 OpenCollection(app);
 
                 Give(app, "Unowned_Card_10");
-                var overlay = Shown<CardInspectionOverlayView>(app, ShowCardInspectionOverlayCommand.SCREEN_NAME);
+                var overlay = app.Shown<CardInspectionOverlayView>(ShowCardInspectionOverlayCommand.SCREEN_NAME);
                 Assert.True(app.RunUntil(() => overlay.GetComponentInChildren<CardInspectionPanelView>().InspectedCardId == 10));
 
                 Give(app, "BuyButton");
@@ -104,7 +92,7 @@ namespace Game.Tests.Collection
                 Assert.Equal((2, 20), (inventory.Cards[10], inventory.Sparks));
                 Assert.Equal((2, 20), ((int)app.Server.Player.Inventory["cards"]["10"], (int)app.Server.Player.Inventory["sparks"]));
                 Assert.Equal(2, app.Get<LocalPlayerInventoryPersister>().LoadOrCreate().Cards[10]);
-                Assert.True(app.RunUntil(() => TopScreen(app) == ScreenName.COLLECTION_SCREEN));
+                Assert.True(app.RunUntil(() => app.TopScreen() == ScreenName.COLLECTION_SCREEN));
                 Assert.Contains(10, CardsShown(CardLocation.Owned));
             }
         }
@@ -116,15 +104,15 @@ namespace Game.Tests.Collection
             {
                 OpenCollection(app);
                 Give(app, "Owned_Card_1");
-                var overlay = Shown<CardInspectionOverlayView>(app, ShowCardInspectionOverlayCommand.SCREEN_NAME);
+                var overlay = app.Shown<CardInspectionOverlayView>(ShowCardInspectionOverlayCommand.SCREEN_NAME);
                 Give(app, "ColorButtonRight");
-                var solar = Shown<CardColorDescriptionScreenView>(app, "CardColorDescriptionScreen");
+                var solar = app.Shown<CardColorDescriptionScreenView>("CardColorDescriptionScreen");
                 Assert.Equal("Color_Solar_description", solar.DescriptionLabel.text);
                 Assert.Single(solar.HeroIcons);                   // Penelopea is the one Solar hero
 
                 // The hero overlay is opened by the hero inspection panel, which no screen here holds.
                 app.Get<ShowHeroDescriptionSignal>().Dispatch(app.Get<HeroDataService>().GetHero("Penelopea"));
-                var hero = Shown<HeroDescriptionScreenView>(app, "HeroDescriptionScreen");
+                var hero = app.Shown<HeroDescriptionScreenView>("HeroDescriptionScreen");
                 Assert.Equal("Penelopea_description", hero.Text.text);
                 Assert.Equal((CardColor.Guardian, CardColor.Solar), (hero.ColorIconLeft.CardColor, hero.FrameRight.CardColor));
 

@@ -21,18 +21,6 @@ namespace Game.Tests.Collection
     [Collection("Engine")]
     public class DeckEditorJobTests
     {
-        private static string TopScreen(AppHost app)
-        {
-            return app.Get<ScreenLoader>().GetTopScreen().Name;
-        }
-
-        private static T Shown<T>(AppHost app, string screen) where T : Object
-        {
-            T view = null;
-            Assert.True(app.RunUntil(() => TopScreen(app) == screen && (view = Object.FindObjectOfType<T>()) != null), TopScreen(app));
-            return view;
-        }
-
         // Taps a card of the editor, then the named button its underlay shows.
         private static void Tap(AppHost app, string card, string button)
         {
@@ -51,7 +39,7 @@ namespace Game.Tests.Collection
         {
             using (AppHost app = AppHost.StartReturningPlayer(tutorialCompleted: false))
             {
-                Shown<DeckEditorInstantiatingView>(app, ScreenName.DECK_EDITOR);
+                app.Shown<DeckEditorInstantiatingView>(ScreenName.DECK_EDITOR);
                 Assert.True(app.RunUntil(() => Object.FindObjectOfType<TutorialScrimView>() != null));
                 Object.FindObjectOfType<TutorialScrimView>().OnPointerClick(null);
                 EngineLoop.RunFrame();
@@ -79,9 +67,9 @@ namespace Game.Tests.Collection
             {
                 // No screen here holds the new-deck button, so its signal is dispatched.
                 app.Get<ShowSelectHeroForNewDeckScreenSignal>().Dispatch(FactionType.Plants);
-                var heroes = Shown<SelectHeroForNewDeckScreenView>(app, ScreenName.SELECT_HERO_FOR_NEW_DECK);
+                var heroes = app.Shown<SelectHeroForNewDeckScreenView>(ScreenName.SELECT_HERO_FOR_NEW_DECK);
                 heroes.DeckHeaderHeroSelectionPanelView.HandleHeroIconTap("Penelopea");
-                var editor = Shown<DeckEditorInstantiatingView>(app, ScreenName.DECK_EDITOR);
+                var editor = app.Shown<DeckEditorInstantiatingView>(ScreenName.DECK_EDITOR);
                 PlayerDeck deck = app.Get<PlayerDeckProvider>().FindDeckById(app.Get<PlayerDeckProvider>().GetDeckIdsForHero("Penelopea").Single());
                 Assert.Equal("Penelopea Deck 1", deck.Name);
 

@@ -69,11 +69,6 @@ namespace Game.Tests.Store
             return app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory();
         }
 
-        private static string TopScreen(AppHost app)
-        {
-            return app.Get<ScreenLoader>().GetTopScreen().Name;
-        }
-
         private static void GiveOnServer(AppHost app, string field, int amount)
         {
             lock (app.Server.Player)
@@ -92,7 +87,7 @@ namespace Game.Tests.Store
 
                 PersistentStoreModel store = app.Get<PersistentStoreModel>();
                 Assert.True(app.RunUntil(() => store.PersistentStoreVisible && !store.IsWaitingForOffers));
-                Assert.Equal("PersistentStore", TopScreen(app));
+                Assert.Equal("PersistentStore", app.TopScreen());
                 Assert.True(Object.FindObjectOfType<PersistentStoreView>().OfflineMessage.activeSelf);
                 Assert.NotNull(app.Get<ValidationAndParsing.CatalogHolder>().GetCatalog().GetSkuFromPlatformIdentifier(GOLD_PACK));
                 Assert.Contains(app.Get<DraperBase>().Requests, r => r.Kind == "GetAds" && r.PlacementName == "persistentStore");
@@ -115,7 +110,7 @@ namespace Game.Tests.Store
                 UnopenedBoosterPack pack = Assert.Single(Inventory(app).UnopenedBoosterPacks);
                 Assert.Equal(("Gold", 5), (pack.PackTypeId, pack.Contents.Count));
                 Assert.Equal(1, app.Get<PurchaseInfoProvider>().PurchaseCountForProduct("gold_pack"));
-                Assert.Equal("LandingScreen", TopScreen(app));
+                Assert.Equal("LandingScreen", app.TopScreen());
             }
         }
 
@@ -213,7 +208,7 @@ namespace Game.Tests.Store
                 Assert.True(app.Give("DoneButton"));
                 Assert.True(app.RunUntil(() => ((JArray)app.Server.Player.Inventory["unopenedPacks"]).Count == 0));
                 Assert.False(app.Get<UnopenedPacksService>().HasPacksToOpen());
-                Assert.True(app.RunUntil(() => TopScreen(app) == "LandingScreen"));
+                Assert.True(app.RunUntil(() => app.TopScreen() == "LandingScreen"));
             }
         }
 
@@ -285,11 +280,11 @@ namespace Game.Tests.Store
                 OutOfCurrencyStoreView view = null;
                 Assert.True(app.RunUntil(() => (view = Object.FindObjectOfType<OutOfCurrencyStoreView>()) != null && !store.IsWaitingForOffers));
                 Assert.Equal("gold_pack", attempted.Id);
-                Assert.Equal("OutOfCurrencyStore", TopScreen(app));
+                Assert.Equal("OutOfCurrencyStore", app.TopScreen());
                 Assert.False(done);
                 // What the close button calls (its click is wired in the prefab, not in the stand-in's placeholder).
                 view.OnCloseButtonClicked();
-                Assert.True(app.RunUntil(() => done && TopScreen(app) == "LandingScreen"));
+                Assert.True(app.RunUntil(() => done && app.TopScreen() == "LandingScreen"));
                 Assert.Empty(app.Server.Player.RefusedReceipts);
                 Assert.Equal(0, Inventory(app).GetTotalGems());
             }
