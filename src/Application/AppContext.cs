@@ -99,9 +99,13 @@ namespace BravoNor.Application
             base.postBindings();
             injectionBinder.GetInstance<LogLevelChanger>();
             injectionBinder.GetInstance<ChannelLoggerServer>().AddListener(injectionBinder.GetInstance<ChannelLoggerHistory>());
-            // The first scene's screens under the root: the init screen, and the fatal error screen that waits hidden.
-            Object.Instantiate(Resources.Load<GameObject>("Bootstrap/InitScreen"), contextView.transform);
-            Object.Instantiate(Resources.Load<GameObject>("Bootstrap/FatalErrorScreen"), contextView.transform);
+            // The first scene's screens under the root join this context at once (its view does not hold it yet):
+            // the init screen, and the fatal error screen that waits hidden until a fatal error shows it.
+            foreach (string screen in new[] { "Bootstrap/InitScreen", "Bootstrap/FatalErrorScreen" })
+            {
+                AddView(Object.Instantiate(Resources.Load<GameObject>(screen), contextView.transform).GetComponent<strange.extensions.mediation.impl.View>());
+            }
+            contextView.GetComponentInChildren<FatalErrorView>().gameObject.SetActive(false);
         }
 
         private void BindRootInjections()

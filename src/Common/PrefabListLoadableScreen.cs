@@ -75,16 +75,18 @@ namespace BravoNor.Common
 
 		/// <summary>
 		/// The prefab is cloned inactive, so PrefabInstantiated hands its values to the new object before
-		/// the object's views wake and their mediators run; views under an inactive root join the context too.
+		/// the object's views wake and their mediators run. It wakes outside the context's tree, so every
+		/// view has run its own Awake before any joins the context; views under an inactive root join too.
 		/// </summary>
 		private Transform InstantiateBeforeViewsWake(ResourceInstantiator resourceInstantiator, string prefabPath, GameObject prefab, GameObject rootObject)
 		{
 			bool active = prefab.activeSelf;
 			prefab.SetActive(false);
-			GameObject instance = resourceInstantiator.InstantiatePrefabWithoutContextAdd(prefab, rootObject);
+			GameObject instance = resourceInstantiator.InstantiatePrefabWithoutContextAdd(prefab);
 			prefab.SetActive(active);
 			PrefabInstantiated(prefabPath, instance);
 			instance.SetActive(active);
+			instance.transform.SetParent(rootObject.transform, false);
 			foreach (View view in instance.GetComponentsInChildren<View>(true))
 			{
 				ViewContext.AddView(view);

@@ -1,4 +1,4 @@
-// Stand-in for StrangeIoC strange.extensions.mediation.impl.View: a component that registers with the nearest context on Awake and leaves it on OnDestroy.
+// Stand-in for StrangeIoC strange.extensions.mediation.impl.View: a component that registers on Awake with the context of a ContextView among its parents, else on Start with the first context, and leaves it on OnDestroy.
 using strange.extensions.context.api;
 using strange.extensions.context.impl;
 using UnityEngine;
@@ -47,7 +47,10 @@ namespace strange.extensions.mediation.impl
                 ContextView contextView = t.GetComponent<ContextView>();
                 found = contextView != null ? contextView.context : null;
             }
-            found = found ?? Context.firstContext;
+            if (found == null && finalTry)
+            {
+                found = Context.firstContext;
+            }
             if (found != null)
             {
                 found.AddView(this);

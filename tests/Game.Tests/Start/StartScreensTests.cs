@@ -77,8 +77,10 @@ namespace Game.Tests.Start
                     app.Get<LoadPacksSignal>().Dispatch();
                     Assert.Equal(new[] { "Failed to load PackArtMap." }, logged);
 
+                    GameObject fatalErrorScreen = ((GameObject)app.Context.contextView).GetComponentInChildren<FatalErrorView>(true).gameObject;
+                    Assert.False(fatalErrorScreen.activeSelf);
                     app.Get<FatalOutOfDiskErrorSignal>().Dispatch();
-                    Assert.True(((GameObject)app.Context.contextView).GetComponentInChildren<FatalErrorView>(true).gameObject.activeSelf);
+                    Assert.True(fatalErrorScreen.activeSelf);
                 }
                 finally
                 {
