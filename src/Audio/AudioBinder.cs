@@ -28,7 +28,7 @@ namespace BravoNor.Audio
 
 		public override void BindCommands(ICommandBinder commandBinder)
 		{
-			// Each dispatch of a signal runs its bound command; these work only because the
+			// Each dispatch of a signal runs its bound commands, in sequence where there are two; these work only because the
 			// signals are also bound for injection above.
 			commandBinder.Bind<LoadMenuSoundBankSignal>().InSequence().To<LoadMenuSoundBankCommand>().To<NotifyGameOverFlowCoordinatorSoundBanksSwappedCommand>();
 			commandBinder.Bind<GenericSoundSignal>().To<GenericSoundEventCommand>();

@@ -7,7 +7,6 @@ namespace BravoNor.Engine.Data
     {
         DateOfLastPvP,
         DateOfLastQuestCompleted,
-        DateOfLastSession,
-        LastSoloQuestCompleted
+        DateOfLastSession
     }
 }

@@ -23,9 +23,6 @@ namespace BravoNor.Engine.Data
         Completed_Zombie_Second_Unlock_Choice,
         Completed_ZombieHQ_Revealed_In_Game_Over,
         Onboarding_Quest_Unlock_Third_Choice_Played,
-        PARTIAL_VERSION_FTUE_DECKBUILDER_1,
-        PARTIAL_VERSION_FTUE_DECKBUILDER_2,
-        PARTIAL_VERSION_FTUE_DECKBUILDER_3,
         CompletedCampaignGames,
         CompletedCasualGames,
         CompletedConstructedGames,
@@ -39,15 +36,12 @@ namespace BravoNor.Engine.Data
         EloPveResetPlayedCount,
         PlantSessions,
         ZombieSessions,
-        CompletedQuest,
         TotalQuestCompletions,
         QuestProgressMigrationFinished,
         QUEST_INFO_TICKER_PLANT,
         QUEST_INFO_TICKER_ZOMBIE,
         HasSeenStore,
         TutorialSeenStoreOffers,
-        UI_STORE_TUTORIAL_SEEN,
-        UI_LANDING_SCREEN_STORE_TUTORIAL_SEEN,
         TotalTagCount
     }
 }
