@@ -30,7 +30,12 @@ namespace BravoNor.Progression
                 ShowGameSignal.Dispatch();
                 return;
             }
-            ShowWhatsAfterProgressionScreenSignal.Dispatch(ProgressionUtility.GetNextProgressionNode(GameConfig.ProgressionNode));
+            ShowWhatsAfterProgressionScreenSignal.Dispatch(NodeToPlay(GameConfig.ProgressionNode));
+        }
+
+        protected virtual ProgressionNode NodeToPlay(ProgressionNode played)
+        {
+            return ProgressionUtility.GetNextProgressionNode(played);
         }
     }
 }
