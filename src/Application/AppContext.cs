@@ -389,6 +389,7 @@ namespace BravoNor.Application
                 .To<MigrateExternalStorageDataCommand>()
                 .To<ApplyQualitySettingsFromPreferences>()
                 .To<AddUnityResourceLoaderInterpreterCommand>()
+                .To<MapDefaultTransitionsCommand>()
                 .To<LoadQuestAchievementMappingCommand>()
                 .To<WaitForCachingCommand>()
                 .To<CopyGatsDefaultLocalFileCommand>()

@@ -136,7 +136,6 @@ namespace BravoNor.Matchmaking
 
         private void HandleMatchmakingComplete()
         {
-            Machine.TransitionTo("uncancellable");
             View.OutroCompleteSignal.AddListener(HandleOutroCompleteOnMatchMade);
             View.Hide();
         }

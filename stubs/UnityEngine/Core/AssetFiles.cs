@@ -53,7 +53,7 @@ namespace UnityEngine
                 {
                     return BuildPrefab(Path.GetFileNameWithoutExtension(file), File.ReadAllLines(file)).GetComponent(type);
                 }
-                if (extension == ".asset")
+                if (extension == ".asset" || extension == ".controller")
                 {
                     return ReadAsset(JObject.Parse(File.ReadAllText(file)), type);
                 }
@@ -133,32 +133,58 @@ namespace UnityEngine
                 {
                     if (prefabFields.TryGetValue(field.Name, out string prefabPath))
                     {
-                        // A field that points at another prefab holds that prefab (its root, or the root's component of the field's type).
-                        GameObject other = Resources.Load<GameObject>(prefabPath) ?? throw new UnityException("Prefab " + name + " points at a missing prefab " + prefabPath);
-                        field.SetValue(component, field.FieldType == typeof(GameObject) ? (object)other : other.GetComponent(field.FieldType));
+                        PointAt(name, component, field, prefabPath);
                         continue;
                     }
                     fieldParts.TryGetValue(field.Name, out Type[] parts);
                     FillPlaceholder(root, component, field, parts);
                 }
             }
-            // A line "Field.Inner: Type1 Type2" gives the placeholder of Field a placeholder child for its field Inner (paths go deeper the same way).
+            // A line "Field.Inner: Type1 Type2" gives the placeholder of Field a placeholder child for its field Inner (paths go deeper the same way);
+            // "Field.Inner: Path" points that field (of the placeholder's component that has it) at an asset.
             foreach (KeyValuePair<string, Type[]> nested in fieldParts.Where(p => p.Key.Contains('.')).OrderBy(p => p.Key.Count(c => c == '.')))
             {
-                string[] path = nested.Key.Split('.');
-                object owner = root.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == path[0]));
-                for (int i = 0; owner != null && i < path.Length - 1; i++)
-                {
-                    owner = Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == path[i])?.GetValue(owner);
-                }
-                FieldInfo field = owner == null ? null : Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == path[path.Length - 1]);
-                if (!(owner is Component component) || field == null)
-                {
-                    throw new UnityException("Prefab " + name + " names an unknown field path " + nested.Key);
-                }
+                (Component component, FieldInfo field) = FieldOnPath(name, root, nested.Key);
                 FillPlaceholder(component.gameObject, component, field, nested.Value);
             }
+            foreach (KeyValuePair<string, string> nested in prefabFields.Where(p => p.Key.Contains('.')))
+            {
+                (Component component, FieldInfo field) = FieldOnPath(name, root, nested.Key);
+                PointAt(name, component, field, nested.Value);
+            }
             return root;
+        }
+
+        private static (Component, FieldInfo) FieldOnPath(string prefab, GameObject root, string fieldPath)
+        {
+            string[] path = fieldPath.Split('.');
+            object owner = root.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == path[0]));
+            for (int i = 0; owner != null && i < path.Length - 1; i++)
+            {
+                owner = Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == path[i])?.GetValue(owner);
+            }
+            string last = path[path.Length - 1];
+            FieldInfo field = owner == null ? null : Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == last);
+            if (field == null && owner is Component placeholder)
+            {
+                // The field of another component on the placeholder's object (its animator's controller).
+                owner = placeholder.gameObject.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == last));
+                field = owner == null ? null : Cloner.SerializedFields(owner.GetType()).First(f => f.Name == last);
+            }
+            if (!(owner is Component component) || field == null)
+            {
+                throw new UnityException("Prefab " + prefab + " names an unknown field path " + fieldPath);
+            }
+            return (component, field);
+        }
+
+        // A field that points at another prefab holds that prefab (its root, or the root's component of the field's type); any other
+        // field holds the asset at that path (an animator's m_Controller its .controller).
+        private static void PointAt(string prefab, Component component, FieldInfo field, string path)
+        {
+            bool toPrefab = field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType);
+            Object asset = Resources.Load(path, toPrefab ? typeof(GameObject) : field.FieldType) ?? throw new UnityException("Prefab " + prefab + " points at a missing asset " + path);
+            field.SetValue(component, !toPrefab || field.FieldType == typeof(GameObject) ? (object)asset : ((GameObject)asset).GetComponent(field.FieldType));
         }
 
         private static Type PrefabType(string prefab, string name)

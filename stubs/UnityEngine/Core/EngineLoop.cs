@@ -42,6 +42,7 @@ namespace UnityEngine
             }
             Send("Update");
             ResumeCoroutines(false);
+            UpdateAnimators();
             Send("LateUpdate");
             ResumeCoroutines(true);
             DestroyDue();
@@ -113,6 +114,17 @@ namespace UnityEngine
                 if (b.started && b.isActiveAndEnabled)
                 {
                     Lifecycle.Call(b, message);
+                }
+            }
+        }
+
+        private static void UpdateAnimators()
+        {
+            foreach (Animator animator in Behaviours.OfType<Animator>().ToList())
+            {
+                if (animator.isActiveAndEnabled)
+                {
+                    animator.Update(Time.deltaTime);
                 }
             }
         }

@@ -17,7 +17,9 @@ namespace UnityEngine
             {
                 if (!Methods.TryGetValue((type, name), out MethodInfo method))
                 {
-                    for (Type t = type; method == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    // The engine's own components (an Animator, a Canvas) get no script messages.
+                    bool builtIn = typeof(Component).IsAssignableFrom(type) && !typeof(MonoBehaviour).IsAssignableFrom(type);
+                    for (Type t = builtIn ? null : type; method == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                     {
                         method = t.GetMethods(Declared).Where(m => m.Name == name && m.GetParameters().Length <= 1)
                             .OrderBy(m => m.GetParameters().Length).FirstOrDefault();

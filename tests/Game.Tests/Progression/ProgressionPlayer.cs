@@ -8,15 +8,14 @@ using BravoNor.Game;
 using BravoNor.Decks;
 using BravoNor.Engine.Data;
 using BravoNor.Inventory;
-using BravoNor.Matchmaking;
 using BravoNor.PVP;
 using BravoNor.Utilities;
 using UnityEngine;
 
 namespace Game.Tests.Progression
 {
-    // What the progression tests do for the player, the match or the engine: a deck built without the deck editor, the PvP
-    // screen opened, a match ended, a dialog's outro played.
+    // What the progression tests do for the player or the match: a deck built without the deck editor, the PvP screen opened,
+    // a match ended.
     internal static class ProgressionPlayer
     {
         // Gives the player a deck for a hero, four of each card the hero may play up to forty, with its cards (granted as the
@@ -58,17 +57,6 @@ namespace Game.Tests.Progression
         public static void EndMatch(this AppHost app, bool won)
         {
             ((GameContext)Object.FindObjectOfType<GameContextView>().context).injectionBinder.GetInstance<GameOverSignal>().Dispatch(won);
-        }
-
-        // The animator's exit state played through, as the engine runs a dialog's outro (the stand-in has no state machine).
-        public static void FinishOutro(this AppHost app, GameDialogView dialog)
-        {
-            Animator animator = dialog.GetComponent<Animator>();
-            app.RunUntil(() => false, 2);
-            animator.Play(AnimatorStates.ExitState.Id);
-            app.RunUntil(() => false, 2);
-            animator.Play(AnimatorStates.IdleState.Id);
-            app.RunUntil(() => false, 3);
         }
     }
 }

@@ -48,7 +48,6 @@ namespace Game.Tests.Progression
 
                 bool joined = false;
                 app.Get<PvpGameInitSuccessSignal>().AddListener(() => joined = true);
-                app.FinishOutro(matchmaking.JoinMatchDialog);
                 Assert.True(app.RunUntil(() => joined && app.Get<ScreenLoader>().GetTopScreen()?.Name == ShowGameCommand.GAME_SCREEN_NAME));
                 Assert.Equal(PvpMode.Ranked, model.Mode);
 
@@ -79,7 +78,6 @@ namespace Game.Tests.Progression
                 // As the searching dialog's close button does.
                 matchmaking.SearchingDialog.HandleCloseClick();
                 Assert.False(model.IsCurrentlyMatchmaking);
-                app.FinishOutro(matchmaking.SearchingDialog);
                 Assert.True(app.RunUntil(() => Object.FindObjectOfType<MatchmakingView>() == null));
                 app.RunUntil(() => false, 60);
                 Assert.Null(model.OpponentSelectionData);

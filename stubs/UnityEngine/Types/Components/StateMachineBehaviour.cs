@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.StateMachineBehaviour: script hooks on animator states (called only if something invokes them; no state machine runs here).
+// Stand-in for UnityEngine.StateMachineBehaviour: script hooks on animator states (the Animator calls them as it enters and leaves the states that list them).
 namespace UnityEngine
 {
     public abstract class StateMachineBehaviour : ScriptableObject
