@@ -8,7 +8,7 @@ namespace BravoNor.Inventory
 {
     /// <summary>
     /// Sends the unsynced inventory delta to the server, keeping it in the sync-in-progress file
-    /// until the server accepts it, then takes the server's inventory as the local one.
+    /// until the server accepts it, then takes the server's inventory as the local one and announces it.
     /// </summary>
     public class SyncPlayerInventoryCommand : HeroesCommand
     {
@@ -20,6 +20,7 @@ namespace BravoNor.Inventory
         [Inject] public LocalPlayerInventorySyncPersister SyncPersister { private get; set; }
         [Inject] public GuidGenerator GuidGenerator { private get; set; }
         [Inject] public ChannelLogger ChannelLogger { private get; set; }
+        [Inject] public PlayerInventoryModifiedSignal PlayerInventoryModifiedSignal { private get; set; }
 
         public override void Execute()
         {
@@ -77,6 +78,7 @@ namespace BravoNor.Inventory
             PlayerInventoryHolder.SetLocalPlayerInventory(inventoryFromServer);
             LocalPlayerInventoryPersister.Write(inventoryFromServer);
             PlayerInventoryHolder.MarkDirty(false);
+            PlayerInventoryModifiedSignal.Dispatch();
             SyncRequest.OnCompletion(true);
             Release();
         }

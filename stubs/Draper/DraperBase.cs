@@ -1,6 +1,10 @@
-// Stand-in for LanroNix.DraperClient.DraperBase, the Draper ad SDK's client: it keeps every request it is sent in memory and answers as the ad service does when it has nothing to show (no ads, nothing loaded, nothing shown).
+// Stand-in for LanroNix.DraperClient.DraperBase, the Draper ad SDK's client: it keeps every request it is sent in memory, serves a placement's native ads from its file (StreamingAssets/Draper/<placement>.json, an array of ad payloads) and has no interstitial to load or show.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace LanroNix.DraperClient
 {
@@ -18,7 +22,9 @@ namespace LanroNix.DraperClient
         public void GetAds(string placementName, Dictionary<string, string> attributes, Action<Queue<DraperNativeUnityAd>> onCompletion)
         {
             Record("GetAds", placementName, attributes);
-            onCompletion(new Queue<DraperNativeUnityAd>());
+            string file = Path.Combine(UnityEngine.Application.streamingAssetsPath, "Draper", placementName + ".json");
+            IEnumerable<JToken> payloads = File.Exists(file) ? JArray.Parse(File.ReadAllText(file)) : Enumerable.Empty<JToken>();
+            onCompletion(new Queue<DraperNativeUnityAd>(payloads.Select(p => new DraperNativeUnityAd(p.ToString(Formatting.None), null))));
         }
 
         public void Load(string placementName, Dictionary<string, string> attributes, Action<bool> hasLoadedCallback, int timeoutSeconds)

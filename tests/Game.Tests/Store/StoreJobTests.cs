@@ -13,6 +13,8 @@ using BravoNor.Store;
 using LanroNix.DraperClient;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -28,6 +30,7 @@ namespace Game.Tests.Store
         private const string GOLD_PACK = "com.bravonor.heroes.gold_pack";
         private const string GEMS_100 = "com.bravonor.heroes.gems_100";
         private const string SILVER_PACK = "com.bravonor.heroes.silver_pack";
+        private const string GOLD_PACK_X3 = "com.bravonor.heroes.gold_pack_x3";
 
         // A returning player on the landing screen once the start's server sync is over (a purchase's sync then is
         // the next one to complete, and no answer from the start overwrites the inventory).
@@ -78,39 +81,99 @@ namespace Game.Tests.Store
             Sync(app, SyncDataType.PlayerInventory);
         }
 
+        // Opens the store as the HUD's store button does and waits for its offers.
+        private static PersistentStoreView OpenStore(AppHost app)
+        {
+            app.Get<ShowStoreSignal>().Dispatch(StoreTab.Default);
+            PersistentStoreModel store = app.Get<PersistentStoreModel>();
+            Assert.True(app.RunUntil(() => store.PersistentStoreVisible && !store.IsWaitingForOffers));
+            return Object.FindObjectOfType<PersistentStoreView>();
+        }
+
+        private static string[] OfferIds(Transform tabContent)
+        {
+            return tabContent.GetComponentsInChildren<AutomationFindable>().Select(o => o.AutomationId).ToArray();
+        }
+
+        private static T Offer<T>(string automationId) where T : Component
+        {
+            return Object.FindObjectsOfType<AutomationFindable>().Single(o => o.AutomationId == automationId).GetComponent<T>();
+        }
+
+        // A tap on a button the offer shows.
+        private static void Tap(AppHost app, Button button)
+        {
+            Assert.True(app.RunUntil(() => button.gameObject.activeInHierarchy && button.IsInteractable()));
+            ExecuteEvents.Execute(button.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        }
+
+        // Opens the packs the store shows after a purchase: each pack's Open, then Done, back to the store.
+        private static void OpenPacks(AppHost app, int packs)
+        {
+            Assert.True(app.RunUntil(() => app.TopScreen() != "PersistentStore" && Object.FindObjectOfType<PackOpeningOverlayView>() != null));
+            for (int i = 0; i < packs; i++)
+            {
+                Assert.True(app.Give("OpenButton"));
+            }
+            Assert.True(app.Give("DoneButton"));
+            Assert.True(app.RunUntil(() => app.TopScreen() == "PersistentStore" && Object.FindObjectOfType<PackOpeningOverlayView>() == null));
+        }
+
         [Fact]
-        public void OpeningTheStoreWithNoTargetedOffersLoadsTheCatalogAndShowsTheOfflineMessage()
+        public void OpeningTheStoreShowsTheShippedOffersInEachTabWithTheSilverPacksTheSyncedSilverBuys()
         {
             using (var app = Start())
             {
-                app.Get<ShowStoreSignal>().Dispatch(StoreTab.Default);
+                PersistentStoreView store = OpenStore(app);
 
-                PersistentStoreModel store = app.Get<PersistentStoreModel>();
-                Assert.True(app.RunUntil(() => store.PersistentStoreVisible && !store.IsWaitingForOffers));
                 Assert.Equal("PersistentStore", app.TopScreen());
-                Assert.True(Object.FindObjectOfType<PersistentStoreView>().OfflineMessage.activeSelf);
-                Assert.NotNull(app.Get<ValidationAndParsing.CatalogHolder>().GetCatalog().GetSkuFromPlatformIdentifier(GOLD_PACK));
-                Assert.Contains(app.Get<DraperBase>().Requests, r => r.Kind == "GetAds" && r.PlacementName == "persistentStore");
-                Assert.Null(app.Get<StoreOffersHolder>().GetStoreOffers());
-                Assert.Null(Object.FindObjectOfType<StoreTutorialView>());
+                Assert.Equal(new[] { "StoreOfferPack_" + GOLD_PACK, "StoreOfferPackCombo_" + GOLD_PACK + "_" + GOLD_PACK_X3, "StoreOfferPack_" + SILVER_PACK },
+                    OfferIds(store.PacksContent));
+                Assert.Equal(new[] { "StoreOfferGem_" + GEMS_100, "StoreOfferGem_com.bravonor.heroes.gems_550", "StoreOfferGem_com.bravonor.heroes.gems_1200" },
+                    OfferIds(store.GemsContent));
+                Assert.Equal(new[] { "StoreOfferPack_com.bravonor.heroes.starter_bundle" }, OfferIds(store.FeaturedContent));
+                Assert.True(store.PacksTab.gameObject.activeSelf);
+                SingleSkuStoreOfferView gold = Offer<SingleSkuStoreOfferView>("StoreOfferPack_" + GOLD_PACK);
+                Assert.Equal(("Gold Pack", "100"), (gold.Heading.text, gold.Price.text));
+                Assert.Equal("1.99 USD", Offer<SingleSkuStoreOfferView>("StoreOfferGem_" + GEMS_100).Price.text);
+                SingleSkuStoreOfferView silver = Offer<SingleSkuStoreOfferView>("StoreOfferPack_" + SILVER_PACK);
+                Assert.True(app.RunUntil(() => silver.SilverPackCounterView.CountText.text == "0"));
+
+                GiveOnServer(app, "silverAcquired", 230);
+                Assert.Equal("2", silver.SilverPackCounterView.CountText.text);
+
+                // The tab buttons' clicks, as the art wires them to the view.
+                store.GemsButtonPressed();
+                Assert.Equal((false, true), (store.PacksTab.gameObject.activeSelf, store.GemsTab.gameObject.activeSelf));
+                store.FeaturedButtonPressed();
+                Assert.True(store.FeaturedTab.gameObject.activeSelf);
             }
         }
 
         [Fact]
-        public void BuyingAPackWithGemsIsFulfilledByTheServerAndTheSyncBringsThePackHome()
+        public void PacksBoughtInTheStoreWithGemsAndWithSilverAreOpenedThereAndClearedOnTheServer()
         {
             using (var app = Start())
             {
                 GiveOnServer(app, "gemsEarned", 150);
+                GiveOnServer(app, "silverAcquired", 150);
+                OpenStore(app);
 
-                var (result, message, done) = Buy(app, GOLD_PACK);
-
-                Assert.Equal((PurchaseRequestResult.Success, null, true), (result, message, done));
+                Tap(app, Offer<SingleSkuStoreOfferView>("StoreOfferPack_" + GOLD_PACK).BuyButton);
+                OpenPacks(app, 1);
                 Assert.Equal(50, Inventory(app).GetTotalGems());
-                UnopenedBoosterPack pack = Assert.Single(Inventory(app).UnopenedBoosterPacks);
-                Assert.Equal(("Gold", 5), (pack.PackTypeId, pack.Contents.Count));
                 Assert.Equal(1, app.Get<PurchaseInfoProvider>().PurchaseCountForProduct("gold_pack"));
-                Assert.Equal("LandingScreen", app.TopScreen());
+
+                Tap(app, Offer<SingleSkuStoreOfferView>("StoreOfferPack_" + SILVER_PACK).BuyButton);
+                OpenPacks(app, 1);
+                Assert.Equal(50, Inventory(app).GetAvailableSilver());
+                Assert.True(app.RunUntil(() => ((JArray)app.Server.Player.Inventory["unopenedPacks"]).Count == 0));
+                string message = null;
+                app.Get<ShowGenericErrorMessageBoxSignal>().AddOnce(p => { message = p.MessageText; p.OnDialogDismissed(); });
+                Tap(app, Offer<SingleSkuStoreOfferView>("StoreOfferPack_" + SILVER_PACK).BuyButton);
+                Assert.True(app.RunUntil(() => message == "PURCHASE_ERROR_INSUFFICIENT_CURRENCY"));
+                Assert.False(app.Get<UnopenedPacksService>().HasPacksToOpen());
+                Assert.Equal("0", Offer<SingleSkuStoreOfferView>("StoreOfferPack_" + SILVER_PACK).SilverPackCounterView.CountText.text);
             }
         }
 
@@ -185,34 +248,6 @@ namespace Game.Tests.Store
         }
 
         [Fact]
-        public void OpeningPacksShowsEachPackThenClearsThemHereAndOnTheServer()
-        {
-            using (var app = Start())
-            {
-                lock (app.Server.Player)
-                {
-                    ((JArray)app.Server.Player.Inventory["unopenedPacks"]).Add(new JObject
-                    {
-                        ["PackTypeId"] = "Gold", ["Contents"] = new JArray(new JObject { ["Id"] = "3", ["IsHero"] = false })
-                    });
-                }
-                Sync(app, SyncDataType.PlayerInventory);
-
-                // As the store does when it finds unopened packs.
-                app.Get<InitializePackOpeningSceneFromPlayerInventorySignal>().Dispatch();
-
-                PackOpeningOverlayView view = null;
-                Assert.True(app.RunUntil(() => (view = Object.FindObjectOfType<PackOpeningOverlayView>()) != null && view.PacksLeftText.text == "1"));
-                Assert.True(app.Give("OpenButton"));
-                Assert.Equal(("SolarFlareBloom", "0"), (view.Panel.GetComponent<TMPro.TextMeshProUGUI>().text, view.PacksLeftText.text));
-                Assert.True(app.Give("DoneButton"));
-                Assert.True(app.RunUntil(() => ((JArray)app.Server.Player.Inventory["unopenedPacks"]).Count == 0));
-                Assert.False(app.Get<UnopenedPacksService>().HasPacksToOpen());
-                Assert.True(app.RunUntil(() => app.TopScreen() == "LandingScreen"));
-            }
-        }
-
-        [Fact]
         public void TheStoreTutorialSeenSignalsSetTheTagsTheTutorialModelReads()
         {
             using (var app = Start())
@@ -248,43 +283,21 @@ namespace Game.Tests.Store
         }
 
         [Fact]
-        public void SilverPacksAreBoughtHereWhileTheSilverLastsThenRefused()
+        public void AGemPackTheGemsCannotPayOpensTheOutOfCurrencyGemStoreAndClosingItGoesBackToTheStore()
         {
             using (var app = Start())
             {
-                GiveOnServer(app, "silverAcquired", 150);
+                OpenStore(app);
 
-                Assert.Equal(PurchaseRequestResult.Success, Buy(app, SILVER_PACK).Item1);
-                Assert.Equal(50, Inventory(app).GetAvailableSilver());
-                UnopenedBoosterPack pack = Assert.Single(app.Get<UnopenedPacksService>().GetPacksToOpen());
-                Assert.Equal(3, pack.Contents.Count);
+                Tap(app, Offer<SingleSkuStoreOfferView>("StoreOfferPack_" + GOLD_PACK).BuyButton);
 
-                var (result, message, done) = Buy(app, SILVER_PACK);
-                Assert.Equal((PurchaseRequestResult.FulfillInsufficientCurrency, "PURCHASE_ERROR_INSUFFICIENT_CURRENCY", true), (result, message, done));
-                Assert.Equal(50, Inventory(app).GetAvailableSilver());
-            }
-        }
-
-        [Fact]
-        public void AGemPackTheLocalGemsCannotPayOpensTheOutOfCurrencyGemStoreAndClosingItEndsThePurchase()
-        {
-            using (var app = Start())
-            {
-                ValidationAndParsing.Sku attempted = null;
-                bool done = false;
-                app.Get<ShowGemStoreSignal>().AddListener((sku, action) => attempted = sku);
-
-                app.Get<HandlePurchaseOrPopGemStoreSignal>().Dispatch(GOLD_PACK, () => done = true);
-
-                PersistentStoreModel store = app.Get<PersistentStoreModel>();
-                OutOfCurrencyStoreView view = null;
-                Assert.True(app.RunUntil(() => (view = Object.FindObjectOfType<OutOfCurrencyStoreView>()) != null && !store.IsWaitingForOffers));
-                Assert.Equal("gold_pack", attempted.Id);
-                Assert.Equal("OutOfCurrencyStore", app.TopScreen());
-                Assert.False(done);
+                OutOfCurrencyStoreView view = app.Shown<OutOfCurrencyStoreView>("OutOfCurrencyStore");
+                Assert.True(app.RunUntil(() => OfferIds(view.GemsContent).Length > 0));
+                Assert.Equal(new[] { "StoreOfferGem_com.bravonor.heroes.gems_1200", "StoreOfferGem_" + GEMS_100 }, OfferIds(view.GemsContent));
+                Assert.Equal("gold_pack", view.AttemptedSku.Id);
                 // What the close button calls (its click is wired in the prefab, not in the stand-in's placeholder).
                 view.OnCloseButtonClicked();
-                Assert.True(app.RunUntil(() => done && app.TopScreen() == "LandingScreen"));
+                Assert.True(app.RunUntil(() => app.TopScreen() == "PersistentStore" && Object.FindObjectOfType<OutOfCurrencyStoreView>() == null));
                 Assert.Empty(app.Server.Player.RefusedReceipts);
                 Assert.Equal(0, Inventory(app).GetTotalGems());
             }
