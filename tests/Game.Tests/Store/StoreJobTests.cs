@@ -6,6 +6,7 @@ using BravoNor.Engine.Utilities;
 using BravoNor.HeroReward;
 using BravoNor.Identity;
 using BravoNor.Inventory;
+using BravoNor.LandingScreen;
 using BravoNor.Nimble.Mtx;
 using BravoNor.PackOpening;
 using BravoNor.Purchasing;
@@ -247,17 +248,42 @@ namespace Game.Tests.Store
             }
         }
 
+        // Needs Crazy Dave's animator states (issue 17): his intro and outro end only there.
         [Fact]
-        public void TheStoreTutorialSeenSignalsSetTheTagsTheTutorialModelReads()
+        public void APlayerWhoCanPayTheTutorialOfferMeetsTheLandingScreenStoreTutorialThenTheStoreTutorialUntilBuyingIt()
         {
             using (var app = Start())
             {
+                GiveOnServer(app, "gemsEarned", 150);
+                bool started = false;
+                app.Get<LandingScreenStoreTutorialStartSignal>().AddOnce(() => started = true);
                 UserService user = app.Get<UserService>();
 
-                app.Get<LandingScreenStoreTutorialSeenSignal>().Dispatch();
-                Assert.Equal((1, 0), (user.GetTagValue(UserTag.HasSeenStore), user.GetTagValue(UserTag.TutorialSeenStoreOffers)));
-                app.Get<StoreTutorialSeenSignal>().Dispatch();
-                Assert.Equal(1, user.GetTagValue(UserTag.TutorialSeenStoreOffers));
+                // As the collection screen's back button does.
+                app.Get<ShowLandingScreenSignal>().Dispatch();
+
+                Assert.True(app.RunUntil(() => started && app.TopScreen() == "LandingScreenStoreTutorial"));
+                Assert.True(app.RunUntil(() => user.GetTagValue(UserTag.HasSeenStore) == 1));
+                // The player taps through Crazy Dave until the store opens on its own tutorial.
+                PersistentStoreView store = null;
+                try
+                {
+                    Assert.True(app.RunUntil(() =>
+                    {
+                        Input.SetTouches(new Touch { phase = TouchPhase.Began });
+                        store = app.TopScreen() == "PersistentStore" ? Object.FindObjectOfType<PersistentStoreView>() : null;
+                        return store != null && Object.FindObjectOfType<StoreTutorialView>() != null && user.GetTagValue(UserTag.TutorialSeenStoreOffers) == 1;
+                    }));
+                }
+                finally
+                {
+                    Input.SetTouches();
+                }
+                Assert.False(((ScrollRect)store.PacksTab).vertical);
+
+                Tap(app, Offer<SingleSkuStoreOfferView>("StoreOfferPack_" + GOLD_PACK).BuyButton);
+                Assert.True(((ScrollRect)store.PacksTab).vertical);
+                OpenPacks(app, 1);
                 Assert.False(app.Get<StoreTutorialModel>().NeedsToSeeStoreTutorial());
             }
         }
