@@ -2,8 +2,10 @@ using System.Collections;
 using System.Linq;
 using BravoNor.Common;
 using BravoNor.Draper;
+using BravoNor.Store;
 using LanroNix.DraperClient;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Game.Tests.Draper
 {
@@ -38,19 +40,20 @@ namespace Game.Tests.Draper
         }
 
         [Fact]
-        public void AnAdsOpenScreenActionShowsTheStoreWhoseTargetedOffersAreAskedOfTheAdService()
+        public void AnAdsOpenScreenActionShowsTheStoreWithTheTargetedOffersTheAdServiceServed()
         {
             using (AppHost app = AppHost.StartReturningPlayer())
             {
                 ScreenLoader screens = app.Get<ScreenLoader>();
 
-                // A native ad's click as its canvas hands it on (the stand-in serves no ad to click).
+                // A native ad's click as its canvas hands it on.
                 app.Get<HeroesNativeAdProviderActionDelegatee>().HandleAction(new Hashtable { { "action", "OpenScreen:store-packs" } }, false);
 
                 Assert.True(app.RunUntil(() => screens.GetTopScreen().Name == "PersistentStore"));
-                DraperBase draper = app.Get<DraperBase>();
-                Assert.True(app.RunUntil(() => draper.Requests.Count(r => r.Kind == "GetAds") == 2));
-                Assert.Equal(new[] { "persistentStore", "featuredOffers" }, draper.Requests.Where(r => r.Kind == "GetAds").Select(r => r.PlacementName));
+                PersistentStoreModel store = app.Get<PersistentStoreModel>();
+                Assert.True(app.RunUntil(() => store.PersistentStoreVisible && !store.IsWaitingForOffers));
+                Assert.Equal(new[] { "persistentStore", "featuredOffers" }, app.Get<DraperBase>().Requests.Where(r => r.Kind == "GetAds").Select(r => r.PlacementName));
+                Assert.Equal(3, Object.FindObjectOfType<PersistentStoreView>().PacksContent.GetComponentsInChildren<StoreOfferView>().Length);
             }
         }
     }

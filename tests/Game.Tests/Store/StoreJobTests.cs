@@ -23,8 +23,8 @@ namespace Game.Tests.Store
 {
     // The store's jobs from the app's start, for a returning player on the landing screen. The store button lives
     // in the top HUD, a scene object the stand-in does not build, so the store opens by the button mediator's signal;
-    // with no targeted offers (the ad stand-in serves none) no offer button shows, so purchases start by the signal
-    // the store's buy buttons dispatch.
+    // its offers are the ones the ad stand-in serves from the shipped files, bought by tapping their buttons. The
+    // purchase error paths start by the signal those buttons dispatch.
     [Collection("Engine")]
     public class StoreJobTests
     {
