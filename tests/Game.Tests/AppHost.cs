@@ -38,6 +38,7 @@ namespace Game.Tests
                 server.Start();
             }
             Server = server;
+            UnityEngine.Application.logMessageReceived += RecordException;
             Environment.SetEnvironmentVariable(ServerEnvironment.SERVER_URL_VARIABLE, Server.Url);
             EngineLoop.Reset();
             Host.AppStart.Start(assets, Data);
@@ -74,6 +75,9 @@ namespace Game.Tests
         }
 
         public GameServer.Server Server { get; }
+
+        // The exceptions logged since this launch started (an exception in the log of a passing job is a failure).
+        public List<string> Exceptions { get; } = new List<string>();
 
         public AppContext Context { get; }
 
@@ -121,8 +125,17 @@ namespace Game.Tests
             return RunUntil(() => Host.AppStart.Give(new KeyValuePair<string, string>(objectName, text)));
         }
 
+        private void RecordException(string message, string trace, LogType type)
+        {
+            if (type == LogType.Exception)
+            {
+                Exceptions.Add(message + "\n" + trace);
+            }
+        }
+
         private void Stop()
         {
+            UnityEngine.Application.logMessageReceived -= RecordException;
             UnityEngine.Application.Quit();
             EngineLoop.Reset();
             EngineLoop.RunFrame();

@@ -111,16 +111,32 @@ namespace UnityEngine
             GameObject root = new GameObject(name, true);
             Dictionary<string, Type[]> fieldParts = new Dictionary<string, Type[]>();
             Dictionary<string, string> prefabFields = new Dictionary<string, string>();
+            Dictionary<string, int> entryCounts = new Dictionary<string, int>();
+            Dictionary<string, JToken> values = new Dictionary<string, JToken>();
             foreach (string line in lines.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
             {
                 int colon = line.IndexOf(':');
+                int equals = line.IndexOf(" = ", StringComparison.Ordinal);
+                if (equals > 0 && (colon < 0 || equals < colon))
+                {
+                    // A line "Field = JSON" sets a serialized value field of the root's components, as an .asset file does.
+                    values[line.Substring(0, equals).Trim()] = JToken.Parse(line.Substring(equals + 3));
+                    continue;
+                }
+                string key = colon > 0 ? line.Substring(0, colon).Trim() : null;
+                if (key != null && key.EndsWith("]"))
+                {
+                    // A line "Field[N]: Type1 Type2" fills the list or array field Field with N placeholder entries.
+                    entryCounts[key.Substring(0, key.IndexOf('['))] = int.Parse(key.Substring(key.IndexOf('[') + 1).TrimEnd(']'));
+                    key = key.Substring(0, key.IndexOf('['));
+                }
                 if (colon > 0 && line.Substring(colon + 1).Contains("/"))
                 {
-                    prefabFields[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
+                    prefabFields[key] = line.Substring(colon + 1).Trim();
                 }
                 else if (colon > 0)
                 {
-                    fieldParts[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(t => PrefabType(name, t)).ToArray();
+                    fieldParts[key] = line.Substring(colon + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(t => PrefabType(name, t)).ToArray();
                 }
                 else
                 {
@@ -131,6 +147,11 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in Cloner.SerializedFields(component.GetType()))
                 {
+                    if (values.TryGetValue(field.Name, out JToken value))
+                    {
+                        field.SetValue(component, value.ToObject(field.FieldType, Serializer()));
+                        continue;
+                    }
                     if (prefabFields.TryGetValue(field.Name, out string prefabPath))
                     {
                         // A field that points at another prefab holds that prefab (its root, or the root's component of the field's type).
@@ -139,10 +160,11 @@ namespace UnityEngine
                         continue;
                     }
                     fieldParts.TryGetValue(field.Name, out Type[] parts);
-                    FillPlaceholder(root, component, field, parts);
+                    entryCounts.TryGetValue(field.Name, out int count);
+                    FillPlaceholder(root, component, field, parts, count);
                 }
             }
-            // A line "Field.Inner: Type1 Type2" gives the placeholder of Field a placeholder child for its field Inner (paths go deeper the same way).
+            // A line "Field.Inner: Type1 Type2" gives the placeholder of Field (each entry of a list Field) a placeholder child for its field Inner (paths go deeper the same way).
             foreach (KeyValuePair<string, Type[]> nested in fieldParts.Where(p => p.Key.Contains('.')).OrderBy(p => p.Key.Count(c => c == '.')))
             {
                 string[] path = nested.Key.Split('.');
@@ -151,12 +173,15 @@ namespace UnityEngine
                 {
                     owner = Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == path[i])?.GetValue(owner);
                 }
-                FieldInfo field = owner == null ? null : Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == path[path.Length - 1]);
-                if (!(owner is Component component) || field == null)
+                foreach (object entry in owner is IList entries ? entries.Cast<object>() : new[] { owner })
                 {
-                    throw new UnityException("Prefab " + name + " names an unknown field path " + nested.Key);
+                    FieldInfo field = entry == null ? null : Cloner.SerializedFields(entry.GetType()).FirstOrDefault(f => f.Name == path[path.Length - 1]);
+                    if (!(entry is Component component) || field == null)
+                    {
+                        throw new UnityException("Prefab " + name + " names an unknown field path " + nested.Key);
+                    }
+                    FillPlaceholder(component.gameObject, component, field, nested.Value, 0);
                 }
-                FillPlaceholder(component.gameObject, component, field, nested.Value);
             }
             return root;
         }
@@ -166,33 +191,48 @@ namespace UnityEngine
             return FindType(name) ?? throw new UnityException("Prefab " + prefab + " names an unknown component type " + name);
         }
 
-        private static void FillPlaceholder(GameObject root, Component component, FieldInfo field, Type[] parts)
+        private static void FillPlaceholder(GameObject root, Component component, FieldInfo field, Type[] parts, int count)
         {
             Type type = field.FieldType;
             if (field.GetValue(component) != null)
             {
                 return;
             }
-            if (type.IsArray)
+            if (type.IsArray || typeof(IList).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
             {
-                field.SetValue(component, Array.CreateInstance(type.GetElementType(), 0));
-            }
-            else if (typeof(IList).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
-            {
-                field.SetValue(component, Activator.CreateInstance(type));
+                Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                IList list = type.IsArray ? Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(type);
+                for (int i = 0; i < count; i++)
+                {
+                    object entry = Placeholder(root, field.Name, element, parts);
+                    if (type.IsArray)
+                    {
+                        list[i] = entry;
+                    }
+                    else
+                    {
+                        list.Add(entry);
+                    }
+                }
+                field.SetValue(component, list);
             }
             else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) && (!type.IsAbstract || parts != null))
             {
-                GameObject child = new GameObject(field.Name, true);
-                child.transform.SetParent(root.transform, false);
-                Component first = null;
-                foreach (Type part in parts ?? (type == typeof(GameObject) ? new Type[0] : new[] { type }))
-                {
-                    Component added = child.AddComponentWithoutMessages(part);
-                    first = first ?? added;
-                }
-                field.SetValue(component, type == typeof(GameObject) ? (object)child : first);
+                field.SetValue(component, Placeholder(root, field.Name, type, parts));
             }
+        }
+
+        private static object Placeholder(GameObject root, string name, Type type, Type[] parts)
+        {
+            GameObject child = new GameObject(name, true);
+            child.transform.SetParent(root.transform, false);
+            Component first = null;
+            foreach (Type part in parts ?? (type == typeof(GameObject) ? new Type[0] : new[] { type }))
+            {
+                Component added = child.AddComponentWithoutMessages(part);
+                first = first ?? added;
+            }
+            return type == typeof(GameObject) ? (object)child : first;
         }
 
         internal static Object ReadAsset(JObject data, Type type)
@@ -207,12 +247,16 @@ namespace UnityEngine
                 return null;
             }
             Object asset = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Blank(type);
-            JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = new FieldResolver(), Converters = { new ScriptableObjectConverter() } });
             using (JsonReader reader = data.CreateReader())
             {
-                serializer.Populate(reader, asset);
+                Serializer().Populate(reader, asset);
             }
             return asset;
+        }
+
+        private static JsonSerializer Serializer()
+        {
+            return JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = new FieldResolver(), Converters = { new ScriptableObjectConverter(), new PrefabConverter() } });
         }
 
         // A ScriptableObject held in a field or list is of the type its own "m_Script" names, as a sub-asset is.
@@ -228,6 +272,28 @@ namespace UnityEngine
             public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
             {
                 return reader.TokenType == JsonToken.Null ? null : ReadAsset(JObject.Load(reader), objectType);
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        // A GameObject or component field holds the prefab its path names (its root, or the root's component of the field's type).
+        private sealed class PrefabConverter : JsonConverter
+        {
+            public override bool CanWrite => false;
+
+            public override bool CanConvert(Type objectType)
+            {
+                return objectType == typeof(GameObject) || typeof(Component).IsAssignableFrom(objectType);
+            }
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                GameObject prefab = reader.TokenType == JsonToken.Null ? null : Resources.Load<GameObject>((string)reader.Value);
+                return objectType == typeof(GameObject) || prefab == null ? (object)prefab : prefab.GetComponent(objectType);
             }
 
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)

@@ -1,3 +1,4 @@
+using System.Linq;
 using BravoNor.Common;
 using BravoNor.Quests;
 using UnityEngine;
@@ -21,8 +22,11 @@ namespace Game.Tests.Quests
 
                 Assert.True(app.RunUntil(() => visible));
                 Assert.Equal("QuestScreen", app.Get<ScreenLoader>().GetTopScreen().Name);
-                Assert.NotNull(Object.FindObjectOfType<QuestScreenView>());
                 var quests = app.Get<QuestProvider>();
+                var titles = Object.FindObjectOfType<QuestScreenView>().ActivePanels.Select(panel => panel.TitleText.text).ToList();
+                Assert.Equal(new[] { "Second Chances", "Ranked Up" }, titles.Take(2));
+                app.RunUntil(() => false, 5);
+                Assert.Empty(app.Exceptions);
                 Assert.False(quests.CanRefresh("Q_ReachRank1"));
                 quests.DebugCheatAssignQuest("R_CraftCards");
                 Assert.True(app.RunUntil(() => quests.IsActive("R_CraftCards")));
