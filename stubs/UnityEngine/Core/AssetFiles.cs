@@ -8,6 +8,7 @@ using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -113,10 +114,18 @@ namespace UnityEngine
             Dictionary<string, string> prefabFields = new Dictionary<string, string>();
             Dictionary<string, int> entryCounts = new Dictionary<string, int>();
             Dictionary<string, JToken> values = new Dictionary<string, JToken>();
+            Dictionary<string, string> clicks = new Dictionary<string, string>();
             foreach (string line in lines.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
             {
                 int colon = line.IndexOf(':');
                 int equals = line.IndexOf(" = ", StringComparison.Ordinal);
+                int arrow = line.IndexOf(" -> ", StringComparison.Ordinal);
+                if (arrow > 0)
+                {
+                    // A line "Field.Button -> Method" wires the button's click to the method of the button field's owner, as the art does.
+                    clicks[line.Substring(0, arrow).Trim()] = line.Substring(arrow + 4).Trim();
+                    continue;
+                }
                 if (equals > 0 && (colon < 0 || equals < colon))
                 {
                     // A line "Field = JSON" sets a serialized value field of the root's components, as an .asset file does.
@@ -154,9 +163,10 @@ namespace UnityEngine
                     }
                     if (prefabFields.TryGetValue(field.Name, out string prefabPath))
                     {
-                        // A field that points at another prefab holds that prefab (its root, or the root's component of the field's type).
-                        GameObject other = Resources.Load<GameObject>(prefabPath) ?? throw new UnityException("Prefab " + name + " points at a missing prefab " + prefabPath);
-                        field.SetValue(component, field.FieldType == typeof(GameObject) ? (object)other : other.GetComponent(field.FieldType));
+                        // A field that points at another prefab holds that prefab (its root, or the root's component of the field's type), or at an asset, that asset.
+                        Object other = Resources.Load(prefabPath, typeof(Component).IsAssignableFrom(field.FieldType) ? typeof(GameObject) : field.FieldType)
+                            ?? throw new UnityException("Prefab " + name + " points at a missing prefab " + prefabPath);
+                        field.SetValue(component, other is GameObject prefab && field.FieldType != typeof(GameObject) ? prefab.GetComponent(field.FieldType) : other);
                         continue;
                     }
                     fieldParts.TryGetValue(field.Name, out Type[] parts);
@@ -167,23 +177,39 @@ namespace UnityEngine
             // A line "Field.Inner: Type1 Type2" gives the placeholder of Field (each entry of a list Field) a placeholder child for its field Inner (paths go deeper the same way).
             foreach (KeyValuePair<string, Type[]> nested in fieldParts.Where(p => p.Key.Contains('.')).OrderBy(p => p.Key.Count(c => c == '.')))
             {
-                string[] path = nested.Key.Split('.');
-                object owner = root.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == path[0]));
-                for (int i = 0; owner != null && i < path.Length - 1; i++)
-                {
-                    owner = Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == path[i])?.GetValue(owner);
-                }
+                object owner = Owner(root, nested.Key);
                 foreach (object entry in owner is IList entries ? entries.Cast<object>() : new[] { owner })
                 {
-                    FieldInfo field = entry == null ? null : Cloner.SerializedFields(entry.GetType()).FirstOrDefault(f => f.Name == path[path.Length - 1]);
-                    if (!(entry is Component component) || field == null)
-                    {
-                        throw new UnityException("Prefab " + name + " names an unknown field path " + nested.Key);
-                    }
-                    FillPlaceholder(component.gameObject, component, field, nested.Value, 0);
+                    FieldInfo field = Field(name, entry, nested.Key);
+                    entryCounts.TryGetValue(nested.Key, out int count);
+                    FillPlaceholder(((Component)entry).gameObject, (Component)entry, field, nested.Value, count);
                 }
             }
+            foreach (KeyValuePair<string, string> click in clicks)
+            {
+                object owner = Owner(root, click.Key);
+                ((Button)Field(name, owner, click.Key).GetValue(owner)).onClick.AddPersistentListener((Object)owner, click.Value);
+            }
             return root;
+        }
+
+        // The object holding the last field of a path of serialized fields from the root's components.
+        private static object Owner(GameObject root, string fieldPath)
+        {
+            string[] path = fieldPath.Split('.');
+            object owner = root.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == path[0]));
+            for (int i = 0; owner != null && i < path.Length - 1; i++)
+            {
+                owner = Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == path[i])?.GetValue(owner);
+            }
+            return owner;
+        }
+
+        private static FieldInfo Field(string prefab, object owner, string fieldPath)
+        {
+            string last = fieldPath.Substring(fieldPath.LastIndexOf('.') + 1);
+            FieldInfo field = owner == null ? null : Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == last);
+            return owner is Component && field != null ? field : throw new UnityException("Prefab " + prefab + " names an unknown field path " + fieldPath);
         }
 
         private static Type PrefabType(string prefab, string name)

@@ -32,10 +32,10 @@ namespace Game.Tests.Progression
 
                 Assert.True(app.Give("CollectButton"));
                 Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen()?.Name == "QuestRollupScreen"));
-                // As the roll-up screen's continue does (that screen's prefab is not shipped).
-                app.Get<GameOverFlowCoordinator>().HandleQuestRollupDone();
+                Assert.True(app.Give("ContinueButton"));
                 Assert.True(app.RunUntil(() => app.Get<GameConfig>().ProgressionNode.NodeId == "Campaign_Plant_001_2"
                     && app.Get<ScreenLoader>().GetTopScreen()?.Name == ShowGameCommand.GAME_SCREEN_NAME));
+                Assert.Empty(app.Exceptions);
             }
         }
 
@@ -54,7 +54,7 @@ namespace Game.Tests.Progression
                 Assert.Equal(silver, app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory().GetAvailableSilver());
                 Assert.Equal(0, app.Get<PvEProgressTracker>().GetWins(101, 0));
 
-                app.Get<GameOverFlowCoordinator>().HandleQuestRollupDone();
+                Assert.True(app.Give("ContinueButton"));
                 Assert.True(app.RunUntil(() => Object.FindObjectsOfType<GameContextView>().Any(view => view != lost)));
                 Assert.True(app.RunUntil(() => lost == null));
                 Assert.Equal("Campaign_Plant_001_1", app.Get<GameConfig>().ProgressionNode.NodeId);

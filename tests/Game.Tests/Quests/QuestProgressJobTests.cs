@@ -46,6 +46,12 @@ namespace Game.Tests.Quests
                     Assert.Equal(QuestPopupTypeViewArg.QuestPopupType.Completed, popup.QuestPopupType);
                     Assert.Equal(new[] { 0, 1, 1 }, new[] { popup.InitialProgress, popup.FinalProgress, popup.GoalProgress });
                     Assert.Equal(25, popup.Reward.gems);
+
+                    queue.QueuePopup(popup);
+                    app.Get<ShowQuestPopupsFromQueueSignal>().Dispatch(() => { });
+                    QuestPanelView shown = app.Shown<QuestPopupView>("QuestPopupsScreen").Panel;
+                    Assert.Equal(new[] { "Ranked Up", "1 / 1", "25" }, new[] { shown.TitleText.text, shown.ProgressText.text, shown.RewardIconViews.Single().RewardText.text });
+                    Assert.Empty(app.Exceptions);
                 }
             }
             finally

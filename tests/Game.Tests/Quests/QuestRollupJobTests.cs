@@ -1,6 +1,7 @@
 using System.Linq;
 using BravoNor.Common;
 using BravoNor.Quests;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Quests
@@ -18,13 +19,16 @@ namespace Game.Tests.Quests
 
                 app.Get<DoGameOverQuestRollupFlowSignal>().Dispatch();
 
-                Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen().Name == "QuestRollupScreen"));
+                QuestRollupScreenView screen = app.Shown<QuestRollupScreenView>("QuestRollupScreen");
                 var presentations = app.Get<QuestRollupScreenContext>().Presentations;
                 QuestRollupQuestPresentation rank = presentations.Single(p => p.QuestId == "Q_ReachRank1");
                 Assert.Equal(QuestRollupQuestPresentationType.Completed, rank.Type);
                 Assert.Equal(new[] { 1, 1, 1 }, new[] { rank.InitialProgress, rank.FinalProgress, rank.PanelData.Goal });
                 Assert.Equal("Ranked Up", rank.PanelData.Title);
                 Assert.Equal(QuestRollupQuestPresentationType.Progressed, presentations.Single(p => p.QuestId == "F_UnlockMulligan").Type);
+                var shown = screen.Panels.Select(panel => panel.AttachPoint.GetComponentInChildren<QuestPanelView>()?.TitleText.text);
+                Assert.Contains("Ranked Up", shown);
+                Assert.Empty(app.Exceptions);
             }
         }
     }
