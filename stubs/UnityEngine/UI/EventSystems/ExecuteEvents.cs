@@ -1,4 +1,5 @@
 // Stand-in for UnityEngine.EventSystems.ExecuteEvents: sends an event to every enabled handler component of a GameObject.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -27,7 +28,15 @@ namespace UnityEngine.EventSystems
             }
             foreach (var handler in handlers)
             {
-                functor(handler, eventData);
+                // As the engine does, a handler's exception is logged and the event goes on.
+                try
+                {
+                    functor(handler, eventData);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
             return handlers.Count > 0;
         }
