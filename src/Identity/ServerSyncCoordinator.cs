@@ -24,6 +24,8 @@ namespace BravoNor.Identity
 
         [Inject] public OnlineRequiredForServerSyncSignal OnlineRequiredForServerSyncSignal { private get; set; }
 
+        [Inject] public ShowOnlineRequiredForServerSyncMessageSignal ShowOnlineRequiredForServerSyncMessageSignal { private get; set; }
+
         [PostConstruct]
         public void Init()
         {
@@ -78,6 +80,7 @@ namespace BravoNor.Identity
             if (needsRetry)
             {
                 OnlineRequiredForServerSyncSignal.Dispatch();
+                ShowOnlineRequiredForServerSyncMessageSignal.Dispatch();
             }
 
             if (HeldResults != null)

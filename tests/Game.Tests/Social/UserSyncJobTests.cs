@@ -2,6 +2,7 @@ using System;
 using BravoNor.Common;
 using BravoNor.Engine.Data;
 using BravoNor.Identity;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Social
@@ -29,6 +30,23 @@ namespace Game.Tests.Social
                 Assert.Equal(1588291200L, (long)app.Server.Player.User["NamedDates"]["NamedDates"]["DateOfLastPvP"]);
                 Assert.Equal(5, user.GetTagValue(UserTag.TotalPvpGames));
                 Assert.False(inFlight.FileExists());
+            }
+        }
+
+        // A purchase's required inventory sync fails while the server is down: the player is told to go online.
+        [Fact]
+        public void AFailedPurchaseSyncShowsTheOnlineRequiredMessage()
+        {
+            using (var app = AppHost.StartReturningPlayer())
+            {
+                app.Server.Dispose();
+
+                app.Get<BravoNor.Purchasing.SyncAfterPurchaseSignal>().Dispatch();
+
+                GameObject message = null;
+                Assert.True(app.RunUntil(() => (message = GameObject.Find("OnlineRequiredForServerSync(Clone)")) != null));
+                Assert.True(app.RunUntil(() => message.GetComponent<TMPro.TextMeshProUGUI>().text == "Connect to the internet to save your progress."));
+                Assert.Empty(app.Exceptions);
             }
         }
     }
