@@ -8,6 +8,7 @@ using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -111,16 +112,40 @@ namespace UnityEngine
             GameObject root = new GameObject(name, true);
             Dictionary<string, Type[]> fieldParts = new Dictionary<string, Type[]>();
             Dictionary<string, string> prefabFields = new Dictionary<string, string>();
+            Dictionary<string, int> entryCounts = new Dictionary<string, int>();
+            Dictionary<string, JToken> values = new Dictionary<string, JToken>();
+            Dictionary<string, string> clicks = new Dictionary<string, string>();
             foreach (string line in lines.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
             {
                 int colon = line.IndexOf(':');
+                int equals = line.IndexOf(" = ", StringComparison.Ordinal);
+                int arrow = line.IndexOf(" -> ", StringComparison.Ordinal);
+                if (arrow > 0)
+                {
+                    // A line "Field.Button -> Method" wires the button's click to the method of the button field's owner, as the art does.
+                    clicks[line.Substring(0, arrow).Trim()] = line.Substring(arrow + 4).Trim();
+                    continue;
+                }
+                if (equals > 0 && (colon < 0 || equals < colon))
+                {
+                    // A line "Field = JSON" sets a serialized value field of the root's components, as an .asset file does.
+                    values[line.Substring(0, equals).Trim()] = JToken.Parse(line.Substring(equals + 3));
+                    continue;
+                }
+                string key = colon > 0 ? line.Substring(0, colon).Trim() : null;
+                if (key != null && key.EndsWith("]"))
+                {
+                    // A line "Field[N]: Type1 Type2" fills the list or array field Field with N placeholder entries.
+                    entryCounts[key.Substring(0, key.IndexOf('['))] = int.Parse(key.Substring(key.IndexOf('[') + 1).TrimEnd(']'));
+                    key = key.Substring(0, key.IndexOf('['));
+                }
                 if (colon > 0 && line.Substring(colon + 1).Contains("/"))
                 {
-                    prefabFields[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
+                    prefabFields[key] = line.Substring(colon + 1).Trim();
                 }
                 else if (colon > 0)
                 {
-                    fieldParts[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(t => PrefabType(name, t)).ToArray();
+                    fieldParts[key] = line.Substring(colon + 1).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(t => PrefabType(name, t)).ToArray();
                 }
                 else
                 {
@@ -131,31 +156,50 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in Cloner.SerializedFields(component.GetType()))
                 {
+                    if (values.TryGetValue(field.Name, out JToken value))
+                    {
+                        field.SetValue(component, value.ToObject(field.FieldType, Serializer()));
+                        continue;
+                    }
                     if (prefabFields.TryGetValue(field.Name, out string prefabPath))
                     {
                         PointAt(name, component, field, prefabPath);
                         continue;
                     }
                     fieldParts.TryGetValue(field.Name, out Type[] parts);
-                    FillPlaceholder(root, component, field, parts);
+                    entryCounts.TryGetValue(field.Name, out int count);
+                    FillPlaceholder(root, component, field, parts, count);
                 }
             }
-            // A line "Field.Inner: Type1 Type2" gives the placeholder of Field a placeholder child for its field Inner (paths go deeper the same way);
+            // A line "Field.Inner: Type1 Type2" gives the placeholder of Field (each entry of a list Field) a placeholder child for its field Inner (paths go deeper the same way);
             // "Field.Inner: Path" points that field (of the placeholder's component that has it) at an asset.
             foreach (KeyValuePair<string, Type[]> nested in fieldParts.Where(p => p.Key.Contains('.')).OrderBy(p => p.Key.Count(c => c == '.')))
             {
-                (Component component, FieldInfo field) = FieldOnPath(name, root, nested.Key);
-                FillPlaceholder(component.gameObject, component, field, nested.Value);
+                foreach (object entry in Entries(Owner(root, nested.Key)))
+                {
+                    (Component component, FieldInfo field) = Field(name, entry, nested.Key);
+                    entryCounts.TryGetValue(nested.Key, out int count);
+                    FillPlaceholder(component.gameObject, component, field, nested.Value, count);
+                }
             }
             foreach (KeyValuePair<string, string> nested in prefabFields.Where(p => p.Key.Contains('.')))
             {
-                (Component component, FieldInfo field) = FieldOnPath(name, root, nested.Key);
-                PointAt(name, component, field, nested.Value);
+                foreach (object entry in Entries(Owner(root, nested.Key)))
+                {
+                    (Component component, FieldInfo field) = Field(name, entry, nested.Key);
+                    PointAt(name, component, field, nested.Value);
+                }
+            }
+            foreach (KeyValuePair<string, string> click in clicks)
+            {
+                (Component owner, FieldInfo field) = Field(name, Owner(root, click.Key), click.Key);
+                ((Button)field.GetValue(owner)).onClick.AddPersistentListener(owner, click.Value);
             }
             return root;
         }
 
-        private static (Component, FieldInfo) FieldOnPath(string prefab, GameObject root, string fieldPath)
+        // The object holding the last field of a path of serialized fields from the root's components.
+        private static object Owner(GameObject root, string fieldPath)
         {
             string[] path = fieldPath.Split('.');
             object owner = root.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == path[0]));
@@ -163,7 +207,17 @@ namespace UnityEngine
             {
                 owner = Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == path[i])?.GetValue(owner);
             }
-            string last = path[path.Length - 1];
+            return owner;
+        }
+
+        private static IEnumerable<object> Entries(object owner)
+        {
+            return owner is IList entries ? entries.Cast<object>() : new[] { owner };
+        }
+
+        private static (Component, FieldInfo) Field(string prefab, object owner, string fieldPath)
+        {
+            string last = fieldPath.Substring(fieldPath.LastIndexOf('.') + 1);
             FieldInfo field = owner == null ? null : Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == last);
             if (field == null && owner is Component placeholder)
             {
@@ -171,15 +225,11 @@ namespace UnityEngine
                 owner = placeholder.gameObject.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == last));
                 field = owner == null ? null : Cloner.SerializedFields(owner.GetType()).First(f => f.Name == last);
             }
-            if (!(owner is Component component) || field == null)
-            {
-                throw new UnityException("Prefab " + prefab + " names an unknown field path " + fieldPath);
-            }
-            return (component, field);
+            return owner is Component component && field != null ? (component, field) : throw new UnityException("Prefab " + prefab + " names an unknown field path " + fieldPath);
         }
 
         // A field that points at another prefab holds that prefab (its root, or the root's component of the field's type); any other
-        // field holds the asset at that path (an animator's m_Controller its .controller).
+        // field holds the asset at that path (an animator's m_Controller its .controller, a ScriptableObject its .asset).
         private static void PointAt(string prefab, Component component, FieldInfo field, string path)
         {
             bool toPrefab = field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType);
@@ -192,33 +242,48 @@ namespace UnityEngine
             return FindType(name) ?? throw new UnityException("Prefab " + prefab + " names an unknown component type " + name);
         }
 
-        private static void FillPlaceholder(GameObject root, Component component, FieldInfo field, Type[] parts)
+        private static void FillPlaceholder(GameObject root, Component component, FieldInfo field, Type[] parts, int count)
         {
             Type type = field.FieldType;
             if (field.GetValue(component) != null)
             {
                 return;
             }
-            if (type.IsArray)
+            if (type.IsArray || typeof(IList).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
             {
-                field.SetValue(component, Array.CreateInstance(type.GetElementType(), 0));
-            }
-            else if (typeof(IList).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface)
-            {
-                field.SetValue(component, Activator.CreateInstance(type));
+                Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                IList list = type.IsArray ? Array.CreateInstance(element, count) : (IList)Activator.CreateInstance(type);
+                for (int i = 0; i < count; i++)
+                {
+                    object entry = Placeholder(root, field.Name, element, parts);
+                    if (type.IsArray)
+                    {
+                        list[i] = entry;
+                    }
+                    else
+                    {
+                        list.Add(entry);
+                    }
+                }
+                field.SetValue(component, list);
             }
             else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type) && (!type.IsAbstract || parts != null))
             {
-                GameObject child = new GameObject(field.Name, true);
-                child.transform.SetParent(root.transform, false);
-                Component first = null;
-                foreach (Type part in parts ?? (type == typeof(GameObject) ? new Type[0] : new[] { type }))
-                {
-                    Component added = child.AddComponentWithoutMessages(part);
-                    first = first ?? added;
-                }
-                field.SetValue(component, type == typeof(GameObject) ? (object)child : first);
+                field.SetValue(component, Placeholder(root, field.Name, type, parts));
             }
+        }
+
+        private static object Placeholder(GameObject root, string name, Type type, Type[] parts)
+        {
+            GameObject child = new GameObject(name, true);
+            child.transform.SetParent(root.transform, false);
+            Component first = null;
+            foreach (Type part in parts ?? (type == typeof(GameObject) ? new Type[0] : new[] { type }))
+            {
+                Component added = child.AddComponentWithoutMessages(part);
+                first = first ?? added;
+            }
+            return type == typeof(GameObject) ? (object)child : first;
         }
 
         internal static Object ReadAsset(JObject data, Type type)
@@ -233,12 +298,16 @@ namespace UnityEngine
                 return null;
             }
             Object asset = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : Blank(type);
-            JsonSerializer serializer = JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = new FieldResolver(), Converters = { new ScriptableObjectConverter() } });
             using (JsonReader reader = data.CreateReader())
             {
-                serializer.Populate(reader, asset);
+                Serializer().Populate(reader, asset);
             }
             return asset;
+        }
+
+        private static JsonSerializer Serializer()
+        {
+            return JsonSerializer.Create(new JsonSerializerSettings { ContractResolver = new FieldResolver(), Converters = { new ScriptableObjectConverter(), new PrefabConverter() } });
         }
 
         // A ScriptableObject held in a field or list is of the type its own "m_Script" names, as a sub-asset is.
@@ -254,6 +323,28 @@ namespace UnityEngine
             public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
             {
                 return reader.TokenType == JsonToken.Null ? null : ReadAsset(JObject.Load(reader), objectType);
+            }
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+            {
+                throw new NotSupportedException();
+            }
+        }
+
+        // A GameObject or component field holds the prefab its path names (its root, or the root's component of the field's type).
+        private sealed class PrefabConverter : JsonConverter
+        {
+            public override bool CanWrite => false;
+
+            public override bool CanConvert(Type objectType)
+            {
+                return objectType == typeof(GameObject) || typeof(Component).IsAssignableFrom(objectType);
+            }
+
+            public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+            {
+                GameObject prefab = reader.TokenType == JsonToken.Null ? null : Resources.Load<GameObject>((string)reader.Value);
+                return objectType == typeof(GameObject) || prefab == null ? (object)prefab : prefab.GetComponent(objectType);
             }
 
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
