@@ -1,11 +1,15 @@
 using AntFarm;
 using BravoNor.Common;
+using BravoNor.Decks;
+using BravoNor.Game;
+using BravoNor.LocalDataStore;
 using strange.extensions.command.impl;
 
 namespace BravoNor.Social
 {
     /// <summary>
-    /// Opens the holding screen that starts matchmaking for the friend challenge.
+    /// Opens the holding screen that starts matchmaking for the friend challenge, playing the
+    /// faction and deck saved by the challenge menu.
     /// </summary>
     public class StartChallengeGameCommand : Command
     {
@@ -18,8 +22,18 @@ namespace BravoNor.Social
         [Inject]
         public PrefabListLoadableScreenWithContext Screen { private get; set; }
 
+        [Inject]
+        public GameConfig GameConfig { private get; set; }
+
+        [Inject]
+        public LocalDataProvider LocalDataProvider { private get; set; }
+
+        [Inject]
+        public SelectedDeckProvider SelectedDeckProvider { private get; set; }
+
         public override void Execute()
         {
+            SelectedDeckProvider.SelectMostRecentValidDeck(GameConfig.PlayerSelectionData, LocalDataProvider.GetLocalData().PvpFaction);
             Screen.Name = "ChallengeHoldingTank";
             Screen.PrefabPaths.Add("Social/Prefabs/ChallengeHoldingTank");
             Screen.Context = new ChallengeHoldingTankConfig { ChallengeState = ChallengeState };

@@ -67,6 +67,7 @@ namespace AntFarm
         [Inject] public IdentitySetReconciliationScreenAllowedSignal IdentitySetReconciliationScreenAllowedSignal { get; set; }
         [Inject] public IdentityPersonaReconcileConflictSignal IdentityPersonaReconcileConflictSignal { get; set; }
         [Inject] public HasIdentityConflictSignal HasIdentityConflictSignal { get; set; }
+        [Inject] public IdentityShowSettingsScreenSignal IdentityShowSettingsScreenSignal { get; set; }
 
         [PostConstruct]
         public void Init()
@@ -92,6 +93,7 @@ namespace AntFarm
             GoogleUnlockAchievementSignal.AddListener(id => UnlockedAchievements.Add(id));
             IdentitySetReconciliationScreenAllowedSignal.AddListener(allowed => ReconciliationScreenAllowed = allowed);
             IdentityPersonaReconcileConflictSignal.AddListener(() => HasIdentityConflictSignal.Dispatch(ConflictedPersonaIds.Count > 1));
+            IdentityShowSettingsScreenSignal.AddListener(ShowIdentitySettingsScreen);
         }
 
         /// <summary>
@@ -323,6 +325,15 @@ namespace AntFarm
             NameEntryResponse = null;
             response?.NameSelectedAction?.Invoke(NameEntryFailures);
             return result;
+        }
+
+        private void ShowIdentitySettingsScreen(bool isComingFromReturningPlayerScreen)
+        {
+            IdentitySettingsView screen = ScreenLoader.LoadView<IdentitySettingsView>(PREFAB_FOLDER + "IdentitySettings", null);
+            if (screen != null)
+            {
+                screen.Show(NimbleBridge.NexusService.GetComponent().GetPersona(), false, isComingFromReturningPlayerScreen);
+            }
         }
 
         /// <summary>

@@ -48,7 +48,7 @@ namespace Game.Tests.SettingsScreen
         }
 
         [Fact]
-        public void FromTheLandingScreenSettingsShowTheOutOfGameOptionsAndTheAccountButtonOnlyToAnAgeCompliantPlayer()
+        public void FromTheLandingScreenSettingsShowTheOutOfGameOptionsAndTheAccountButtonOpeningTheIdentityScreenOnlyToAnAgeCompliantPlayer()
         {
             using (AppHost app = AppHost.StartReturningPlayer())
             {
@@ -61,7 +61,12 @@ namespace Game.Tests.SettingsScreen
                 app.Get<ScreenLoader>().PopScreen();
                 Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen().Name == "LandingScreen" && app.Get<InputNotifierState>().AllowTouchDetection));
                 app.Get<LocalDataProvider>().GetLocalData().IsAgeCompliant = true;
-                Assert.True(OpenSettings(app).GetComponent<SettingsTabView>().AccountsInfoButton.gameObject.activeSelf);
+                AccountInfoButtonView account = OpenSettings(app).GetComponent<SettingsTabView>().AccountsInfoButton;
+                Assert.True(account.gameObject.activeSelf);
+
+                // As the account button's click does: the social module's identity screen opens.
+                account.HandleButtonPress();
+                Assert.Equal("Google: signed out", Object.FindObjectOfType<AntFarm.IdentitySettingsView>().GoogleStatusText.text);
             }
         }
 
