@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using BravoNor.Engine.Data;
+using BravoNor.LocalDataStore;
+
 namespace BravoNor.Identity
 {
     /// <summary>
@@ -8,10 +12,13 @@ namespace BravoNor.Identity
     {
         const string EDITOR_IDENTITY_TOKEN = "EditorUseOnly";
         int NumberOfFailuresRemaining;
+        string Identity;
 
         [Inject] public UnityEditorIdentityProviderComponent UnityEditorIdentityProviderComponent { get; set; }
 
         [Inject] public UnityEditorIdentityGenerator UnityEditorIdentityGenerator { get; set; }
+
+        [Inject] public LocalDataProvider LocalDataProvider { get; set; }
 
         [PostConstruct]
         public void Init()
@@ -25,8 +32,8 @@ namespace BravoNor.Identity
             // one succeeds.
             if (NumberOfFailuresRemaining <= 0)
             {
-                SuccessSignal.Dispatch(new IdentityAndToken
-                    { Id = UnityEditorIdentityGenerator.GetExistingOrGenerateNewIdentifier(), Token = EDITOR_IDENTITY_TOKEN });
+                Identity = PickedInReconciliation(UnityEditorIdentityGenerator.GetExistingOrGenerateNewIdentifier());
+                SuccessSignal.Dispatch(new IdentityAndToken { Id = Identity, Token = GetCurrentAuthToken() });
             }
             else
             {
@@ -35,9 +42,26 @@ namespace BravoNor.Identity
             }
         }
 
+        /// <summary>
+        /// The editor has no account service to switch persona: the identity is the one last
+        /// picked, in the reconciliation history, over this one.
+        /// </summary>
+        string PickedInReconciliation(string identity)
+        {
+            IdentityReconciliationHistory history = LocalDataProvider.GetLocalData().ProfileSelectionHistory;
+            foreach (IdentityReconciliationSelections selection in history == null || history.Selections == null ? new List<IdentityReconciliationSelections>() : history.Selections)
+            {
+                identity = selection.IdentitiesToPickFrom.Contains(identity) ? selection.IdentityPicked : identity;
+            }
+            return identity;
+        }
+
+        /// <summary>
+        /// The editor token names the identity, so the server keeps each identity's data apart.
+        /// </summary>
         public override string GetCurrentAuthToken()
         {
-            return EDITOR_IDENTITY_TOKEN;
+            return EDITOR_IDENTITY_TOKEN + ":" + Identity;
         }
     }
 }

@@ -1,6 +1,8 @@
-// Stand-in for the AntFarm social module's core: the friends list, chat, presence, persona name and sign-in answers, kept in memory. No other player is reachable here, so friends are whoever the player adds, and outside sign-ins (Game Center, Google) answer signed out.
+// Stand-in for the AntFarm social module's core: the friends list, chat, presence, persona name and sign-in answers, kept in memory. Friends are the known players the player adds, and outside sign-ins (Game Center, Google) answer signed out.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 namespace AntFarm
@@ -10,6 +12,7 @@ namespace AntFarm
         public const string PREFAB_FOLDER = "Social/Prefabs/";
         public const int MIN_NAME_LENGTH = 3;
         public const int MAX_NAME_LENGTH = 16;
+        public const string PLAYERS_RESOURCE = "Social/Players";
 
         public bool NimbleInitializeInvoked;
         public bool NimbleInitializeFailedWithoutIdentity;
@@ -181,17 +184,19 @@ namespace AntFarm
 
         /// <summary>
         /// Adds the player of that name as a friend; null when the name is not a valid player name,
-        /// is the player's own or is already a friend.
+        /// no player the servers know (Resources/Social/Players.json), the player's own or already
+        /// a friend's.
         /// </summary>
         public FriendRecord AddFriend(string displayName)
         {
             string ownName = NimbleBridge.NexusService.GetComponent().GetDisplayName();
-            if (!PlayerNameValidator.IsNameValid(displayName) || displayName == ownName
-                || Friends.Exists(friend => friend.DisplayName == displayName))
+            JObject known = !PlayerNameValidator.IsNameValid(displayName) ? null
+                : JArray.Parse(((TextAsset)Resources.Load(PLAYERS_RESOURCE)).text).OfType<JObject>().FirstOrDefault(player => (string)player["DisplayName"] == displayName);
+            if (known == null || displayName == ownName || Friends.Exists(friend => friend.DisplayName == displayName))
             {
                 return null;
             }
-            FriendRecord record = new FriendRecord { PersonaId = Guid.NewGuid().ToString("N"), DisplayName = displayName, IsAnonymousFriend = true };
+            FriendRecord record = new FriendRecord { PersonaId = (string)known["PersonaId"], DisplayName = displayName, IsAnonymousFriend = true };
             Friends.Add(record);
             ChatLogs[record.PersonaId] = new ChatLog { PersonaId = record.PersonaId };
             FriendAddedSignal.Dispatch(record);

@@ -1,4 +1,4 @@
-// Part of the game server stand-in: the multiplayer server's matchmaking and game joining. The one player is matched with a stand-in opponent of the other faction (a challenge: with the persona challenged), found on the ticket's first poll.
+// Part of the game server stand-in: the multiplayer server's matchmaking and game joining. A player is matched with a stand-in opponent of the other faction (a challenge: with the known persona challenged), found on the ticket's first poll.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
@@ -22,18 +22,19 @@ namespace GameServer
 
         private readonly Dictionary<string, JObject> Tickets = new Dictionary<string, JObject>();
         private readonly HashSet<string> JoinedGames = new HashSet<string>();
-        private readonly PlayerData Player;
+        private readonly Personas Personas;
         private int NextTicket;
 
-        public Matchmaking(PlayerData player)
+        public Matchmaking(Personas personas)
         {
-            Player = player;
+            Personas = personas;
         }
 
         public JToken Find(JObject request, bool challenge)
         {
             string opponentId = challenge ? (string)request["OpponentPlayerId"] : "MatchmakingOpponent";
-            if (challenge && (opponentId == null || !Player.PersonaSummaries.ContainsKey(opponentId)))
+            PlayerData opponent = Personas.Find(opponentId);
+            if (challenge && opponent == null)
             {
                 throw new ServerError(404, "OPPONENT_NOT_FOUND", "No persona " + opponentId);
             }
@@ -50,7 +51,7 @@ namespace GameServer
                 ["OpponentSelectionData"] = new JObject
                 {
                     ["PlayerId"] = opponentId,
-                    ["PlayerName"] = opponentId,
+                    ["PlayerName"] = opponent == null ? opponentId : opponent.DisplayName,
                     ["Faction"] = faction,
                     ["HeroId"] = OpponentLoadouts[faction][0],
                     ["DeckId"] = OpponentLoadouts[faction][1]

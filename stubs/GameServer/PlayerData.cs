@@ -1,4 +1,4 @@
-// Part of the game server stand-in: the one player's data it holds (user, inventory, purchases, quests) and what each request does to it.
+// Part of the game server stand-in: one persona's data (user, inventory, purchases, quests) and what each request does to it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -75,12 +75,12 @@ namespace GameServer
             return User;
         }
 
+        public string DisplayName;
+
         /// <summary>
-        /// What is known of other players, by persona id: LastPlayed and CardsCollected (for an
-        /// identity conflict), Rank, Stars and StreakStars (for friends' ranks). Empty unless
-        /// filled in; unknown personas answer zeros.
+        /// When the persona last signed in, in seconds since 1970.
         /// </summary>
-        public readonly Dictionary<string, JObject> PersonaSummaries = new Dictionary<string, JObject>();
+        public long LastPlayed;
 
         public readonly JObject Pvp = new JObject { ["Rank"] = 0, ["Stars"] = 0, ["StreakStars"] = 0 };
 
@@ -94,38 +94,6 @@ namespace GameServer
                 Merge(Pvp, property.Name, property.Value, false);
             }
             return Pvp;
-        }
-
-        /// <summary>
-        /// The ranks known for the personas asked for (those with a Rank in PersonaSummaries).
-        /// </summary>
-        public JToken GetFriendRanks(JObject request)
-        {
-            JArray ranks = new JArray();
-            foreach (string personaId in (Get(request, "PersonaIds") as JArray ?? new JArray()).Select(id => (string)id))
-            {
-                if (personaId != null && PersonaSummaries.TryGetValue(personaId, out JObject summary) && summary["Rank"] != null)
-                {
-                    ranks.Add(new JObject { ["PersonaId"] = personaId, ["Rank"] = summary["Rank"], ["Stars"] = summary["Stars"] ?? 0, ["StreakStars"] = summary["StreakStars"] ?? 0 });
-                }
-            }
-            return new JObject { ["Ranks"] = ranks };
-        }
-
-        public JToken LookUpPersonas(JObject request)
-        {
-            JArray found = new JArray();
-            foreach (JObject entry in (Get(request, "DataSet") as JArray ?? new JArray()).OfType<JObject>())
-            {
-                string personaId = (string)Get(entry, "PersonaID");
-                PersonaSummaries.TryGetValue(personaId ?? string.Empty, out JObject summary);
-                found.Add(new JObject
-                {
-                    ["Index"] = Get(entry, "Index") ?? 0, ["PersonaID"] = personaId,
-                    ["LastPlayed"] = summary?["LastPlayed"] ?? 0, ["CardsCollected"] = summary?["CardsCollected"] ?? 0
-                });
-            }
-            return new JObject { ["DataSet"] = found };
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers (persistence, crafting, quests, multiplayer cheats and matchmaking, GATS config, content): an HttpListener on loopback routing each path the client builds to the one player's data.
+// Stand-in for the game's servers (persistence, crafting, quests, multiplayer cheats and matchmaking, GATS config, content): an HttpListener on loopback routing each path the client builds to the data of the persona its auth token names.
 using System;
 using System.IO;
 using System.Net;
@@ -21,7 +21,12 @@ namespace GameServer
         private readonly HttpListener Listener = new HttpListener();
         private readonly string AssetsPath;
 
+        /// <summary>
+        /// The data of the first persona to sign in that is not a known player (the tests' player).
+        /// </summary>
         public readonly PlayerData Player;
+
+        public readonly Personas Personas;
 
         public readonly Matchmaking Matchmaking;
 
@@ -31,7 +36,8 @@ namespace GameServer
             AssetsPath = assetsPath;
             ContentPath = Path.Combine(assetsPath, "ContentServer");
             Player = new PlayerData(assetsPath);
-            Matchmaking = new Matchmaking(Player);
+            Personas = new Personas(assetsPath, Player);
+            Matchmaking = new Matchmaking(Personas);
             Listener.Prefixes.Add(Url);
         }
 
@@ -140,6 +146,7 @@ namespace GameServer
                 throw new ServerError(401, "NOT_AUTHORIZED", "No auth token");
             }
 
+            PlayerData player = Personas.SignIn(request.Headers[AUTH_TOKEN_HEADER]);
             string batch = request.Headers[BATCH_HEADER];
             string[] parts = path.Split('/');
             if (parts.Length == 4 && parts[0] == "multiplayer" && (parts[2] == "matchmaking" || parts[2] == "games") && method == "GET")
@@ -148,7 +155,7 @@ namespace GameServer
             }
             if (method == "GET" && path == "persistence/v1/playerInfo")
             {
-                return Player.GetPlayerInfo();
+                return player.GetPlayerInfo();
             }
             if (method != "POST")
             {
@@ -157,37 +164,37 @@ namespace GameServer
             switch (path)
             {
                 case "persistence/v1/user/sync":
-                    return Player.SyncUser(Body(text), batch);
+                    return player.SyncUser(Body(text), batch);
                 case "persistence/v1/user/lookup":
-                    return Player.LookUpPersonas(Body(text));
+                    return Personas.LookUp(Body(text));
                 case "persistence/v1/pvp/sync":
-                    return Player.SyncPvp(Body(text));
+                    return player.SyncPvp(Body(text));
                 case "persistence/v1/pvp/friendRanks":
-                    return Player.GetFriendRanks(Body(text));
+                    return Personas.GetFriendRanks(Body(text));
                 case "persistence/v1/inventory/sync":
-                    return Player.SyncInventory(Body(text), batch);
+                    return player.SyncInventory(Body(text), batch);
                 case "persistence/v1/decks/sync":
-                    return Player.SyncDecks(Body(text), batch);
+                    return player.SyncDecks(Body(text), batch);
                 case "persistence/v1/inventory/clearUnviewedPacks":
-                    return Player.ClearUnviewedPacks();
+                    return player.ClearUnviewedPacks();
                 case "persistence/v1/inventory/commitCashPurchase":
-                    return Player.CommitCashPurchase(Body(text));
+                    return player.CommitCashPurchase(Body(text));
                 case "persistence/v1/inventory/commitGemsPurchase":
-                    return Player.CommitGemsPurchase(Body(text));
+                    return player.CommitGemsPurchase(Body(text));
                 case "crafting/v1/craftBuy":
-                    return Player.Craft(Body(text), true);
+                    return player.Craft(Body(text), true);
                 case "crafting/v1/craftSell":
-                    return Player.Craft(Body(text), false);
+                    return player.Craft(Body(text), false);
                 case "quests/v1/getActiveQuests":
-                    return Player.GetActiveQuests(Body(text));
+                    return player.GetActiveQuests(Body(text));
                 case "quests/v1/progressQuests":
-                    return Player.ProgressQuests(Body(text), batch);
+                    return player.ProgressQuests(Body(text), batch);
                 case "quests/v1/cheat":
-                    return Player.CheatQuests(request.QueryString["questId"], request.QueryString["minutesTillNext"]);
+                    return player.CheatQuests(request.QueryString["questId"], request.QueryString["minutesTillNext"]);
                 case "multiplayer/cheat/quests/v1/grantHeroChain":
-                    return Player.GrantHeroChain(request.QueryString["heroId"], request.QueryString["questId"]);
+                    return player.GrantHeroChain(request.QueryString["heroId"], request.QueryString["questId"]);
                 case "multiplayer/cheat/quests/v1/resetAllHeroChains":
-                    return Player.ResetHeroChains();
+                    return player.ResetHeroChains();
             }
             if (path == "multiplayer/v1/matchmaking/find" || path == "multiplayer/v1/matchmaking/challenge")
             {
@@ -203,11 +210,11 @@ namespace GameServer
             }
             if (parts.Length == 5 && parts[0] == "quests" && parts[2] == "quest" && parts[4] == "complete")
             {
-                return Player.CompleteQuest(parts[3]);
+                return player.CompleteQuest(parts[3]);
             }
             if (parts.Length == 5 && parts[0] == "quests" && parts[2] == "quest" && parts[4] == "refresh")
             {
-                return Player.RefreshQuest(parts[3]);
+                return player.RefreshQuest(parts[3]);
             }
             throw new ServerError(404, "NOT_FOUND", method + " " + path);
         }

@@ -67,10 +67,16 @@ namespace Game.Tests
             }
             Array.ForEach(tags, tag => user.Tag(tag));
             user.Save();
-            first.Stop();
-            AppHost next = new AppHost(first.Server, first.Data);
+            AppHost next = first.Relaunch();
             next.RunUntil(() => next.Get<ScreenLoader>().GetTopScreen() != null);
             return next;
+        }
+
+        // The app quit and started again on the same data folder and server.
+        public AppHost Relaunch()
+        {
+            Stop();
+            return new AppHost(Server, Data);
         }
 
         public GameServer.Server Server { get; }
@@ -132,7 +138,10 @@ namespace Game.Tests
         {
             Stop();
             Server.Dispose();
-            Directory.Delete(Data, true);
+            if (Directory.Exists(Data))
+            {
+                Directory.Delete(Data, true);
+            }
         }
     }
 }

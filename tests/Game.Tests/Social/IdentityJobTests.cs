@@ -20,7 +20,7 @@ namespace Game.Tests.Social
                 string identity = app.Get<IdentityProvider>().GetIdentity();
 
                 Assert.Equal(new[] { identity }, Directory.GetDirectories(Application.persistentDataPath + "/PlayerData").Select(Path.GetFileName));
-                Assert.Equal("EditorUseOnly", app.Get<AuthTokenProvider>().GetCurrentAuthToken());
+                Assert.Equal("EditorUseOnly:" + identity, app.Get<AuthTokenProvider>().GetCurrentAuthToken());
                 Assert.Contains("Penelopea", app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory().Heroes.Keys);
                 Assert.Equal(1000, app.Get<UserService>().GetTagValue(UserTag.EloPve));
                 Assert.True(app.Get<UserService>().TagDefined(UserTag.Tutorial1Completed));

@@ -5,6 +5,7 @@ using BravoNor.GameCenter;
 using BravoNor.LocalDataStore;
 using BravoNor.Social;
 using UnityEngine;
+using Game.Tests.Progression;
 using Xunit;
 
 namespace Game.Tests.Social
@@ -32,7 +33,7 @@ namespace Game.Tests.Social
         }
 
         [Fact]
-        public void TheStartedModuleListsTheFriendsAddedAndNotThoseRemovedOnceThePlayerHasAName()
+        public void TheStartedModuleListsTheKnownPlayersAddedAsFriendsAndNotThoseRemovedOnceThePlayerHasAName()
         {
             using (var app = StartWithSocialModule())
             {
@@ -49,6 +50,7 @@ namespace Game.Tests.Social
                 social.ShowFriendsList();
                 var friends = OpenScreen<FriendsMenuView>(module);
                 Assert.Null(friends.OpenAddFriend().AddFriend("Rosa_7"));
+                Assert.Null(OpenScreen<AddFriendView>(module).AddFriend("NoSuchPlayer77"));
                 Assert.NotNull(OpenScreen<AddFriendView>(module).AddFriend("Basil"));
                 Assert.Equal(new[] { "Basil" }, friends.GetEntries().Select(entry => entry.Friend.DisplayName));
                 Assert.Single(social.GetFriendsPersionaIds());
@@ -109,8 +111,6 @@ namespace Game.Tests.Social
                 var module = FindSocialModule().GetInstance<AntFarmSocialModule>();
                 var low = module.AddFriend("Aster");
                 var high = module.AddFriend("Zinnia");
-                app.Server.Player.PersonaSummaries[high.PersonaId] = new Newtonsoft.Json.Linq.JObject { ["Rank"] = 12 };
-                app.Server.Player.PersonaSummaries[low.PersonaId] = new Newtonsoft.Json.Linq.JObject { ["Rank"] = 3 };
 
                 app.Get<SocialService>().ShowFriendsList();
                 var friends = OpenScreen<FriendsMenuView>(FindSocialModule());
@@ -123,10 +123,11 @@ namespace Game.Tests.Social
         }
 
         [Fact]
-        public void ChatToastsFollowThePresenceAndAFriendOnTheSameVersionCanBeChallengedIntoAMatch()
+        public void ChatToastsFollowThePresenceAndAFriendOnTheSameVersionCanBeChallengedIntoAMatchWithTheChosenDeck()
         {
-            using (var app = StartWithSocialModule())
+            using (var app = AppHost.StartReturningPlayer())
             {
+                Assert.True(app.RunUntil(() => FindSocialModule().IsNimbleInitializeInvoked()));
                 var farm = FindSocialModule();
                 var module = farm.GetInstance<AntFarmSocialModule>();
                 var social = app.Get<SocialService>();
@@ -142,40 +143,62 @@ namespace Game.Tests.Social
                 Assert.Equal(2, social.GetChatUnreadMessageCount());
 
                 Assert.True(app.RunUntil(() => !app.Get<BravoNor.Common.ScreenTransitionQueue>().IsTransitionActive()));
+                string deckId = app.GiveDeck("CptBrainz");
+                social.ShowFriendsList();
+                OpenScreen<FriendsMenuView>(farm).GetEntries()[0].OpenChallenge();
+                var menu = OpenScreen<HeroesChallengeMenuView>(farm);
+                menu.SendSelectFactionNotification("Z");
                 var challenges = farm.GetInstance<ChallengeManager>();
-                Assert.False(challenges.SendChallenge(friend, null));
+                Assert.False(menu.ChallengeMenuView.SendChallenge());
                 Assert.Equal(HeroesCustomPresenceMetadataService.CHALLENGE_DENY_REASON_LOCAL_VERSION_IS_NEWER, challenges.LastDenialReason);
                 friend.CustomGameMeta = module.CustomMetadata;
-                Assert.True(challenges.SendChallenge(friend, null));
+                Assert.True(menu.ChallengeMenuView.SendChallenge());
 
                 challenges.ChallengeAccepted(module.CustomMetadata);
                 var pvp = app.Get<BravoNor.Multiplayer.Networking.PvpModel>();
-                Assert.True(app.RunUntil(() => pvp.OpponentPlayerId == friend.PersonaId));
-                Assert.Equal("Matchmaking", app.Get<BravoNor.Common.ScreenLoader>().GetTopScreen().Name);
-                Assert.Equal(BravoNor.Engine.PvpMode.PvpChallenge, pvp.Mode);
+                BravoNor.Matchmaking.MatchmakingView matchmaking = null;
+                Assert.True(app.RunUntil(() => (matchmaking = Object.FindObjectOfType<BravoNor.Matchmaking.MatchmakingView>()) != null && pvp.OpponentSelectionData != null));
+                Assert.Equal(("Basil", BravoNor.Engine.PvpMode.PvpChallenge), (pvp.OpponentSelectionData.PlayerName, pvp.Mode));
+                app.FinishOutro(matchmaking.JoinMatchDialog);
+                Assert.True(app.RunUntil(() => app.TopScreen() == BravoNor.Game.ShowGameCommand.GAME_SCREEN_NAME));
+                Assert.Equal((BravoNor.Engine.FactionType.Zombies, deckId, "CptBrainz"), (pvp.PlayerSelectionData.Faction, pvp.PlayerSelectionData.DeckId, pvp.PlayerSelectionData.HeroId));
             }
         }
+        // Marigold, a player the servers know (Resources/Social/Players.json), as the player's other persona.
+        private const string OTHER_PERSONA = "7e1d3c5b9a2f4e6d8c0b1a3f5e7d9c02-20200120-052000";
+
         [Fact]
-        public void ReconciliationShowsTheServersDataOnTheConflictingPersonasAndThePickRestartsTheApp()
+        public void ReconciliationShowsEachPersonasServerCountsAndThePickedPersonaGoesOnWithItsOwnDataAfterTheRestart()
         {
             using (var app = StartWithSocialModule())
             {
                 var farm = FindSocialModule();
                 string current = app.Get<BravoNor.Identity.IdentityProvider>().GetIdentity();
-                app.Server.Player.PersonaSummaries["persona-b"] = new Newtonsoft.Json.Linq.JObject { ["LastPlayed"] = 1600000000L, ["CardsCollected"] = 212 };
+                System.Func<int> held = () => { lock (app.Server.Player) return ((Newtonsoft.Json.Linq.JObject)app.Server.Player.Inventory["cards"]).Properties().Sum(card => (int)card.Value); };
+                Assert.True(app.RunUntil(() => held() > 0));
                 IdentityData[] shown = null;
                 farm.GetSignalWithParam<OnCompleteFetchDataForIdentityReconciliationSignal, IdentityData[]>().AddListener(data => shown = data);
 
-                farm.GetSignalWithParam<StartFetchDataForIdentityReconciliationSignal, List<string>>().Dispatch(new List<string> { current, "persona-b" });
+                farm.GetSignalWithParam<StartFetchDataForIdentityReconciliationSignal, List<string>>().Dispatch(new List<string> { current, OTHER_PERSONA });
                 Assert.True(app.RunUntil(() => shown != null));
-                Assert.Equal(new[] { 0, 212 }, shown.Select(data => data.CardsCollected));
-                Assert.Equal(1600000000L, shown[1].LastPlayed);
+                Assert.Equal(new[] { held(), 13 }, shown.Select(data => data.CardsCollected));
+                Assert.Equal(1620000000L, shown[1].LastPlayed);
+                Assert.True(shown[0].LastPlayed > 1620000000L);
 
-                farm.DispatchSignalWithValues<SaveToIdentityReconciliationHistorySignal, List<string>, string>(new List<string> { current, "persona-b" }, "persona-b");
+                // The reconciliation screen's pick, as the social module sends it.
+                farm.DispatchSignalWithValues<SaveToIdentityReconciliationHistorySignal, List<string>, string>(new List<string> { current, OTHER_PERSONA }, OTHER_PERSONA);
                 farm.DispatchSignal<SocialTriggerSoftRestartSignal>();
                 EngineLoop.RunFrame();
-                Assert.Equal("persona-b", app.Get<LocalDataProvider>().GetLocalData().ProfileSelectionHistory.Selections[0].IdentityPicked);
                 Assert.True(GameObject.Find("ApplicationRoot") == null);
+
+                using (var next = app.Relaunch())
+                {
+                    Assert.True(next.RunUntil(() => next.Get<BravoNor.Identity.IdentityProvider>().HasIdentity()));
+                    Assert.Equal(OTHER_PERSONA, next.Get<BravoNor.Identity.IdentityProvider>().GetIdentity());
+                    var inventory = next.Get<BravoNor.Inventory.PlayerInventoryHolder>();
+                    Assert.True(next.RunUntil(() => inventory.GetLocalPlayerInventory().GemsEarned == 75));
+                    Assert.Equal(140, inventory.GetLocalPlayerInventory().Sparks);
+                }
             }
         }
     }
