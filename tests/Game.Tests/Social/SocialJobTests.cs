@@ -159,7 +159,6 @@ namespace Game.Tests.Social
                 BravoNor.Matchmaking.MatchmakingView matchmaking = null;
                 Assert.True(app.RunUntil(() => (matchmaking = Object.FindObjectOfType<BravoNor.Matchmaking.MatchmakingView>()) != null && pvp.OpponentSelectionData != null));
                 Assert.Equal(("Basil", BravoNor.Engine.PvpMode.PvpChallenge), (pvp.OpponentSelectionData.PlayerName, pvp.Mode));
-                app.FinishOutro(matchmaking.JoinMatchDialog);
                 Assert.True(app.RunUntil(() => app.TopScreen() == BravoNor.Game.ShowGameCommand.GAME_SCREEN_NAME));
                 Assert.Equal((BravoNor.Engine.FactionType.Zombies, deckId, "CptBrainz"), (pvp.PlayerSelectionData.Faction, pvp.PlayerSelectionData.DeckId, pvp.PlayerSelectionData.HeroId));
             }
