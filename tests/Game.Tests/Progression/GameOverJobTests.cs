@@ -1,6 +1,7 @@
 using System.Linq;
 using BravoNor.Common;
 using BravoNor.Engine;
+using BravoNor.Engine.Data;
 using BravoNor.Game;
 using BravoNor.GameOver;
 using BravoNor.Inventory;
@@ -58,6 +59,25 @@ namespace Game.Tests.Progression
                 Assert.True(app.RunUntil(() => Object.FindObjectsOfType<GameContextView>().Any(view => view != lost)));
                 Assert.True(app.RunUntil(() => lost == null));
                 Assert.Equal("Campaign_Plant_001_1", app.Get<GameConfig>().ProgressionNode.NodeId);
+            }
+        }
+
+        // Rewards holding a pack (in this build only a cheats build's fake rank-up and tier-up rewards hold one) show the pack
+        // screen; its continue plays the screen's outro, and the rewards go on to their end.
+        [Fact]
+        public void PackRewardsScreenGoesOnAfterItsOutro()
+        {
+            using (var app = AppHost.StartReturningPlayer())
+            {
+                bool finished = false;
+                var rewards = new Rewards { Packs = { new UnopenedBoosterPack { PackTypeId = "Premium" } } };
+                app.Get<RewardsCoordinator>().Start(rewards, "GAMEOVER_REWARD_TITLE_FOR_WIN", () => finished = true);
+                GameOverPackRewardsView packs = app.Shown<GameOverPackRewardsView>("GameOverPackRewards");
+                app.RunUntil(() => false, 3);
+                Assert.False(finished);
+                // As the continue button's art does.
+                packs.HandleContinueTapped();
+                Assert.True(app.RunUntil(() => finished));
             }
         }
 
