@@ -38,7 +38,9 @@ namespace BravoNor.Cheats
 			injectionBinder.Bind<PerformanceDebugEntrySetBuilder>().ToSingleton();
 			injectionBinder.Bind<QuestDebugEntrySetBuilder>().ToSingleton();
 			injectionBinder.Bind<LoggingDebugEntrySetBuilder>().ToSingleton();
+			injectionBinder.Bind<PvpDebugEntrySetBuilder>().ToSingleton();
 			injectionBinder.Bind<FacebookDebugEntrySetBuilder>().ToSingleton();
+			injectionBinder.Bind<FacebookInfoProvider>().To<NimbleFacebookInfoProvider>().ToSingleton();
 			injectionBinder.Bind<IdentityDebugEntrySetBuilder>().ToSingleton();
 			injectionBinder.Bind<AssetBundleDebugEntrySetBuilder>().ToSingleton();
 			injectionBinder.Bind<DraperDebugEntrySetBuilder>().ToSingleton();
@@ -55,6 +57,8 @@ namespace BravoNor.Cheats
 			// Callers depend on DebugCanvasProvider, so the Unity implementation can be swapped by
 			// changing only this binding.
 			injectionBinder.Bind<DebugCanvasProvider>().To<UnityDebugCanvasProvider>().ToSingleton().CrossContext();
+			// The debug canvases' root is an object of the first scene.
+			injectionBinder.Bind<DebugCanvasRoot>().ToValue(UnityEngine.Object.FindObjectOfType<DebugCanvasRoot>()).CrossContext();
 		}
 
 		/// <summary>

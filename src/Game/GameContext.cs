@@ -12,6 +12,7 @@ using BravoNor.Engine;
 using BravoNor.Engine.Performance;
 using BravoNor.Engine.Utilities;
 using BravoNor.MapEditor;
+using BravoNor.Utilities;
 using strange.extensions.signal.impl;
 using UnityEngine;
 
@@ -49,6 +50,24 @@ namespace BravoNor.Game
             BindSignals();
             BindCommands();
             mediationBinder.Bind<GameView>().To<GameViewMediator>();
+            BindDebugEntries();
+        }
+
+        /// <summary>
+        /// In a cheats build the debug menu also lists the match's entries while the match runs.
+        /// </summary>
+        private void BindDebugEntries()
+        {
+            if (!injectionBinder.GetInstance<DefineReader>().IsCheatsEnabled())
+            {
+                return;
+            }
+            injectionBinder.Bind<GameDebugEntrySetBuilder>().ToSingleton();
+            injectionBinder.Bind<ShowCardsInOpponentHandSignal>().ToSingleton();
+            injectionBinder.Bind<ValidatorFactory>().ToSingleton();
+            injectionBinder.Bind<ScriptedPlayInitializer>().ToSingleton();
+            injectionBinder.Bind<HorribleFailureService>().ToSingleton();
+            commandBinder.Bind<RequestDebugEntriesSignal>().To<GameDebugScopeCommand>();
         }
 
         private void BindMatchState()
@@ -59,6 +78,8 @@ namespace BravoNor.Game
             injectionBinder.Bind<EffectCollection>().ToSingleton();
             injectionBinder.Bind<EffectRouter>().ToSingleton();
             injectionBinder.Bind<GameEngine>().ToSingleton();
+            injectionBinder.Bind<CardEntityFactory>().ToSingleton();
+            injectionBinder.Bind<DeckModifier>().ToSingleton();
             injectionBinder.Bind<EntityStringFormatter>().ToSingleton();
             injectionBinder.Bind<GameInitializerService>().ToSingleton();
             injectionBinder.Bind<CurrentNodeConfigGrabber>().ToSingleton();

@@ -187,7 +187,7 @@ namespace BravoNor.Utilities
 	        var heroes = PlayerInventoryHolder.GetLocalPlayerInventory().Heroes;
 	        foreach (string heroId in heroes.Keys)
 	        {
-	            foreach (QuestChainJson quest in HeroQuestChainDataService.GetDataForHero(heroId))
+	            foreach (QuestChainJson quest in HeroQuestChainDataService.GetDataForHero(heroId) ?? new List<QuestChainJson>())
 	            {
 		            var grantHeroQuestEntry = new NotifierDebugEntryNode();
 		            // A new struct is filled on each pass, so each lambda captures that pass's

@@ -1,5 +1,6 @@
 // Stand-in for the rules engine's BravoNor.Engine.Components: the data parts of entities that the client reads and the stand-in's rules use.
 using System.Collections.Generic;
+using BravoNor.Engine.Components.Data;
 using BravoNor.Game;
 
 // The base of entity components; the client names it from BravoNor.Game.
@@ -26,8 +27,25 @@ namespace BravoNor.Engine.Components
     {
         public string PlayerId;
         public int Sun;
-        public readonly List<int> Deck = new List<int>();
         public readonly List<int> Hand = new List<int>();
+    }
+
+    /// <summary>A hero's link to the entity of its deck.</summary>
+    public class DeckAssociation : Component
+    {
+        public int DeckEntityId;
+    }
+
+    /// <summary>A deck: its cards in draw order, the top first.</summary>
+    public class OrderedCardPool : Component
+    {
+        public readonly List<CardPoolEntry> Entries = new List<CardPoolEntry>();
+    }
+
+    /// <summary>A hero's super-block charge rates.</summary>
+    public class SuperBlocker : Component
+    {
+        public SuperBlockTable SuperBlockTable;
     }
 
     public class Card : Component

@@ -8,6 +8,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BravoNor.Engine.Components;
+using BravoNor.Engine.Components.Data;
 using BravoNor.Engine.Effects;
 using BravoNor.Engine.Records;
 
@@ -29,6 +30,7 @@ namespace BravoNor.Engine
         [Inject] public History History { get; set; }
         [Inject] public EffectCollection Effects { get; set; }
         [Inject] public EffectRouter Router { get; set; }
+        [Inject] public CardEntityFactory CardFactory { get; set; }
 
         public int TurnNumber { get; private set; }
         public TurnPhase Phase { get; private set; }
@@ -47,12 +49,16 @@ namespace BravoNor.Engine
         public Entity AddPlayer(string playerId, bool isPlants, IEnumerable<CardDefinition> deck)
         {
             Entity hero = Entities.CreateEntity();
-            var player = hero.AddComponent(new Player { PlayerId = playerId });
+            hero.AddComponent(new Player { PlayerId = playerId });
             hero.AddComponent(new Health { Max = HeroHealth, Current = HeroHealth });
+            hero.AddComponent(new SuperBlocker());
             AddSide(hero, isPlants);
+            Entity deckEntity = Entities.CreateEntity();
+            var cards = deckEntity.AddComponent(new OrderedCardPool());
+            hero.AddComponent(new DeckAssociation { DeckEntityId = deckEntity.Id });
             foreach (CardDefinition definition in deck)
             {
-                player.Deck.Add(CreateCard(definition, isPlants).Id);
+                cards.Entries.Add(new CardPoolEntry { EntityId = CreateCard(definition, isPlants).Id });
             }
             if (isPlants)
             {
@@ -93,7 +99,7 @@ namespace BravoNor.Engine
             }
             foreach (Entity hero in new[] { ZombieHero, PlantHero })
             {
-                Shuffle(hero.GetComponent<Player>().Deck);
+                Shuffle(GetDeck(hero).Entries);
                 for (int i = 0; i < OpeningHandSize; i++)
                 {
                     Draw(hero);
@@ -105,11 +111,18 @@ namespace BravoNor.Engine
         /// <summary>The lanes where the player may put the card now; empty when it may not be played.</summary>
         public List<int> GetPlayableLanes(int playerEntityId, int cardEntityId)
         {
+            return GetPlayableLanes(playerEntityId, cardEntityId, new Validator());
+        }
+
+        /// <summary>As above, with only the validator's checks besides a free lane.</summary>
+        public List<int> GetPlayableLanes(int playerEntityId, int cardEntityId, Validator validator)
+        {
             var lanes = new List<int>();
             Entity hero = Entities.GetEntityById(playerEntityId);
             Entity card = Entities.GetEntityById(cardEntityId);
-            if (hero == null || card == null || !IsBlockedOn(hero) || !hero.GetComponent<Player>().Hand.Contains(cardEntityId)
-                || !card.HasComponent<Fighter>() || card.GetComponent<SunCost>().Value > hero.GetComponent<Player>().Sun)
+            if (hero == null || card == null || !card.HasComponent<Fighter>() || (validator.CheckTurn && !IsBlockedOn(hero))
+                || (validator.CheckCardInHand && !hero.GetComponent<Player>().Hand.Contains(cardEntityId))
+                || (validator.CheckSunCost && card.GetComponent<SunCost>().Value > hero.GetComponent<Player>().Sun))
             {
                 return lanes;
             }
@@ -297,12 +310,13 @@ namespace BravoNor.Engine
         private void Draw(Entity hero)
         {
             Player player = hero.GetComponent<Player>();
-            if (player.Deck.Count == 0 || player.Hand.Count >= MaxHandSize)
+            List<CardPoolEntry> deck = GetDeck(hero).Entries;
+            if (deck.Count == 0 || player.Hand.Count >= MaxHandSize)
             {
                 return;
             }
-            int cardId = player.Deck[0];
-            player.Deck.RemoveAt(0);
+            int cardId = deck[0].EntityId;
+            deck.RemoveAt(0);
             player.Hand.Add(cardId);
             Entity card = Entities.GetEntityById(cardId);
             card.GetComponent<Location>().Zone = CardZone.Hand;
@@ -313,22 +327,7 @@ namespace BravoNor.Engine
 
         private Entity CreateCard(CardDefinition definition, bool isPlants)
         {
-            Entity card = Entities.CreateEntity();
-            card.AddComponent(new Card { Guid = definition.Guid });
-            card.AddComponent(new SunCost { Value = definition.SunCost });
-            card.AddComponent(new Location { Zone = CardZone.Deck });
-            var subtypes = card.AddComponent(new Subtypes());
-            subtypes.Values.AddRange(definition.Subtypes);
-            if (definition.IsFighter)
-            {
-                card.AddComponent(new Fighter());
-                card.AddComponent(new Attack { Value = definition.Attack });
-                card.AddComponent(new Health { Max = definition.Health, Current = definition.Health });
-            }
-            else
-            {
-                card.AddComponent(new Burst());
-            }
+            Entity card = CardFactory.CreateCardEntity(definition);
             AddSide(card, isPlants);
             return card;
         }
@@ -350,12 +349,17 @@ namespace BravoNor.Engine
             return entity.HasComponent<Plants>();
         }
 
-        private void Shuffle(List<int> cards)
+        private OrderedCardPool GetDeck(Entity hero)
+        {
+            return Entities.GetEntityById(hero.GetComponent<DeckAssociation>().DeckEntityId).GetComponent<OrderedCardPool>();
+        }
+
+        private void Shuffle(List<CardPoolEntry> cards)
         {
             for (int i = cards.Count - 1; i > 0; i--)
             {
                 int j = Random.Next(i + 1);
-                int swap = cards[i];
+                CardPoolEntry swap = cards[i];
                 cards[i] = cards[j];
                 cards[j] = swap;
             }

@@ -24,7 +24,12 @@ namespace Game.Tests
         {
         }
 
-        private AppHost(GameServer.Server server, string data)
+        // firstScene creates the first scene's objects besides ApplicationRoot, before the app starts.
+        public AppHost(Action firstScene) : this(null, Path.Combine(Path.GetTempPath(), "app-host-" + Guid.NewGuid().ToString("N")), firstScene)
+        {
+        }
+
+        private AppHost(GameServer.Server server, string data, Action firstScene = null)
         {
             Data = data;
             string assets = Host.AppStart.FindAssets();
@@ -40,6 +45,7 @@ namespace Game.Tests
             Server = server;
             Environment.SetEnvironmentVariable(ServerEnvironment.SERVER_URL_VARIABLE, Server.Url);
             EngineLoop.Reset();
+            firstScene?.Invoke();
             Host.AppStart.Start(assets, Data);
             Context = (AppContext)GameObject.Find("ApplicationRoot").GetComponent<AppContextView>().context;
         }

@@ -5,5 +5,6 @@ namespace BravoNor.Core.Data
     public class NodePlayerParameters
     {
         public FactionType Faction;
+        public SuperBlockTable SuperBlockTable;
     }
 }

@@ -1,3 +1,4 @@
+// Stand-in for the rules engine's BravoNor.Engine.Poolable: an object its InstanceManager reuses.
 namespace BravoNor.Engine
 {
     /// <summary>

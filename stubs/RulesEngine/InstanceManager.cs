@@ -1,3 +1,4 @@
+// Stand-in for the rules engine's BravoNor.Engine.InstanceManager: pools of reusable objects by type.
 using System;
 using System.Collections.Generic;
 

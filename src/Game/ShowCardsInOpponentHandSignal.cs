@@ -1,0 +1,8 @@
+using strange.extensions.signal.impl;
+
+namespace BravoNor.Game
+{
+    public class ShowCardsInOpponentHandSignal : Signal<bool>
+    {
+    }
+}
