@@ -28,10 +28,5 @@ namespace BravoNor.Decks
         {
             return PlayerPrefs.GetString(RECENT_DECK_KEY_PREFIX + faction, null);
         }
-
-        public string GetRecentHeroId(FactionType faction)
-        {
-            return PlayerPrefs.GetString(RECENT_HERO_KEY_PREFIX + faction, null);
-        }
     }
 }

@@ -32,10 +32,5 @@ namespace BravoNor.Identity
             }
             return Identity;
         }
-
-        public virtual string GetAuthToken()
-        {
-            return AuthToken;
-        }
     }
 }

@@ -27,15 +27,6 @@ namespace BravoNor.Identity
             }
         }
 
-        public virtual void StopSyncing()
-        {
-            if (Routine != null)
-            {
-                RoutineRunner.StopCoroutine(Routine);
-                Routine = null;
-            }
-        }
-
         private IEnumerator SyncPeriodically()
         {
             while (true)

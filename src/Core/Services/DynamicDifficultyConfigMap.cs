@@ -14,14 +14,5 @@ namespace BravoNor.Core.Services
         {
             Configs[playerId] = config;
         }
-
-        /// <summary>
-        /// Null when none was set for the player.
-        /// </summary>
-        public DynamicDifficultyConfig GetConfigForPlayer(string playerId)
-        {
-            DynamicDifficultyConfig config;
-            return playerId != null && Configs.TryGetValue(playerId, out config) ? config : null;
-        }
     }
 }
