@@ -344,8 +344,10 @@ namespace BravoNor.Application
             commandBinder.Bind<NodeSelectedForPlaySignal>().To<StartSelectedNodeCommand>();
             commandBinder.Bind<PlayNextBattleSignal>().To<PlayNextBattleCommand>();
             commandBinder.Bind<PlayPveBattleAgainSignal>().To<PlayPveBattleAgainCommand>();
-            // The quests' state after the match is taken before the game-over flow updates or shows it.
-            commandBinder.Bind<GameOverSignal>().InSequence().To<SnapshotFinalQuestProgressCommand>().To<StartGameOverFlowCommand>();
+            // The match's quest progress is counted and the quests' state after it taken before the game-over flow updates
+            // or shows it; the match's end is reported once the flow has its result.
+            commandBinder.Bind<GameOverSignal>().InSequence().To<ProcessHistoryForQuestsCommand>().To<ProgressFeatureUnlockQuestsCommand>()
+                .To<SnapshotFinalQuestProgressCommand>().To<StartGameOverFlowCommand>().To<DispatchSignalCommand<GameEndedSignal>>();
             commandBinder.Bind<RunPostGameServerInteractionsSignal>().To<RunPostGameServerInteractionsCommand>();
             commandBinder.Bind<UpdateEloSignal>().To<UpdateEloCommand>();
             commandBinder.Bind<ShowGameWonLossScreenSignal>().To<ShowGameWonLossScreenCommand>();

@@ -138,12 +138,14 @@ namespace BravoNor.Game
         {
             var startSequence = commandBinder.Bind<StartGameSignal>().InSequence().Once();
             new BindConfigurationDecider().Decide(startSequence, injectionBinder.GetInstance<MatchType>()).Execute();
+            startSequence.To<DispatchSignalCommand<GameReadySignal>>();
             commandBinder.Bind<ProcessHistorySignal>().To<ProcessHistoryCommand>();
             commandBinder.Bind<AnimationQueueEmptySignal>().InSequence()
                 .To<CheckHistoryProcessedCommand>()
                 .To<UpdatePlayerBehaviorCommand>();
             commandBinder.Bind<PlayCardSignal>().To<PlayCardCommand>();
             commandBinder.Bind<EndTurnSignal>().To<EndTurnCommand>();
+            commandBinder.Bind<ConcedForPlayerSignal>().To<ConcedeCommand>();
             commandBinder.Bind<CardInHandSelectionChangedSignal>().To<UpdateTargetSelectionModelCommand>();
             commandBinder.Bind<GameScreenClosedSignal>().To<UnloadAllGameAssetsCommand>();
         }

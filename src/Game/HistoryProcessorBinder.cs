@@ -83,7 +83,7 @@ namespace BravoNor.Game {
         }
 
         private static void AddGameEventRecordProcessorBindings(IInjectionBinder binder) {
-            binder.Bind<GameEventRecordProcessorFactoryMap>().ToSingleton();
+            binder.Bind<GameEventRecordProcessorFactoryMap>().ToSingleton().CrossContext();
             // These are the same type bound twice under different keys. That gives two separate
             // singletons, so the pre-animation and post-animation processor lists stay apart.
             // InitializeGameEventsCommand fills each list by its key.

@@ -186,13 +186,14 @@ namespace BravoNor.Quests
         }
 
         /// <summary>
-        /// Overwrites both stored copies with empty progress but leaves the in-memory holders
-        /// untouched. It also zeroes user tags 7 through 29; the upper bound is exclusive.
+        /// Empties both holders and their stored copies. It also zeroes user tags 7 through 29;
+        /// the upper bound is exclusive.
         /// </summary>
         public void UnsafeClearAllProgress()
         {
-            LocalQuestProgressPersister.Write(new QuestProgress());
-            LocalQuestProgressDeltaPersister.Write(new QuestProgress());
+            QuestProgressHolder.ClearProgress();
+            QuestProgressDeltaHolder.ClearProgress();
+            PersistPlayerProgress();
             for (int tag = FirstClearedUserTag; tag < ClearedUserTagLimit; tag++)
             {
                 UnsafeSetTagValue((UserTag)tag, 0);

@@ -3,7 +3,8 @@
 // (four to start). Zombies play, then plants play: a fighter goes into an empty lane on its side for its
 // sun cost; tricks have no effect here and cannot be played. Then each lane fights: the two fighters hit
 // each other at once, a fighter facing no one hits the enemy hero. A hero at 0 health loses (when both
-// fall in the same lane, plants win). Every step is added to History as a record and its effect is routed.
+// fall in the same lane, plants win), or concedes; the one record of the loser is GAME_OVER (a fighter's death is
+// PlayerCardDestroyed). Every step is added to History as a record and its effect is routed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -271,7 +272,6 @@ namespace BravoNor.Engine
         {
             card.GetComponent<Location>().Zone = CardZone.Discarded;
             Entity owner = IsPlants(card) ? PlantHero : ZombieHero;
-            Emit(new DataBagRecord(RecordType.ENTITY_DIES).Set(RecordKey.ENTITY_ID, card.Id));
             Emit(new PlayerCardDestroyedRecord().Set(RecordKey.TargetID, card.Id));
             Route(new DestroyCardEffect { TargetId = card.Id });
             Emit(new DataBagRecord(RecordType.DiscardFromPlay).Set(RecordKey.TargetID, card.Id).Set(RecordKey.PlayerID, owner.Id));
@@ -280,7 +280,6 @@ namespace BravoNor.Engine
 
         private void HeroDies(Entity hero)
         {
-            Emit(new DataBagRecord(RecordType.ENTITY_DIES).Set(RecordKey.ENTITY_ID, hero.Id));
             EndGame(hero);
         }
 

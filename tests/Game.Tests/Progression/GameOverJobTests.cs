@@ -1,11 +1,14 @@
 using System.Linq;
 using BravoNor.Common;
+using BravoNor.Core.Utilities;
 using BravoNor.Engine;
 using BravoNor.Game;
 using BravoNor.GameOver;
 using BravoNor.Inventory;
 using BravoNor.Progression;
 using BravoNor.ProgressionScreen;
+using Game.Tests.CopernicusEvents;
+using Lanronix.Copernicus;
 using UnityEngine;
 using Xunit;
 
@@ -39,16 +42,25 @@ namespace Game.Tests.Progression
             }
         }
 
-        // A lost battle earns nothing and stays unwon; after the roll-up the same battle is played again.
+        // A battle the player concedes (as the settings screen's concede button does on Yes) is lost: it earns nothing and
+        // stays unwon; after the roll-up the same battle is played again. The match reports its start and its end.
         [Fact]
-        public void LostBattleEarnsNothingAndIsPlayedAgain()
+        public void ConcededBattleIsLostEarnsNothingAndIsPlayedAgain()
         {
             using (var app = AppHost.StartReturningPlayer())
             {
                 int silver = StartFirstBattle(app);
                 GameContextView lost = Object.FindObjectOfType<GameContextView>();
-                app.EndMatch(false);
+                GameView board = null;
+                Assert.True(app.RunUntil(() => (board = Object.FindObjectOfType<GameView>()) != null && board.EndTurnButton.interactable));
+                CopernicusMetric start = TelemetryTests.Delivered(app).Single(m => m.MetricsType == "Transition" && (string)m.Payload["Event"] == "Finish");
+                Assert.Equal(("GameStart", "Campaign_Plant_001_1"), (start.Payload["EndingScreen"], start.Payload["Type"]));
+                app.Get<ConcedForPlayerSignal>().Dispatch();
+                Assert.True(app.RunUntil(() => board.GetResult() == GameOverRecordProcessor.LOST_TEXT));
+                Assert.Equal(GameState.Over, ((GameContext)lost.context).injectionBinder.GetInstance<GameModel>().GameState);
                 Assert.True(app.Give("ContinueButton"));
+                CopernicusMetric end = TelemetryTests.Delivered(app).Single(m => m.MetricsType == "Gameplay_PvE");
+                Assert.Equal(("Penelopea", "Campaign_Plant_001_1"), (end.Payload["HeroUsed"], end.Payload["NodeID"]));
                 Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen()?.Name == "QuestRollupScreen"));
                 Assert.Null(Object.FindObjectOfType<GameOverRewardsView>());
                 Assert.Equal(silver, app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory().GetAvailableSilver());
