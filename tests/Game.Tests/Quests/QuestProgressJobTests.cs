@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using BravoNor.Common;
+using BravoNor.Engine;
 using BravoNor.Identity;
 using BravoNor.Inventory;
+using BravoNor.Progression;
 using BravoNor.Quests;
 using UnityEngine;
 using Xunit;
@@ -51,6 +53,33 @@ namespace Game.Tests.Quests
             finally
             {
                 Application.logMessageReceived -= record;
+            }
+        }
+
+        // The zombies' first campaign battle, which the AI playing the player's side nearly always wins against the map's
+        // plants: the match moves the unlock quest by one and, won, the win quest by one, before the game over takes the
+        // quests' state for its roll-up.
+        [Fact]
+        public void AMatchMovesTheUnlockQuestAndAWonMatchTheWinQuestByOne()
+        {
+            using (AppHost app = QuestApp.Start())
+            {
+                var quests = app.Get<QuestProvider>();
+                // As the debug menu's quest entry assigns one.
+                quests.DebugCheatAssignQuest("Q_WinGames");
+                Assert.True(app.RunUntil(() => quests.IsActive("Q_WinGames")));
+                var utils = app.Get<QuestProgressUtils>();
+                int unlock = utils.GetTotalQuestProgress("F_UnlockMulligan");
+
+                var node = new ProgressionNode("Campaign_Zombie_001", 201, "Campaign_Zombie_001_1", 0, false);
+                GameEngine engine = app.StartMatchAsAi("CptBrainz", node, new[] { 30, 31, 32, 33, 36, 37, 39, 40, 41, 42 }.SelectMany(card => Enumerable.Repeat(card, 4)));
+                Assert.True(app.RunUntil(() => engine.IsGameOver, 20000));
+                var summary = app.Get<GameOverQuestProgressModel>();
+                Assert.True(app.RunUntil(() => summary.NewQuestProgress.Exists(quest => quest.QuestId == "Q_WinGames")));
+
+                int wins = engine.WinnerId == engine.GetPlayer(false).Id ? 1 : 0;
+                Assert.Equal((wins, unlock + 1), (utils.GetTotalQuestProgress("Q_WinGames"), utils.GetTotalQuestProgress("F_UnlockMulligan")));
+                Assert.Equal(wins, summary.NewQuestProgress.Find(quest => quest.QuestId == "Q_WinGames").Progress);
             }
         }
 
