@@ -93,10 +93,5 @@ namespace BravoNor.Game
                 ResultText.text = result;
             }
         }
-
-        public string GetResult()
-        {
-            return ResultText != null ? ResultText.text : null;
-        }
     }
 }

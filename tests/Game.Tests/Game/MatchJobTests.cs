@@ -46,12 +46,12 @@ namespace Game.Tests.Game
         private static int PlayOut(AppHost app, GameView board)
         {
             int played = 0;
-            for (int turn = 0; turn < 100 && string.IsNullOrEmpty(board.GetResult()); turn++)
+            for (int turn = 0; turn < 100 && string.IsNullOrEmpty(board.ResultText.text); turn++)
             {
-                Assert.True(app.RunUntil(() => board.EndTurnButton.interactable || !string.IsNullOrEmpty(board.GetResult()), 3000));
+                Assert.True(app.RunUntil(() => board.EndTurnButton.interactable || !string.IsNullOrEmpty(board.ResultText.text), 3000));
                 CardView card;
                 LaneViewComponent lane;
-                while (string.IsNullOrEmpty(board.GetResult())
+                while (string.IsNullOrEmpty(board.ResultText.text)
                     && (card = board.LocalHand.GetCards().FirstOrDefault(c => c.GetCardData().IsFighter && c.GetCardData().DisplaySunCost <= board.LocalPlayer.GetSun())) != null
                     && (lane = board.Lanes.FirstOrDefault(l => l.GetCard(true) == null)) != null)
                 {
@@ -63,7 +63,7 @@ namespace Game.Tests.Game
                     Assert.Equal(sun - card.GetCardData().DisplaySunCost, board.LocalPlayer.GetSun());
                     played++;
                 }
-                if (string.IsNullOrEmpty(board.GetResult()))
+                if (string.IsNullOrEmpty(board.ResultText.text))
                 {
                     Assert.True(app.Give("EndTurnButton"));
                 }
@@ -108,7 +108,7 @@ namespace Game.Tests.Game
                 Assert.Equal(GameState.Over, GameContext(board).injectionBinder.GetInstance<GameModel>().GameState);
                 Assert.True(board.LocalPlayer.GetHealth() <= 0 || board.OpponentPlayer.GetHealth() <= 0);
                 string won = board.OpponentPlayer.GetHealth() <= 0 ? GameOverRecordProcessor.WON_TEXT : GameOverRecordProcessor.LOST_TEXT;
-                Assert.Equal(won, board.GetResult());
+                Assert.Equal(won, board.ResultText.text);
                 Assert.True(app.RunUntil(() => screens.GetTopScreen().Name == (won == GameOverRecordProcessor.WON_TEXT ? "PVEYouWon" : "PVEYouLost")));
             }
         }

@@ -57,7 +57,7 @@ namespace Game.Tests.Progression
                 CopernicusMetric start = TelemetryTests.Delivered(app).Single(m => m.MetricsType == "Transition" && (string)m.Payload["Event"] == "Finish");
                 Assert.Equal(("GameStart", "Campaign_Plant_001_1"), (start.Payload["EndingScreen"], start.Payload["Type"]));
                 app.Get<ConcedForPlayerSignal>().Dispatch();
-                Assert.True(app.RunUntil(() => board.GetResult() == GameOverRecordProcessor.LOST_TEXT));
+                Assert.True(app.RunUntil(() => board.ResultText.text == GameOverRecordProcessor.LOST_TEXT));
                 Assert.Equal(GameState.Over, ((GameContext)lost.context).injectionBinder.GetInstance<GameModel>().GameState);
                 Assert.True(app.Give("ContinueButton"));
                 CopernicusMetric end = TelemetryTests.Delivered(app).Single(m => m.MetricsType == "Gameplay_PvE");
