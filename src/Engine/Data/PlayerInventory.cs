@@ -7,7 +7,7 @@ namespace BravoNor.Engine.Data
     /// What a player owns: copies per card id, heroes, sparks, silver, gems and packs not yet
     /// opened. The same shape holds a delta of changes not yet synced.
     /// </summary>
-    public class PlayerInventory
+    public class PlayerInventory : SyncBatch
     {
         public Dictionary<int, int> Cards = new Dictionary<int, int>();
         public Dictionary<string, int> Heroes = new Dictionary<string, int>();
@@ -22,11 +22,6 @@ namespace BravoNor.Engine.Data
         /// Milliseconds since the Unix epoch, UTC; a new inventory starts at its creation.
         /// </summary>
         public long InstallTime = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-
-        /// <summary>
-        /// Set on a delta sent to the server, so a batch sent again is applied once.
-        /// </summary>
-        public string BatchIdentifier;
 
         public int GetAvailableSilver()
         {
