@@ -20,13 +20,17 @@ namespace Game.Tests
     {
         private readonly string Data;
 
-        public AppHost() : this(null, Path.Combine(Path.GetTempPath(), "app-host-" + Guid.NewGuid().ToString("N")))
+        // The engine's folders before the app started, given back on Dispose.
+        private readonly string[] Before;
+
+        public AppHost() : this(null, Path.Combine(Path.GetTempPath(), "app-host-" + Guid.NewGuid().ToString("N")), new[] { UnityEngine.Application.dataPath, UnityEngine.Application.persistentDataPath })
         {
         }
 
-        private AppHost(GameServer.Server server, string data)
+        private AppHost(GameServer.Server server, string data, string[] before)
         {
             Data = data;
+            Before = before;
             string assets = Host.AppStart.FindAssets();
             if (server == null)
             {
@@ -68,7 +72,7 @@ namespace Game.Tests
             Array.ForEach(tags, tag => user.Tag(tag));
             user.Save();
             first.Stop();
-            AppHost next = new AppHost(first.Server, first.Data);
+            AppHost next = new AppHost(first.Server, first.Data, first.Before);
             next.RunUntil(() => next.Get<ScreenLoader>().GetTopScreen() != null);
             return next;
         }
@@ -133,6 +137,7 @@ namespace Game.Tests
             Stop();
             Server.Dispose();
             Directory.Delete(Data, true);
+            EngineLoop.Configure(Before[0], Before[1]);
         }
     }
 }

@@ -57,6 +57,14 @@ namespace Game.Tests.Game
                     Assert.True(copies.Count() <= System.Math.Min(4, owned[copies.Key]));
                     Assert.True(DeckEditorUtils.IsCardAllowedInMainDeck(hero, data.GetCardData(copies.Key)));
                 });
+
+                // Every shipped hero, with all the shipped cards it may play, gets a legal deck.
+                foreach (string heroId in app.Get<HeroDataService>().GetAllHeroIds().Where(id => id != "Penelopea"))
+                {
+                    EarnCardsFor(app, heroId, 4, 4);
+                    app.Get<EnsureDeckExistsForHeroSignal>().Dispatch(heroId);
+                    Assert.True(app.Get<SelectedDeckProvider>().IsValidDeck(Assert.Single(decks.GetDeckIdsForHero(heroId))), heroId);
+                }
             }
         }
 
