@@ -52,9 +52,9 @@ namespace Game.Tests.Collection
                 Assert.Equal(new[] { 1, 2, 4, 6, 8 }, CardsShown(CardLocation.Owned).Where(id => id < 30).OrderBy(id => id));
                 Assert.Contains(10, CardsShown(CardLocation.Unowned));
                 Assert.True(Object.FindObjectsOfType<CollectionCardFrameView>().Where(card => card.CardId == 10).All(card => card.IsDisabled));
-                // 11 basic cards owned at the deck limit, of 17 collectable basic cards.
+                // 11 basic cards owned at the deck limit, of 32 collectable basic cards.
                 Assert.StartsWith("Gold: 0/", view.StatisticsLabel.text);
-                Assert.Contains("Silver: 44/68", view.StatisticsLabel.text);
+                Assert.Contains("Silver: 44/128", view.StatisticsLabel.text);
 
                 Give(app, "SearchField", "sunflower");
                 Assert.Equal(new[] { 1, 2 }, CardsShown(CardLocation.Owned).OrderBy(id => id));
@@ -107,13 +107,13 @@ namespace Game.Tests.Collection
                 var overlay = app.Shown<CardInspectionOverlayView>(ShowCardInspectionOverlayCommand.SCREEN_NAME);
                 Give(app, "ColorButtonRight");
                 var solar = app.Shown<CardColorDescriptionScreenView>("CardColorDescriptionScreen");
-                Assert.Equal("Color_Solar_description", solar.DescriptionLabel.text);
+                Assert.Equal("Solar plants make extra sun and heal.", solar.DescriptionLabel.text);
                 Assert.Single(solar.HeroIcons);                   // Penelopea is the one Solar hero
 
                 // The hero overlay is opened by the hero inspection panel, which no screen here holds.
                 app.Get<ShowHeroDescriptionSignal>().Dispatch(app.Get<HeroDataService>().GetHero("Penelopea"));
                 var hero = app.Shown<HeroDescriptionScreenView>("HeroDescriptionScreen");
-                Assert.Equal("Penelopea_description", hero.Text.text);
+                Assert.Equal("A Guardian and Solar hero who keeps her plants standing and her sun flowing.", hero.Text.text);
                 Assert.Equal((CardColor.Guardian, CardColor.Solar), (hero.ColorIconLeft.CardColor, hero.FrameRight.CardColor));
 
                 Give(app, "HeroFirstColorButton");

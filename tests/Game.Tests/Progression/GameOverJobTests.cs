@@ -23,6 +23,7 @@ namespace Game.Tests.Progression
             {
                 int silver = StartFirstBattle(app);
                 app.EndMatch(true);
+                Assert.True(app.RunUntil(() => Object.FindObjectOfType<GameWonLossView>()?.ResultText.text == "You won!"));
                 Assert.True(app.Give("ContinueButton"));
                 GameOverRewardsView rewards = null;
                 Assert.True(app.RunUntil(() => (rewards = Object.FindObjectOfType<GameOverRewardsView>()) != null));
@@ -48,6 +49,7 @@ namespace Game.Tests.Progression
                 int silver = StartFirstBattle(app);
                 GameContextView lost = Object.FindObjectOfType<GameContextView>();
                 app.EndMatch(false);
+                Assert.True(app.RunUntil(() => Object.FindObjectOfType<GameWonLossView>()?.ResultText.text == "You lost"));
                 Assert.True(app.Give("ContinueButton"));
                 Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen()?.Name == "QuestRollupScreen"));
                 Assert.Null(Object.FindObjectOfType<GameOverRewardsView>());

@@ -90,8 +90,7 @@ namespace Game.Tests.Progression
                 model.OpponentPlayerId = "nobody";
                 app.Get<ShowMatchMakingSignal>().Dispatch();
                 Assert.True(app.RunUntil(() => (matchmaking = Object.FindObjectOfType<MatchmakingView>()) != null));
-                string error = app.Get<BravoNor.Utilities.LocalizationMapper>().TranslateString(GameErrorMessageFactory.MATCHMAKING_SERVER_ERROR_KEY);
-                Assert.True(app.RunUntil(() => matchmaking.ErrorDialog.Label.text == error));
+                Assert.True(app.RunUntil(() => matchmaking.ErrorDialog.Label.text == "Could not find a match right now. Please try again later."));
             }
         }
     }
