@@ -201,6 +201,11 @@ namespace BravoNor.Application
             commandBinder.Bind<LoadAssetsAndShowLandingScreenSignal>().InSequence().To<LoadMenuSoundBankCommand>().To<ShowLandingScreenCommand>();
             commandBinder.Bind<ShowLandingScreenSignal>().To<ShowLandingScreenCommand>();
             commandBinder.Bind<ShowGameSignal>().To<ShowGameCommand>();
+            // The automation server's StartGame plays a node with the AI for the player; a cheats build binds it with its debug menu.
+            if (!DefineReader.GetInstance().IsCheatsEnabled())
+            {
+                commandBinder.Bind<PlayAutomatedGameSignal>().To<SetPveCommand>().To<BravoNor.Cheats.Automation.PlayAutomatedGameCommand>();
+            }
             commandBinder.Bind<BravoNor.HeroSelect.FinalizeDeckSignal>().To<BravoNor.HeroSelect.FinalizeDeckSelectionCommand>();
             commandBinder.Bind<ShowSelectHeroForNewDeckScreenSignal>().To<ShowSelectHeroForNewDeckScreenCommand>();
             mediationBinder.Bind<SelectHeroForNewDeckScreenView>().To<SelectHeroForNewDeckScreenViewMediator>();

@@ -1,6 +1,8 @@
 using BravoNor.Application;
 using BravoNor.AutomationServer;
 using BravoNor.Common;
+using BravoNor.Core.Services;
+using BravoNor.Decks;
 using BravoNor.Engine;
 using BravoNor.Game;
 using BravoNor.Progression;
@@ -30,6 +32,12 @@ namespace BravoNor.Cheats.Automation
 		public NodeSelectedForPlaySignal NodeSelectedForPlaySignal { private get; set; }
 
 		[Inject]
+		public NodeDataService NodeDataService { private get; set; }
+
+		[Inject]
+		public SelectedDeckProvider SelectedDeckProvider { private get; set; }
+
+		[Inject]
 		public ChannelLogger Logger { private get; set; }
 
 		public override void Execute()
@@ -45,6 +53,8 @@ namespace BravoNor.Cheats.Automation
 			GameConfig.CheatPlayAsAI = true;
 			if (Request.SkipHeroSelectScreen)
 			{
+				// The deck hero select would offer: the faction's most recent valid one.
+				SelectedDeckProvider.SelectMostRecentValidDeck(GameConfig.PlayerSelectionData, NodeDataService.GetNode(node.NodeId).PlayerConfig.Parameters.Faction);
 				ShowWhatsAfterProgressionScreenSignal.Dispatch(node);
 			}
 			else

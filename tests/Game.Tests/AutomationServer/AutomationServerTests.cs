@@ -1,9 +1,13 @@
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using BravoNor.AutomationServer;
 using BravoNor.Common;
 using BravoNor.Engine.Data;
+using BravoNor.Game;
+using BravoNor.Identity;
+using Game.Tests.Progression;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -43,12 +47,35 @@ namespace Game.Tests.AutomationServer
                     Assert.True((bool)Ask(writer, reader, "{\"RequestType\":\"Tap\",\"Path\":\"ContinueButton\"}")["Success"]);
                     Assert.True(app.RunUntil(() => screens.GetTopScreen().Name == "Game"));
                     Assert.Single(Ask(writer, reader, "{\"RequestType\":\"GetLoadTimeList\"}")["Timings"]["Transition/PrologueNarrative"]);
+                    Assert.Equal(app.Get<IdentityProvider>().GetIdentity(), (string)Ask(writer, reader, "{\"RequestType\":\"GetUserId\"}")["UserId"]);
+                    Assert.Equal(new[] { "CptBrainz", "Penelopea" }, Ask(writer, reader, "{\"RequestType\":\"GetUnlockedHeroes\"}")["Heroes"].Values<string>().OrderBy(id => id));
+                    Assert.Contains("Science Zombie", Ask(writer, reader, "{\"RequestType\":\"GetCardList\"}")["Cards"].Select(card => (string)card["Name"]));
                     Assert.Equal("Error", (string)Ask(writer, reader, "{\"RequestType\":\"Screenshot\"}")["RequestType"]);
                     Assert.Equal("Error", (string)Ask(writer, reader, "not json")["RequestType"]);
                     Assert.True((bool)Ask(writer, reader, "{\"RequestType\":\"Quit\"}")["Success"]);
                 }
 
                 Assert.Throws<SocketException>(() => new TcpClient("127.0.0.1", 1337));
+            }
+        }
+
+        // A tool starts a campaign battle that the AI plays for the player, with the faction's deck; an unknown node starts nothing.
+        [Fact]
+        public void AToolStartsABattleThatTheAiPlaysForThePlayer()
+        {
+            using (AppHost app = AppHost.StartReturningPlayer())
+            using (var client = new TcpClient("127.0.0.1", 1337))
+            using (var reader = new StreamReader(client.GetStream()))
+            using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true })
+            {
+                string deckId = app.GiveDeck("Penelopea");
+                Assert.False((bool)Ask(writer, reader, "{\"RequestType\":\"StartGame\",\"ProgressionId\":\"Campaign_Plant_001\",\"NodeId\":\"NoSuchNode\"}")["Success"]);
+                Assert.True((bool)Ask(writer, reader, "{\"RequestType\":\"StartGame\",\"ProgressionId\":\"Campaign_Plant_001\",\"NodeId\":\"Campaign_Plant_001_1\",\"SkipHeroSelectScreen\":true}")["Success"]);
+                GameConfig config = app.Get<GameConfig>();
+                Assert.True(app.RunUntil(() => app.TopScreen() == "Game"));
+                Assert.Equal(("Campaign_Plant_001_1", deckId, true), (config.ProgressionNode.NodeId, config.PlayerSelectionData.DeckId, config.LocalPlayerIsAI));
+                // No one clicks: both sides play until the match ends.
+                Assert.True(app.RunUntil(() => Object.FindObjectOfType<BravoNor.GameOver.GameWonLossView>() != null, 6000));
             }
         }
 
