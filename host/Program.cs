@@ -1,5 +1,5 @@
 // The host: does the engine's part of the start and runs the stand-in's player loop.
-// Usage: dotnet run --project host -- [--frames N] [--data DIR] [--click NAME] [--type NAME=TEXT] ...
+// Usage: dotnet run --project host -- [--frames N] [--data DIR] [--seed N] [--click NAME] [--type NAME=TEXT] ...
 // --click and --type are done in the order given, each as soon as its object is found active.
 using System;
 using System.Collections.Generic;
@@ -23,6 +23,7 @@ namespace Host
                 {
                     case "--frames": frames = int.Parse(args[i + 1]); break;
                     case "--data": data = args[i + 1]; break;
+                    case "--seed": BravoNor.Engine.GameEngine.ShuffleSeed = int.Parse(args[i + 1]); break;
                     case "--click": inputs.Enqueue(new KeyValuePair<string, string>(args[i + 1], null)); break;
                     case "--type":
                         string[] parts = args[i + 1].Split(new[] { '=' }, 2);

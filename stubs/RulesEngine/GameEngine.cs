@@ -23,7 +23,10 @@ namespace BravoNor.Engine
         private readonly List<Entity> Lanes = new List<Entity>();
         private Entity PlantHero;
         private Entity ZombieHero;
-        private Random Random = new Random();
+        // A fixed seed for every match's deck shuffle (the host's --seed); without one each match shuffles differently.
+        public static int? ShuffleSeed;
+
+        private Random Random = ShuffleSeed.HasValue ? new Random(ShuffleSeed.Value) : new Random();
 
         [Inject] public EntityModel Entities { get; set; }
         [Inject] public History History { get; set; }
