@@ -20,18 +20,23 @@ namespace Game.Tests
     {
         private readonly string Data;
 
-        public AppHost() : this(null, Path.Combine(Path.GetTempPath(), "app-host-" + Guid.NewGuid().ToString("N")))
+        // The engine's folders before the app started, given back on Dispose.
+        private readonly string[] Before;
+
+        public AppHost() : this(null)
         {
         }
 
         // firstScene creates the first scene's objects besides ApplicationRoot, before the app starts.
-        public AppHost(Action firstScene) : this(null, Path.Combine(Path.GetTempPath(), "app-host-" + Guid.NewGuid().ToString("N")), firstScene)
+        public AppHost(Action firstScene) : this(null, Path.Combine(Path.GetTempPath(), "app-host-" + Guid.NewGuid().ToString("N")),
+            new[] { UnityEngine.Application.dataPath, UnityEngine.Application.persistentDataPath }, firstScene)
         {
         }
 
-        private AppHost(GameServer.Server server, string data, Action firstScene = null)
+        private AppHost(GameServer.Server server, string data, string[] before, Action firstScene = null)
         {
             Data = data;
+            Before = before;
             string assets = Host.AppStart.FindAssets();
             if (server == null)
             {
@@ -83,7 +88,7 @@ namespace Game.Tests
         public AppHost Relaunch()
         {
             Stop();
-            return new AppHost(Server, Data);
+            return new AppHost(Server, Data, Before);
         }
 
         public GameServer.Server Server { get; }
@@ -161,6 +166,7 @@ namespace Game.Tests
             {
                 Directory.Delete(Data, true);
             }
+            EngineLoop.Configure(Before[0], Before[1]);
         }
     }
 }

@@ -27,6 +27,7 @@ namespace Game.Tests.Progression
             {
                 int silver = StartFirstBattle(app);
                 app.EndMatch(true);
+                Assert.True(app.RunUntil(() => Object.FindObjectOfType<GameWonLossView>()?.ResultText.text == "You won!"));
                 Assert.True(app.Give("ContinueButton"));
                 GameOverRewardsView rewards = null;
                 Assert.True(app.RunUntil(() => (rewards = Object.FindObjectOfType<GameOverRewardsView>()) != null));
@@ -59,6 +60,7 @@ namespace Game.Tests.Progression
                 app.Get<ConcedForPlayerSignal>().Dispatch();
                 Assert.True(app.RunUntil(() => board.ResultText.text == GameOverRecordProcessor.LOST_TEXT));
                 Assert.Equal(GameState.Over, ((GameContext)lost.context).injectionBinder.GetInstance<GameModel>().GameState);
+                Assert.True(app.RunUntil(() => Object.FindObjectOfType<GameWonLossView>()?.ResultText.text == "You lost"));
                 Assert.True(app.Give("ContinueButton"));
                 CopernicusMetric end = TelemetryTests.Delivered(app).Single(m => m.MetricsType == "Gameplay_PvE");
                 Assert.Equal(("Penelopea", "Campaign_Plant_001_1"), (end.Payload["HeroUsed"], end.Payload["NodeID"]));
