@@ -264,21 +264,29 @@ namespace Game.Tests.Store
 
                 Assert.True(app.RunUntil(() => started && app.TopScreen() == "LandingScreenStoreTutorial"));
                 Assert.True(app.RunUntil(() => user.GetTagValue(UserTag.HasSeenStore) == 1));
-                // The player taps through Crazy Dave until the store opens on its own tutorial.
+                // The player taps through Crazy Dave's messages until the store opens on its own tutorial.
                 PersistentStoreView store = null;
+                var said = new System.Collections.Generic.List<string>();
                 try
                 {
                     Assert.True(app.RunUntil(() =>
                     {
+                        string bubble = Object.FindObjectOfType<CrazyDaveView>()?.SpeechBubbleText.text;
+                        if (!string.IsNullOrEmpty(bubble) && bubble != said.LastOrDefault())
+                        {
+                            said.Add(bubble);
+                        }
                         Input.SetTouches(new Touch { phase = TouchPhase.Began });
                         store = app.TopScreen() == "PersistentStore" ? Object.FindObjectOfType<PersistentStoreView>() : null;
-                        return store != null && Object.FindObjectOfType<StoreTutorialView>() != null && user.GetTagValue(UserTag.TutorialSeenStoreOffers) == 1;
+                        return store != null && Object.FindObjectOfType<StoreTutorialView>() != null && user.GetTagValue(UserTag.TutorialSeenStoreOffers) == 1 && said.Count == 4;
                     }));
                 }
                 finally
                 {
                     Input.SetTouches();
                 }
+                Assert.Equal(new[] { "Psst, neighbor! I've got something special for you in the store.", "Let's go take a look!",
+                    "Here it is: a pack of cards, just for you.", "Tap the offer to buy it." }, said);
                 Assert.False(((ScrollRect)store.PacksTab).vertical);
 
                 Tap(app, Offer<SingleSkuStoreOfferView>("StoreOfferPack_" + GOLD_PACK).BuyButton);
