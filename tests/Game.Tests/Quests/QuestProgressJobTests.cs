@@ -48,9 +48,14 @@ namespace Game.Tests.Quests
                     Assert.Equal(25, popup.Reward.gems);
 
                     queue.QueuePopup(popup);
-                    app.Get<ShowQuestPopupsFromQueueSignal>().Dispatch(() => { });
-                    QuestPanelView shown = app.Shown<QuestPopupView>("QuestPopupsScreen").Panel;
+                    bool shownAll = false;
+                    app.Get<ShowQuestPopupsFromQueueSignal>().Dispatch(() => shownAll = true);
+                    QuestPopupView popupView = app.Shown<QuestPopupView>("QuestPopupsScreen");
+                    QuestPanelView shown = popupView.Panel;
                     Assert.Equal(new[] { "Ranked Up", "1 / 1", "25" }, new[] { shown.TitleText.text, shown.ProgressText.text, shown.RewardIconViews.Single().RewardText.text });
+                    // A tap (the popup's art-wired input) dismisses a completed quest's popup once it waits for input.
+                    Assert.True(app.RunUntil(() => { popupView.OnInput(); return shownAll; }));
+                    Assert.NotEqual("QuestPopupsScreen", app.TopScreen());
                     Assert.Empty(app.Exceptions);
                 }
             }
