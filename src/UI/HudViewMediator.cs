@@ -108,11 +108,14 @@ namespace BravoNor.UI
         public ProgressionUtility ProgressionUtility { private get; set; }
 	    [Inject]
 	    public DisableChatIconSignal DisableChatIconSignal { private get; set; }
+	    [Inject]
+	    public TopHudProvider TopHudProvider { private get; set; }
 		public override void OnRegister ()
 		{
 		    this.ApplyTopHudConfigSignal.AddListener(ApplyCurrentConfig);
 		    this.OverrideTopHudConfigSignal.AddListener(SetOverrideConfig);
 		    this.RemoveOverrideTopHudConfigSignal.AddListener(RemoveOverrideConfig);
+		    TopHudProvider.SetTopHud(View);
 
             // The HUD starts hidden until a screen applies its own config.
             ApplyCurrentConfig(DefaultConfig);

@@ -56,7 +56,13 @@ namespace Game.Tests
         // Without the tutorial tag, the player is still to meet the deck-builder tutorial.
         public static AppHost StartReturningPlayer(bool tutorialCompleted = true, params UserTag[] tags)
         {
-            AppHost first = new AppHost();
+            return StartReturningPlayer(null, tutorialCompleted, tags);
+        }
+
+        // The same, with the first scene's objects besides ApplicationRoot in both launches.
+        public static AppHost StartReturningPlayer(Action firstScene, bool tutorialCompleted, params UserTag[] tags)
+        {
+            AppHost first = new AppHost(firstScene);
             ScreenLoader screens = first.Get<ScreenLoader>();
             if (!first.RunUntil(() => screens.GetTopScreen() != null))
             {
@@ -74,16 +80,16 @@ namespace Game.Tests
             }
             Array.ForEach(tags, tag => user.Tag(tag));
             user.Save();
-            AppHost next = first.Relaunch();
+            AppHost next = first.Relaunch(firstScene);
             next.RunUntil(() => next.Get<ScreenLoader>().GetTopScreen() != null);
             return next;
         }
 
         // The app quit and started again on the same data folder and server.
-        public AppHost Relaunch()
+        public AppHost Relaunch(Action firstScene = null)
         {
             Stop();
-            return new AppHost(Server, Data);
+            return new AppHost(Server, Data, firstScene);
         }
 
         public GameServer.Server Server { get; }

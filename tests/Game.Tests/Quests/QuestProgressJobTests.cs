@@ -22,7 +22,7 @@ namespace Game.Tests.Quests
             Application.logMessageReceived += record;
             try
             {
-                using (AppHost app = QuestApp.Start())
+                using (AppHost app = QuestApp.Start(QuestApp.TopHud))
                 {
                     var mapping = ScriptableObject.CreateInstance<QuestAchievementMappingList>();
                     mapping.Mappings = new List<QuestToAchievementMapping> { new QuestToAchievementMapping { Quest = new GameObject("Q_ReachRank1").AddComponent<QuestComponent>(), Achievement = Achievement.MeVsYou } };
