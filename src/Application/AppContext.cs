@@ -199,7 +199,7 @@ namespace BravoNor.Application
             commandBinder.Bind<HideGenericErrorMessageSignal>().To<HideGenericErrorMessageCommand>();
             commandBinder.Bind<ShowPrologueNarrativeSignal>().To<ShowPrologueNarrativeCommand>();
             commandBinder.Bind<ShowWhateverIsAfterTheSplashScreenSignal>().To<ShowWhateverIsAfterTheSplashScreenCommand>();
-            commandBinder.Bind<LoadAssetsAndShowLandingScreenSignal>().InSequence().To<LoadMenuSoundBankCommand>().To<ShowLandingScreenCommand>();
+            commandBinder.Bind<LoadAssetsAndShowLandingScreenSignal>().InSequence().To<GateForDownloadCommand>().To<LoadMenuSoundBankCommand>().To<ShowLandingScreenCommand>();
             commandBinder.Bind<ShowLandingScreenSignal>().To<ShowLandingScreenCommand>();
             commandBinder.Bind<ShowGameSignal>().To<ShowGameCommand>();
             commandBinder.Bind<BravoNor.HeroSelect.FinalizeDeckSignal>().To<BravoNor.HeroSelect.FinalizeDeckSelectionCommand>();

@@ -48,6 +48,11 @@ namespace GameServer
         /// </summary>
         public string ContentPath { get; set; }
 
+        /// <summary>
+        /// How long the content server takes to answer each file (none by default), as a slow connection does.
+        /// </summary>
+        public TimeSpan ContentDelay { get; set; }
+
         public void Start()
         {
             Listener.Start();
@@ -91,7 +96,8 @@ namespace GameServer
             string path = context.Request.Url.AbsolutePath.Trim('/');
             if (context.Request.HttpMethod == "GET" && path.StartsWith("content/"))
             {
-                AnswerContent(context.Response, Uri.UnescapeDataString(path.Substring("content/".Length)));
+                string content = Uri.UnescapeDataString(path.Substring("content/".Length));
+                Task.Delay(ContentDelay).ContinueWith(delay => AnswerContent(context.Response, content));
                 return;
             }
             try

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using BravoNor.Common;
+using BravoNor.Common.AssetBundles;
 using Game.Tests.CopernicusEvents;
 using UnityEngine;
 using Xunit;
@@ -25,6 +26,28 @@ namespace Game.Tests.ContentDelivery
                 app.RunUntil(() => false, 30);
                 Assert.Null(app.Get<ScreenLoader>().GetTopScreen());
                 Assert.NotNull(GameObject.Find("InitScreen(Clone)"));
+            }
+        }
+
+        // A returning player taps the splash screen's Play (its mediator's signal) while the start's bundle download
+        // still runs on a slow connection: the landing waits on the download screen until the download is done.
+        [Fact]
+        public void PlayDuringASlowDownloadShowsTheDownloadScreenUntilTheDownloadCompletes()
+        {
+            AppHost first = AppHost.StartReturningPlayer();
+            first.Server.ContentDelay = TimeSpan.FromSeconds(0.3);
+            using (AppHost app = first.Relaunch())
+            {
+                AssetBundleDownloader downloader = app.Get<AssetBundleDownloader>();
+                ScreenLoader loader = app.Get<ScreenLoader>();
+                Assert.True(app.RunUntil(downloader.RequestActive));
+                app.Get<ShowWhateverIsAfterTheSplashScreenSignal>().Dispatch();
+                Assert.True(app.RunUntil(() => loader.GetTopScreen() != null));
+                Assert.Equal("ReusableDownloadScreen", app.TopScreen());
+                Assert.True(app.RunUntil(() => app.TopScreen() != "ReusableDownloadScreen" || !downloader.RequestActive()));
+                Assert.False(downloader.RequestActive());
+                Assert.True(app.RunUntil(() => app.TopScreen() == "LandingScreen"));
+                Assert.Empty(app.Exceptions);
             }
         }
     }
