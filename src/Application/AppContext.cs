@@ -187,6 +187,7 @@ namespace BravoNor.Application
             mediationBinder.Bind<ApplicationErrorView>().To<ApplicationErrorViewMediator>();
             mediationBinder.Bind<LayersView>().To<LayersViewMediator>();
             mediationBinder.Bind<FadeLayersView>().To<FadeLayersViewMediator>();
+            mediationBinder.Bind<HudView>().To<HudViewMediator>();
             mediationBinder.Bind<BravoNor.CollectionScreen.CollectionButtonView>().To<BravoNor.CollectionScreen.CollectionButtonViewMediator>();
             mediationBinder.Bind<BravoNor.CollectionScreen.CollectionScreenView>().To<BravoNor.CollectionScreen.CollectionScreenViewMediator>();
             mediationBinder.Bind<BravoNor.DeckEditor.DeckEditorInstantiatingView>().To<BravoNor.DeckEditor.DeckEditorInstantiatingViewMediator>();
@@ -198,7 +199,7 @@ namespace BravoNor.Application
             commandBinder.Bind<HideGenericErrorMessageSignal>().To<HideGenericErrorMessageCommand>();
             commandBinder.Bind<ShowPrologueNarrativeSignal>().To<ShowPrologueNarrativeCommand>();
             commandBinder.Bind<ShowWhateverIsAfterTheSplashScreenSignal>().To<ShowWhateverIsAfterTheSplashScreenCommand>();
-            commandBinder.Bind<LoadAssetsAndShowLandingScreenSignal>().InSequence().To<LoadMenuSoundBankCommand>().To<ShowLandingScreenCommand>();
+            commandBinder.Bind<LoadAssetsAndShowLandingScreenSignal>().InSequence().To<GateForDownloadCommand>().To<LoadMenuSoundBankCommand>().To<ShowLandingScreenCommand>();
             commandBinder.Bind<ShowLandingScreenSignal>().To<ShowLandingScreenCommand>();
             commandBinder.Bind<ShowGameSignal>().To<ShowGameCommand>();
             // The automation server's StartGame plays a node with the AI for the player; a cheats build binds it with its debug menu.
