@@ -22,6 +22,9 @@ namespace BravoNor.CopernicusEvents
         public GameEndedSignal GameEndedSignal { private get; set; }
 
         [Inject]
+        public GameOverSignal GameOverSignal { private get; set; }
+
+        [Inject]
         public RecordTurnCountForMetricsSignal RecordTurnCountForMetricsSignal { private get; set; }
 
         [Inject]
@@ -57,6 +60,7 @@ namespace BravoNor.CopernicusEvents
         {
             GameReadySignal.AddListener(OnGameReady);
             RecordTurnCountForMetricsSignal.AddListener(turnCount => CopernicusGameplayEvent.TurnCount = turnCount);
+            GameOverSignal.AddListener(won => CopernicusGameplayEvent.EndOfGameState = won ? CopernicusGameplayEndOfGameState.Won : CopernicusGameplayEndOfGameState.Lost);
             RecordPveEloUpdateSignal.AddListener(OnPveEloUpdated);
             RecordDecksForMetricsSignal.AddListener(OnDecksRecorded);
             RecordCardRewardChoiceSelectionSignal.AddListener(OnRewardChoiceSelected);

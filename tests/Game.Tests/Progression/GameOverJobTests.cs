@@ -63,7 +63,7 @@ namespace Game.Tests.Progression
                 Assert.True(app.RunUntil(() => Object.FindObjectOfType<GameWonLossView>()?.ResultText.text == "You lost"));
                 Assert.True(app.Give("ContinueButton"));
                 CopernicusMetric end = TelemetryTests.Delivered(app).Single(m => m.MetricsType == "Gameplay_PvE");
-                Assert.Equal(("Penelopea", "Campaign_Plant_001_1"), (end.Payload["HeroUsed"], end.Payload["NodeID"]));
+                Assert.Equal(("Penelopea", "Campaign_Plant_001_1", "Lost"), (end.Payload["HeroUsed"], end.Payload["NodeID"], end.Payload["EndOfGameStateString"]));
                 Assert.True(app.RunUntil(() => app.Get<ScreenLoader>().GetTopScreen()?.Name == "QuestRollupScreen"));
                 Assert.Null(Object.FindObjectOfType<GameOverRewardsView>());
                 Assert.Equal(silver, app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory().GetAvailableSilver());
