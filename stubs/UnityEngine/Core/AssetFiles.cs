@@ -206,6 +206,8 @@ namespace UnityEngine
             for (int i = 0; owner != null && i < path.Length - 1; i++)
             {
                 owner = Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == path[i])?.GetValue(owner);
+                // A GameObject placeholder's fields are those of its components.
+                owner = owner is GameObject holder ? holder.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == path[i + 1])) : owner;
             }
             return owner;
         }

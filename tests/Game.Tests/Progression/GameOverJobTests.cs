@@ -25,7 +25,7 @@ namespace Game.Tests.Progression
         {
             using (var app = AppHost.StartReturningPlayer())
             {
-                int silver = StartFirstBattle(app);
+                int silver = app.StartFirstBattle();
                 app.EndMatch(true);
                 Assert.True(app.RunUntil(() => Object.FindObjectOfType<GameWonLossView>()?.ResultText.text == "You won!"));
                 Assert.True(app.Give("ContinueButton"));
@@ -51,7 +51,7 @@ namespace Game.Tests.Progression
         {
             using (var app = AppHost.StartReturningPlayer())
             {
-                int silver = StartFirstBattle(app);
+                int silver = app.StartFirstBattle();
                 GameContextView lost = Object.FindObjectOfType<GameContextView>();
                 GameView board = null;
                 Assert.True(app.RunUntil(() => (board = Object.FindObjectOfType<GameView>()) != null && board.EndTurnButton.interactable));
@@ -93,18 +93,6 @@ namespace Game.Tests.Progression
                 packs.HandleContinueTapped();
                 Assert.True(app.RunUntil(() => finished));
             }
-        }
-
-        // Play on the plant campaign's map, with a deck; answers the silver held when the battle starts.
-        private static int StartFirstBattle(AppHost app)
-        {
-            app.GiveDeck("Penelopea");
-            app.Get<ShowProgressionScreenSignal>().Dispatch(FactionType.Plants);
-            Assert.True(app.RunUntil(() => GameObject.Find("Campaign_Plant_001_1") != null));
-            // As the Play button's art does.
-            Object.FindObjectOfType<ProgressionScreenView>().HandlePlayPressed();
-            Assert.True(app.RunUntil(() => Object.FindObjectOfType<GameContextView>() != null));
-            return app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory().GetAvailableSilver();
         }
     }
 }

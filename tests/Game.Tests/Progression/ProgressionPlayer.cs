@@ -6,11 +6,14 @@ using BravoNor.Core.Services;
 using BravoNor.Core.Utilities;
 using BravoNor.Game;
 using BravoNor.Decks;
+using BravoNor.Engine;
 using BravoNor.Engine.Data;
 using BravoNor.Inventory;
 using BravoNor.PVP;
+using BravoNor.ProgressionScreen;
 using BravoNor.Utilities;
 using UnityEngine;
+using Xunit;
 
 namespace Game.Tests.Progression
 {
@@ -51,6 +54,18 @@ namespace Game.Tests.Progression
             nameEntry?.SubmitName("Sunflower");
             app.RunUntil(() => (view = Object.FindObjectOfType<PvpModeSelectView>()) != null && view.FactionSelect.PlantWidget.DeckWidget != null);
             return view;
+        }
+
+        // Play on the plant campaign's map, with a deck; answers the silver held when the battle starts.
+        public static int StartFirstBattle(this AppHost app)
+        {
+            app.GiveDeck("Penelopea");
+            app.Get<ShowProgressionScreenSignal>().Dispatch(FactionType.Plants);
+            Assert.True(app.RunUntil(() => GameObject.Find("Campaign_Plant_001_1") != null));
+            // As the Play button's art does.
+            Object.FindObjectOfType<ProgressionScreenView>().HandlePlayPressed();
+            Assert.True(app.RunUntil(() => Object.FindObjectOfType<GameContextView>() != null));
+            return app.Get<PlayerInventoryHolder>().GetLocalPlayerInventory().GetAvailableSilver();
         }
 
         // Ends the match being played, as its game over record does.

@@ -1,6 +1,7 @@
 using System.Linq;
 using BravoNor.Common;
 using BravoNor.Quests;
+using BravoNor.Quests.HeroQuest;
 using UnityEngine;
 using Xunit;
 
@@ -32,11 +33,25 @@ namespace Game.Tests.Quests
                 Assert.True(app.RunUntil(() => quests.IsActive("R_CraftCards")));
                 Assert.True(quests.CanRefresh("R_CraftCards"));
 
-                quests.RefreshQuest("R_CraftCards");
+                QuestScreenView screen = Object.FindObjectOfType<QuestScreenView>();
+                Assert.True(app.RunUntil(() => screen.ActivePanels.Any(panel => panel.TitleText.text == "Card Crafter")));
+
+                // As the panel's refresh button's art does.
+                screen.ActivePanels.Single(panel => panel.TitleText.text == "Card Crafter").OnRefreshButtonPressed();
 
                 Assert.True(app.RunUntil(() => quests.IsActive("Q_WinGames")));
                 Assert.False(quests.IsActive("R_CraftCards"));
                 Assert.False(quests.CanRefresh("Q_WinGames"));
+                // The swipe's animation event fills the panel with the new quest while the screen stays open.
+                Assert.True(app.RunUntil(() => screen.ActivePanels.Any(panel => panel.TitleText.text == "Winning Streak")));
+
+                // As the Heroes button's art does.
+                screen.HeroQuestButton.Tap();
+                Assert.True(app.RunUntil(() => screen.HeroQuestPanel.activeInHierarchy && !screen.QuestPanel.activeSelf));
+                var chains = screen.HeroQuestPanel.GetComponentsInChildren<HeroQuestPanelProgressView>();
+                Assert.Equal(new[] { ("Penelopea", "Blooming Start", "0 / 3") },
+                    chains.Select(chain => (chain.HeroNameText.text, chain.StepInfoView.TitleLabel.text, chain.StepInfoView.HeroesProgressBar.ProgressLabel.text)));
+                Assert.Empty(app.Exceptions);
             }
         }
 

@@ -24,6 +24,9 @@ namespace UnityEngine
             public string next;
             public int frames = 1;
 
+            // An animation event of the state's clip: the method that the animator's object receives (as SendMessage) when the state plays.
+            public string @event;
+
             public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
         }
     }

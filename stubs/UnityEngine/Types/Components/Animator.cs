@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Animator: holds parameters and runs its controller's base-layer states (see RuntimeAnimatorController) once a frame, calling the states' StateMachineBehaviours; clips are blank, so every state reports itself finished.
+// Stand-in for UnityEngine.Animator: holds parameters and runs its controller's base-layer states (see RuntimeAnimatorController) once a frame, calling the states' StateMachineBehaviours and animation events; clips are blank, so every state reports itself finished.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -131,6 +131,10 @@ namespace UnityEngine
             foreach (StateMachineBehaviour behaviour in state.behaviours)
             {
                 behaviour.OnStateEnter(this, new AnimatorStateInfo(StringToHash(state.name)), 0);
+            }
+            if (state.@event != null)
+            {
+                SendMessage(state.@event);
             }
         }
     }
