@@ -2,6 +2,7 @@ using AntFarm;
 using BravoNor.Common;
 using BravoNor.Decks;
 using BravoNor.Game;
+using BravoNor.HeroSelect;
 using BravoNor.LocalDataStore;
 using strange.extensions.command.impl;
 
@@ -31,9 +32,13 @@ namespace BravoNor.Social
         [Inject]
         public SelectedDeckProvider SelectedDeckProvider { private get; set; }
 
+        [Inject]
+        public FinalizeDeckSignal FinalizeDeckSignal { private get; set; }
+
         public override void Execute()
         {
             SelectedDeckProvider.SelectMostRecentValidDeck(GameConfig.PlayerSelectionData, LocalDataProvider.GetLocalData().PvpFaction);
+            FinalizeDeckSignal.Dispatch();
             Screen.Name = "ChallengeHoldingTank";
             Screen.PrefabPaths.Add("Social/Prefabs/ChallengeHoldingTank");
             Screen.Context = new ChallengeHoldingTankConfig { ChallengeState = ChallengeState };

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using AntFarm;
+using BravoNor.Core.Utilities;
+using BravoNor.Engine.Components;
 using BravoNor.GameCenter;
 using BravoNor.LocalDataStore;
 using BravoNor.Social;
@@ -161,6 +163,19 @@ namespace Game.Tests.Social
                 Assert.Equal(("Basil", BravoNor.Engine.PvpMode.PvpChallenge), (pvp.OpponentSelectionData.PlayerName, pvp.Mode));
                 Assert.True(app.RunUntil(() => app.TopScreen() == BravoNor.Game.ShowGameCommand.GAME_SCREEN_NAME));
                 Assert.Equal((BravoNor.Engine.FactionType.Zombies, deckId, "CptBrainz"), (pvp.PlayerSelectionData.Faction, pvp.PlayerSelectionData.DeckId, pvp.PlayerSelectionData.HeroId));
+
+                // The match starts: the board with both hands dealt, the engine holding the chosen deck's cards.
+                BravoNor.Game.GameView board = null;
+                Assert.True(app.RunUntil(() => (board = Object.FindObjectOfType<BravoNor.Game.GameView>()) != null && board.Lanes.Count == 5
+                    && board.LocalHand.GetCards().Count > 0 && board.OpponentHand.GetCards().Count > 0));
+                var game = ((strange.extensions.context.impl.MVCSContext)board.GetComponentInParent<BravoNor.Game.GameContextView>().context).injectionBinder;
+                var engine = game.GetInstance<BravoNor.Engine.GameEngine>();
+                var hero = engine.Entities.GetEntityById(game.GetInstance<GameModel>().LocalPlayerId);
+                var held = hero.GetComponent<Player>().Hand
+                    .Concat(engine.Entities.GetEntityById(hero.GetComponent<DeckAssociation>().DeckEntityId)
+                        .GetComponent<OrderedCardPool>().Entries.Select(entry => entry.EntityId))
+                    .Select(id => engine.Entities.GetEntityById(id).GetComponent<Card>().Guid);
+                Assert.Equal(app.Get<BravoNor.Decks.PlayerDeckProvider>().FindDeckById(deckId).Cards.OrderBy(id => id), held.OrderBy(id => id));
             }
         }
         // Marigold, a player the servers know (Resources/Social/Players.json), as the player's other persona.
