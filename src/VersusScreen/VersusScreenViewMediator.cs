@@ -1,5 +1,7 @@
+using BravoNor.Common;
 using BravoNor.Engine.Dtos;
 using BravoNor.Game;
+using BravoNor.Multiplayer.Networking;
 using BravoNor.PVP;
 using BravoNor.Utilities;
 using strange.extensions.mediation.impl;
@@ -8,8 +10,8 @@ using UnityEngine;
 namespace BravoNor.VersusScreen
 {
     /// <summary>
-    /// Fills the versus screen from the match about to start: both sides' players and heroes and,
-    /// in a PvP match, the local player's rank badge.
+    /// Fills the versus screen from the match about to start, once it is shown for it: both sides'
+    /// players and heroes and, in a PvP match, the local player's rank badge.
     /// </summary>
     public class VersusScreenViewMediator : Mediator
     {
@@ -33,10 +35,27 @@ namespace BravoNor.VersusScreen
         [Inject]
         public PvpRankViewDataProvider PvpRankViewDataProvider { private get; set; }
 
+        [Inject]
+        public PvpModel PvpModel { private get; set; }
+
+        [Inject]
+        public ShowVersusScreenSignal ShowVersusScreenSignal { private get; set; }
+
         public override void OnRegister()
         {
+            ShowVersusScreenSignal.AddListener(HandleShowVersusScreen);
+        }
+
+        public override void OnRemove()
+        {
+            ShowVersusScreenSignal.RemoveListener(HandleShowVersusScreen);
+        }
+
+        private void HandleShowVersusScreen()
+        {
             ShowSide(GameConfig.PlayerSelectionData);
-            ShowSide(GameConfig.OpponentSelectionData);
+            // A PvP opponent is known from matchmaking; the game context copies it to GameConfig only later.
+            ShowSide(MatchType.IsPvp() ? PvpModel.OpponentSelectionData : GameConfig.OpponentSelectionData);
             if (MatchType.IsPvp())
             {
                 GameObject badge = ResourceInstantiator.InstantiatePrefabWithoutContextAdd(PROFILE_PREFAB_PATH);

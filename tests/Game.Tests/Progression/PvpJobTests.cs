@@ -14,8 +14,8 @@ namespace Game.Tests.Progression
     public class PvpJobTests
     {
         // From the landing screen, the PvP screen shows the rank; with a mode and a faction with a valid deck, Play searches
-        // for a match (its start pinging the server), and the match made leads through the versus screen into the game
-        // against the opponent found, joined on the server.
+        // for a match (its start pinging the server), and the match made leads through the versus screen (both players
+        // and heroes) into the game against the opponent found, joined on the server.
         [Fact]
         public void ChosenModeAndFactionFindAMatchAndStartIt()
         {
@@ -46,10 +46,16 @@ namespace Game.Tests.Progression
                 Assert.True(app.RunUntil(() => ping != null));
                 Assert.True(ping.Stats.ContainsKey(PingStats.PINGTIME_KEY) && ping.Stats.ContainsKey("PvPSessionID"));
 
+                // The versus screen, made when the PvP screen loaded, shows both players and heroes once it has come in.
+                BravoNor.VersusScreen.VersusScreenView versus = Object.FindObjectOfType<BravoNor.VersusScreen.VersusScreenView>();
+                string[] shown = null;
+                versus.GetComponent<AnimatedScreenTransitionView>().OnIntroCompleteSignal.AddListener(() => shown = new[] {
+                    versus.ZombiePlayerName.text, versus.ZombieHeroName.text, versus.PlantPlayerName.text, versus.PlantHeroName.text });
                 bool joined = false;
                 app.Get<PvpGameInitSuccessSignal>().AddListener(() => joined = true);
                 Assert.True(app.RunUntil(() => joined && app.Get<ScreenLoader>().GetTopScreen()?.Name == ShowGameCommand.GAME_SCREEN_NAME));
                 Assert.Equal(PvpMode.Ranked, model.Mode);
+                Assert.Equal(new[] { "Sunflower", "Captain Brainz", "MatchmakingOpponent", "Penelopea" }, shown);
 
                 // The ranked match won: the result, its silver, then the star earned on the stars screen.
                 app.EndMatch(true);
