@@ -188,6 +188,7 @@ namespace BravoNor.Application
             mediationBinder.Bind<LayersView>().To<LayersViewMediator>();
             mediationBinder.Bind<FadeLayersView>().To<FadeLayersViewMediator>();
             mediationBinder.Bind<HudView>().To<HudViewMediator>();
+            mediationBinder.Bind<AndroidBackButtonView>().To<AndroidBackButtonViewMediator>();
             mediationBinder.Bind<BravoNor.CollectionScreen.CollectionButtonView>().To<BravoNor.CollectionScreen.CollectionButtonViewMediator>();
             mediationBinder.Bind<BravoNor.CollectionScreen.CollectionScreenView>().To<BravoNor.CollectionScreen.CollectionScreenViewMediator>();
             mediationBinder.Bind<BravoNor.DeckEditor.DeckEditorInstantiatingView>().To<BravoNor.DeckEditor.DeckEditorInstantiatingViewMediator>();

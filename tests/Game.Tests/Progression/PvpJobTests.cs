@@ -66,12 +66,12 @@ namespace Game.Tests.Progression
             }
         }
 
-        // Back during the search cancels it and gives the ticket up; a challenge to an unknown player ends in the server
-        // error message.
+        // Back (the device's back key, Escape, read by the first scene's back-button object) during the search cancels it and
+        // gives the ticket up; a challenge to an unknown player ends in the server error message.
         [Fact]
         public void SearchCanBeCancelledAndChallengeErrorsAreShown()
         {
-            using (var app = AppHost.StartReturningPlayer())
+            using (var app = AppHost.StartReturningPlayer(() => new GameObject("AndroidBackButton").AddComponent<AndroidBackButtonView>(), true))
             {
                 app.GiveDeck("Penelopea");
                 app.OpenPvpScreen();
@@ -81,8 +81,9 @@ namespace Game.Tests.Progression
                 PvpModel model = app.Get<PvpModel>();
                 MatchmakingView matchmaking = null;
                 Assert.True(app.RunUntil(() => (matchmaking = Object.FindObjectOfType<MatchmakingView>()) != null && model.MatchmakingTicket != null));
-                // As the searching dialog's close button does.
-                matchmaking.SearchingDialog.HandleCloseClick();
+                Input.SetKey(KeyCode.Escape, true);
+                EngineLoop.RunFrame();
+                Input.SetKey(KeyCode.Escape, false);
                 Assert.False(model.IsCurrentlyMatchmaking);
                 Assert.True(app.RunUntil(() => Object.FindObjectOfType<MatchmakingView>() == null));
                 app.RunUntil(() => false, 60);

@@ -22,15 +22,16 @@ namespace UnityEngine
             Touches = touches ?? new Touch[0];
         }
 
+        // The engine reads input as a frame starts: a key set between frames goes down or up in the next frame.
         public static void SetKey(KeyCode key, bool held)
         {
             if (held && HeldKeys.Add(key))
             {
-                DownFrames[key] = Time.frameCount;
+                DownFrames[key] = Time.frameCount + 1;
             }
             else if (!held && HeldKeys.Remove(key))
             {
-                UpFrames[key] = Time.frameCount;
+                UpFrames[key] = Time.frameCount + 1;
             }
         }
     }
