@@ -14,8 +14,8 @@ namespace Game.Tests.Progression
     public class PvpJobTests
     {
         // From the landing screen, the PvP screen shows the rank; with a mode and a faction with a valid deck, Play searches
-        // for a match (its start pinging the server), and the match made leads through the versus screen into the game
-        // against the opponent found, joined on the server.
+        // for a match (its start pinging the server), and the match made leads through the versus screen (both players
+        // and heroes) into the game against the opponent found, joined on the server.
         [Fact]
         public void ChosenModeAndFactionFindAMatchAndStartIt()
         {
@@ -46,10 +46,16 @@ namespace Game.Tests.Progression
                 Assert.True(app.RunUntil(() => ping != null));
                 Assert.True(ping.Stats.ContainsKey(PingStats.PINGTIME_KEY) && ping.Stats.ContainsKey("PvPSessionID"));
 
+                // The versus screen, made when the PvP screen loaded, shows both players and heroes once it has come in.
+                BravoNor.VersusScreen.VersusScreenView versus = Object.FindObjectOfType<BravoNor.VersusScreen.VersusScreenView>();
+                string[] shown = null;
+                versus.GetComponent<AnimatedScreenTransitionView>().OnIntroCompleteSignal.AddListener(() => shown = new[] {
+                    versus.ZombiePlayerName.text, versus.ZombieHeroName.text, versus.PlantPlayerName.text, versus.PlantHeroName.text });
                 bool joined = false;
                 app.Get<PvpGameInitSuccessSignal>().AddListener(() => joined = true);
                 Assert.True(app.RunUntil(() => joined && app.Get<ScreenLoader>().GetTopScreen()?.Name == ShowGameCommand.GAME_SCREEN_NAME));
                 Assert.Equal(PvpMode.Ranked, model.Mode);
+                Assert.Equal(new[] { "Sunflower", "Captain Brainz", "MatchmakingOpponent", "Penelopea" }, shown);
 
                 // The ranked match won: the result, its silver, then the star earned on the stars screen.
                 app.EndMatch(true);
@@ -60,12 +66,12 @@ namespace Game.Tests.Progression
             }
         }
 
-        // Back during the search cancels it and gives the ticket up; a challenge to an unknown player ends in the server
-        // error message.
+        // Back (the device's back key, Escape, read by the first scene's back-button object) during the search cancels it and
+        // gives the ticket up; a challenge to an unknown player ends in the server error message.
         [Fact]
         public void SearchCanBeCancelledAndChallengeErrorsAreShown()
         {
-            using (var app = AppHost.StartReturningPlayer())
+            using (var app = AppHost.StartReturningPlayer(() => new GameObject("AndroidBackButton").AddComponent<AndroidBackButtonView>(), true))
             {
                 app.GiveDeck("Penelopea");
                 app.OpenPvpScreen();
@@ -75,8 +81,9 @@ namespace Game.Tests.Progression
                 PvpModel model = app.Get<PvpModel>();
                 MatchmakingView matchmaking = null;
                 Assert.True(app.RunUntil(() => (matchmaking = Object.FindObjectOfType<MatchmakingView>()) != null && model.MatchmakingTicket != null));
-                // As the searching dialog's close button does.
-                matchmaking.SearchingDialog.HandleCloseClick();
+                Input.SetKey(KeyCode.Escape, true);
+                EngineLoop.RunFrame();
+                Input.SetKey(KeyCode.Escape, false);
                 Assert.False(model.IsCurrentlyMatchmaking);
                 Assert.True(app.RunUntil(() => Object.FindObjectOfType<MatchmakingView>() == null));
                 app.RunUntil(() => false, 60);
