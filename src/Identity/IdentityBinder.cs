@@ -116,6 +116,7 @@ namespace BravoNor.Identity
             commandBinder.Bind<ShowOnlineRequiredForServerSyncMessageSignal>()
                     .To<BravoNor.NetworkRequest.HideNetworkRequestSpinnerCommand>()
                     .To<ShowOnlineRequiredForServerSyncMessageCommand>();
+            commandBinder.Bind<HideOnlineRequiredForServerSyncMessageSignal>().To<HideOnlineRequiredForServerSyncMessageCommand>();
 
             //identity
             commandBinder.Bind<OnlineRequiredForIdentitySignal>()

@@ -8,6 +8,7 @@ namespace BravoNor.Identity
     /// time through the ServerSyncSet. A SyncData call during a sync runs once that sync is done,
     /// and the completion of both is dispatched after it.
     /// After a sync whose required request failed, the next SyncData retries the failed requests.
+    /// The online-required message is shown when syncs start failing and taken down when one succeeds again.
     /// </summary>
     public class ServerSyncCoordinator : ISyncCoordinator
     {
@@ -25,6 +26,8 @@ namespace BravoNor.Identity
         [Inject] public OnlineRequiredForServerSyncSignal OnlineRequiredForServerSyncSignal { private get; set; }
 
         [Inject] public ShowOnlineRequiredForServerSyncMessageSignal ShowOnlineRequiredForServerSyncMessageSignal { private get; set; }
+
+        [Inject] public HideOnlineRequiredForServerSyncMessageSignal HideOnlineRequiredForServerSyncMessageSignal { private get; set; }
 
         [PostConstruct]
         public void Init()
@@ -73,6 +76,7 @@ namespace BravoNor.Identity
 
         private void HandleSyncSetFinished(bool needsRetry, ServerSyncResults results)
         {
+            bool wasFailing = NeedsRetry;
             SyncInProgress = false;
             NeedsRetry = needsRetry;
             KeptForRetry.Clear();
@@ -80,7 +84,14 @@ namespace BravoNor.Identity
             if (needsRetry)
             {
                 OnlineRequiredForServerSyncSignal.Dispatch();
-                ShowOnlineRequiredForServerSyncMessageSignal.Dispatch();
+                if (!wasFailing)
+                {
+                    ShowOnlineRequiredForServerSyncMessageSignal.Dispatch();
+                }
+            }
+            else if (wasFailing)
+            {
+                HideOnlineRequiredForServerSyncMessageSignal.Dispatch();
             }
 
             if (HeldResults != null)

@@ -8,13 +8,15 @@ namespace BravoNor.Identity
     /// </summary>
     public class ShowOnlineRequiredForServerSyncMessageCommand : HeroesCommand
     {
+        public const string SCREEN_NAME = "OnlineRequiredForServerSync";
+
         [Inject] public ScreenLoader ScreenLoader { get; set; }
 
         [Inject] public PrefabListLoadableScreen Screen { get; set; }
 
         public override void Execute()
         {
-            Screen.Name = "OnlineRequiredForServerSync";
+            Screen.Name = SCREEN_NAME;
             Screen.PrefabPaths.Add("Bootstrap/OnlineRequiredForServerSync");
 
             ScreenLoader.OverlayScreenBlocking(Screen);

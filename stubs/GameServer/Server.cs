@@ -59,6 +59,12 @@ namespace GameServer
             Task.Run(Listen);
         }
 
+        // Goes offline, keeping its data, until Start is called again.
+        public void Stop()
+        {
+            Listener.Stop();
+        }
+
         public void Dispose()
         {
             Listener.Close();

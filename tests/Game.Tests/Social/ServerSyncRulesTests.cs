@@ -20,7 +20,7 @@ namespace Game.Tests.Social
             var binder = new InjectionBinder();
             binder.Bind<ChannelLogger>().To<ChannelLoggerServer>().ToSingleton();
             foreach (var signal in new[] { typeof(SyncUserSignal), typeof(SyncPlayerInventorySignal), typeof(SyncPvPSignal), typeof(SyncPurchaseHistorySignal),
-                typeof(SyncQuestsSignal), typeof(SyncDecksSignal), typeof(SyncDataCompleteSignal), typeof(OnlineRequiredForServerSyncSignal), typeof(ShowOnlineRequiredForServerSyncMessageSignal),
+                typeof(SyncQuestsSignal), typeof(SyncDecksSignal), typeof(SyncDataCompleteSignal), typeof(OnlineRequiredForServerSyncSignal), typeof(ShowOnlineRequiredForServerSyncMessageSignal), typeof(HideOnlineRequiredForServerSyncMessageSignal),
                 typeof(ShowScreenBlockingNetworkRequestSpinnerSignal), typeof(HideScreenBlockingNetworkRequestSpinnerSignal) })
             {
                 binder.Bind(signal).ToSingleton();

@@ -33,19 +33,29 @@ namespace Game.Tests.Social
             }
         }
 
-        // A purchase's required inventory sync fails while the server is down: the player is told to go online.
+        // A purchase's required inventory sync fails while the server is down: the player is told to go online,
+        // once however often the background syncer fails, and the message goes when a sync succeeds again.
         [Fact]
-        public void AFailedPurchaseSyncShowsTheOnlineRequiredMessage()
+        public void AFailedPurchaseSyncShowsTheOnlineRequiredMessageUntilASyncSucceeds()
         {
             using (var app = AppHost.StartReturningPlayer())
             {
-                app.Server.Dispose();
+                app.Server.Stop();
+                int failures = 0;
+                app.Get<OnlineRequiredForServerSyncSignal>().AddListener(() => failures++);
 
                 app.Get<BravoNor.Purchasing.SyncAfterPurchaseSignal>().Dispatch();
 
                 GameObject message = null;
                 Assert.True(app.RunUntil(() => (message = GameObject.Find("OnlineRequiredForServerSync(Clone)")) != null));
                 Assert.True(app.RunUntil(() => message.GetComponent<TMPro.TextMeshProUGUI>().text == "Connect to the internet to save your progress."));
+                Assert.True(app.Give("ErrorOkButton"));
+                Assert.True(app.RunUntil(() => failures >= 3, 1200));
+                Assert.Single(UnityEngine.Object.FindObjectsOfType<TMPro.TextMeshProUGUI>(), text => text.name == "OnlineRequiredForServerSync(Clone)");
+
+                app.Server.Start();
+                Assert.True(app.RunUntil(() => message == null, 600));
+                Assert.Null(GameObject.Find("OnlineRequiredForServerSync(Clone)"));
                 Assert.Empty(app.Exceptions);
             }
         }
