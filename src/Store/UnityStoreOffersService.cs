@@ -156,7 +156,7 @@ namespace BravoNor.Store
             SingleSkuStoreOfferData storeOffer;
             if (skuOffer != null)
             {
-                storeOffer = new SingleSkuStoreOfferData { Type = "sku" };
+                storeOffer = new SingleSkuStoreOfferData { Type = "sku", Name = offer.Heading };
                 if (!SetSku(storeOffer, skuOffer.SkuId, catalog, storeData))
                 {
                     return null;

@@ -115,6 +115,7 @@ namespace UnityEngine
             Dictionary<string, int> entryCounts = new Dictionary<string, int>();
             Dictionary<string, JToken> values = new Dictionary<string, JToken>();
             Dictionary<string, string> clicks = new Dictionary<string, string>();
+            Dictionary<string, string> sameAs = new Dictionary<string, string>();
             foreach (string line in lines.Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
             {
                 int colon = line.IndexOf(':');
@@ -139,7 +140,12 @@ namespace UnityEngine
                     entryCounts[key.Substring(0, key.IndexOf('['))] = int.Parse(key.Substring(key.IndexOf('[') + 1).TrimEnd(']'));
                     key = key.Substring(0, key.IndexOf('['));
                 }
-                if (colon > 0 && line.Substring(colon + 1).Contains("/"))
+                if (colon > 0 && line.Substring(colon + 1).Trim().StartsWith("@"))
+                {
+                    // A line "Field: @Other.Inner" points the field at the object that field path holds (a scroll view's content).
+                    sameAs[key] = line.Substring(colon + 1).Trim().Substring(1);
+                }
+                else if (colon > 0 && line.Substring(colon + 1).Contains("/"))
                 {
                     prefabFields[key] = line.Substring(colon + 1).Trim();
                 }
@@ -166,6 +172,10 @@ namespace UnityEngine
                         PointAt(name, component, field, prefabPath);
                         continue;
                     }
+                    if (sameAs.ContainsKey(field.Name))
+                    {
+                        continue;
+                    }
                     fieldParts.TryGetValue(field.Name, out Type[] parts);
                     entryCounts.TryGetValue(field.Name, out int count);
                     FillPlaceholder(root, component, field, parts, count);
@@ -189,6 +199,12 @@ namespace UnityEngine
                     (Component component, FieldInfo field) = Field(name, entry, nested.Key);
                     PointAt(name, component, field, nested.Value);
                 }
+            }
+            foreach (KeyValuePair<string, string> same in sameAs)
+            {
+                (Component component, FieldInfo field) = Field(name, Owner(root, same.Key), same.Key);
+                (Component holder, FieldInfo held) = Field(name, Owner(root, same.Value), same.Value);
+                field.SetValue(component, held.GetValue(holder));
             }
             foreach (KeyValuePair<string, string> click in clicks)
             {

@@ -7,6 +7,7 @@ using BravoNor.Common;
 using BravoNor.Engine.Data;
 using BravoNor.Game;
 using BravoNor.Identity;
+using BravoNor.Store;
 using Game.Tests.Progression;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -76,6 +77,34 @@ namespace Game.Tests.AutomationServer
                 Assert.Equal(("Campaign_Plant_001_1", deckId, true), (config.ProgressionNode.NodeId, config.PlayerSelectionData.DeckId, config.LocalPlayerIsAI));
                 // No one clicks: both sides play until the match ends.
                 Assert.True(app.RunUntil(() => Object.FindObjectOfType<BravoNor.GameOver.GameWonLossView>() != null, 6000));
+            }
+        }
+
+        // A tool reads the names of the store's offers (a choice offer is named by its first pack) and scrolls a tab's offers.
+        [Fact]
+        public void AToolNamesTheStoresOffersAndScrollsThem()
+        {
+            using (AppHost app = AppHost.StartReturningPlayer())
+            {
+                // Opened as the HUD's store button does.
+                app.Get<ShowStoreSignal>().Dispatch(StoreTab.Default);
+                PersistentStoreModel store = app.Get<PersistentStoreModel>();
+                Assert.True(app.RunUntil(() => store.PersistentStoreVisible && !store.IsWaitingForOffers));
+                Transform gold = Object.FindObjectsOfType<AutomationFindable>().Single(o => o.AutomationId == "StoreOfferPack_com.bravonor.heroes.gold_pack").transform;
+                float top = gold.position.y;
+
+                using (var client = new TcpClient("127.0.0.1", 1337))
+                using (var reader = new StreamReader(client.GetStream()))
+                using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true })
+                {
+                    JToken offers = Ask(writer, reader, "{\"RequestType\":\"GetOffers\"}")["Offers"];
+                    Assert.Equal(new[] { "Gold Pack", "1 Pack", "Silver Pack" }, offers["packs"].Values<string>());
+                    Assert.Equal(new[] { "100 Gems", "550 Gems", "1,200 Gems" }, offers["gems"].Values<string>());
+                    Assert.Equal(new[] { "Starter Bundle" }, offers["featured"].Values<string>());
+                    Assert.True((bool)Ask(writer, reader, "{\"RequestType\":\"Scroll\",\"Path\":\"PacksTab\",\"Position\":0}")["Success"]);
+                }
+                Assert.True(gold.position.y > top);
+                Assert.Empty(app.Exceptions);
             }
         }
 

@@ -136,7 +136,6 @@ namespace Game.Tests.Store
                 Assert.True(store.PacksTab.gameObject.activeSelf);
                 SingleSkuStoreOfferView gold = Offer<SingleSkuStoreOfferView>("StoreOfferPack_" + GOLD_PACK);
                 Assert.Equal(("Gold Pack", "100"), (gold.Heading.text, gold.Price.text));
-                Assert.Equal("1.99 USD", Offer<SingleSkuStoreOfferView>("StoreOfferGem_" + GEMS_100).Price.text);
                 SingleSkuStoreOfferView silver = Offer<SingleSkuStoreOfferView>("StoreOfferPack_" + SILVER_PACK);
                 Assert.True(app.RunUntil(() => silver.SilverPackCounterView.CountText.text == "0"));
 
@@ -146,6 +145,7 @@ namespace Game.Tests.Store
                 // The tab buttons' clicks, as the art wires them to the view.
                 store.GemsButtonPressed();
                 Assert.Equal((false, true), (store.PacksTab.gameObject.activeSelf, store.GemsTab.gameObject.activeSelf));
+                Assert.Equal("1.99 USD", Offer<SingleSkuStoreOfferView>("StoreOfferGem_" + GEMS_100).Price.text);
                 store.FeaturedButtonPressed();
                 Assert.True(store.FeaturedTab.gameObject.activeSelf);
             }
