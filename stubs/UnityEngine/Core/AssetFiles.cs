@@ -218,14 +218,20 @@ namespace UnityEngine
         private static object Owner(GameObject root, string fieldPath)
         {
             string[] path = fieldPath.Split('.');
-            object owner = root.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == path[0]));
+            object owner = ComponentWithField(root, path[0]);
             for (int i = 0; owner != null && i < path.Length - 1; i++)
             {
                 owner = Cloner.SerializedFields(owner.GetType()).FirstOrDefault(f => f.Name == path[i])?.GetValue(owner);
                 // A GameObject placeholder's fields are those of its components.
-                owner = owner is GameObject holder ? holder.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == path[i + 1])) : owner;
+                owner = owner is GameObject holder ? ComponentWithField(holder, path[i + 1]) : owner;
             }
             return owner;
+        }
+
+        // The first of the object's components that has a serialized field of that name.
+        private static Component ComponentWithField(GameObject go, string name)
+        {
+            return go.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == name));
         }
 
         private static IEnumerable<object> Entries(object owner)
@@ -240,7 +246,7 @@ namespace UnityEngine
             if (field == null && owner is Component placeholder)
             {
                 // The field of another component on the placeholder's object (its animator's controller).
-                owner = placeholder.gameObject.components.FirstOrDefault(c => Cloner.SerializedFields(c.GetType()).Any(f => f.Name == last));
+                owner = ComponentWithField(placeholder.gameObject, last);
                 field = owner == null ? null : Cloner.SerializedFields(owner.GetType()).First(f => f.Name == last);
             }
             return owner is Component component && field != null ? (component, field) : throw new UnityException("Prefab " + prefab + " names an unknown field path " + fieldPath);

@@ -28,10 +28,7 @@ namespace Game.Tests.Quests
                     app.Get<GameConfig>().CheatPlayAsAI = true;
                     app.StartFirstBattle();
                     Assert.True(app.RunUntil(() => Object.FindObjectOfType<GameWonLossView>()?.ResultText.text == "You won!", 20000));
-                    Assert.True(app.Give("ContinueButton"));
-                    Assert.True(app.Give("CollectButton"));
-                    Assert.True(app.RunUntil(() => app.TopScreen() == "QuestRollupScreen"));
-                    Assert.True(app.Give("ContinueButton"));
+                    ContinuePastTheRollup(app);
 
                     QuestPopupView popup = null;
                     Assert.True(app.RunUntil(() => (popup = Object.FindObjectOfType<QuestPopupView>())?.HeroQuestPanel != null));
@@ -40,7 +37,7 @@ namespace Game.Tests.Quests
                         new[] { popup.TitleLabel.GetComponent<TMPro.TextMeshProUGUI>().text, panel.HeroNameText.text, panel.StepInfoView.TitleLabel.text, panel.StepInfoView.DescriptionLabel.text });
                     // A tap (the popup's art-wired input) collects the rewards, and another dismisses it.
                     Assert.True(app.RunUntil(() => { popup.OnInput(); return popup == null; }));
-                    Assert.True(app.RunUntil(() => app.Get<GameConfig>().ProgressionNode.NodeId == "Campaign_Plant_001_2" && app.TopScreen() == ShowGameCommand.GAME_SCREEN_NAME));
+                    Assert.True(app.RunUntil(() => NextBattleIsPlayed(app)));
                     Assert.Empty(app.Exceptions);
                 }
             }
@@ -59,17 +56,28 @@ namespace Game.Tests.Quests
             {
                 app.StartFirstBattle();
                 app.EndMatch(true);
-                Assert.True(app.Give("ContinueButton"));
-                Assert.True(app.Give("CollectButton"));
-                Assert.True(app.RunUntil(() => app.TopScreen() == "QuestRollupScreen"));
-                Assert.True(app.Give("ContinueButton"));
+                ContinuePastTheRollup(app);
 
                 QuestPopupView popup = app.Shown<QuestPopupView>("QuestPopupsScreen");
                 Assert.Equal(new[] { "New Quest", "Blooming Start", "0 / 3" },
                     new[] { popup.TitleLabel.GetComponent<TMPro.TextMeshProUGUI>().text, popup.Panel.TitleText.text, popup.Panel.ProgressText.text });
-                Assert.True(app.RunUntil(() => app.Get<GameConfig>().ProgressionNode.NodeId == "Campaign_Plant_001_2" && app.TopScreen() == ShowGameCommand.GAME_SCREEN_NAME));
+                Assert.True(app.RunUntil(() => NextBattleIsPlayed(app)));
                 Assert.Empty(app.Exceptions);
             }
+        }
+
+        // The won battle's result, its rewards collected, and the roll-up's continue, as the player taps through them.
+        private static void ContinuePastTheRollup(AppHost app)
+        {
+            Assert.True(app.Give("ContinueButton"));
+            Assert.True(app.Give("CollectButton"));
+            Assert.True(app.RunUntil(() => app.TopScreen() == "QuestRollupScreen"));
+            Assert.True(app.Give("ContinueButton"));
+        }
+
+        private static bool NextBattleIsPlayed(AppHost app)
+        {
+            return app.Get<GameConfig>().ProgressionNode.NodeId == "Campaign_Plant_001_2" && app.TopScreen() == ShowGameCommand.GAME_SCREEN_NAME;
         }
     }
 }
