@@ -26,12 +26,12 @@ namespace BravoNor.Game {
                 GameConfig.OpponentSelectionData = PvpModel.OpponentSelectionData;
             }
             else {
-                GameConfig.OpponentSelectionData = CreateAiSelectionData();
+                GameConfig.OpponentSelectionData = CreateAiSelectionData(CurrentNodeGraboid);
             }
         }
 
-        private PlayerSelectionData CreateAiSelectionData() {
-            var currentNodeConfig = CurrentNodeGraboid.GrabCurrentConfig();
+        public static PlayerSelectionData CreateAiSelectionData(CurrentNodeConfigGrabber currentNodeGraboid) {
+            var currentNodeConfig = currentNodeGraboid.GrabCurrentConfig();
             // The fixed AI player ID matches the key that InitializeDynamicDifficultyCommand uses
             // for the difficulty config.
             var aiPlayerSelectionData = new PlayerSelectionData {

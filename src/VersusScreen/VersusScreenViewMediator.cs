@@ -39,6 +39,9 @@ namespace BravoNor.VersusScreen
         public PvpModel PvpModel { private get; set; }
 
         [Inject]
+        public CurrentNodeConfigGrabber CurrentNodeConfigGrabber { private get; set; }
+
+        [Inject]
         public ShowVersusScreenSignal ShowVersusScreenSignal { private get; set; }
 
         public override void OnRegister()
@@ -54,8 +57,8 @@ namespace BravoNor.VersusScreen
         private void HandleShowVersusScreen()
         {
             ShowSide(GameConfig.PlayerSelectionData);
-            // A PvP opponent is known from matchmaking; the game context copies it to GameConfig only later.
-            ShowSide(MatchType.IsPvp() ? PvpModel.OpponentSelectionData : GameConfig.OpponentSelectionData);
+            // The opponent is known from matchmaking or the current node; the game context copies it to GameConfig only later.
+            ShowSide(MatchType.IsPvp() ? PvpModel.OpponentSelectionData : InitializeOpponentDataCommand.CreateAiSelectionData(CurrentNodeConfigGrabber));
             if (MatchType.IsPvp())
             {
                 GameObject badge = ResourceInstantiator.InstantiatePrefabWithoutContextAdd(PROFILE_PREFAB_PATH);

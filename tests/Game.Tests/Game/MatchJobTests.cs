@@ -130,9 +130,13 @@ namespace Game.Tests.Game
                 GameConfig config = app.Get<GameConfig>();
                 string deckId = config.PlayerSelectionData.DeckId;
                 List<int> deck = app.Get<PlayerDeckProvider>().FindDeckById(deckId).Cards;
-                ProgressionNode node = app.Get<ProgressionUtility>().GetProgressionNodesForProgressionName("Campaign_Plant_001")[0];
-                app.Get<ShowWhatsAfterProgressionScreenSignal>().Dispatch(node);
+                // The player picks the map's first battle.
+                Assert.True(app.Give("Campaign_Plant_001_1"));
 
+                // On the way to the board the versus screen shows the player's hero against the node's opponent.
+                BravoNor.VersusScreen.VersusScreenView versus = null;
+                Assert.True(app.RunUntil(() => (versus = Object.FindObjectOfType<BravoNor.VersusScreen.VersusScreenView>()) != null && versus.PlantHeroName.text != ""));
+                Assert.Equal(("Penelopea", "Captain Brainz"), (versus.PlantHeroName.text, versus.ZombieHeroName.text));
                 GameView board = WaitForBoard(app);
                 Assert.Equal(ShowGameCommand.GAME_SCREEN_NAME, app.Get<ScreenLoader>().GetTopScreen().Name);
                 Assert.Equal("Campaign_Plant_001_1", config.ProgressionNode.NodeId);

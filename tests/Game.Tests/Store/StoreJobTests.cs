@@ -329,6 +329,9 @@ namespace Game.Tests.Store
                 Assert.True(app.RunUntil(() => OfferIds(view.GemsContent).Length > 0));
                 Assert.Equal(new[] { "StoreOfferGem_com.bravonor.heroes.gems_1200", "StoreOfferGem_" + GEMS_100 }, OfferIds(view.GemsContent));
                 Assert.Equal("gold_pack", view.AttemptedSku.Id);
+                // The player scrolls the offers.
+                ((ScrollRect)view.GemsTab).verticalNormalizedPosition = 0.25f;
+                Assert.Equal(0.25f, ((ScrollRect)view.GemsTab).verticalNormalizedPosition, 3);
                 // What the close button calls (its click is wired in the prefab, not in the stand-in's placeholder).
                 view.OnCloseButtonClicked();
                 Assert.True(app.RunUntil(() => app.TopScreen() == "PersistentStore" && Object.FindObjectOfType<OutOfCurrencyStoreView>() == null));
