@@ -38,9 +38,9 @@ public class AnimationRepeater : MonoBehaviour
 
 		// Check the integer param.
 		int loopCount = TargetAnimator.GetInteger(LoopParamId);
-		// A negative count ends looping: the marker is cleared so the next RepeatStart records a
+		// A count of zero or less ends looping: the marker is cleared so the next RepeatStart records a
 		// new start point.
-		if(loopCount < 0)
+		if(loopCount <= 0)
 		{
 			RepeatStartNormTime = null;
 			return;
@@ -49,7 +49,7 @@ public class AnimationRepeater : MonoBehaviour
 		// Play the animation.
 		AnimatorStateInfo curState = TargetAnimator.GetCurrentAnimatorStateInfo(0); // In theory, the animation is in its ending state.
 		// Jumps back to the recorded point in the current state. With LoopCount 2 this repeats at
-		// counts 2, 1 and 0 and stops at -1, which is three extra passes.
+		// counts 2 and 1 and stops at 0, which is two extra passes.
 		TargetAnimator.Play(curState.shortNameHash, 0, (float)RepeatStartNormTime);
 
 		// Other setup.
