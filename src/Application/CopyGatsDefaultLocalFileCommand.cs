@@ -28,8 +28,8 @@ namespace BravoNor.Application
 
         private string DefaultGatsConfig
         {
-            // Returns the same resource name on every platform.
-            get { return GATS_ANDROID_FILE; }
+            // Returns the resource name for the current platform.
+            get { return global::UnityEngine.Application.platform == RuntimePlatform.IPhonePlayer ? GATS_IOS_FILE : GATS_ANDROID_FILE; }
         }
 
         protected override void OnExecute()
