@@ -300,6 +300,7 @@ namespace BravoNor.CardInspection
                 View.SetCardCountActive(false);
                 return;
             }
+            View.SetCardCountActive(!ViewConfigurator.IsInGame() && !ViewConfigurator.IsOpeningPacks());
             PlayerInventory playerInventory = PlayerInventory.GetLocalPlayerInventory();
             int quantity;
             // A card missing from the inventory leaves quantity at 0, so it shows "x0".
