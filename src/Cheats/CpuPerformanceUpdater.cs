@@ -63,24 +63,23 @@ namespace BravoNor.Cheats
 					}
 					else
 					{
-						// Subtracts OldCpuUsage, the value from two samples back, so each
-						// process's delta covers about two intervals.
-						totalUsage += process.TotalProcessorTime.TotalMilliseconds - value.OldCpuUsage;
+						// Subtracts CpuUsage, the value from the previous sample, so each
+						// process's delta covers one interval.
+						totalUsage += process.TotalProcessorTime.TotalMilliseconds - value.CpuUsage;
 						value.OldCpuUsage = value.CpuUsage;
 						value.CpuUsage = process.TotalProcessorTime.TotalMilliseconds;
 					}
 				}
 				catch (Exception)
 				{
-					// If reading CPU time throws here, the same read in the catch throws again and
-					// leaves this method.
-					totalUsage += process.TotalProcessorTime.TotalMilliseconds;
+					// A process whose CPU time cannot be read is skipped for this sample.
+					continue;
 				}
 			}
 
-			// Dividing milliseconds by 100 gives a percentage of one second: 500 ms gives 5.0.
+			// Dividing milliseconds by 10 gives a percentage of one second: 500 ms gives 50.0.
 			// Values above 1000 or below 0 show as blank.
-			double percent = totalUsage / 100;
+			double percent = totalUsage / 10;
 			CpuUsage = percent > 1000 || percent < 0
 				? string.Empty
 				: percent.ToString("f" + Mathf.Clamp(NB_DECIMAL, 0, 10));
