@@ -29,9 +29,9 @@ namespace BravoNor.Common
         void ResetState()
         {
             EscapeKeyHandled = true;
-            // A release seen without a matching press drives the counter negative; resetting to 1
-            // lets the next release bring it back to zero.
-            if (EscapeKeyDownCounter < 0) EscapeKeyDownCounter = 1;
+            // A release seen without a matching press is not counted; should the counter be negative
+            // anyway, it is reset to zero.
+            if (EscapeKeyDownCounter < 0) EscapeKeyDownCounter = 0;
         }
 
         bool WeThinkWeDontNeedToDoAnything()
@@ -39,7 +39,7 @@ namespace BravoNor.Common
             if (Input.GetKeyDown(KeyCode.Escape))
                 EscapeKeyDownCounter++;
 
-            if (Input.GetKeyUp(KeyCode.Escape))
+            if (Input.GetKeyUp(KeyCode.Escape) && EscapeKeyDownCounter > 0)
                 EscapeKeyDownCounter--;
 
             // Counter at zero while the key is still held means the press was not counted, so it
