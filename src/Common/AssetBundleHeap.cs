@@ -130,8 +130,8 @@ namespace BravoNor.Common
 			if (Manifest == null)
 			{
 				Logger.LogError("RESOURCE_LOADING", string.Format("Trying to load assetbundle {0} before AssetBundleManifest is loaded!", bundleName));
-				// Returns with the name left in PendingLoads, so a later load of this bundle is
-				// refused as already loading until an unload-all clears the set.
+				// Clears the pending entry so a later load, once the manifest is assigned, can proceed.
+				PendingLoads.Remove(bundleName);
 				return;
 			}
 
@@ -165,8 +165,14 @@ namespace BravoNor.Common
 			{
 				string errorMessage = string.Format("Failed to load {0} from {1}", bundleName, filename);
 				Logger.LogError("RESOURCE_LOADING", errorMessage);
-				// If this throws, the dependency list is already stored and the name is still in
-				// PendingLoads.
+				// Before throwing, the pending entry and dependency list are cleared and the
+				// dependency references are given back.
+				PendingLoads.Remove(bundleName);
+				BundleDependencies.Remove(bundleName);
+				for (int dependencyIndex = 0; dependencyIndex < dependencies.Length; dependencyIndex++)
+				{
+					ReleaseBundle(dependencies[dependencyIndex]);
+				}
 				throw new ArgumentNullException(errorMessage);
 			}
 
