@@ -393,12 +393,11 @@ namespace BravoNor.Common.AssetBundles
                                     {
                                         Logger.LogError("DOWNLOADS", string.Format("Workers finished for '{0}' without error, but there are still pending downloads!", PendingRequest.AssetBundleGroupName));
                                         // Work is still queued, so the pass restarts from
-                                        // metadata; this does not return, so the PreDownloadState
-                                        // check below still runs.
+                                        // metadata and the PreDownloadState check below is
+                                        // skipped.
                                         SetState(DownloadState.DownloadMetadata);
                                     }
-
-                                    if (PreDownloadState == DownloadState.StartAssetBundleDownload)
+                                    else if (PreDownloadState == DownloadState.StartAssetBundleDownload)
                                     {
                                         bool error = false;
                                         // Every bundle in the group must be in the downloaded set;
@@ -505,12 +504,12 @@ namespace BravoNor.Common.AssetBundles
             string abgVersionKey = "AssetBundleGroupVersion." + abgFilename;
             int currentGroupVersion = PlayerPrefsProvider.GetInt(abgVersionKey, -1);
 
-            // If parsing fails the method keeps going with NewMetadataVersion set to 0, so the
-            // comparisons below still run.
+            // If parsing fails the method stops here, so the comparisons below do not run.
             if (!int.TryParse(text, out NewMetadataVersion))
             {
                 OnWorkerError(download.Uri, string.Format("Failed to parse {0}!", download.Uri));
                 SetState(DownloadState.WaitingForRetry);
+                return;
             }
 
             Logger.LogVerbose("DOWNLOADS", string.Format("Found version {0}, current version is {1}", NewMetadataVersion, currentGroupVersion));
@@ -519,6 +518,7 @@ namespace BravoNor.Common.AssetBundles
             // bundles against the stored group.
             if (NewMetadataVersion < currentGroupVersion)
             {
+                PendingDownloads.Clear();
                 AssetBundleDownloadRequest oldRequest = PendingRequest;
                 PendingRequest = null;
 
