@@ -180,9 +180,8 @@ namespace BravoNor.ContentDelivery
                 // The cache is committed only after both manifests have arrived, so a partial
                 // download leaves the previous cache.
                 CachingInterface.CommitCacheChanges();
-                // int.Parse throws if the text is not a plain integer, even where
-                // ManifestVersion.Parse accepted it.
-                CompleteSignal.Dispatch(int.Parse(ReceivedVersionText), null);
+                // Parsed the same way as when the version file was received.
+                CompleteSignal.Dispatch(ManifestVersion.Parse(ReceivedVersionText), null);
             }
         }
 
