@@ -140,7 +140,7 @@ namespace BravoNor.DeckEditor
         {
             // Reads visibility before the base call, which toggles the underlay. The arrows are
             // re-sorted only when the underlay was hidden.
-            bool wasSelected = !DeckEditorView.CardScreenPanelManager.GetButtonUnderlayVisibility(cardViewId);
+            bool wasSelected = DeckEditorView.CardScreenPanelManager.GetButtonUnderlayVisibility(cardViewId);
             base.HandleCardTapped(cardViewId);
             if (!wasSelected)
             {
