@@ -34,6 +34,7 @@ namespace BravoNor.Game {
 
         public void SetTriggeredIconActive(bool isActive) {
             IsTriggeredIconEnabled = isActive;
+            SetTriggeredIconVisible(isActive);
         }
 
         /// <summary>
