@@ -194,6 +194,7 @@ namespace BravoNor.Game
 			if(manifest == null)
 			{
 				PerformFailureBehavior(args);
+				Fail();
 			}
 			else
 			{
