@@ -129,7 +129,15 @@ namespace BravoNor.GameOver
             AttachedInspectionPanelView = view;
             view.SetInspectedCard(View.RewardCardId);
             view.SetFocusedPanel(true);
-            view.PlayFrameRevealAnimation();
+            if (CollectingReward)
+            {
+                view.PlayFrameHideAnimation();
+                view.NewMarkerPrefab.SetActive(false);
+            }
+            else
+            {
+                view.PlayFrameRevealAnimation();
+            }
             view.TappedSignal.AddListener(HandleRewardTapped);
 
             // Parents with worldPositionStays false so the panel takes the attach point's local
@@ -137,8 +145,11 @@ namespace BravoNor.GameOver
             view.transform.SetParent(View.RewardAttachPoint.transform, false);
             view.gameObject.SetLayerRecursively(View.RewardAttachPoint.layer);
 
-            // The intro animation starts only once the card panel exists.
-            View.PlayAnimation("ReadyToStart");
+            // The intro animation starts only once the card panel exists, and not after collecting has begun.
+            if (!CollectingReward)
+            {
+                View.PlayAnimation("ReadyToStart");
+            }
         }
     }
 }
