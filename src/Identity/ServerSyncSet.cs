@@ -81,9 +81,13 @@ namespace BravoNor.Identity
 			{
 				CheckForStartNetworkSpinner();
 				// Only the first serial request starts here; each later one starts when the
-				// previous one completes.
+				// previous one completes. The count is held above zero while starting so a
+				// request that completes inside its dispatch cannot finish the set early.
+				InProgressRequestCount++;
 				StartNextSerialRequest();
 				StartAllParallelRequests();
+				InProgressRequestCount--;
+				CheckForDone();
 			}
 		}
 
