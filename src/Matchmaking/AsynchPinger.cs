@@ -44,9 +44,8 @@ namespace BravoNor.Matchmaking
 
         public void AdditionalStats(string key, object value)
         {
-            // Hashtable.Add throws on a duplicate key. Adding the same key twice before a ping
-            // completes therefore throws.
-            AddedStats.Add(key, value);
+            // Adding the same key again before a ping completes replaces the queued value.
+            AddedStats[key] = value;
         }
 
         private void OnError(ServerErrorResponseDto error)
