@@ -54,7 +54,8 @@ namespace BravoNor.Matchmaking
 
         private void AppPaused(bool isPaused)
         {
-            MatchmakingSearchDialogCancelClicked();
+            if (isPaused)
+                MatchmakingSearchDialogCancelClicked();
         }
 
         private void BuildMatchmakingStateMachine()
@@ -116,6 +117,7 @@ namespace BravoNor.Matchmaking
         private void HandleMatchmakingDismissed()
         {
             MatchmakingDismissedSignal.Dispatch();
+            Machine.TransitionTo(NULL_START_STATE);
             // The close listener is dropped before hiding so a second click during the outro
             // cannot dismiss twice.
             View.OnSearchDialogCloseClicked.RemoveListener(MatchmakingSearchDialogCancelClicked);
