@@ -76,9 +76,9 @@ namespace BravoNor.Quests.HeroQuest
                 return;
             }
 
-            // Shows the zero-based chain index as the step number, and the banner follows the
+            // Shows the zero-based chain index plus one as the step number, and the banner follows the
             // label's visibility.
-            UIUtilities.SetTextDisableIfEmpty(StepNumberLabel, QuestStepBanner, heroQuestPanelDataArgs.CurrentQuestIndex.ToString());
+            UIUtilities.SetTextDisableIfEmpty(StepNumberLabel, QuestStepBanner, (heroQuestPanelDataArgs.CurrentQuestIndex + 1).ToString());
             QuestStepImage.overrideSprite = heroQuestPanelDataArgs.StepInfoIcon;
             // The image is hidden when no step icon was supplied.
             QuestStepImage.gameObject.SetActive(heroQuestPanelDataArgs.StepInfoIcon != null);
