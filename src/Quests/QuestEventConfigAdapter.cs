@@ -32,9 +32,8 @@ namespace BravoNor.Quests
 
         private static QuestEventConfig CreateBuyCardAdapter(QuestDefinition questDefinition)
         {
-            // The dictionary indexer throws KeyNotFoundException when the definition has no Source
-            // constraints at all.
-            var sourceConstraintData =
+            // A definition with no Source constraints at all has no card id constraint.
+            var sourceConstraintData = !questDefinition.Constraints.ContainsKey(QuestConstraintType.Source) ? null :
                 questDefinition.Constraints[QuestConstraintType.Source].Find(
                     constraint => constraint is QuestConstraints.CardIdConstraintData) as
                     QuestConstraints.CardIdConstraintData;
