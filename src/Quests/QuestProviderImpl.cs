@@ -128,7 +128,10 @@ namespace BravoNor.Quests
             // CanRefresh does not require the quest to be present, so when it is absent
             // refreshingQuest is null and IndexOf returns -1.
             int questIndex = ClientQuestHolder.Quests.IndexOf( refreshingQuest );
-            ClientQuestHolder.Quests.RemoveAt( questIndex );
+            if ( questIndex >= 0 )
+            {
+                ClientQuestHolder.Quests.RemoveAt( questIndex );
+            }
             // The refresh cooldown starts here, before the server answers, so a failed request
             // still uses up the refresh window.
             LocalDataProvider.GetLocalData().LastQuestRefresh = DateTimeFactory.UtcNow();
@@ -400,11 +403,15 @@ namespace BravoNor.Quests
         public void OnAwardedQuestsReceivedFromGetQuests( AwardedQuests quests, SyncRequest syncRequest )
         {
             RecentError = false;
-            // On a null response RecentError is still cleared, but no refresh is scheduled and the
-            // sync request is never completed.
+            // On a null response RecentError is still cleared, the sync request is reported as
+            // failed and a retry is scheduled RETRY_DELAY_MINS minutes from now.
             if ( quests == null )
             {
                 ChannelLogger.LogError( "QUESTS", "Recieved invalid AwardedQuests response from server." );
+                syncRequest.OnCompletion( false );
+                double msWait = DateTimeUtils.ToEpochTimeMillis( DateTimeFactory.UtcNow().AddMinutes( RETRY_DELAY_MINS ) );
+                QuestRefreshTimeKeeper.SetRefreshTime( ( long )msWait );
+                ScheduleRefresh( ( float )QuestRefreshTimeKeeper.NextQuestTime().TotalSeconds );
                 return;
             }
             HandleAwardedQuests( quests );
