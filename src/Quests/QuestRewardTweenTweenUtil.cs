@@ -177,8 +177,8 @@ public class QuestRewardTweenTweenUtil : IQuestRewardTweenUtil
 
 	private void PlaySoundOnRewarded(RewardCollectionArgs args, QuestRewardType rewardType)
 	{
-		// Sound needs both the flag and a config; otherwise the reward lands silently.
-		if (args.PlaySoundOnRewardCollected && !(args.QuestPanelConfig == null))
+		// Sound needs the flag, a config and a type other than None; otherwise the reward lands silently.
+		if (args.PlaySoundOnRewardCollected && !(args.QuestPanelConfig == null) && rewardType != QuestRewardType.None)
 		{
 			GenericSoundData rewardSoundData = GetRewardSoundData(args.QuestPanelConfig, rewardType);
 			GenericSoundSignal.Dispatch(rewardSoundData);
