@@ -133,8 +133,8 @@ namespace BravoNor.Quests
         {
             bool hasMigratedData = false;
 
-            // Only an Abandoned state counts as completion for migration here.
-            bool canMigrateCompletionData = this.QuestProgressUtils.GetUpdatedProgressionState(questId) == ProgressionState.Abandoned;
+            // Only a Completed state counts as completion for migration here.
+            bool canMigrateCompletionData = this.QuestProgressUtils.GetUpdatedProgressionState(questId) == ProgressionState.Completed;
             bool hasCompletionTag = this.UserService.GetTagValue(DynamicTagType.QuestCompleted, questId) > 0;
 
             // Already tagged quests are skipped, so repeat runs make no changes.
