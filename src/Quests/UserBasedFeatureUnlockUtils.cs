@@ -83,9 +83,9 @@ namespace BravoNor.Quests
                             // Reads the entry just before this one, so a first entry flagged
                             // IsDependsOnPrevious would index -1 and throw.
                             FeatureUnlockQuestProgression.FeatureUnlockQuestMapping previousQuestMapping = FeatureUnlockQuestProgression.Quests[i - 1];
-                            // A dependent quest is added only while the quest before it is still
-                            // not completed.
-                            if (!IsFeatureUnlockQuestCompleted(previousQuestMapping.QuestId))
+                            // A dependent quest is added only once the quest before it is
+                            // completed.
+                            if (IsFeatureUnlockQuestCompleted(previousQuestMapping.QuestId))
                             {
                                 availableQuests.Add(questMapping.QuestId);
                             }
