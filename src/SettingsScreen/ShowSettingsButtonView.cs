@@ -86,7 +86,7 @@ namespace BravoNor.SettingsScreen
             // named "LandingScreen".
             SettingsScreenModel.ShowIdentitySettingsButton = ScreenLoader.GetTopScreen().Name == "LandingScreen";
             LoadScreen();
-            InteractionDisabled = true;
+            SetInteractionDisabled(true);
         }
 
         /// <summary>
