@@ -221,11 +221,14 @@ namespace BravoNor.Social
 
         /// <summary>
         /// Cancel commits the current highlight, which is the default first deck if nothing was
-        /// tapped; with no decks this receives null and would fail in SelectDeckItem.
+        /// tapped; with no decks nothing is selected and nothing is committed.
         /// </summary>
         private void HandleCancelButtonTapped()
         {
-            SelectDeckItem(SelectedDeckWidgetView, true);
+            if (SelectedDeckWidgetView != null)
+            {
+                SelectDeckItem(SelectedDeckWidgetView, true);
+            }
         }
 
         private void HandleDeckWidgetTapped(DeckSelectionItem deck)
