@@ -57,10 +57,10 @@ namespace BravoNor.Store
 						storeOffer = current;
 					}
 					int num = number - gemsNeeded;
-					if (num >= 0)
+					if (num >= 0 && !sortedDictionary.ContainsKey(num))
 					{
-						// Keyed by surplus, so the smallest adequate pack comes first. Two offers
-						// with equal surplus make Add throw ArgumentException.
+						// Keyed by surplus, so the smallest adequate pack comes first. Of two offers
+						// with equal surplus, only the first is kept.
 						sortedDictionary.Add(num, current);
 					}
 				}
