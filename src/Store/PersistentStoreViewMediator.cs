@@ -40,8 +40,7 @@ namespace BravoNor.Store
         public ChannelLogger ChannelLogger { protected get; set; }
 
         /// <summary>
-        /// Set by AddOffersToView; ShowStoreTab calls it without a null check, so offers must be
-        /// added before any tab is shown.
+        /// Set by AddOffersToView; ShowStoreTab skips it while no offers have been added yet.
         /// </summary>
         private Action<StoreTab> MarkOffersAsSeenAction;
 
@@ -288,7 +287,7 @@ namespace BravoNor.Store
         void ShowStoreTab(StoreTab storeTab)
         {
             View.ShowTab(storeTab);
-            MarkOffersAsSeenAction(storeTab);
+            MarkOffersAsSeenAction?.Invoke(storeTab);
         }
 
         private void SetFeaturedBadgeCountFromAggregator()
