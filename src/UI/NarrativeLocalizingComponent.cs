@@ -21,7 +21,8 @@ namespace BravoNor.UI
                 var localisedText = text.GetComponent<LocalizedTextSetter>();
 
                 // The setter is added even to empty texts, which then get no key.
-                localisedText = localisedText ?? text.gameObject.AddComponent<LocalizedTextSetter>();
+                if (localisedText == null)
+                    localisedText = text.gameObject.AddComponent<LocalizedTextSetter>();
                 if (String.IsNullOrEmpty(text.text))
                     continue;
 
