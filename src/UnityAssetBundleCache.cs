@@ -47,11 +47,12 @@ public class UnityAssetBundleCache : AssetBundleCacheInterface
 
     /// <summary>
     /// The in-memory map is cleared and an empty versions file is written before Unity's cache is
-    /// wiped. Pending entries are written too, because commit applies them first.
+    /// wiped. Pending entries are dropped first, because their bundles are wiped too.
     /// </summary>
     public bool CleanCache()
     {
         CachedBundles.Clear();
+        PendingEntries.Clear();
         CommitCacheChanges();
         return Caching.CleanCache();
     }
