@@ -79,9 +79,9 @@ namespace BravoNor.Utilities {
       detailObject.transform.SetParent(parent.transform, false);
       var detailObjectRect = detailObject.AddComponent<RectTransform>();
       detailObjectRect.sizeDelta = new Vector2(DebugMenuRenderer.MenuItemWidth, DebugMenuRenderer.MenuItemMinHeight);
-      // The real objects are moved into the panel itself, not into the placeholder detailObject.
+      // The real objects are moved into their placeholder detailObject, not into the panel itself.
       // Each placeholder still takes up its own layout slot.
-      detail.transform.SetParent(parent.transform, false);
+      detail.transform.SetParent(detailObject.transform, false);
     }
   }
 }
