@@ -22,7 +22,9 @@ namespace BravoNor.Game
 
         public override void AddCard(CardView card)
         {
-            Button button = card.GetGameObject().GetComponent<Button>() ?? card.GetGameObject().AddComponent<Button>();
+            Button button = card.GetGameObject().GetComponent<Button>();
+            if (button == null)
+                button = card.GetGameObject().AddComponent<Button>();
             int cardId = card.GetCardEntityId();
             button.onClick.AddListener(() => CardTappedSignal.Dispatch(cardId));
             base.AddCard(card);
