@@ -66,25 +66,31 @@ namespace Game.Tests.Progression
             }
         }
 
-        // Back (the device's back key, Escape, read by the first scene's back-button object) during the search cancels it and
-        // gives the ticket up; a challenge to an unknown player ends in the server error message.
+        // Back (the device's back key, Escape, read by the first scene's back-button object) during the search cancels it
+        // once, even when pressed again in the outro, and gives the ticket up; a key held as the app starts is no press, so
+        // its release does nothing. A challenge to an unknown player ends in the server error message.
         [Fact]
         public void SearchCanBeCancelledAndChallengeErrorsAreShown()
         {
+            Input.SetKey(KeyCode.Escape, true);
+            EngineLoop.RunFrame();
             using (var app = AppHost.StartReturningPlayer(() => new GameObject("AndroidBackButton").AddComponent<AndroidBackButtonView>(), true))
             {
                 app.GiveDeck("Penelopea");
                 app.OpenPvpScreen();
+                Input.SetKey(KeyCode.Escape, false);
                 Assert.True(app.Give("CasualButton"));
                 Assert.True(app.Give("PlantButton"));
                 Assert.True(app.Give("PlayButton"));
                 PvpModel model = app.Get<PvpModel>();
                 MatchmakingView matchmaking = null;
                 Assert.True(app.RunUntil(() => (matchmaking = Object.FindObjectOfType<MatchmakingView>()) != null && model.MatchmakingTicket != null));
-                Input.SetKey(KeyCode.Escape, true);
-                EngineLoop.RunFrame();
-                Input.SetKey(KeyCode.Escape, false);
+                int dismissed = 0;
+                app.Get<MatchmakingDismissedSignal>().AddListener(() => dismissed++);
+                PressBack();
                 Assert.False(model.IsCurrentlyMatchmaking);
+                PressBack();
+                Assert.Equal(1, dismissed);
                 Assert.True(app.RunUntil(() => Object.FindObjectOfType<MatchmakingView>() == null));
                 app.RunUntil(() => false, 60);
                 Assert.Null(model.OpponentSelectionData);
@@ -97,6 +103,14 @@ namespace Game.Tests.Progression
                 Assert.True(app.RunUntil(() => (matchmaking = Object.FindObjectOfType<MatchmakingView>()) != null));
                 Assert.True(app.RunUntil(() => matchmaking.ErrorDialog.Label.text == "Could not find a match right now. Please try again later."));
             }
+        }
+
+        private static void PressBack()
+        {
+            Input.SetKey(KeyCode.Escape, true);
+            EngineLoop.RunFrame();
+            Input.SetKey(KeyCode.Escape, false);
+            EngineLoop.RunFrame();
         }
     }
 }

@@ -49,8 +49,8 @@ namespace Game.Tests.Quests
                 screen.HeroQuestButton.Tap();
                 Assert.True(app.RunUntil(() => screen.HeroQuestPanel.activeInHierarchy && !screen.QuestPanel.activeSelf));
                 var chains = screen.HeroQuestPanel.GetComponentsInChildren<HeroQuestPanelProgressView>();
-                Assert.Equal(new[] { ("Penelopea", "Blooming Start", "0 / 3") },
-                    chains.Select(chain => (chain.HeroNameText.text, chain.StepInfoView.TitleLabel.text, chain.StepInfoView.HeroesProgressBar.ProgressLabel.text)));
+                Assert.Equal(new[] { ("Penelopea", "1", "Blooming Start", "0 / 3") }, chains.Select(chain => (chain.HeroNameText.text,
+                    chain.StepInfoView.StepNumberLabel.text, chain.StepInfoView.TitleLabel.text, chain.StepInfoView.HeroesProgressBar.ProgressLabel.text)));
                 Assert.Empty(app.Exceptions);
             }
         }
