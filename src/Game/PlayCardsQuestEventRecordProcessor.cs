@@ -100,8 +100,8 @@ namespace BravoNor.Game
             {
                 Entity entityById = EntityModel.GetEntityById(playedCardId);
                 SunCost component = entityById.GetComponent<SunCost>();
-                int num = SunCostCalculator.CalculateSunCost(component);
-                return num <= Config.MaxCost;
+                int sunCost = SunCostCalculator.CalculateSunCost(component);
+                return sunCost <= Config.MaxCost;
             }
 
             return true;
@@ -113,8 +113,8 @@ namespace BravoNor.Game
             {
                 Entity entityById = EntityModel.GetEntityById(playedCardId);
                 SunCost component = entityById.GetComponent<SunCost>();
-                int num = SunCostCalculator.CalculateSunCost(component);
-                return num >= Config.MinCost;
+                int sunCost = SunCostCalculator.CalculateSunCost(component);
+                return sunCost >= Config.MinCost;
             }
 
             return true;

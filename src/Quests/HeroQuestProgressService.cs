@@ -64,17 +64,17 @@ namespace BravoNor.Quests
             }
 
             int count = dataForHero.Count;
-            int num = 0;
+            int currentQuestIndex = 0;
             // Complete puts the index at the chain length. InProgress uses the position of the
             // active quest. Locked stays at 0. If the active id is not in the chain, FindIndex
             // gives -1.
             switch (chainStatus)
             {
                 case QuestChainStatus.Complete:
-                    num = count;
+                    currentQuestIndex = count;
                     break;
                 case QuestChainStatus.InProgress:
-                    num = dataForHero.FindIndex(delegate(QuestChainJson arg) { return arg.Id == curQuestId; });
+                    currentQuestIndex = dataForHero.FindIndex(delegate(QuestChainJson arg) { return arg.Id == curQuestId; });
                     break;
             }
 
@@ -90,7 +90,7 @@ namespace BravoNor.Quests
             {
                 HeroId = heroId,
                 ChainProgressStatus = chainStatus,
-                CurrentQuestIndex = num,
+                CurrentQuestIndex = currentQuestIndex,
                 TotalQuestsInChain = count,
                 CurrentQuestId = curQuestId,
                 OverviewLocKey = overviewLocKey

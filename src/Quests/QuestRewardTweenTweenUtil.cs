@@ -178,7 +178,7 @@ public class QuestRewardTweenTweenUtil : IQuestRewardTweenUtil
 	private void PlaySoundOnRewarded(RewardCollectionArgs args, QuestRewardType rewardType)
 	{
 		// Sound needs the flag, a config and a type other than None; otherwise the reward lands silently.
-		if (args.PlaySoundOnRewardCollected && !(args.QuestPanelConfig == null) && rewardType != QuestRewardType.None)
+		if (args.PlaySoundOnRewardCollected && args.QuestPanelConfig != null && rewardType != QuestRewardType.None)
 		{
 			GenericSoundData rewardSoundData = GetRewardSoundData(args.QuestPanelConfig, rewardType);
 			GenericSoundSignal.Dispatch(rewardSoundData);

@@ -244,13 +244,13 @@ namespace BravoNor.Store
 		{
 			// "skus" is required: a missing key throws KeyNotFoundException, and non-string
 			// entries throw on cast.
-			IList list = (IList)parsedOffer["skus"];
-			List<string> list2 = new List<string>(list.Count);
-			foreach (object item in list)
+			IList parsedSkus = (IList)parsedOffer["skus"];
+			List<string> skus = new List<string>(parsedSkus.Count);
+			foreach (object item in parsedSkus)
 			{
-				list2.Add((string)item);
+				skus.Add((string)item);
 			}
-			return list2;
+			return skus;
 		}
 
 		/// <summary>
@@ -260,17 +260,17 @@ namespace BravoNor.Store
 		{
 			object value;
 			parsedOffer.TryGetValue("skuNameKeys", out value);
-			IList list = value as IList;
-			if (list == null)
+			IList nameKeys = value as IList;
+			if (nameKeys == null)
 			{
 				return null;
 			}
-			List<string> list2 = new List<string>(list.Count);
-			foreach (object item in list)
+			List<string> skuNames = new List<string>(nameKeys.Count);
+			foreach (object item in nameKeys)
 			{
-				list2.Add(LocalizationMapper.TranslateString((string)item));
+				skuNames.Add(LocalizationMapper.TranslateString((string)item));
 			}
-			return list2;
+			return skuNames;
 		}
 
 		private IList<ImageAdornment> ParseImageAdornments(IList parsedImageAdornments, bool offerHasExpiration)
@@ -323,17 +323,17 @@ namespace BravoNor.Store
 
 		private string ParseImageAdornmentText(IDictionary<string, object> parsedImageAdornment)
 		{
-			string text = OptionalStringProperty("textKey", parsedImageAdornment);
-			if (text == null)
+			string textKey = OptionalStringProperty("textKey", parsedImageAdornment);
+			if (textKey == null)
 			{
 				return null;
 			}
-			string text2 = LocalizationMapper.TranslateString(text);
+			string localizedText = LocalizationMapper.TranslateString(textKey);
 			object value;
 			parsedImageAdornment.TryGetValue("textPlaceholderValues", out value);
 			// Placeholder values are applied with string.Format, e.g. "{0}% off" with [50] gives
 			// "50% off". A non-list value becomes null and makes string.Format throw.
-			return (value == null) ? text2 : StringFromStringWithPlaceholders(text2, value as IList<object>);
+			return (value == null) ? localizedText : StringFromStringWithPlaceholders(localizedText, value as IList<object>);
 		}
 
 		/// <summary>
@@ -342,9 +342,9 @@ namespace BravoNor.Store
 		/// </summary>
 		private string StringFromStringWithPlaceholders(string localizedString, ICollection<object> placeholderValues)
 		{
-			object[] array = new object[placeholderValues.Count];
-			placeholderValues.CopyTo(array, 0);
-			return string.Format(localizedString, array);
+			object[] values = new object[placeholderValues.Count];
+			placeholderValues.CopyTo(values, 0);
+			return string.Format(localizedString, values);
 		}
 
 		private DateTime? ParseExpiration(IDictionary<string, object> parsedOffer, DateTime userInstallDateTime)
@@ -377,16 +377,16 @@ namespace BravoNor.Store
 				return null;
 			}
 			IDictionary<string, object> dictionary = (IDictionary<string, object>)value;
-			string text = OptionalStringProperty("localNoteId", dictionary);
+			string localNoteId = OptionalStringProperty("localNoteId", dictionary);
 			// A note id makes the note localization key required; without an id the key is ignored
 			// even if present.
-			string text2 = string.IsNullOrEmpty(text) ? null : RequiredStringProperty("localNoteLocKey", dictionary);
+			string localNoteLocKey = string.IsNullOrEmpty(localNoteId) ? null : RequiredStringProperty("localNoteLocKey", dictionary);
 			return new Promo
 			{
 				Id = RequiredStringProperty("id", dictionary),
 				Duration = (EditorTimeSpan)RequiredTimeSpanProperty("duration", dictionary),
-				LocalNoteId = text,
-				LocalNoteLocKey = text2
+				LocalNoteId = localNoteId,
+				LocalNoteLocKey = localNoteLocKey
 			};
 		}
 

@@ -29,57 +29,57 @@ namespace BravoNor.Store
 		/// </summary>
 		public StoreOffers GetTrimmedOffers(int gemsNeeded, StoreOffers storeOffers)
 		{
-			StoreOffers storeOffers2 = new StoreOffers();
-			storeOffers2.OffersByPlacement.Add("gems", new List<StoreOffer>());
-			SortedDictionary<int, StoreOffer> sortedDictionary = new SortedDictionary<int, StoreOffer>();
-			IList<StoreOffer> list = storeOffers.OffersByPlacement["gems"];
-			if (list.Count <= 0)
+			StoreOffers trimmedOffers = new StoreOffers();
+			trimmedOffers.OffersByPlacement.Add("gems", new List<StoreOffer>());
+			SortedDictionary<int, StoreOffer> offersBySurplus = new SortedDictionary<int, StoreOffer>();
+			IList<StoreOffer> gemOffers = storeOffers.OffersByPlacement["gems"];
+			if (gemOffers.Count <= 0)
 			{
-				return storeOffers2;
+				return trimmedOffers;
 			}
-			StoreOffer storeOffer = list[0];
-			using (IEnumerator<StoreOffer> enumerator = list.GetEnumerator())
+			StoreOffer largestOffer = gemOffers[0];
+			using (IEnumerator<StoreOffer> enumerator = gemOffers.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					StoreOffer current = enumerator.Current;
-					int number;
+					int gems;
 					// Offers with no digits in their description are skipped entirely.
-					if (!TryGetIntFromString(current.Description, out number))
+					if (!TryGetIntFromString(current.Description, out gems))
 					{
 						continue;
 					}
-					int number2;
+					int largestGems;
 					// Tracks the offer with the most gems. It starts at the first entry, even if
 					// that entry is not parseable.
-					if (storeOffer != null && TryGetIntFromString(storeOffer.Description, out number2) && number > number2)
+					if (largestOffer != null && TryGetIntFromString(largestOffer.Description, out largestGems) && gems > largestGems)
 					{
-						storeOffer = current;
+						largestOffer = current;
 					}
-					int num = number - gemsNeeded;
-					if (num >= 0 && !sortedDictionary.ContainsKey(num))
+					int surplus = gems - gemsNeeded;
+					if (surplus >= 0 && !offersBySurplus.ContainsKey(surplus))
 					{
 						// Keyed by surplus, so the smallest adequate pack comes first. Of two offers
 						// with equal surplus, only the first is kept.
-						sortedDictionary.Add(num, current);
+						offersBySurplus.Add(surplus, current);
 					}
 				}
 			}
-			storeOffers2.OffersByPlacement["gems"].Add(storeOffer);
-			int integerProperty = GatsClient.GetIntegerProperty("OocOfferCount", 2);
+			trimmedOffers.OffersByPlacement["gems"].Add(largestOffer);
+			int offerCount = GatsClient.GetIntegerProperty(GATS_OFFER_COUNT_PROPERTY, GATS_OFFER_COUNT_DEFAULT);
 			// Starts at 1 because the largest pack already fills one slot; with the default of 2,
 			// one fitting pack is added. The largest pack may appear twice.
-			int num2 = 1;
-			foreach (KeyValuePair<int, StoreOffer> item in sortedDictionary)
+			int shownCount = 1;
+			foreach (KeyValuePair<int, StoreOffer> item in offersBySurplus)
 			{
-				if (num2 >= integerProperty)
+				if (shownCount >= offerCount)
 				{
 					break;
 				}
-				storeOffers2.OffersByPlacement["gems"].Add(item.Value);
-				num2++;
+				trimmedOffers.OffersByPlacement["gems"].Add(item.Value);
+				shownCount++;
 			}
-			return storeOffers2;
+			return trimmedOffers;
 		}
 
 		/// <summary>

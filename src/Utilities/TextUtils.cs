@@ -30,8 +30,8 @@ namespace BravoNor.Utilities
             long bytes = System.Math.Abs(byteCount);
             // Picks the suffix index as floor(log base 1024), so 1048576 gives 2, which is "MB".
             int place = System.Convert.ToInt32(System.Math.Floor(System.Math.Log(bytes, 1024)));
-            double num = System.Math.Round(bytes / System.Math.Pow(1024, place), 1);
-            return (System.Math.Sign(byteCount) * num).ToString() + " " + suf[place];
+            double size = System.Math.Round(bytes / System.Math.Pow(1024, place), 1);
+            return (System.Math.Sign(byteCount) * size).ToString() + " " + suf[place];
         }
     }
 }

@@ -21,30 +21,29 @@ namespace BravoNor.Quests.HeroQuest
 
         public int Compare(HeroQuestPanelView x, HeroQuestPanelView y)
         {
-            int questChainStatusOrder = GetQuestChainStatusOrder(x.ChainProgressStatus);
-            int questChainStatusOrder2 = GetQuestChainStatusOrder(y.ChainProgressStatus);
-            int num = questChainStatusOrder.CompareTo(questChainStatusOrder2);
-            if (num != 0)
+            int xStatusOrder = GetQuestChainStatusOrder(x.ChainProgressStatus);
+            int yStatusOrder = GetQuestChainStatusOrder(y.ChainProgressStatus);
+            int statusOrder = xStatusOrder.CompareTo(yStatusOrder);
+            if (statusOrder != 0)
             {
-                return num;
+                return statusOrder;
             }
 
             // The "new" flag only matters between two in-progress panels. Both sides share a
             // status here, because the status order was equal.
-            bool flag = x.ChainProgressStatus == QuestChainStatus.InProgress;
-            if (flag)
+            if (x.ChainProgressStatus == QuestChainStatus.InProgress)
             {
-                int num2 = x.IsNew.CompareTo(y.IsNew);
-                if (num2 != 0)
+                int newOrder = x.IsNew.CompareTo(y.IsNew);
+                if (newOrder != 0)
                 {
-                    return num2;
+                    return newOrder;
                 }
             }
 
-            int num3 = x.Faction.CompareTo(y.Faction);
-            if (num3 != 0)
+            int factionOrder = x.Faction.CompareTo(y.Faction);
+            if (factionOrder != 0)
             {
-                return num3;
+                return factionOrder;
             }
 
             // Ordinal comparison makes the order independent of culture.

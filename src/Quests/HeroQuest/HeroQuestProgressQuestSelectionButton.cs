@@ -40,24 +40,20 @@ namespace BravoNor.Quests.HeroQuest
         /// </summary>
         public State SetButtonState(int currentQuestNumber, int maxNumberQuests)
         {
-            bool flag = Index == currentQuestNumber;
-            SelectionIndicatorImage.gameObject.SetActive(flag);
+            SelectionIndicatorImage.gameObject.SetActive(Index == currentQuestNumber);
             if (Index == currentQuestNumber)
             {
-                State result = (ButtonState = State.Current);
-                return result;
+                return ButtonState = State.Current;
             }
 
             if (Index < currentQuestNumber)
             {
-                State result = (ButtonState = State.Completed);
-                return result;
+                return ButtonState = State.Completed;
             }
 
             if (Index > currentQuestNumber)
             {
-                State result = (ButtonState = State.Locked);
-                return result;
+                return ButtonState = State.Locked;
             }
 
             // Cannot be reached, because one of the three integer comparisons always holds.

@@ -248,7 +248,7 @@ namespace Game.Tests.Store
             }
         }
 
-        // Needs Crazy Dave's animator states (issue 17): his intro and outro end only there.
+        // Needs Crazy Dave's animator states: his intro and outro end only there.
         [Fact]
         public void APlayerWhoCanPayTheTutorialOfferMeetsTheLandingScreenStoreTutorialThenTheStoreTutorialUntilBuyingIt()
         {
