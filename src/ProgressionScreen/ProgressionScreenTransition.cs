@@ -4,6 +4,9 @@ using BravoNor.Utilities;
 
 namespace BravoNor.ProgressionScreen
 {
+    /// <summary>
+    /// Call SetupNextScreen before Start.
+    /// </summary>
     public interface ProgressionScreenTransition
     {
         void SetupNextScreen();

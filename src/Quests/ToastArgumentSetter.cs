@@ -1,7 +1,0 @@
-namespace BravoNor.Quests
-{
-    public interface ToastArgumentSetter 
-    {
-        void Set(ToastArguments args);
-    }
-}
