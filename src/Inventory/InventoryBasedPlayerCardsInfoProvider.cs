@@ -84,12 +84,11 @@ namespace BravoNor.Inventory
         }
 
         /// <summary>
-        /// Uses a literal 4 that matches MAX_NUMBER_OF_GIVEN_CARD_IN_DECK. Negative counts become
-        /// 0.
+        /// Negative counts become 0.
         /// </summary>
         private int ClampCardInventoryToMaxInDeck(int cardsOfIdOwned)
         {
-            return Math.Min(4, Math.Max(0, cardsOfIdOwned));
+            return Math.Min(MAX_NUMBER_OF_GIVEN_CARD_IN_DECK, Math.Max(0, cardsOfIdOwned));
         }
     }
 }

@@ -100,7 +100,7 @@ namespace BravoNor.Quests
         public void RecordProgress(string questId, int progress)
         {
             // Progress is always recorded under the in-game hero quest event id.
-            QuestProgressRecorder.RecordQuestProgress(questId, "InGameHeroQuest", progress);
+            QuestProgressRecorder.RecordQuestProgress(questId, INGAME_HERO_QUEST_EVENT_ID, progress);
         }
     }
 }

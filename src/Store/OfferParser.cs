@@ -110,19 +110,19 @@ namespace BravoNor.Store
 		{
 			// An offer that names an asset skips the JSON type dispatch entirely and is built from
 			// the loaded resource.
-			string result = OptionalStringProperty("fromAsset", parsedOffer);
+			string result = OptionalStringProperty(KEY_FOR_FROM_ASSET, parsedOffer);
 			if (string.IsNullOrEmpty(result))
 			{
-				string text = RequiredStringProperty("type", parsedOffer);
+				string text = RequiredStringProperty(KEY_FOR_OFFER_TYPE, parsedOffer);
 				try
 				{
 					switch (text)
 					{
-					case "sku":
+					case OFFER_TYPE_SKU:
 						return ParseSkuOffer(parsedOffer, userInstallDateTime);
-					case "choice":
+					case OFFER_TYPE_CHOICE:
 						return ParseChoiceOffer(parsedOffer, userInstallDateTime);
-					case "firstEligible":
+					case OFFER_TYPE_FIRST_ELIGIBLE:
 						return ParseFirstEligibleOffer(parsedOffer, userInstallDateTime);
 					default:
 						throw new TargetedOffersServiceException("Unknown offer type: " + text);
@@ -155,7 +155,7 @@ namespace BravoNor.Store
 		private Offer ParseSkuOffer(IDictionary<string, object> parsedOffer, DateTime userInstallDateTime)
 		{
 			SkuOffer skuOffer = new SkuOffer();
-			skuOffer.SkuId = RequiredStringProperty("skuId", parsedOffer);
+			skuOffer.SkuId = RequiredStringProperty(KEY_FOR_SKU_ID, parsedOffer);
 			PopulateCommonOfferProperties(skuOffer, parsedOffer, userInstallDateTime);
 			return skuOffer;
 		}
@@ -178,16 +178,16 @@ namespace BravoNor.Store
 			FirstEligibleOffer firstEligibleOffer = new FirstEligibleOffer();
 			// Recurses through ParseOffersForGroup, so nested groups get the same toggle
 			// filtering. A missing "offers" key throws KeyNotFoundException.
-			firstEligibleOffer.Offers = ParseOffersForGroup((IList)parsedOffer["offers"] as IList<object>, userInstallDateTime);
+			firstEligibleOffer.Offers = ParseOffersForGroup((IList)parsedOffer[KEY_FOR_FIRST_ELIGIBLE_OFFERS] as IList<object>, userInstallDateTime);
 			return firstEligibleOffer;
 		}
 
 		private void PopulateCommonOfferProperties(Offer offer, IDictionary<string, object> parsedOffer, DateTime userInstallDateTime)
 		{
-			offer.Image = OptionalStringProperty("image", parsedOffer);
-			offer.Heading = ParseOptionalLocalizedStringProperty("headingTextKey", parsedOffer);
-			offer.Description = ParseOptionalLocalizedStringProperty("descriptionKey", parsedOffer);
-			offer.SpecialOfferText = ParseOptionalLocalizedStringProperty("specialOfferTextKey", parsedOffer);
+			offer.Image = OptionalStringProperty(KEY_FOR_IMAGE, parsedOffer);
+			offer.Heading = ParseOptionalLocalizedStringProperty(KEY_FOR_HEADING_TEXT_KEY, parsedOffer);
+			offer.Description = ParseOptionalLocalizedStringProperty(KEY_FOR_DESCRIPTION_TEXT_KEY, parsedOffer);
+			offer.SpecialOfferText = ParseOptionalLocalizedStringProperty(KEY_FOR_SPECIAL_OFFER_TEXT_KEY, parsedOffer);
 			offer.Expiration = ParseExpiration(parsedOffer, userInstallDateTime);
 			offer.Promo = ParsePromo(parsedOffer);
 			// Expiration and promo are mutually exclusive; having both is rejected rather than
@@ -196,17 +196,17 @@ namespace BravoNor.Store
 			{
 				throw new TargetedOffersServiceException("Offer has both an expiration and a promo");
 			}
-			offer.HeadingColor = ParseOptionalColor("headingColor", parsedOffer);
-			offer.BackgroundColor = ParseOptionalColor("backgroundColor", parsedOffer);
-			offer.IsTutorial = ParseOptionalBool("tutorial", parsedOffer);
+			offer.HeadingColor = ParseOptionalColor(KEY_FOR_HEADING_COLOR, parsedOffer);
+			offer.BackgroundColor = ParseOptionalColor(KEY_FOR_BACKGROUND_COLOR, parsedOffer);
+			offer.IsTutorial = ParseOptionalBool(KEY_FOR_TUTORIAL_FLAG, parsedOffer);
 			object value;
-			parsedOffer.TryGetValue("imageAdornments", out value);
+			parsedOffer.TryGetValue(KEY_FOR_IMAGE_ADORNMENTS, out value);
 			// A promo counts as an expiration here, so angled banners on promo offers also lose
 			// their text.
 			bool offerHasExpiration = offer.Expiration.HasValue || offer.Promo != null;
 			offer.ImageAdornments = ParseImageAdornments(value as IList, offerHasExpiration);
-			offer.HeroRequired = OptionalStringProperty("heroRequired", parsedOffer);
-			offer.BadgeKey = OptionalStringProperty("badgeKey", parsedOffer);
+			offer.HeroRequired = OptionalStringProperty(KEY_FOR_HERO_REQUIRED, parsedOffer);
+			offer.BadgeKey = OptionalStringProperty(KEY_FOR_BADGE_KEY, parsedOffer);
 		}
 
 		/// <summary>
@@ -244,7 +244,7 @@ namespace BravoNor.Store
 		{
 			// "skus" is required: a missing key throws KeyNotFoundException, and non-string
 			// entries throw on cast.
-			IList parsedSkus = (IList)parsedOffer["skus"];
+			IList parsedSkus = (IList)parsedOffer[KEY_FOR_CHOICE_SKUS];
 			List<string> skus = new List<string>(parsedSkus.Count);
 			foreach (object item in parsedSkus)
 			{
@@ -259,7 +259,7 @@ namespace BravoNor.Store
 		private IList<string> ParseSkuNamesForOffer(IDictionary<string, object> parsedOffer)
 		{
 			object value;
-			parsedOffer.TryGetValue("skuNameKeys", out value);
+			parsedOffer.TryGetValue(KEY_FOR_CHOICE_SKU_NAME_KEYS, out value);
 			IList nameKeys = value as IList;
 			if (nameKeys == null)
 			{
@@ -291,12 +291,12 @@ namespace BravoNor.Store
 
 		private ImageAdornment ParseImageAdornment(IDictionary<string, object> parsedImageAdornment, bool offerHasExpiration)
 		{
-			string text = RequiredStringProperty("type", parsedImageAdornment);
+			string text = RequiredStringProperty(KEY_FOR_IMAGE_ADORNMENT_TYPE, parsedImageAdornment);
 			switch (text)
 			{
-			case "smallImage":
+			case IMAGE_ADORNMENT_TYPE_SMALL_IMAGE:
 				return ParseSmallImageAdornment(parsedImageAdornment);
-			case "angledBanner":
+			case IMAGE_ADORNMENT_TYPE_ANGLED_BANNER:
 				return ParseAngledBannerAdornment(parsedImageAdornment, offerHasExpiration);
 			default:
 				throw new TargetedOffersServiceException("Invalid adornment type : " + text);
@@ -307,7 +307,7 @@ namespace BravoNor.Store
 		{
 			return new ImageAdornment
 			{
-				Type = "smallImage",
+				Type = IMAGE_ADORNMENT_TYPE_SMALL_IMAGE,
 				Text = ParseImageAdornmentText(parsedImageAdornment)
 			};
 		}
@@ -316,21 +316,21 @@ namespace BravoNor.Store
 		{
 			return new ImageAdornment
 			{
-				Type = "angledBanner",
+				Type = IMAGE_ADORNMENT_TYPE_ANGLED_BANNER,
 				Text = ((!offerHasExpiration) ? ParseImageAdornmentText(parsedImageAdornment) : null)
 			};
 		}
 
 		private string ParseImageAdornmentText(IDictionary<string, object> parsedImageAdornment)
 		{
-			string textKey = OptionalStringProperty("textKey", parsedImageAdornment);
+			string textKey = OptionalStringProperty(KEY_FOR_IMAGE_ADORNMENT_TEXT_KEY, parsedImageAdornment);
 			if (textKey == null)
 			{
 				return null;
 			}
 			string localizedText = LocalizationMapper.TranslateString(textKey);
 			object value;
-			parsedImageAdornment.TryGetValue("textPlaceholderValues", out value);
+			parsedImageAdornment.TryGetValue(KEY_FOR_TEXT_PLACEHOLDER_VALUES, out value);
 			// Placeholder values are applied with string.Format, e.g. "{0}% off" with [50] gives
 			// "50% off". A non-list value becomes null and makes string.Format throw.
 			return (value == null) ? localizedText : StringFromStringWithPlaceholders(localizedText, value as IList<object>);
@@ -350,18 +350,18 @@ namespace BravoNor.Store
 		private DateTime? ParseExpiration(IDictionary<string, object> parsedOffer, DateTime userInstallDateTime)
 		{
 			object value;
-			parsedOffer.TryGetValue("expiration", out value);
+			parsedOffer.TryGetValue(KEY_FOR_EXPIRATION, out value);
 			if (value == null)
 			{
 				return null;
 			}
 			IDictionary<string, object> dictionary = (IDictionary<string, object>)value;
-			string text = RequiredStringProperty("type", dictionary);
+			string text = RequiredStringProperty(KEY_FOR_EXPIRATION_TYPE, dictionary);
 			switch (text)
 			{
-			case "userInstall":
+			case EXPIRATION_TYPE_USER_INSTALL:
 				return ExpirationForUserInstall(dictionary, userInstallDateTime);
-			case "iso-8601":
+			case EXPIRATION_TYPE_ISO_8601:
 				return ExpirationFromIso8601(dictionary);
 			default:
 				throw new TargetedOffersServiceException("Unhandled expiration type: " + text);
@@ -371,20 +371,20 @@ namespace BravoNor.Store
 		private Promo ParsePromo(IDictionary<string, object> parsedOffer)
 		{
 			object value;
-			parsedOffer.TryGetValue("promo", out value);
+			parsedOffer.TryGetValue(KEY_FOR_PROMO, out value);
 			if (value == null)
 			{
 				return null;
 			}
 			IDictionary<string, object> dictionary = (IDictionary<string, object>)value;
-			string localNoteId = OptionalStringProperty("localNoteId", dictionary);
+			string localNoteId = OptionalStringProperty(KEY_FOR_PROMO_LOCAL_NOTE_ID, dictionary);
 			// A note id makes the note localization key required; without an id the key is ignored
 			// even if present.
-			string localNoteLocKey = string.IsNullOrEmpty(localNoteId) ? null : RequiredStringProperty("localNoteLocKey", dictionary);
+			string localNoteLocKey = string.IsNullOrEmpty(localNoteId) ? null : RequiredStringProperty(KEY_FOR_PROMO_LOCAL_NOTE_LOC_KEY, dictionary);
 			return new Promo
 			{
-				Id = RequiredStringProperty("id", dictionary),
-				Duration = (EditorTimeSpan)RequiredTimeSpanProperty("duration", dictionary),
+				Id = RequiredStringProperty(KEY_FOR_PROMO_ID, dictionary),
+				Duration = (EditorTimeSpan)RequiredTimeSpanProperty(KEY_FOR_PROMO_DURATION, dictionary),
 				LocalNoteId = localNoteId,
 				LocalNoteLocKey = localNoteLocKey
 			};
@@ -392,7 +392,7 @@ namespace BravoNor.Store
 
 		private DateTime ExpirationForUserInstall(IDictionary<string, object> expirationDefinition, DateTime userInstallDateTime)
 		{
-			TimeSpan timeSpan = RequiredTimeSpanProperty("offset", expirationDefinition);
+			TimeSpan timeSpan = RequiredTimeSpanProperty(KEY_FOR_EXPIRATION_OFFSET, expirationDefinition);
 			// The offset is relative to install time, e.g. install time plus "3.00:00:00" gives an
 			// expiry three days later.
 			return userInstallDateTime.Add(timeSpan);
@@ -408,7 +408,7 @@ namespace BravoNor.Store
 
 		private DateTime ExpirationFromIso8601(IDictionary<string, object> expirationDefinition)
 		{
-			string value = RequiredStringProperty("value", expirationDefinition);
+			string value = RequiredStringProperty(KEY_FOR_ISO_8601_VALUE, expirationDefinition);
 			// RoundtripKind keeps the offset or Z of the string, so the DateTime Kind follows the
 			// input.
 			return DateTime.Parse(value, null, DateTimeStyles.RoundtripKind);
