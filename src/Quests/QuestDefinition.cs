@@ -55,7 +55,7 @@ namespace BravoNor.Quests
             var serializableObjectType = serializableObject.GetType();
             // ChangeType to its own runtime type gives back the same object. The serializer
             // receives the concrete type.
-            var convertedData = (object) global::System.Convert.ChangeType(serializableObject, serializableObjectType);
+            var convertedData = global::System.Convert.ChangeType(serializableObject, serializableObjectType);
             var jsonString = serializeHelper.Serialize(serializableObjectType, convertedData);
             fileSystem.WriteAllTextToFile(sampleFilePath, jsonString);
         }

@@ -165,7 +165,7 @@ public class QuestRewardTweenTweenUtil : IQuestRewardTweenUtil
 			RectTransform targetTransformFromRewardType = GetTargetTransformFromRewardType(rewardType, rewardHolderObject);
 			SetupFlyingController(flyingUiObjectController, args, rewardHolderObject, rewardHolderIcon, targetTransformFromRewardType);
 			// Staggers flights, e.g. a delay of 0.2 gives starts at 0, 0.2 and 0.4 seconds.
-			flyingUiObjectController.SetDelay((float)i * args.DelayBetweenMultipleRewards);
+			flyingUiObjectController.SetDelay(i * args.DelayBetweenMultipleRewards);
 			// Each closure captures its own rewardType, declared inside the loop, so every flight
 			// reports its own type.
 			flyingUiObjectController.StartFlight(delegate

@@ -145,7 +145,7 @@ namespace BravoNor.Store
 			ScriptableOffer scriptableOffer = Loader.LoadResource<ScriptableOffer>(result);
 			// Compared through UnityEngine.Object so a destroyed or unloaded asset also counts as
 			// missing.
-			if ((UnityEngine.Object)scriptableOffer == (UnityEngine.Object)null)
+			if (scriptableOffer == null)
 			{
 				throw new TargetedOffersServiceException($"Unable to load scriptableOffer with id:{result}");
 			}

@@ -78,7 +78,7 @@ namespace BravoNor.UI
         {
             GoalProgress = progress;
             GoalTotal = total;
-            float progressPct = (float) progress / (float) total;
+            float progressPct = progress / (float) total;
             SetProgressBar(progressPct, total);
         }
 

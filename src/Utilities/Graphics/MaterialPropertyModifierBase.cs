@@ -125,7 +125,7 @@ namespace BravoNor.Utilities.Graphics
 
             // Goes through the public overload, so the flag is cleared and the id is converted
             // there. A null sprite throws here.
-            Set(propertyId, (Texture)sprite.texture);
+            Set(propertyId, sprite.texture);
             // This call is removed in every build without UNITY_ANDROID, because of the
             // Conditional attribute.
             SetAlphaTexture(alphaTextureId, sprite);
@@ -150,7 +150,7 @@ namespace BravoNor.Utilities.Graphics
             }
             else
             {
-                Set(alphaTextureId, (Texture)sprite.associatedAlphaSplitTexture);
+                Set(alphaTextureId, sprite.associatedAlphaSplitTexture);
             }
         }
 
