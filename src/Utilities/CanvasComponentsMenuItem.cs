@@ -63,8 +63,8 @@ namespace BravoNor.Utilities {
 
       scroll.content = panelRect;
 
-      var scrollRect2 = scrollRect.AddComponent<LayoutElement>();
-      scrollRect2.minWidth = DebugMenuRenderer.MenuLayerWidth;
+      var scrollRectLayout = scrollRect.AddComponent<LayoutElement>();
+      scrollRectLayout.minWidth = DebugMenuRenderer.MenuLayerWidth;
 
       // This cast throws if the entry node is not a CanvasComponentDebugEntryNode.
       var gameObjects = ((CanvasComponentDebugEntryNode)this.EntryNode).GetObjects();
