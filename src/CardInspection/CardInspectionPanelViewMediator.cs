@@ -57,8 +57,15 @@ namespace BravoNor.CardInspection
                 View.TappableTaggedTextView.Init();
             }
 
-            // Owned-copy counts are hidden in a match and while opening packs.
-            View.SetCardCountActive(!ViewConfigurator.IsInGame() && !ViewConfigurator.IsOpeningPacks());
+            View.SetCardCountActive(CanShowCardCount());
+        }
+
+        /// <summary>
+        /// Owned-copy counts are hidden in a match and while opening packs.
+        /// </summary>
+        private bool CanShowCardCount()
+        {
+            return !ViewConfigurator.IsInGame() && !ViewConfigurator.IsOpeningPacks();
         }
 
         public override void OnRemove()
@@ -300,7 +307,7 @@ namespace BravoNor.CardInspection
                 View.SetCardCountActive(false);
                 return;
             }
-            View.SetCardCountActive(!ViewConfigurator.IsInGame() && !ViewConfigurator.IsOpeningPacks());
+            View.SetCardCountActive(CanShowCardCount());
             PlayerInventory playerInventory = PlayerInventory.GetLocalPlayerInventory();
             int quantity;
             // A card missing from the inventory leaves quantity at 0, so it shows "x0".

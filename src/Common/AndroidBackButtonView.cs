@@ -29,9 +29,6 @@ namespace BravoNor.Common
         void ResetState()
         {
             EscapeKeyHandled = true;
-            // A release seen without a matching press is not counted; should the counter be negative
-            // anyway, it is reset to zero.
-            if (EscapeKeyDownCounter < 0) EscapeKeyDownCounter = 0;
         }
 
         bool WeThinkWeDontNeedToDoAnything()
@@ -39,6 +36,8 @@ namespace BravoNor.Common
             if (Input.GetKeyDown(KeyCode.Escape))
                 EscapeKeyDownCounter++;
 
+            // A release seen without a matching press is not counted, so the counter never goes
+            // negative.
             if (Input.GetKeyUp(KeyCode.Escape) && EscapeKeyDownCounter > 0)
                 EscapeKeyDownCounter--;
 

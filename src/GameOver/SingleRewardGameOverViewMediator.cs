@@ -81,13 +81,18 @@ namespace BravoNor.GameOver
             //Hide inspection panel:
             if (AttachedInspectionPanelView != null)
             {
-                AttachedInspectionPanelView.PlayFrameHideAnimation();
-                // The new marker is hidden while the card is collected.
-                AttachedInspectionPanelView.NewMarkerPrefab.SetActive(false);
+                HideAttachedInspectionPanel();
             }
 
             // Adds exactly one copy of the rewarded card to the local inventory.
             AddCardsToLocalPlayerInventorySignal.Dispatch(new Dictionary<int,int>{{View.RewardCardId, 1}});
+        }
+
+        private void HideAttachedInspectionPanel()
+        {
+            AttachedInspectionPanelView.PlayFrameHideAnimation();
+            // The new marker is hidden while the card is collected.
+            AttachedInspectionPanelView.NewMarkerPrefab.SetActive(false);
         }
 
         private void HandleSelectedAnimationFinished(object sender, StateMachineBehaviourListener.AnimatorEventArgs e)
@@ -131,8 +136,7 @@ namespace BravoNor.GameOver
             view.SetFocusedPanel(true);
             if (CollectingReward)
             {
-                view.PlayFrameHideAnimation();
-                view.NewMarkerPrefab.SetActive(false);
+                HideAttachedInspectionPanel();
             }
             else
             {

@@ -170,8 +170,8 @@ namespace BravoNor.Identity
 		}
 
 		/// <summary>
-		/// A request can complete synchronously inside Dispatch, and if that finishes the whole
-		/// set, Reset empties the list.
+		/// Runs only from Sync, which holds the count above zero, so a request that completes
+		/// inside Dispatch cannot finish the set and empty the list during this loop.
 		/// </summary>
 		void StartAllParallelRequests()
 		{
@@ -180,13 +180,6 @@ namespace BravoNor.Identity
 				if (request.Serial == false && request.SyncStatus == SyncStatus.NotTried)
 				{
 					StartRequest(request);
-				}
-
-				// Finish clears the list after a full success; breaking here ends the loop over an
-				// emptied list.
-				if (Requests.Count == 0)
-				{
-					break; // bail if we've already completed everything
 				}
 			}
 		}

@@ -409,9 +409,7 @@ namespace BravoNor.Quests
             {
                 ChannelLogger.LogError( "QUESTS", "Recieved invalid AwardedQuests response from server." );
                 syncRequest.OnCompletion( false );
-                double msWait = DateTimeUtils.ToEpochTimeMillis( DateTimeFactory.UtcNow().AddMinutes( RETRY_DELAY_MINS ) );
-                QuestRefreshTimeKeeper.SetRefreshTime( ( long )msWait );
-                ScheduleRefresh( ( float )QuestRefreshTimeKeeper.NextQuestTime().TotalSeconds );
+                ScheduleRetry();
                 return;
             }
             HandleAwardedQuests( quests );
@@ -600,6 +598,11 @@ namespace BravoNor.Quests
             RecentError = true;
             syncRequest.OnCompletion( false );
             ChannelLogger.LogError("QUESTS", "Error getting active quests: " + errorResponse.ErrorCode + ": " + errorResponse.ErrorDetail);
+            ScheduleRetry();
+        }
+
+        void ScheduleRetry()
+        {
             double msWait = DateTimeUtils.ToEpochTimeMillis( DateTimeFactory.UtcNow().AddMinutes( RETRY_DELAY_MINS ) );
             QuestRefreshTimeKeeper.SetRefreshTime( ( long )msWait );
             ScheduleRefresh( ( float )QuestRefreshTimeKeeper.NextQuestTime().TotalSeconds );
