@@ -42,9 +42,9 @@ namespace BravoNor.ContentDelivery
             // callback.
             Retain();
 
-			// Any status other than Wi-Fi counts as offline here, so a cellular connection takes
-			// this branch too.
-			if(NimbleNetwork.GetNetworkStatus() != NimbleBridge_Network.NimbleBridge_Network_Status.AVAILBLE_WIFI)
+			// Only an unreachable network counts as offline here; a cellular connection goes on to
+			// the update.
+			if(NimbleNetwork.GetNetworkStatus() == NimbleBridge_Network.NimbleBridge_Network_Status.NotReachable)
 			{
                 if (ManifestUpdater.SomeManifestExistsLocally())
                 {

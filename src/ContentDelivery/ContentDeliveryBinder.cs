@@ -32,8 +32,7 @@ namespace BravoNor.ContentDelivery
                 .ToName(AppContext.AppRootBindingNames.ResourceLoader)
                 .CrossContext();
 
-            // With downloads disabled, nothing binds AssetBundleUriCreatorInterface. Commands that
-            // inject it, such as CheckForManifestUpdatesCommand, then cannot be built.
+            // With downloads disabled, the manifests are read from the app's own streaming assets.
             if (!AssetBundlePrefs.DisableAssetBundleDownload)
             {
                 if (AssetBundlePrefs.UseCustomAssetBundleDownloadServer)
@@ -44,6 +43,10 @@ namespace BravoNor.ContentDelivery
                 {
                     injectionBinder.Bind<AssetBundleUriCreatorInterface>().To<GatsHttpAssetBundleUriCreator>().ToSingleton().CrossContext();
                 }
+            }
+            else
+            {
+                injectionBinder.Bind<AssetBundleUriCreatorInterface>().To<StreamingAssetsUriCreator>().ToSingleton().CrossContext();
             }
             injectionBinder.Bind<ResourceLoader>().To<IdInterpreterLoader>().ToSingleton().CrossContext();
             injectionBinder.Bind<CardAssetUnloader>().ToSingleton().CrossContext();

@@ -25,8 +25,8 @@ namespace BravoNor.CopernicusEvents
 
         private UIBehaviorProgressPersistence UIBehaviorPersistence;
         /// <summary>
-        /// This flag is not persisted. On a fresh instance it is false, so HasPendingDataToReport
-        /// returns false and the restored time is not sent.
+        /// This flag is not persisted, so the time restored on a fresh instance is reported from the
+        /// stored record alone.
         /// </summary>
         private bool IsTracking = false;
 
@@ -34,8 +34,8 @@ namespace BravoNor.CopernicusEvents
         {
             UIBehaviorPersistence = UIBehaviorProgressPersister.LoadOrCreate();
 
-            // An event is resent only if tracking is active, more than 0 ms is recorded and the
-            // type is not InvalidType (no type recorded).
+            // An event is resent only if more than 0 ms is recorded and the type is not InvalidType
+            // (no type recorded).
             if (HasPendingDataToReport() && UIBehaviorPersistence.UIBehaviorType != (int)UIBehaviorType.InvalidType)
             {
                 SendCopernicusEvent((UIBehaviorEntrySource)UIBehaviorPersistence.UIBehaviorEntrySource,
@@ -155,7 +155,7 @@ namespace BravoNor.CopernicusEvents
 
         private bool HasPendingDataToReport()
         {
-            return IsTracking && UIBehaviorPersistence.TimeSpentSoFarOnCurrentEvent > 0;
+            return UIBehaviorPersistence.TimeSpentSoFarOnCurrentEvent > 0;
         }
 
     }

@@ -28,10 +28,10 @@ namespace BravoNor.Game
                         attackSpriteType = CardFrameIconType.Frenzy;
                         break;
                     case SpecialAbilityType.Truestrike:
-                        attackSpriteType = CardFrameIconType.Strikethrough;
+                        attackSpriteType = CardFrameIconType.Truestrike;
                         break;
                     case SpecialAbilityType.StrikeThroughDamage:
-                        attackSpriteType = CardFrameIconType.Truestrike;
+                        attackSpriteType = CardFrameIconType.Strikethrough;
                         break;
                     case SpecialAbilityType.Ambush:
                         attackSpriteType = CardFrameIconType.Ambush;

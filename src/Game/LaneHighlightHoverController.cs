@@ -12,14 +12,25 @@ namespace BravoNor.Game
         public LaneViewElementProvider ViewElementProvider;
 
         private bool IsOverBackSpot;
+        private bool IsObserving;
 
         public void StartObservingBackSpot()
         {
             IsOverBackSpot = false;
+            IsObserving = true;
+        }
+
+        public void StopObservingBackSpot()
+        {
+            IsObserving = false;
         }
 
         public void UpdatePointer(Vector2 position)
         {
+            if (!IsObserving)
+            {
+                return;
+            }
             bool isOver = ViewElementProvider.GetBackHighlight().Overlaps(position);
             if (isOver && !IsOverBackSpot)
             {

@@ -57,7 +57,8 @@ namespace BravoNor.Game
         }
 
         /// <summary>
-        /// Only reachable over WiFi counts as online here, so cellular also takes the offline path.
+        /// Only an unreachable network takes the offline path; cellular downloads the map as WiFi
+        /// does.
         /// The command is retained only on the download path, because HandleOffline finishes
         /// synchronously.
         /// </summary>
@@ -65,7 +66,7 @@ namespace BravoNor.Game
         {
             string url = DownloadConfiguration.GetServerEndpointUri() + "/" + ASSET_VERSION_MAPPING_FILE;
 
-            if (NimbleNetwork.GetNetworkStatus() != NimbleBridge_Network.NimbleBridge_Network_Status.eNimbleBridge_Network_ReachableWiFi)
+            if (NimbleNetwork.GetNetworkStatus() == NimbleBridge_Network.NimbleBridge_Network_Status.NotReachable)
             {
                 AssetBundleDownloadErrorEventArgs args = new AssetBundleDownloadErrorEventArgs(url, "Offline and no previously known version.", 0);
                 HandleOffline(args);

@@ -53,7 +53,7 @@ namespace BravoNor.Game
             CombatOverlayController.Hide();
 
             ViewElementProvider.GetBackHighlight().Hide();
-            HoverController.StartObservingBackSpot();
+            HoverController.StopObservingBackSpot();
         }
 
         public void Cancel()

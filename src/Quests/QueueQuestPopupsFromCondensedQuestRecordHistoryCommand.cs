@@ -65,18 +65,18 @@ namespace BravoNor.Quests
 
         private QuestPopupTypeViewArg.QuestPopupType GetPopupType(ProgressionState finalState, bool isHeroQuest)
         {
-            // Failed is shown as a progress popup and Abandoned as a completion popup, so these
-            // states never get popup types of their own.
+            // Failed and Abandoned are shown as progress popups, so these states never get popup
+            // types of their own.
             switch (finalState)
             {
                 case ProgressionState.InProgress:
                 case ProgressionState.Failed:
+                case ProgressionState.Abandoned:
                     return isHeroQuest
                         ? QuestPopupTypeViewArg.QuestPopupType.HeroProgress
                         : QuestPopupTypeViewArg.QuestPopupType.Progress;
 
                 case ProgressionState.Completed:
-                case ProgressionState.Abandoned:
                     return isHeroQuest
                         ? QuestPopupTypeViewArg.QuestPopupType.HeroCompleted
                         : QuestPopupTypeViewArg.QuestPopupType.Completed;

@@ -1,4 +1,4 @@
-// Stand-in for NimbleBridge_Network, the Nimble SDK's network-status bridge: this machine's loopback game server is always reachable, so it reports online over WiFi.
+// Stand-in for NimbleBridge_Network, the Nimble SDK's network-status bridge: this machine's loopback game server is always reachable, so it reports online over WiFi unless a test sets another status.
 public class NimbleBridge_Network
 {
     /// <summary>
@@ -19,8 +19,18 @@ public class NimbleBridge_Network
         ReachableViaCarrierDataNetwork = ReachableViaWWAN
     }
 
+    private static NimbleBridge_Network_Status Status = NimbleBridge_Network_Status.ReachableViaWiFi;
+
     public static NimbleBridge_Network_Status GetStatus()
     {
-        return NimbleBridge_Network_Status.ReachableViaWiFi;
+        return Status;
+    }
+
+    /// <summary>
+    /// Only a test's own call reports another connection (a device on a cellular network).
+    /// </summary>
+    public static void SetStatusByTest(NimbleBridge_Network_Status status)
+    {
+        Status = status;
     }
 }

@@ -79,6 +79,27 @@ namespace Game.Tests.CopernicusEvents
             }
         }
 
+        // The app loses focus on the store and is closed there: the next launch reports the visit with the time spent.
+        [Fact]
+        public void AStoreVisitCutShortByClosingTheAppIsReportedOnTheNextLaunch()
+        {
+            AppHost first = AppHost.StartReturningPlayer();
+            bool loaded = false;
+            first.Get<ScreenLoadedSignal>().AddListener(screen => loaded = screen.Name == "PersistentStore");
+            first.Get<ShowStoreSignal>().Dispatch(StoreTab.Gems);
+            Assert.True(first.RunUntil(() => loaded));
+            first.RunUntil(() => false, 30);
+            UnityEngine.EngineLoop.Broadcast("OnApplicationFocus", false);
+
+            using (AppHost app = first.Relaunch())
+            {
+                Assert.True(app.RunUntil(() => Delivered(app).Any(m => m.MetricsType == "UIBehavior")));
+                CopernicusMetric row = Delivered(app).Single(m => m.MetricsType == "UIBehavior");
+                Assert.Equal(("GemStore", "LandingScreen", null), (row.Payload["Type"], row.Payload["EntrySource"], row.Payload["Subtype"]));
+                Assert.True((int)row.Payload["TimeEngaged"] > 0);
+            }
+        }
+
         [Fact]
         public void PlayOnTheCampaignMapOpensATransitionRowFromTheMap()
         {

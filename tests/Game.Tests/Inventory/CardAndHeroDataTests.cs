@@ -114,5 +114,12 @@ namespace Game.Tests.Inventory
                 Assert.Equal(new[] { CardColor.Guardian, CardColor.Solar }, CardColorUtils.GetColors(heroes.GetHero("Penelopea").Colors));
             });
         }
+
+        [Fact]
+        public void TruestrikeAndStrikeThroughDamageEachShowTheirOwnAttackIcon()
+        {
+            Assert.Equal(BravoNor.Game.CardFrameIconType.Truestrike, BravoNor.Game.AttackIconDecider.GetAttackSpriteType(new List<SpecialAbilityType> { SpecialAbilityType.Truestrike }));
+            Assert.Equal(BravoNor.Game.CardFrameIconType.Strikethrough, BravoNor.Game.AttackIconDecider.GetAttackSpriteType(new List<SpecialAbilityType> { SpecialAbilityType.StrikeThroughDamage }));
+        }
     }
 }
